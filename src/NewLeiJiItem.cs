@@ -1,0 +1,128 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// One row of the cumulative top-up panel; the target amount comes from the config text and is
+/// compared against the role's total charge.
+/// </summary>
+public class NewLeiJiItem : BaseItem
+{
+    private ActivityConfig vo;
+
+    public UILabel Label_level;
+
+    //领取按钮
+    public GameObject getBtn;
+
+    //已领取
+    public UISprite yiSprite;
+    private RewardSlotView rewardView;
+
+    private int getLevel = 0;
+
+    private RewardForShow reward;
+
+    public NewLeiJiItem(GameObject go, object itemVO)
+        :base(go, itemVO)
+    {
+
+    }
+
+    protected override void InitStatic()
+    {
+        Label_level = mTrans.Find("Label").GetComponent<UILabel>();
+        getBtn = mTrans.Find("Button").gameObject;
+        yiSprite = mTrans.Find("Sprite_yijing").GetComponent<UISprite>();
+        rewardView = new RewardSlotView(mTrans.Find("Rewards").gameObject);
+    }
+
+    protected override void AddEvent()
+    {
+        MouseClickEvent.Get(getBtn).onClick = OnBtnClicked;
+        
+    }
+
+    private void OnBtnClicked(GameObject source)
+    {
+        // TotalCharge is divided by 10 before comparing, so a target of 100 needs TotalCharge of
+        // at least 1000; integer division drops the remainder.
+        if (getLevel > UIDataManager.Instance.role.RoleInfo.TotalCharge / 10)
+        {
+            UITool.ShowFloatMsg("未达到要求", 2f);
+            return;
+        }
+        
+
+        // The claimed sprite's alpha is the only claimed-state check here, so it must stay in step
+        // with IsRewardCanGet, which Update sets.
+        if (yiSprite.alpha == 1)
+        {
+            UITool.ShowFloatMsg("奖励已领取", 2f);
+            return;
+        }
+
+        //统计钻石       
+        StatisticsManager.Instance.remain_Gold = UIDataManager.Instance.role.RoleInfo.Diamond;
+        // This only shows a message; the request below is still sent.
+        if (vo.GetTime == null)
+        {
+            UITool.ShowFloatMsg("网络异常,请重新登录游戏", 2f);
+        }
+
+        UITool.ShowLoading(true, true);
+        StatisticsManager.Instance.GoldType = 6;
+
+        Cmds1.AcitivtyReward(vo._id, (RewardConfig list) =>
+        {
+            // The local config is marked claimed before Update runs, so the row redraws as claimed
+            // without reloading the list.
+            vo.IsRewardCanGet = 1;
+            UITool.ShowLoading(false, true);
+            UIDataManager.Instance.AddRewardData(list, false);
+            UITool.ShowFloatMsg("奖励领取成功", 2f);
+            Update();
+            StatisticsManager.Instance.LogUserGold();
+        });
+        
+    }
+    protected override void UpdateItemVO(object itemVO)
+    {
+        vo = itemVO as ActivityConfig;
+        if (vo != null)
+        {
+            reward = UIDataManager.Instance.GetRewardFromString(vo.Rewards);
+        }
+        base.UpdateItemVO(itemVO);
+    }
+
+
+    public override void Update()
+    {
+        if (vo != null)
+        {
+            // Strips the prefix and both ASCII and full-width parentheses, so "累计充值数(100)" and
+            // "累计充值数（100）" both give 100; any other text makes int.Parse throw.
+            getLevel = int.Parse(vo.GetForStr.Replace("累计充值数(", string.Empty)
+                .Replace(")", string.Empty).Replace("累计充值数（", string.Empty).Replace("）", string.Empty));
+            Label_level.text = "[fff3b5]累计充值[-][76fd5d]" + getLevel.ToString() + "元[-]";
+
+            // 1 means already claimed: the button hides and greys, and the claimed sprite shows.
+            if (vo.IsRewardCanGet == 1)
+            {                
+                NGUITools.SetActive(getBtn, false);
+                yiSprite.alpha = 1f;
+                LeanTween.color(getBtn, Color.gray, 0.1f);
+            }
+            else
+            {
+                NGUITools.SetActive(getBtn, true);
+                yiSprite.alpha = 0f;
+                LeanTween.color(getBtn, Color.white, 1f);
+            }
+           
+
+            rewardView.SetVO(reward);
+        }
+     
+    }
+}

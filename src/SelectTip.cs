@@ -1,0 +1,15 @@
+using UnityEngine;
+
+/// <summary>
+/// Carries no behaviour. Its Start and Update bodies are empty.
+/// </summary>
+public class SelectTip : MonoBehaviour {
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+
+	}
+}
