@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using Alrorix.JJC;
 
 /// <summary>
 /// Panel showing either the helper list (friends and strangers) or the leader list (owned heroes).

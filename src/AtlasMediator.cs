@@ -1,6 +1,5 @@
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using Renvoro;
 using System.Collections.Generic;
 using System.Linq;
 

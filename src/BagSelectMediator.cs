@@ -2,8 +2,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
-using SimpleFramework;
-using ProtoGen;
 
 /// <summary>
 /// Mediator for the card-picking screen: SetFilter must run before the view opens, because Open

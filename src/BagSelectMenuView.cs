@@ -1,5 +1,4 @@
 using UnityEngine;
-using ProtoGen;
 
 /// <summary>
 /// Popup with one card's details. Set vo before Show(true), because Show reads it.

@@ -6,10 +6,6 @@ using UnityEngine;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 
-using Cynelio;
-using SanGuo.Core;
-using Sango.Game.UI;
-using Apprentice;
 
 public class BattleLevelView : BaseView {
     public static BattleLevelView instace;

@@ -1,10 +1,7 @@
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using UnityEngine;
-using SimpleFramework;
 using System.Xml.Serialization;
-using SampleClassLibrary.Model;
-using ProtoGen;
 
 public class BattleMediator : BaseMediator
 {

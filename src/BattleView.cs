@@ -1,5 +1,4 @@
 using UnityEngine;
-using SampleClassLibrary.Model;
 
 public class BattleView : BasePanel
 {

@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Assets.NetStatus;
 using UnityEngine;
 using System.Collections.Generic;
 using System.Linq;

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using Cmd;
 using System;
 
 /// <summary>

@@ -1,6 +1,5 @@
 using UnityEngine;
 using PureMVC.Patterns;
-using com.zenvalor.protogen;
 
 /// <summary>
 /// Holds a title and a card id; both start null.

@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
-using com.zenvalor.protogen;
 using System.Collections.Generic;
 
 

@@ -1,12 +1,6 @@
 using System;
-using Assets.Scripts.Effect;
-using com.game.cmders;
-using Assets.Scripts.System.BattleExperienceSystem;
 using UnityEngine;
-using com.u3d.bases.debug;
 using PureMVC.Patterns;
-using WXB;
-using System.DataHelper;
 
 /// <summary>
 /// Reports each kind of battle result to the server and applies the rewards, ranks and result

@@ -1,5 +1,4 @@
 using UnityEngine;
-using NewResource.Beard.WingUI;
 using System.Collections.Generic;
 /// <summary>
 /// Friends panel with four tabs, each backed by its own sub-view; only the sub-view of the current

@@ -3,9 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using AssemblyCSharp;
-using Thrift.Transport;
-using Thrift.Protocol;
-using trans;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 #pragma warning disable

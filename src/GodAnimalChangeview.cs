@@ -1,6 +1,4 @@
 using UnityEngine;
-using PMVEnum;
-using PEUtil;
 /// <summary>
 /// Grid cell for the Change tab list, bound to a SociatyConfig.
 /// </summary>

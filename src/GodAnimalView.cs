@@ -1,5 +1,4 @@
 using UnityEngine;
-using XMainClient;
 /// <summary>
 /// Divine beast panel with a Detail tab and a Change tab; one of them is shown each time the panel
 /// shows.

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections;
 using System;
 using LitJson;
-using Priveza;
 using PureMVC.Patterns;
 
 public class KaiYouSDKControl : BaseSDK

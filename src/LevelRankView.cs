@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using com.ootii.Cameras;
 using UnityEngine;
 using Debug = LogUtil;
 /// <summary>

@@ -1,4 +1,3 @@
-using Obsanex.JsonContracts;
 using UnityEngine;
 using System.Collections.Generic;
 

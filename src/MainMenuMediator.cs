@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using PureMVC.Interfaces;
 using UnityEngine;
-using Model;
 using System.Linq;
 
 public class MainMenuMediator : BaseMediator

@@ -1,4 +1,3 @@
-using DataCenter;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using System.Collections;

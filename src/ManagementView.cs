@@ -1,5 +1,4 @@
 using UnityEngine;
-using TableTool;
 using System;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;

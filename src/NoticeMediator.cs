@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using GameDataModel;
 using PureMVC.Interfaces;
 
 

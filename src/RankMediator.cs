@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using com.ootii.Messages;
 using PureMVC.Patterns;
 using PureMVC.Interfaces;
 using System.Collections;

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using com.ootii.Geographics;
 using UnityEngine;
 
 /// <summary>

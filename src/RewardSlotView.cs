@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Model;
 
 /// <summary>
 /// Panel of up to gridNum reward slots filled in a fixed order: diamond, coin, WinCount, LiLian,

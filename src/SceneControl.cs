@@ -3,7 +3,6 @@ using System.Collections;
 using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using VersionControl;
-using com.zallator;
 using System.Collections.Generic;
 
 /**

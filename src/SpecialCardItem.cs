@@ -1,5 +1,4 @@
 using UnityEngine;
-using SourceCode;
 
 /// <summary>
 /// Grid item for a featured card; a click opens the card detail at its highest quality.

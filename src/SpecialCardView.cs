@@ -1,8 +1,6 @@
 using System.Linq;
 using UnityEngine;
 using System.Collections.Generic;
-using SourceCode;
-using Assets.Scripts.UI;
 
 /// <summary>
 /// Featured-card panel with three tabs, each filled from a comma-separated name list in

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using SourceCode;
 
 /// <summary>
 /// Refreshes the three free-draw countdowns, the prices and the selected price label once a second

@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using PureMVC.Patterns;
 using System.Collections.Generic;
-using SourceCode;
 using PureMVC.Interfaces;
 
 

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using SourceCode;
 
 /// <summary>
 /// Store panel with three tab toggles; every tab currently shows the card-draw view.

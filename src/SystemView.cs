@@ -1,7 +1,6 @@
 using PureMVC.Interfaces;
 using UnityEngine;
 using PureMVC.Patterns;
-using Cmd;
 using Holoville.HOTween;
 
 /// <summary>

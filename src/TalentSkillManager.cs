@@ -2,9 +2,6 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System;
-using Assets.Scripts.Client.Utils;
-using Game.Tool;
-using Pathfinding;
 
 public class TalentSkillManager:MonoBehaviour {
     public TeamManager MyTeamManager;

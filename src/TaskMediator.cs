@@ -1,6 +1,5 @@
 using PureMVC.Interfaces;
 using System.Collections.Generic;
-using Cmd;
 using System;
 using UnityEngine;
 

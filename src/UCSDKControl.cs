@@ -2,7 +2,6 @@ using UnityEngine;
 using System.Collections;
 using LitJson;
 
-using Priveza;
 using PureMVC.Patterns;
 
 public class UCSDKControl : BaseSDK

@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Priveza;
 using LitJson;
 using PureMVC.Patterns;
 

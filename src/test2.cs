@@ -2,7 +2,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
-using com.zenvalor.protogen;
 
 
 /// <summary>
