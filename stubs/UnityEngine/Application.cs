@@ -45,8 +45,6 @@ namespace UnityEngine
         public static NetworkReachability internetReachability { get { return NetworkReachability.ReachableViaLocalAreaNetwork; } }
         public static int targetFrameRate { get; set; } = -1;
         public static bool runInBackground { get; set; }
-        public static string unityVersion { get { return "4.6.0f3"; } }
-        public static SystemLanguage systemLanguage { get { return SystemLanguage.ChineseSimplified; } }
 
         public static void LoadLevel(string name) { Engine.RequestLevel(name); }
         public static void LoadLevel(int index) { string n = Engine.SceneName(index); if (n != null) Engine.RequestLevel(n); else Debug.LogError("Level " + index + " couldn't be loaded."); }
@@ -54,7 +52,6 @@ namespace UnityEngine
         public static void RegisterLogCallback(LogCallback handler) { logCallback = handler; }
         public static void RegisterLogCallbackThreaded(LogCallback handler) { logCallback = handler; }
         public static void Quit() { Engine.RequestQuit(); }
-        public static void OpenURL(string url) { Debug.Log("OpenURL " + url); }
 
         internal static void Report(string condition, string stackTrace, LogType type)
         {
@@ -65,8 +62,6 @@ namespace UnityEngine
             finally { if (logCallback == null) logCallback = cb; }
         }
     }
-
-    public enum SystemLanguage { Chinese, ChineseSimplified, ChineseTraditional, English, Unknown }
 
     public static class Time
     {
@@ -147,12 +142,4 @@ namespace UnityEngine
         public static uint usedHeapSize { get { return (uint)Math.Min(GC.GetTotalMemory(false), uint.MaxValue); } }
     }
 
-    public static class SystemInfo
-    {
-        public static string deviceUniqueIdentifier { get { return Environment.MachineName; } }
-        public static string deviceModel { get { return "PC"; } }
-        public static string deviceName { get { return Environment.MachineName; } }
-        public static string operatingSystem { get { return Environment.OSVersion.ToString(); } }
-        public static int systemMemorySize { get { return 4096; } }
-    }
 }

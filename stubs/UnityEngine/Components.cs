@@ -41,7 +41,7 @@ namespace UnityEngine
             get
             {
                 foreach (Object o in Engine.FindAll(typeof(Camera)))
-                    if (((Camera)o).CompareTag("MainCamera")) return (Camera)o;
+                    if (((Camera)o).enabled && ((Camera)o).CompareTag("MainCamera")) return (Camera)o;
                 return null;
             }
         }

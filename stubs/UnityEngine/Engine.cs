@@ -22,7 +22,7 @@ namespace UnityEngine
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
         static readonly List<string> sceneOrder = new List<string>();
-        static readonly Dictionary<string, MethodInfo> methodCache = new Dictionary<string, MethodInfo>();
+        static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
         static string pendingLevel;
         static string pendingGui;
         static int pendingGuiFrame;
@@ -195,8 +195,11 @@ namespace UnityEngine
                 {
                     if (!IsSerialized(f)) continue;
                     Type ft = f.FieldType;
-                    if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
                     if (f.GetValue(c) != null) continue;
+                    if (ft == typeof(string)) { f.SetValue(c, ""); continue; }
+                    if (ft.IsArray) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
+                    if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(ft)); continue; }
+                    if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
                     Transform child = c.go.trans.Find(f.Name);
                     object value = ft == typeof(GameObject) ? child.go : (object)child.go.GetComponent(ft);
                     if (value != null) f.SetValue(c, value);
@@ -242,7 +245,7 @@ namespace UnityEngine
             {
                 if (type.IsInstanceOfType(go)) yield return go;
                 foreach (Component c in go.components.ToArray())
-                    if (type.IsInstanceOfType(c) && !c.destroyed && (!(c is Behaviour b) || b.enabledFlag || type == typeof(Transform))) yield return c;
+                    if (type.IsInstanceOfType(c) && !c.destroyed) yield return c;
             }
         }
         internal static GameObject FindByName(string name)
@@ -265,7 +268,7 @@ namespace UnityEngine
         // ---- messages ----
         static MethodInfo FindMethod(Type type, string name, bool withArg)
         {
-            string key = type.FullName + "|" + name + "|" + withArg;
+            var key = (type, name, withArg);
             if (methodCache.TryGetValue(key, out MethodInfo found)) return found;
             MethodInfo best = null;
             for (Type t = type; t != null && t != typeof(MonoBehaviour) && best == null; t = t.BaseType)
@@ -316,7 +319,7 @@ namespace UnityEngine
         internal static bool SendMessage(GameObject go, string name, object arg, SendMessageOptions options)
         {
             bool received = false;
-            if (go == null || go.destroyed) return false;
+            if (go == null || !go.activeInHierarchy) return false;
             foreach (Component c in go.components.ToArray())
             {
                 if (!(c is MonoBehaviour mb) || mb.destroyed) continue;

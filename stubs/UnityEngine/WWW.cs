@@ -30,7 +30,6 @@ namespace UnityEngine
             Interlocked.Increment(ref Engine.inFlight);
             Task.Run(() => Fetch(url, postData, headers));
         }
-        public static WWW LoadFromCacheOrDownload(string url, int version) { return new WWW(url); }
 
         void Fetch(string address, byte[] postData, Dictionary<string, string> headers)
         {
