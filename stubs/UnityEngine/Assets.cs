@@ -113,3 +113,12 @@ namespace UnityEngine
         public int renderQueue { get; set; } = 3000;
     }
 }
+
+namespace UnityEngine
+{
+    public class ScriptableObject : Object
+    {
+        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
+        public static ScriptableObject CreateInstance(System.Type type) { return (ScriptableObject)System.Activator.CreateInstance(type, true); }
+    }
+}
