@@ -207,7 +207,7 @@ namespace UnityEngine
         }
         internal static bool IsSerialized(FieldInfo f)
         {
-            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsNotSerialized) return false;
+            if (f.IsStatic || f.IsInitOnly || f.IsLiteral || f.IsDefined(typeof(NonSerializedAttribute), false)) return false;
             if (typeof(Delegate).IsAssignableFrom(f.FieldType)) return false;
             return f.IsPublic || f.IsDefined(typeof(SerializeField), true);
         }
@@ -543,7 +543,7 @@ namespace UnityEngine
                     }
                     else if (!standIn && !vt.IsValueType && vt != typeof(string))
                     {
-                        if (!vt.IsSerializable || vt.IsGenericType) continue;
+                        if (!vt.IsDefined(typeof(SerializableAttribute), false) || vt.IsGenericType) continue;
                         v = memberwiseClone.Invoke(v, null);
                     }
                     f.SetValue(to, v);

@@ -152,6 +152,7 @@ namespace UnityEngine
             d %= 360.0;
             if (d < 0) d += 360.0;
             if (d > 359.9999) d = 0.0;
+            d += 0.0;
             return (float)d;
         }
         public static Quaternion AngleAxis(float angle, Vector3 axis)
