@@ -276,7 +276,7 @@ namespace UnityEngine
                 {
                     if (m.Name != name || m.IsGenericMethodDefinition) continue;
                     int n = m.GetParameters().Length;
-                    if (n > 1) continue;
+                    if (n > 1 || n == 1 && !withArg) continue;
                     if (best == null || (n == 1) == withArg) best = m;
                 }
             methodCache[key] = best;
