@@ -82,7 +82,11 @@ namespace UnityEngine
             }
             return IsIdle;
         }
-        static void WaitIfBusy() { if (Volatile.Read(ref inFlight) > 0) Thread.Sleep(2); }
+        static void WaitIfBusy()
+        {
+            DateTime until = DateTime.UtcNow.AddSeconds(Step);
+            while (!IsIdle && DateTime.UtcNow < until) Thread.Sleep(1);
+        }
         internal static void RequestQuit()
         {
             if (QuitRequested) return;
