@@ -107,9 +107,10 @@ public class UCCallbackMessage : MonoBehaviour
         foreach (MonoBehaviour behaviour in FindObjectsOfType<MonoBehaviour>())
         {
             MethodInfo check = behaviour.GetType().GetMethod("LoginCallBack2", new[] { typeof(string) });
-            if (check != null && check.ReturnType == typeof(IEnumerator))
+            IEnumerator routine = check != null && check.ReturnType == typeof(IEnumerator) ? (IEnumerator)check.Invoke(behaviour, new object[] { sid }) : null;
+            if (routine != null)
             {
-                behaviour.StartCoroutine((IEnumerator)check.Invoke(behaviour, new object[] { sid }));
+                behaviour.StartCoroutine(routine);
                 return;
             }
         }
