@@ -1,0 +1,6 @@
+// Stands in for the NGUI kit: UIAtlas, the sprite sheet a UISprite draws from.
+using UnityEngine;
+
+public class UIAtlas : MonoBehaviour
+{
+}
