@@ -10,6 +10,7 @@ using System.Collections.Generic;
 public class GuildMediator : BaseMediator
 {
     new public const string MEDIATOR_NAME = "GuildMediator";
+    public const string OPEN_GUID = "OPEN_GUID";
 
     public static GuildMediator Instance;
 

@@ -5,6 +5,13 @@
 /// </summary>
 public class NewGuildConfig
 {
+	public class Notice
+	{
+		public const string ADD_STRENGTH_GUILD = "ADD_STRENGTH_GUILD";
+		public const string ADD_BATTILE_GUILD = "ADD_BATTILE_GUILD";
+		public const string ADD_EVOlE_GUILD = "ADD_EVOlE_GUILD";
+		public const string ADD_EQUIMENT_GUILD = "ADD_EQUIMENT_GUILD";
+	}
 
 	public enum GuideAction
 	{

@@ -21,6 +21,8 @@ public class NewGuildManager : Mediator {
 	public const string MEDIATOR_NAME = "NewGuildManager";
 	private const string OverID = "109";
 	private const string OverAction = "10901";
+	public const int ARROW_ROTATION_RIGHT = 1;
+	public const int ARROW_ROTATION_UP = 2;
 
 	public static readonly NewGuildManager Instance = new NewGuildManager ();
 
