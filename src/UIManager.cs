@@ -120,16 +120,15 @@ public class UIManager
     }
 
     /// <summary>
-    /// Hides every display without reopening any; with hideMainUI the main-UI screens go too
-    /// (leaving the main scene).
+    /// Hides every display without reopening any; each keeps its lastMediator, which is how
+    /// SceneControl finds the screen to return to after a fight. With hideMainUI the main-UI
+    /// screens go too (leaving the main scene).
     /// </summary>
     public void UnRegisterAllDisplay(bool hideMainUI)
     {
         for (int i = displayList.Count - 1; i >= 0; i--)
         {
-            BaseMediator mediator = displayList[i];
-            mediator.lastMediator = null;
-            mediator.HideView();
+            displayList[i].HideView();
         }
         displayList.Clear();
         if (hideMainUI)
