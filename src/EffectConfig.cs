@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+[ProtoContract]
+public class EffectConfig : ConfigBaseItem
+{
+    [ProtoMember(2)]
+    public string Name;
+}

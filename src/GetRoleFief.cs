@@ -1,0 +1,14 @@
+using ProtoBuf;
+
+[ProtoContract]
+public class GetRoleFief
+{
+    [ProtoMember(1)]
+    public Role role;
+
+    [ProtoMember(2)]
+    public RoleFiefConfig RoleFief;
+
+    [ProtoMember(3)]
+    public HarvestConfig Reward;
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+[ProtoContract]
+public class PrivateFiefInfo
+{
+    [ProtoMember(1)]
+    public int Type;
+    [ProtoMember(2)]
+    public string Name;
+    [ProtoMember(3)]
+    public int Production;
+    [ProtoMember(4)]
+    public int ProductionLimit;
+    [ProtoMember(5)]
+    public int UpgradeCoin;
+    [ProtoMember(6)]
+    public int UpgradeDiamond;
+    [ProtoMember(7)]
+    public int Num;
+    [ProtoMember(8)]
+    public int Level;
+}

@@ -1,0 +1,18 @@
+using System.Collections.Generic;
+using ProtoBuf;
+
+[ProtoContract]
+public class ZhuLingStoneUpgradeConfig : ConfigBaseItem
+{
+    [ProtoMember(2)]
+    public int Type;
+
+    [ProtoMember(3)]
+    public int Count;
+
+    /// <summary>
+    /// Bonuses by hero Character.
+    /// </summary>
+    [ProtoMember(4)]
+    public Dictionary<int, List<EffectAdd>> EffectAddDic;
+}
