@@ -11,4 +11,10 @@ public class GetRoleFief
 
     [ProtoMember(3)]
     public HarvestConfig Reward;
+
+    [ProtoMember(4)]
+    public int Coin;
+
+    [ProtoMember(5)]
+    public int Num;
 }

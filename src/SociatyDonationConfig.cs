@@ -5,7 +5,7 @@ using ProtoBuf;
 public class SociatyDonationConfig : ConfigBaseItem
 {
     [ProtoMember(2)]
-    public int Type;
+    public SociatyDonationType Type;
     [ProtoMember(3)]
     public int UseCount;
     [ProtoMember(4)]
