@@ -6,7 +6,7 @@ public class ResTool
     /// Loads every path through ResManager; the progress bar follows the count loaded and
     /// onFinish gets whether all of them loaded.
     /// </summary>
-    public static void GetGroupRes(string[] paths, string tips, Action<bool> onFinish, Progress progress = null)
+    public static void GetGroupRes(string[] paths, string tips, Action<bool> onFinish, IProgress progress = null)
     {
         if (progress != null)
         {

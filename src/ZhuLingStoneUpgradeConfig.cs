@@ -11,8 +11,7 @@ public class ZhuLingStoneUpgradeConfig : ConfigBaseItem
     public int Count;
 
     /// <summary>
-    /// Bonuses by hero Character.
+    /// Bonuses by hero Character (the index); a table field only, not sent.
     /// </summary>
-    [ProtoMember(4)]
-    public Dictionary<int, List<EffectAdd>> EffectAddDic;
+    public List<List<EffectAdd>> EffectAddDic;
 }
