@@ -66,7 +66,7 @@ public class ChallengeMediator : BaseMediator
                         if (level == 1)
                         {
                             //发送查看请求。
-                            Cmds.SetLimitOpen(LimitIdEum.Jjc);
+                            Cmds1.SetLimitOpen(LimitIdEum.Jjc);
                         }
                         //界面的功能。（开了二级界面界面 -> PvP挑战）
                         OpenView();
@@ -184,7 +184,7 @@ public class ChallengeMediator : BaseMediator
 		UITool.ShowLoading(true, true);
 		// The loading mask opened above is closed only in the success callback, and the list and
 		// its timestamp are replaced together.
-		Cmds.GetPvPRivalList(data =>
+		Cmds1.GetPvPRivalList(data =>
 			{
 				PvPRivalDic = data;
 				view.SetChallengeRoles(PvPRivalDic);
@@ -422,7 +422,7 @@ public class ChallengeView : BasePanel
 			BuyShopItemType = bagGridProp._id,
 		};
 
-		Cmds.BuyShopItem(buyData, param =>
+		Cmds1.BuyShopItem(buyData, param =>
 		{
 			// The purchase result is applied through the reward data, which is how the new
 			// attempts reach the role.
@@ -879,7 +879,7 @@ public class RecordView : BaseView
 			{
 				Init = false;
 				UITool.ShowLoading(true, true);
-				Cmds.Revenge((list) =>
+				Cmds1.Revenge((list) =>
 				{
 					UITool.ShowLoading(false, true);
 					clipView.ResetAllItem(list);

@@ -1,0 +1,8 @@
+/// <summary>
+/// 请求方式
+/// </summary>
+public enum RequestType
+{
+    GET,
+    POST
+}
