@@ -1,0 +1,89 @@
+// Stand-in for the game's server: its own model of what it sends, with the same ProtoMember
+// numbers as the game's classes (Role, RoleInfo, ConfigBaseItem and its subclasses,
+// FirstGetNewCardConfig). The game's classes compute on read (VIP bonuses) and write into the UI
+// when read, so the server keeps the stored values in these plain classes.
+using System.Collections.Generic;
+using ProtoBuf;
+
+namespace GameServer
+{
+    [ProtoContract]
+    public class RoleData
+    {
+        [ProtoMember(1)] public string _id;
+        [ProtoMember(2)] public string OwnerId;
+        [ProtoMember(3)] public string Nick;
+        [ProtoMember(4)] public List<ConfigItem> Bag = new List<ConfigItem>();
+        [ProtoMember(5)] public RoleInfoData RoleInfo = new RoleInfoData();
+        [ProtoMember(15)] public bool Sex;
+        [ProtoMember(20)] public long CreateDate;
+        [ProtoMember(24)] public int LoginNum;
+        // not sent with the role: the role's mail
+        public List<ConfigItem> Notices = new List<ConfigItem>();
+    }
+
+    [ProtoContract]
+    public class RoleInfoData
+    {
+        [ProtoMember(1)] public int Coin;
+        [ProtoMember(2)] public int Diamond;
+        [ProtoMember(3)] public int Fatigue;
+        [ProtoMember(4)] public int MaxFatigue;
+        [ProtoMember(5)] public double Exp;
+        [ProtoMember(7)] public int Level;
+        [ProtoMember(8)] public int MaxBag;
+        [ProtoMember(12)] public string HeadCardId;
+        [ProtoMember(13)] public int TutorialStep;
+        [ProtoMember(14)] public int Leadership;
+        [ProtoMember(15)] public long RecordFatigueTime;
+        [ProtoMember(17)] public int VIP;
+        [ProtoMember(21)] public int MaxFriend;
+    }
+
+    /// <summary>ConfigBaseItem on the wire: _id, then the subclass under its ProtoInclude tag.</summary>
+    [ProtoContract]
+    [ProtoInclude(109, typeof(NoticeData))]
+    [ProtoInclude(121, typeof(HeroCard))]
+    [System.Text.Json.Serialization.JsonDerivedType(typeof(NoticeData), "notice")]
+    [System.Text.Json.Serialization.JsonDerivedType(typeof(HeroCard), "hero")]
+    public class ConfigItem
+    {
+        [ProtoMember(1)] public string _id;
+    }
+
+    /// <summary>HeroSimpleConfig</summary>
+    [ProtoContract]
+    public class HeroCard : ConfigItem
+    {
+        [ProtoMember(1)] public string Name;
+        [ProtoMember(2)] public int Level;
+        [ProtoMember(3)] public double Exp;
+        [ProtoMember(4)] public int Quality;
+        [ProtoMember(5)] public int Type;
+        [ProtoMember(6)] public bool Locked;
+    }
+
+    /// <summary>NoticeConfig</summary>
+    [ProtoContract]
+    public class NoticeData : ConfigItem
+    {
+        [ProtoMember(2)] public string Title;
+        [ProtoMember(3)] public string Content;
+        [ProtoMember(4)] public string Name;
+        [ProtoMember(5)] public string GitSt;
+        [ProtoMember(6)] public int Type;
+        [ProtoMember(7)] public string ShowDay;
+        [ProtoMember(8)] public bool IsRead;
+    }
+
+    /// <summary>FirstGetNewCardConfig</summary>
+    [ProtoContract]
+    public class StarterCard
+    {
+        [ProtoMember(1)] public string CardId;
+        [ProtoMember(2)] public string HeroName;
+        [ProtoMember(3)] public int MinQuality;
+        [ProtoMember(4)] public int MaxQuality;
+        [ProtoMember(5)] public string Des;
+    }
+}
