@@ -14,6 +14,10 @@ public class ExchangeBody
     {
         [ProtoMember(1)]
         public T V;
+
+        // An empty list is not written on the wire; this tells it from null.
+        [ProtoMember(2)]
+        public bool HasValue;
     }
 
     [ProtoMember(1)]
@@ -25,6 +29,7 @@ public class ExchangeBody
             return new byte[0];
         object box = Activator.CreateInstance(typeof(Value<>).MakeGenericType(value.GetType()));
         box.GetType().GetField("V").SetValue(box, value);
+        box.GetType().GetField("HasValue").SetValue(box, true);
         using (MemoryStream ms = new MemoryStream()) {
             Serializer.NonGeneric.Serialize(ms, box);
             return ms.ToArray();
@@ -34,7 +39,7 @@ public class ExchangeBody
     public static byte[] Pack<T>(T value)
     {
         using (MemoryStream ms = new MemoryStream()) {
-            Serializer.Serialize(ms, new Value<T> { V = value });
+            Serializer.Serialize(ms, new Value<T> { V = value, HasValue = value != null });
             return ms.ToArray();
         }
     }
@@ -43,9 +48,19 @@ public class ExchangeBody
     {
         if (data == null || data.Length == 0)
             return default(T);
+        Value<T> box;
         using (MemoryStream ms = new MemoryStream(data)) {
-            return Serializer.Deserialize<Value<T>>(ms).V;
+            box = Serializer.Deserialize<Value<T>>(ms);
         }
+        if (box.V == null && box.HasValue) {
+            Type type = typeof(T);
+            if (type == typeof(string))
+                return (T)(object)string.Empty;
+            if (type.IsArray)
+                return (T)(object)Array.CreateInstance(type.GetElementType(), 0);
+            return Activator.CreateInstance<T>();
+        }
+        return box.V;
     }
 
     public static byte[] ToBytes<T>(T obj)

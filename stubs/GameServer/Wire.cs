@@ -14,7 +14,7 @@ namespace GameServer
         [ProtoMember(2)] public string OwnerId;
         [ProtoMember(3)] public string Nick;
         [ProtoMember(4)] public List<ConfigItem> Bag = new List<ConfigItem>();
-        [ProtoMember(5)] public RoleInfoData RoleInfo = new RoleInfoData();
+        [ProtoMember(5)] public RoleInfoData RoleInfo;
         [ProtoMember(15)] public bool Sex;
         [ProtoMember(20)] public long CreateDate;
         [ProtoMember(24)] public int LoginNum;
@@ -55,12 +55,14 @@ namespace GameServer
     [ProtoContract]
     public class HeroCard : ConfigItem
     {
-        [ProtoMember(1)] public string Name;
-        [ProtoMember(2)] public int Level;
-        [ProtoMember(3)] public double Exp;
-        [ProtoMember(4)] public int Quality;
-        [ProtoMember(5)] public int Type;
+        [ProtoMember(2)] public string Name;
+        [ProtoMember(3)] public int Level;
+        [ProtoMember(4)] public double Exp;
+        [ProtoMember(5)] public int SkillKillLevel;
         [ProtoMember(6)] public bool Locked;
+        [ProtoMember(7)] public int Type;
+        [ProtoMember(8)] public int ZhuLingLevel;
+        [ProtoMember(9)] public int Quality;
     }
 
     /// <summary>NoticeConfig</summary>
