@@ -26,7 +26,16 @@ namespace GameServer
         {
             Directory.CreateDirectory(folder);
             string file = Path.Combine(folder, "state.json");
-            Store store = File.Exists(file) ? JsonSerializer.Deserialize<Store>(File.ReadAllText(file), Options) : new Store();
+            Store store;
+            if (File.Exists(file))
+                store = JsonSerializer.Deserialize<Store>(File.ReadAllText(file), Options);
+            else
+            {
+                // A new server starts with the activation codes handed out to players.
+                store = new Store();
+                store.ActivationCodes = JsonSerializer.Deserialize<List<string>>(
+                    File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "ActivationCode.json")));
+            }
             store.Folder = folder;
             return store;
         }

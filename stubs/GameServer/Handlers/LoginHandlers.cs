@@ -42,6 +42,8 @@ namespace GameServer
                 call.Store.Users.Add(user);
             }
             user.lastLogin = DateTime.Now;
+            RoleData role = call.Store.FindRole(user._id);
+            if (role != null) role.LoginNum++;
             call.NewSession = user._id;
             return user;
         }
@@ -50,6 +52,7 @@ namespace GameServer
         {
             UserCode code = call.Arg<UserCode>(0);
             User user = call.User;
+            if (user.IsActivation) return true;
             if (code == null || code.UserId != user._id || !call.Store.ActivationCodes.Remove(code.Code))
                 throw new Refusal("激活码无效");
             user.IsActivation = true;
@@ -91,17 +94,17 @@ namespace GameServer
                     _id = Guid.NewGuid().ToString("N"),
                     OwnerId = user._id,
                     Nick = Unnamed,
-                    CreateDate = DateTime.Now.Ticks,
+                    CreateDate = DateTime.UtcNow.Ticks,
+                    LoginNum = 1,
                     RoleInfo = new RoleInfoData
                     {
                         Coin = start.Coin, Diamond = start.Diamond, Fatigue = start.Fatigue, MaxFatigue = start.MaxFatigue,
                         Level = start.Level, MaxBag = start.MaxBag, Leadership = start.Leadership, MaxFriend = start.MaxFriend,
-                        TutorialStep = 0, RecordFatigueTime = DateTime.Now.Ticks
+                        TutorialStep = 0, RecordFatigueTime = DateTime.UtcNow.Ticks
                     }
                 };
                 call.Store.Roles[user._id] = role;
             }
-            role.LoginNum++;
             return role;
         }
 
