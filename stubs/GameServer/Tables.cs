@@ -1,6 +1,6 @@
-// Stand-in for the game's server: the tables its rules read. The game's shared config tables come
-// from the repository's ResControl/ folder; the server's own (starter picks, random names, a new
-// role's values) from Data/ beside this file.
+// Stand-in for the game's server: the tables its rules read. The game's config tables come from
+// the repository's ResControl/Data folder; the server's own (random names, a new role's values,
+// activation codes) from Data/ beside this file.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +28,7 @@ namespace GameServer
         {
             ResControl = resControl;
             string data = Path.Combine(AppContext.BaseDirectory, "Data");
-            StarterCards = Read<List<StarterCard>>(data, "FirstGetNewCard.json");
+            StarterCards = Read<List<StarterCard>>(Path.Combine(resControl, "Data"), "FirstGetNewCard.json");
             Names = Read<NameTable>(data, "RandomName.json");
             NewRole = Read<RoleInfoData>(data, "NewRole.json");
         }
