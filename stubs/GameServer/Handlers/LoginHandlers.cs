@@ -59,18 +59,21 @@ namespace GameServer
             return true;
         }
 
+        // RandomName reads a comma-separated list of names and hands them out one by one.
         private static object GetRandomName(Call call)
         {
             bool male = call.Arg<bool>(0);
             Tables.NameTable names = call.Tables.Names;
             List<string> given = male ? names.Male : names.Female;
-            for (int tries = 0; tries < 100; tries++)
+            List<string> picked = new List<string>();
+            for (int tries = 0; tries < 200 && picked.Count < 10; tries++)
             {
                 string nick = names.Surnames[random.Next(names.Surnames.Count)] + given[random.Next(given.Count)];
                 if (random.Next(2) == 0) nick += given[random.Next(given.Count)];
-                if (!NickTaken(call.Store, nick)) return nick;
+                if (!picked.Contains(nick) && !NickTaken(call.Store, nick)) picked.Add(nick);
             }
-            throw new Refusal("没有可用的名字");
+            if (picked.Count == 0) throw new Refusal("没有可用的名字");
+            return string.Join(",", picked);
         }
 
         private static object HandleErrorLog(Call call)
