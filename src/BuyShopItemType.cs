@@ -1,0 +1,25 @@
+// 购买类型: names equal the ShopConfig ids they are parsed from
+public enum BuyShopItemType
+{
+    BuyCoin,
+    BuyFatigue,
+    BuyHardStageNum,
+    BuyJJCNum,
+    JJCNum,
+    BuyMaxBag,
+    ShaoDanNum,
+    DiamondSaoDan,
+    LiLian,
+    FiefCostCoin,
+    SociatyDraw,
+    ShopRefleshCostByCoin,
+    ShopRefleshCostByDiamond,
+    ShopRefleshCostByLiLian,
+    ShopRefleshCostByWin,
+    ShopRefleshCostByPoint,
+    FreeShopRefleshCostByCoin,
+    FreeShopRefleshCostByDiamond,
+    FreeShopRefleshCostByLiLian,
+    FreeShopRefleshCostByWin,
+    FreeShopRefleshCostByPoint,
+}

@@ -1,0 +1,7 @@
+// 每日登录奖励状态
+public enum DailyRewardType
+{
+    UnAllocated,
+    UnReward,
+    Rewarded,
+}

@@ -1,0 +1,5 @@
+// 元宝流水类型 (StatisticsManager.GoldType)
+public enum DiamondCostType
+{
+    Account_Reward_receive = 3,
+}

@@ -1,0 +1,6 @@
+// UiGameInfo.GAME_STATE
+public enum GameState
+{
+    Playing,
+    Connecting,
+}

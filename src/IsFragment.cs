@@ -1,0 +1,5 @@
+public enum IsFragment
+{
+    No,
+    Yes,
+}

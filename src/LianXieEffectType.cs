@@ -1,0 +1,26 @@
+// 连携技能效果类型
+public enum LianXieEffectType
+{
+    Atk,
+    Critical,
+    CriticalAdd,
+    Dodge,
+    Hp,
+    ArkSpeed,
+    Burn,
+    Frozen,
+    Paralysis,
+    Poison,
+    SubDamageUp,
+    SuckHp,
+    HpReturn,
+    DefenseAdd,
+    MethodAdd,
+    HitAdd,
+    AbnormalState,
+    AttackQiLow,
+    PriorityBurning,
+    PriorityPoisoning,
+    PriorityParalysis,
+    Antiknock,
+}

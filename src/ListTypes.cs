@@ -1,0 +1,7 @@
+// 排行榜类型
+public enum ListTypes
+{
+    Level,
+    Fighting,
+    jjcRank,
+}

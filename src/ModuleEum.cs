@@ -1,0 +1,5 @@
+// 模块: the news index MainSceneManager.SetHasNews keeps for it
+public enum ModuleEum
+{
+    Challenge = 3,
+}

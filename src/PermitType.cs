@@ -1,0 +1,27 @@
+// 任务条件类型
+public enum PermitType
+{
+    UpgradeCard,
+    Evolve,
+    Level,
+    GetHero,
+    Win,
+    zhuling,
+    AllWin,
+    Talent,
+    GetNewCard,
+    Jjc,
+    JjcRank,
+    WinToFloor,
+    Sociaty,
+    Friend,
+    Fatigue,
+    WinEnemy,
+    WinCycle,
+    SkillUpdateTimes,
+    Combin,
+    SkillUpdate,
+    Lilian,
+    Charge,
+    OneCharge,
+}

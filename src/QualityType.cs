@@ -1,0 +1,6 @@
+// 品质
+public enum QualityType
+{
+    PURPLE = 4,
+    ORANGE = 5,
+}

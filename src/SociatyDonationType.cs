@@ -1,0 +1,6 @@
+// 公会捐献类型
+public enum SociatyDonationType
+{
+    Coin,
+    Diamond,
+}

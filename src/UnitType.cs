@@ -1,0 +1,4 @@
+// 价格货币
+public enum UnitType
+{
+}

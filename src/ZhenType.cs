@@ -1,0 +1,4 @@
+// 征途类型
+public enum ZhenType
+{
+}
