@@ -301,7 +301,7 @@ public class BattleLevelView : BaseView {
         int realStage = this.lastStage;
 
         if (UIDataManager.Instance.MoveToLastChapter) {
-            Sango.Util.Log.Cly("UIDataManager.Instance.MoveToLastChapter:" + UIDataManager.Instance.MoveToLastChapter, string.Empty);
+            Log.Cly("UIDataManager.Instance.MoveToLastChapter:" + UIDataManager.Instance.MoveToLastChapter, string.Empty);
             CenterToChapter(realmax);
         }
         ShowBtN(lastChapter, this.lastStage);
@@ -340,7 +340,7 @@ public class BattleLevelView : BaseView {
         if (BattleMediator.Instance.needBackTofirst) {
             BattleMediator.Instance.needBackTofirst = false;
             CenterToChapter(lastChapter - 1);
-            Sango.Util.Log.Cly(realStage + "sectionMax. .curStage:" + sectionMax, string.Empty);
+            Log.Cly(realStage + "sectionMax. .curStage:" + sectionMax, string.Empty);
         }
         
         Mypanel.Refresh();//强制刷新ScrollView
@@ -519,7 +519,7 @@ public class LevelChapterView : BaseView {
             } else {
                 DataSource.Map_isShowCenter = false;
                 SceneControl.Instance.battleType = SceneControl.BattleType.Level;
-                Sango.Util.Log.Wsy("进入的章和关是" + UIDataManager.Instance.chapterSelected + " ------" + UIDataManager.Instance.sectionSelected);
+                Log.Wsy("进入的章和关是" + UIDataManager.Instance.chapterSelected + " ------" + UIDataManager.Instance.sectionSelected);
                 Facade.Instance.SendNotification("OPEN_MAP_MESSAGE");
                 NewGuildManager.Instance.removeGuild(BattleLevelView.instace.cachedGO);
             }
