@@ -340,7 +340,7 @@ public class SceneControl : MonoBehaviour
                     resList.Add(sceneRes);
                     string[] requestArray = resList.ToArray();
 
-                    Progress _progessBar = ProgressBar.Instance;
+                    ProgressBar _progessBar = ProgressBar.Instance;
                     if (battleType == BattleType.Boss)
                     {
                         _progessBar = BigBossBar.Instance;
