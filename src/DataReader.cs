@@ -14,6 +14,7 @@ public class DataReader
     public const string DataDir = "Data/";
 
     public static bool hasRead;
+    private static bool reading;
     public static bool refresh;
 
     public static Dictionary<string, CardsConfig> heroBaseConfigIDDic = new Dictionary<string, CardsConfig>();
@@ -105,10 +106,24 @@ public class DataReader
     }
 
     /// <summary>
-    /// Reads every table, then sets hasRead and calls onDone.
+    /// Reads every table, then sets hasRead and calls onDone. A second call while a read runs
+    /// waits for that read.
     /// </summary>
     public static IEnumerator ReadDataByVersion(Action onDone = null)
     {
+        if (reading)
+        {
+            while (!hasRead)
+            {
+                yield return null;
+            }
+            if (onDone != null)
+            {
+                onDone();
+            }
+            yield break;
+        }
+        reading = true;
         yield return Load<List<CardsConfig>>("Cards.json", list =>
         {
             heroBaseConfigIDDic = ToDic(list, a => a._id);
@@ -164,6 +179,7 @@ public class DataReader
         yield return Load<List<ZhenConfig>>("ActivityStage.json", list => activityStageList = list);
         yield return Load<List<FirstGetNewCardConfig>>("FirstGetNewCard.json", list => firstGetNewCardList = list);
         hasRead = true;
+        reading = false;
         if (onDone != null)
         {
             onDone();
