@@ -158,7 +158,7 @@ public static class DataSource
 
     public static bool hasSelectServer = false;
 
-    public static bool hasKKKLoginBack = false;
+    public static bool hasQUASALIALoginBack = false;
 
 	#region 静态函数
     /// <summary>

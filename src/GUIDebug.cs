@@ -189,7 +189,7 @@ public class GUIDebug : MonoBehaviour
                 DataSource.LoginOut = true;
                 Facade.Instance.SendNotification("OPEN_LOGIN", LoginView.Tab.LoginStart);
                 // Login flags are reset together so the login flow starts from the beginning.
-                DataSource.hasSelectServer = DataSource.hasKKKLoginBack = false;
+                DataSource.hasSelectServer = DataSource.hasQUASALIALoginBack = false;
                 LoginMediator.Instance.isLogining = false;
                 ProgressBar.Instance.Close();
             }

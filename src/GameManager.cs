@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
 
     private void Awake()
     {
-        Instance = this;
+        Instace = Instance = this;
     }
 
     public GameNormalstate NormalGameStep;
@@ -2643,7 +2643,7 @@ public class GameManager : MonoBehaviour
     {
         if (yes && GameStart.Instance.sdkControl != null)
         {
-            GameStart.Instance.sdkControl.kkkLogoutCallback(null);
+            GameStart.Instance.sdkControl.quasaliaLogoutCallback(null);
         }
     }
 

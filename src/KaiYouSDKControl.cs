@@ -33,7 +33,7 @@ public class KaiYouSDKControl : BaseSDK
         base.SDKInit();
     }
 
-    public override bool ShowKKKLogin()
+    public override bool ShowQUASALIALogin()
     {
         if (Application.platform == RuntimePlatform.Android)
         {
@@ -56,7 +56,7 @@ public class KaiYouSDKControl : BaseSDK
         }
     }
 
-    public override void KkkBuyItem(int _money, string id = "", string _productDes = "", string _productName = "")
+    public override void QuasaliaBuyItem(int _money, string id = "", string _productDes = "", string _productName = "")
     {
         productDes = _productDes;
         productName = _productName;
@@ -101,7 +101,7 @@ public class KaiYouSDKControl : BaseSDK
         
         StatisticsManager.Instance.AccountLogin();
 
-        DataSource.hasKKKLoginBack = true;
+        DataSource.hasQUASALIALoginBack = true;
         Facade.Instance.SendNotification("INITSEVERLIST");
 
         JsonData json = JsonMapper.ToObject(data);

@@ -196,7 +196,7 @@ public class SDKControl : MonoBehaviour
             {
                 Log.Fatlin("-------------------------登陆成功--------------------------------");
                 string[] ppt = data.Split(new string[] { "=", "&" }, StringSplitOptions.RemoveEmptyEntries);
-                DataSource.hasKKKLoginBack = true;
+                DataSource.hasQUASALIALoginBack = true;
                 string userid = ppt[1];
                 Log.Fatlin("userid:" + userid);
                 StatisticsManager.Instance.AccountLogin();
@@ -210,7 +210,7 @@ public class SDKControl : MonoBehaviour
     }
     public void AnyLogin()
     {
-        DataSource.hasKKKLoginBack = true;
+        DataSource.hasQUASALIALoginBack = true;
         string userid = anysdk.AnySDKUser.getInstance().getUserID();
         Log.Fatlin("userid:" + userid);
         StatisticsManager.Instance.AccountLogin();
@@ -242,7 +242,7 @@ public class SDKControl : MonoBehaviour
             string accountId = (string)json["data"]["accountId"];
             StatisticsManager.Instance.Plat_Id = (int)json["data"]["PlatId"];
             Log.Print("获取ID成功:" + accountId);
-            DataSource.hasKKKLoginBack = true;
+            DataSource.hasQUASALIALoginBack = true;
             string userid = accountId;
             Log.Fatlin("userid:" + userid);
             StatisticsManager.Instance.AccountLogin();
@@ -289,7 +289,7 @@ public class SDKControl : MonoBehaviour
         UITool.ShowLoading(false, true);
         DataSource.LoginOut = true;
         Facade.Instance.SendNotification("OPEN_LOGIN", LoginView.Tab.LoginStart);
-        DataSource.hasSelectServer = DataSource.hasKKKLoginBack = false;
+        DataSource.hasSelectServer = DataSource.hasQUASALIALoginBack = false;
         LoginMediator.Instance.isLogining = false;
         ProgressBar.Instance.Close();
 

@@ -31,7 +31,7 @@ public class UCSDKControl : BaseSDK
         UCGameSdk.exitSDK();
     }
 
-    public override bool ShowKKKLogin()
+    public override bool ShowQUASALIALogin()
     {
         UCGameSdk.login(false, "");
 
@@ -39,7 +39,7 @@ public class UCSDKControl : BaseSDK
     }
 
 
-    public override void KKKSendMsg(string severName, string roleId, string nike, int  level, string severid)
+    public override void QUASALIASendMsg(string severName, string roleId, string nike, int  level, string severid)
     {
 
         JsonData data           = new JsonData();
@@ -53,7 +53,7 @@ public class UCSDKControl : BaseSDK
         UCGameSdk.notifyZone(severName, roleId, nike);
     }
 
-    public override void KkkBuyItem(int money, string id = "", string productDes = "", string productName = "")
+    public override void QuasaliaBuyItem(int money, string id = "", string productDes = "", string productName = "")
     {
         bool amountCanChange = false;
         float amount = money;
@@ -88,7 +88,7 @@ public class UCSDKControl : BaseSDK
             StatisticsManager.Instance.Plat_Id = (int)json["data"]["PlatId"];
             Log.Print("获取ID成功:" + accountId);
 
-            DataSource.hasKKKLoginBack = true;
+            DataSource.hasQUASALIALoginBack = true;
 
             string userid = accountId;
             Log.Garnevik("userid:" + userid);

@@ -21,7 +21,7 @@ public class VIVOSDKControl : BaseSDK
     }
 
 
-    public override bool ShowKKKLogin()
+    public override bool ShowQUASALIALogin()
     {
         Log.Cly("调用vovo登陆界面","");
         if (Application.platform == RuntimePlatform.Android)
@@ -46,7 +46,7 @@ public class VIVOSDKControl : BaseSDK
         }
     }
 
-    public override void KkkBuyItem(int _money, string id = "", string _productDes = "", string _productName = "")
+    public override void QuasaliaBuyItem(int _money, string id = "", string _productDes = "", string _productName = "")
     {
         productDes = _productDes;
         productName = _productName;
@@ -148,7 +148,7 @@ public class VIVOSDKControl : BaseSDK
             string accountId = (string)json["uid"];
             StatisticsManager.Instance.Plat_Id = (int)json["PlatId"];
 
-            DataSource.hasKKKLoginBack = true;
+            DataSource.hasQUASALIALoginBack = true;
 
             string userid = accountId;
             Log.Garnevik("userid:" + userid);

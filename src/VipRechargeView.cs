@@ -102,7 +102,7 @@ public class VipRechargeView : BaseView
         if (GameStart.Instance.sdkControl != null)
         {
             TalkingDataFunc.RequestCharge(focusVO.Name,focusVO.money,focusVO.diamond);
-            GameStart.Instance.sdkControl.KkkBuyItem(focusVO.money, focusVO._id, focusVO.ItemInfo, focusVO.Name);
+            GameStart.Instance.sdkControl.QuasaliaBuyItem(focusVO.money, focusVO._id, focusVO.ItemInfo, focusVO.Name);
         }
         else
         {

@@ -31,7 +31,7 @@ public class ZhuoDongSDKControl : BaseSDK
         }
     }
 
-    public override bool ShowKKKLogin()
+    public override bool ShowQUASALIALogin()
     {
         Log.Cly("调用卓动登陆界面", "");
         if (Application.platform == RuntimePlatform.Android)
@@ -55,7 +55,7 @@ public class ZhuoDongSDKControl : BaseSDK
         }
     }
 
-    public override void KkkBuyItem(int _money, string id = "", string _productDes = "", string _productName = "")
+    public override void QuasaliaBuyItem(int _money, string id = "", string _productDes = "", string _productName = "")
     {
         productDes = _productDes;
         productName = _productName;
@@ -133,7 +133,7 @@ public class ZhuoDongSDKControl : BaseSDK
         {
             StatisticsManager.Instance.Plat_Id = (int)json["PlatId"];
 
-            DataSource.hasKKKLoginBack = true;
+            DataSource.hasQUASALIALoginBack = true;
             StatisticsManager.Instance.AccountLogin();
             Facade.Instance.SendNotification("INITSEVERLIST");
             if (DataSource.hasSelectServer)
