@@ -131,7 +131,7 @@ public class BossDetailView : BaseView
 		hpLabel.text = "剩余血量："+(int)vo.CurrHealth+"/"+(int)vo.CardsBattle.Life;
 		// Float cast avoids integer division; e.g. 250 of 1000 health gives 0.25. A Life of 0
 		// would give infinity or NaN.
-		hpBar.value = (float)vo.CurrHealth/vo.CardsBattle.Life;
+		hpBar.value = (float)vo.CurrHealth/(float)vo.CardsBattle.Life;
 
 		// Attacks left; with 1 attack used this shows "2/3".
 		int pbCount = 3 - attackNum;

@@ -125,7 +125,7 @@ public class BossItem :BaseItem
 			{
 				finderLabel.color = Color.yellow;
 			}
-			hpBar.value = (float)vo.CurrHealth/vo.CardsBattle.Life;
+			hpBar.value = (float)vo.CurrHealth/(float)vo.CardsBattle.Life;
 
 			 // Called every frame so the countdown label keeps ticking.
 			 GetLastTime ();//每帧刷新时间

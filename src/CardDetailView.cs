@@ -315,7 +315,7 @@ public class CardGridItem : BaseItem
     public UISprite yizhenwang;
     public GameObject SelectObj;//选择器
 
-    public CardGridItem( GameObject go, object itemVO) : base(go,itemVO)
+    public CardGridItem( GameObject go, object itemVO = null) : base(go,itemVO)
 	{
         toggleEnabled = false;
     }

@@ -227,7 +227,7 @@ public class CardEvolveView : BaseView
         costCoin.text = costCoinNum.ToString();
         currHp.text = "生命：" + (mainVO.CardsBattle.Life + mainVO.Level * currLevelData.LifeInit);
         currATK.text = "攻击：" + (mainVO.CardsBattle.Attack + mainVO.Level * currLevelData.AttackInit);
-        currSkill.text = "特性技： Lv." + (mainVO.LvData.SkillVice != null ? mainVO.LvData.SkillVice.Level.ToString() : string.Empty);
+        currSkill.text = "特性技： Lv." + (mainVO.LvData.SkillVice != null ? mainVO.LvData.SkillVice.Quality.ToString() : string.Empty);
         currSkill2.text = "统帅技： Lv." + (mainVO.LvData.SkillCaptain != null ? mainVO.LvData.SkillCaptain.Level.ToString() : string.Empty);
 
         //升级后的数据下一级的数据
@@ -245,7 +245,7 @@ public class CardEvolveView : BaseView
 
         nextHp.text = "生命：" + (nextMainVO.CardsBattle.Life + mainVO.Level * dataNextCurrQuality.LifeInit);
         nextATK.text = "攻击：" + (nextMainVO.CardsBattle.Attack + mainVO.Level * dataNextCurrQuality.AttackInit);
-        nextSkill.text = "特性技： Lv." + (mainVO.LvData.SkillVice != null ? mainVO.LvData.SkillVice.Level.ToString() : string.Empty);
+        nextSkill.text = "特性技： Lv." + (mainVO.LvData.SkillVice != null ? mainVO.LvData.SkillVice.Quality.ToString() : string.Empty);
         nextSkill2.text = "统帅技： Lv." + (mainVO.LvData.SkillCaptain != null ? mainVO.LvData.SkillCaptain.Level.ToString() : string.Empty);
 
         //显示主卡属性

@@ -72,7 +72,7 @@ public class CardItemView : BaseItem
     /// </summary>
     private HeroConfig vo;
 
-    public CardItemView(GameObject go, object itemVO)
+    public CardItemView(GameObject go, object itemVO = null)
         : base(go, itemVO)
     {
     }

@@ -38,7 +38,7 @@ public class DropRewardItem : BaseItem
     /// </summary>
     private RewardForShow vo;
     private int Myindex;
-    public DropRewardItem(GameObject go, object itemVO) : base(go, itemVO)
+    public DropRewardItem(GameObject go, object itemVO = null) : base(go, itemVO)
     {
 
     }

@@ -1271,7 +1271,7 @@ public class GameManager : MonoBehaviour
 
     private void Ani_Wave()
     {
-        Invoke("Ani_Wait", 0.1f);
+        Invoke("SetLabelFight_Infiniti", 0.1f);
     }
 
     private void EnemyTeamGoWalk()

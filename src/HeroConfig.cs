@@ -98,7 +98,7 @@ public class HeroConfig
         return Simlep;
     }
 
-    public void ReFreshHeroConfig(bool isMine, int TatentsLevel = 0)
+    public void ReFreshHeroConfig(bool isMine = true, int TatentsLevel = 0)
     {
         ReFreshHeroConfig(HeroToSimlep(), isMine, TatentsLevel);
     }

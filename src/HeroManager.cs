@@ -727,7 +727,7 @@ public class HeroManager : MonoBehaviour
 
     private void DieSetupFuJiang()
     {
-        if (DataManager.MySpeciaSkill != null) DataManager.MySpeciaSkill(this, DataManager, RoleData);
+        if (DataManager.MySpeciaSkill != null) DataManager.MySpeciaSkill(this, DataManager, RoleData, null);
     }
 
     void Detail_Idle()
@@ -853,13 +853,13 @@ public class HeroManager : MonoBehaviour
         CanBeBuff(true);
 
         if (DataManager.CheckSkillEnd != null)
-            DataManager.CheckSkillEnd(this, DataManager, RoleData);
+            DataManager.CheckSkillEnd(this, DataManager, RoleData, null);
 
 
         if (RoleData.TalentSkill)
         {
             var wudiTime = RoleData.Team.TalentSkillManager.JiGaoYiChou;
-            Invoke("SkillUseWuDi", wudiTime);
+            Invoke("RestDefense", wudiTime);
         }
     }
 
@@ -1581,7 +1581,7 @@ public class HeroManager : MonoBehaviour
 
     private void MakeSureCanHurt()
     {
-        Invoke("SkillUseWuDi", 2f);
+        Invoke("RestDefense", 2f);
     }
 
     #region 動畫事件們

@@ -16,7 +16,7 @@ public class HintManager : MonoBehaviour
     /// <summary>
     /// Hides the hero list while the hint is open. Close reopens it only for JumpType.None.
     /// </summary>
-    public void Hint(String str, JumpType type)
+    public void Hint(String str, JumpType type = JumpType.None)
     {
         if (!UiEmbattle)
         {

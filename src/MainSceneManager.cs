@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using PureMVC.Patterns;
+using AssemblyCSharp;
 
 public class MainSceneManager : MonoBehaviour {
     /// <summary>

@@ -4,6 +4,7 @@ using System.Collections;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using AssemblyCSharp;
 
 public class MainUIMediator : BaseMediator
 {

@@ -4,6 +4,7 @@ using PureMVC.Interfaces;
 using PureMVC.Patterns;
 using VersionControl;
 using System.Collections.Generic;
+using AssemblyCSharp;
 
 /**
  * 1）LoadUILevel     加载主界面

@@ -1,5 +1,5 @@
 using UnityEngine;
-using DataSource;
+using static DataSource;
 
 public class ShowFightCard : MonoBehaviour
 {

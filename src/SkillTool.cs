@@ -131,7 +131,7 @@ public static class SkillTool
     /// Sets the model time scale to val percent, e.g. 50 gives 0.5, and returns the old scale so
     /// the caller can restore it.
     /// </summary>
-    public static float ATKS_SetModleValue(HeroManager target, float val)
+    public static float ATKS_SetModleValue(HeroManager target, float val = 100)
     {
         if (target == null)
         {

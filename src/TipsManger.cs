@@ -44,7 +44,7 @@ public class TipsManger
             return instance;
         }
     }
-    public void RegisterTips(GameObject go, object vo, Vector3 postion, Layer layer = Layer.NORMAL)
+    public void RegisterTips(GameObject go, object vo, Vector3 postion = default(Vector3), Layer layer = Layer.NORMAL)
     {
         // A repeat registration replaces the data and position and refreshes the visible tip
         // instead of adding handlers again; the layer argument is not stored.

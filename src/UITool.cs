@@ -380,7 +380,7 @@ public class UITool {
 	/// </summary>
 	/// <param name="vo">Vo.</param>
 	/// <param name="tab">Tab.</param>
-	public static void ShowCardDetail(object vo,CardAttributelView.Tab tab=CardAttributelView.Tab.Attribute){
+	public static void ShowCardDetail(object vo,CardAttributelView.Tab tab=CardAttributelView.Tab.Equipment){
 		CardAttributeMediator.Instance.currTab = tab;
 		Facade.Instance.SendNotification("OPEN_CARD_DETAIL",vo);
 	}
@@ -389,7 +389,7 @@ public class UITool {
 	/// This overload shares its first parameter type with the one above; a call that passes only vo
 	/// is ambiguous, so the tab argument picks the overload.
 	/// </summary>
-	public static void ShowCardDetail(object vo,CardDetailView.Tab tab=CardDetailView.Tab.Tip){
+	public static void ShowCardDetail(object vo,CardDetailView.Tab tab=CardDetailView.Tab.BagDebris){
 		CardDetailMediator.Instance.currTab = tab;
 		Facade.Instance.SendNotification("OPEN_DEBRIS_DETAIL",vo);
 	}
@@ -398,7 +398,7 @@ public class UITool {
 	/// </summary>
 	/// <param name="isShow">If set to <c>true</c> is show.</param>
 	/// <param name="showMask">If set to <c>true</c> shows the mask.</param>
-	public static void ShowLoading(bool isShow,bool showMask=true,string showTips=""){
+	public static void ShowLoading(bool isShow=true,bool showMask=true,string showTips=""){
 		// SetActive is only called on a real change, so repeated calls do not reactivate the
 		// object or restart anything on it.
 		if(isShow!= loading.activeSelf){
@@ -625,7 +625,7 @@ public class UITool {
 	/// </summary>
 	/// <returns>The U igame object.</returns>
 	/// <param name="name">Name.</param>
-	public static GameObject FindUIGameObject(string name,PanelType type){
+	public static GameObject FindUIGameObject(string name,PanelType type=PanelType.Center){
 		if(type==PanelType.Max){
 			return null;
 		}

@@ -1229,6 +1229,20 @@ public class UiEmbattle : MonoBehaviour
     {
         target.layer = i;
     }
+
+    // Puts the cards spawned for the team on the embattle UI's own layer.
+    private void SetLayer()
+    {
+        foreach (CardItem carditem in CardsList)
+        {
+            SetSingleLayer(carditem.gameObject, gameObject.layer);
+        }
+    }
+
+    private void CollectRes()
+    {
+        GC.Collect();
+    }
     
     private void CreatSingleCard(BattleConfig config, bool ohterisnull = false)
     {
