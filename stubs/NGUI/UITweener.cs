@@ -91,7 +91,8 @@ public abstract class UITweener : MonoBehaviour
 	{
 		mAmountPerDelta = Mathf.Abs(amountPerDelta);
 		if (!forward) mAmountPerDelta = -mAmountPerDelta;
-		enabled = true;
+		// A stopped tween waits its delay again.
+		if (!enabled) { enabled = true; mStarted = false; }
 		Update();
 	}
 
