@@ -25,7 +25,12 @@ public class UIWidget : UIRect
 
 	public Vector2 localSize { get { return new Vector2(mWidth, mHeight); } }
 
-	public virtual Material material { get { return mMat; } set { mMat = value; } }
+	// Drawn with the kit's transparent colored shader until given another material.
+	public virtual Material material
+	{
+		get { if (mMat == null) mMat = new Material(Shader.Find("Unlit/Transparent Colored")); return mMat; }
+		set { mMat = value; }
+	}
 
 	// The draw call this widget would be batched into: its panel's first queue.
 	public UIDrawCall drawCall
