@@ -57,8 +57,8 @@ public class UIInput : MonoBehaviour
 	// then the value changes (onChange) and is submitted (onSubmit), as on pressing Enter.
 	public static void Type(GameObject go, string text)
 	{
-		UIInput input = go.GetComponent<UIInput>();
-		if (input == null) throw new System.ArgumentException(go.name + " has no UIInput");
+		UIInput input = go != null ? go.GetComponent<UIInput>() : null;
+		if (input == null) throw new System.ArgumentException((go != null ? go.name : "null") + " has no UIInput");
 		StringBuilder sb = new StringBuilder();
 		foreach (char c in text ?? "")
 		{
