@@ -54,11 +54,13 @@ public class UIInput : MonoBehaviour
 	public string text { get { return value; } set { this.value = value; } }
 
 	// Fills go's input with text as typed: each character passes onValidate and the length limit,
-	// then the value changes (onChange) and is submitted (onSubmit), as on pressing Enter.
-	public static void Type(GameObject go, string text)
+	// then the value changes (onChange) and is submitted (onSubmit), as on pressing Enter. False when go
+	// is inactive, so it cannot be selected; an object without a UIInput is an error.
+	public static bool Type(GameObject go, string text)
 	{
-		UIInput input = go != null ? go.GetComponent<UIInput>() : null;
-		if (input == null) throw new System.ArgumentException((go != null ? go.name : "null") + " has no UIInput");
+		if (!NGUITools.GetActive(go)) return false;
+		UIInput input = go.GetComponent<UIInput>();
+		if (input == null) throw new System.ArgumentException(go.name + " has no UIInput");
 		StringBuilder sb = new StringBuilder();
 		foreach (char c in text ?? "")
 		{
@@ -69,6 +71,7 @@ public class UIInput : MonoBehaviour
 		UICamera.selectedObject = go;
 		input.value = sb.ToString();
 		input.Execute(input.onSubmit);
+		return true;
 	}
 
 	void Execute(List<EventDelegate> list)
