@@ -18,7 +18,7 @@ public class BreedPool
     }
 
     // Makes num free copies under parent. A zero scale keeps the prefab's own scale.
-    public GameObject[] Preload(int num, GameObject parent, Vector3 scale)
+    public GameObject[] Preload(int num, GameObject parent, Vector3 scale = new Vector3())
     {
         if (Prefab == null || num <= 0)
         {

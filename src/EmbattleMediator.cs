@@ -74,7 +74,7 @@ public class EmbattleMediator : BaseMediator
 	{
         // Without the Helper limit in normal mode, closing returns to battle; with the Jjc limit
         // in a challenge battle, it returns to the challenge screen.
-        if( UIDataManager.Instance.role.LimitDic.ContainsKey(LimitIdEum.Helper) == false && GameManager.GAMEMODE == GameManager.GameMode.normal )
+        if( UIDataManager.Instance.role.LimitDic.ContainsKey(LimitIdEum.Helper) == false && GameManager.GAMEMODE == GameManager.GameMODE.NORMAL )
 		{
 			lastMediator = BattleMediator.Instance;
 		}

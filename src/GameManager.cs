@@ -1884,7 +1884,8 @@ public class GameManager : MonoBehaviour
         EXPERIENCE = 4,
         BOSS = 5,
         SHOWGAME = 6,
-        FIELD = 7
+        FIELD = 7,
+        RAID = 8
     }
 
     /// <summary>

@@ -1776,6 +1776,19 @@ public class HeroManager : MonoBehaviour
         Die = 4,
         Hurt = 5,
         Walk = 6,
-        AdjustPos = 7
+        AdjustPos = 7,
+        Hit = 8
+    }
+
+    public enum HeroCharacter
+    {
+        Fighter = 0,
+        Archer = 1,
+        Wizard = 2
+    }
+
+    public enum BossType
+    {
+        Monster = 2
     }
 }

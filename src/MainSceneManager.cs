@@ -387,4 +387,12 @@ public class MainSceneManager : MonoBehaviour {
             UIDataManager.Instance.role.LimitDic[item] = 2;
         }
     }
+
+    /// <summary>
+    /// News badge indexes of the main UI's right-hand buttons (16 + their order).
+    /// </summary>
+    public enum System
+    {
+        RightLine02 = 17
+    }
 }

@@ -306,7 +306,7 @@ public class TeamMainManager : MonoBehaviour
         MainCameraManager.MaskScreenOff();
     }
 
-    public void MakeHightLine(GameObject ob, bool b)
+    public void MakeHightLine(GameObject ob, bool b = true)
     {
         // Layer 14 marks the object as highlighted and layer 10 is the normal layer. These numbers
         // must match the project's layer setup.

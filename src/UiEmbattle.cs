@@ -1683,7 +1683,7 @@ public class UiEmbattle : MonoBehaviour
         }
         int chapter = UIDataManager.Instance.chapterSelected;
         int section = UIDataManager.Instance.sectionSelected;
-        if (UIDataManager.Instance.Battle_Type == UIDataManager.BATTLE_TYPE.Startnormal)
+        if (UIDataManager.Instance.Battle_Type == UIDataManager.BattleType.Normal)
         {
             SceneControl.Instance.LoadFightLevel(chapter, section, null);
         }
