@@ -47,7 +47,7 @@ public class StatisticsManager
     public void Init()
     {
         Role role = UIDataManager.Instance.role;
-        if (role != null)
+        if (role != null && role.RoleInfo != null)
         {
             remain_Gold = role.RoleInfo.Diamond;
             remain_Coin = role.RoleInfo.Coin;
@@ -118,7 +118,7 @@ public class StatisticsManager
     public void LevelUpdate()
     {
         Role role = UIDataManager.Instance.role;
-        if (role == null)
+        if (role == null || role.RoleInfo == null)
         {
             return;
         }
@@ -174,7 +174,7 @@ public class StatisticsManager
             data["utma"] = utma;
         }
         Role role = UIDataManager.Instance.role;
-        if (role != null)
+        if (role != null && role.RoleInfo != null)
         {
             data["role"] = role._id;
             data["level"] = role.RoleInfo.Level;
