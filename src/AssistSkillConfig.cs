@@ -2,9 +2,7 @@ using UnityEngine;
 using System.Collections.Generic;
 using ProtoBuf;
 
-/// <summary>
-/// Has no ProtoContract attribute, so its members serialize only if the base contract covers it.
-/// </summary>
+[ProtoContract]
 public class AssistSkillConfig : ConfigBaseItem
 {
     [ProtoMember(2)]
