@@ -1,11 +1,97 @@
-// Stand-in for the Unity player (the program's start): filled by the start issue.
+// Stands in for the Unity player: the program's start (paths, the server stand-in, the first scene,
+// frames) and the typed commands that play it.
+using System;
+using System.IO;
+using System.Net.Sockets;
+using System.Xml.Linq;
+using UnityEngine;
+
 namespace Player
 {
     public static class Program
     {
+        const float MaxBusySeconds = 60f;
+
         public static int Main(string[] args)
         {
+            Console.OutputEncoding = System.Text.Encoding.UTF8;
+            string data = null;
+            for (int i = 0; i + 1 < args.Length; i++)
+                if (args[i] == "--data") data = args[++i];
+            data = Path.GetFullPath(data ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N")));
+            Directory.CreateDirectory(data);
+
+            string res = FindResControl();
+            if (res == null)
+            {
+                Console.WriteLine("ResControl folder not found above " + Directory.GetCurrentDirectory());
+                return 1;
+            }
+            // A desktop player: dataPath + "/../ResControl/" is the repository's ResControl folder.
+            Engine.SetPaths(Path.Combine(Path.GetDirectoryName(res), "src"), data);
+            StartServer(res, data);
+
+            Scenes.Register();
+            Engine.LoadScene("GameStart");
+            Settle(0f);
+            Console.WriteLine("ready (data: " + data + ")");
+
+            string line;
+            while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+            {
+                line = line.Trim();
+                if (line.Length == 0) continue;
+                float wait;
+                if (!Commands.Run(line, out wait)) break;
+                if (Engine.QuitRequested) break;
+                Settle(wait);
+                Console.Out.Flush();
+            }
+            if (Engine.QuitRequested) Console.WriteLine("the game quit");
+            Console.Out.Flush();
             return 0;
+        }
+
+        // After a command: at least one simulated second (or the asked wait), then frames until no
+        // request is in flight and no scene is loading.
+        static void Settle(float seconds)
+        {
+            Engine.RunSeconds(Math.Max(1f, seconds));
+            if (!Engine.RunUntilIdle(MaxBusySeconds) && !Engine.QuitRequested)
+                Console.WriteLine("still busy after " + MaxBusySeconds + " s");
+        }
+
+        static string FindResControl()
+        {
+            foreach (string start in new[] { Directory.GetCurrentDirectory(), AppContext.BaseDirectory })
+                for (DirectoryInfo dir = new DirectoryInfo(start); dir != null; dir = dir.Parent)
+                {
+                    string candidate = Path.Combine(dir.FullName, "ResControl");
+                    if (File.Exists(Path.Combine(candidate, "Res", "Xml", "ServerList.xml"))) return candidate;
+                }
+            return null;
+        }
+
+        // The server that ServerList.xml names; started in-process when nothing answers there.
+        static void StartServer(string res, string data)
+        {
+            XElement server = XDocument.Load(Path.Combine(res, "Res", "Xml", "ServerList.xml")).Root.Element("Server");
+            Uri uri = new Uri(server.Attribute("IP").Value);
+            if (Answers(uri.Host, uri.Port)) return;
+            GameServer.Server.Start(uri.Port, Path.Combine(data, "server"), res);
+        }
+
+        static bool Answers(string host, int port)
+        {
+            try
+            {
+                using (TcpClient client = new TcpClient())
+                    return client.ConnectAsync(host, port).Wait(500) && client.Connected;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
     }
 }
