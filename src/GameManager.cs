@@ -16,7 +16,7 @@ public class GameManager : MonoBehaviour
 
     private void Awake()
     {
-        Instance = this;
+        Instace = Instance = this;
     }
 
     public GameNormalstate NormalGameStep;
@@ -1884,7 +1884,8 @@ public class GameManager : MonoBehaviour
         EXPERIENCE = 4,
         BOSS = 5,
         SHOWGAME = 6,
-        FIELD = 7
+        FIELD = 7,
+        RAID = 8
     }
 
     /// <summary>
@@ -2643,7 +2644,7 @@ public class GameManager : MonoBehaviour
     {
         if (yes && GameStart.Instance.sdkControl != null)
         {
-            GameStart.Instance.sdkControl.kkkLogoutCallback(null);
+            GameStart.Instance.sdkControl.quasaliaLogoutCallback(null);
         }
     }
 
