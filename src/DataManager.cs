@@ -94,8 +94,8 @@ public class DataManager : MonoBehaviour
     {
         SetSpecialSkill();
         SetLeaderSkill();
-        // Enemies in raid mode skip the combo skill setup.
-        if (this.tag == "Enemy" && GameManager.GAMEMODE == GameManager.GameMODE.RAID)
+        // Enemies in boss (raid) mode skip the combo skill setup.
+        if (this.tag == "Enemy" && GameManager.GAMEMODE == GameManager.GameMODE.BOSS)
         {
             return;
         }

@@ -1884,8 +1884,7 @@ public class GameManager : MonoBehaviour
         EXPERIENCE = 4,
         BOSS = 5,
         SHOWGAME = 6,
-        FIELD = 7,
-        RAID = 8
+        FIELD = 7
     }
 
     /// <summary>
@@ -3175,7 +3174,7 @@ public class GameManager : MonoBehaviour
         var hasSkillHero = false;
         foreach (HeroManager hero in TeamMainManager.PlayerTeamManager.MyHeros)
         {
-            if (hero.State == HeroManager.MyState.Hit)
+            if (hero.State == HeroManager.MyState.Hurt)
             {
                 continue;
             }

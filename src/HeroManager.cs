@@ -1776,8 +1776,7 @@ public class HeroManager : MonoBehaviour
         Die = 4,
         Hurt = 5,
         Walk = 6,
-        AdjustPos = 7,
-        Hit = 8
+        AdjustPos = 7
     }
 
     public enum HeroCharacter
