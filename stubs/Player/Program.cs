@@ -41,6 +41,7 @@ namespace Player
             {
                 line = line.Trim();
                 if (line.Length == 0) continue;
+                Console.WriteLine("> " + line);
                 float wait;
                 if (!Commands.Run(line, out wait)) break;
                 if (Engine.QuitRequested) break;

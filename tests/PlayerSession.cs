@@ -1,0 +1,92 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Text.Json;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Tests
+{
+    /// <summary>
+    /// Plays the game as a player would: starts stubs/Player as its own process (fresh static state)
+    /// on a data folder, types the commands, and keeps what it printed, split by command.
+    /// </summary>
+    public sealed class PlayerSession
+    {
+        public readonly string Data;
+        public string Output { get; private set; }
+
+        public PlayerSession(string data = null)
+        {
+            Data = data ?? Path.Combine(Path.GetTempPath(), "player-test-" + Guid.NewGuid().ToString("N"));
+        }
+
+        /// <summary>A data folder laid out from a saved state kept under tests/Data (e.g. a finished tutorial).</summary>
+        public static PlayerSession From(string savedState)
+        {
+            PlayerSession session = new PlayerSession();
+            Directory.CreateDirectory(Path.Combine(session.Data, "server"));
+            File.Copy(Path.Combine(Root, "tests", "Data", savedState), Path.Combine(session.Data, "server", "state.json"));
+            return session;
+        }
+
+        public static string Root
+        {
+            get
+            {
+                for (DirectoryInfo dir = new DirectoryInfo(AppContext.BaseDirectory); dir != null; dir = dir.Parent)
+                    if (File.Exists(Path.Combine(dir.FullName, "Game.sln"))) return dir.FullName;
+                throw new DirectoryNotFoundException("Game.sln");
+            }
+        }
+
+        /// <summary>Runs one start of the game with these typed commands (then quit); returns all it printed.</summary>
+        public string Play(params string[] commands)
+        {
+            string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+            string player = Path.Combine(Root, "stubs", "Player", "bin", config, "net10.0", "Player.dll");
+            ProcessStartInfo start = new ProcessStartInfo("dotnet")
+            {
+                WorkingDirectory = Root,
+                RedirectStandardInput = true,
+                RedirectStandardOutput = true,
+                RedirectStandardError = true,
+                UseShellExecute = false,
+            };
+            start.ArgumentList.Add(player);
+            start.ArgumentList.Add("--data");
+            start.ArgumentList.Add(Data);
+            using (Process process = Process.Start(start))
+            {
+                process.ErrorDataReceived += (s, e) => { };
+                process.BeginErrorReadLine();
+                foreach (string command in commands) process.StandardInput.WriteLine(command);
+                process.StandardInput.WriteLine("quit");
+                process.StandardInput.Close();
+                Output = process.StandardOutput.ReadToEnd();
+                if (!process.WaitForExit(300000)) process.Kill(true);
+            }
+            return Output;
+        }
+
+        /// <summary>What the Player answered to the n-th typed command that starts with this text.</summary>
+        public string After(string command, int n = 1)
+        {
+            int at = -1;
+            for (int i = 0; i < n; i++)
+            {
+                at = Output.IndexOf("> " + command, at + 1, StringComparison.Ordinal);
+                Assert.True(at >= 0, "no answer to: " + command + "\n" + Output);
+            }
+            int end = Output.IndexOf("\n> ", at + 1, StringComparison.Ordinal);
+            return end < 0 ? Output.Substring(at) : Output.Substring(at, end - at);
+        }
+
+        /// <summary>The server stand-in's saved state for this data folder.</summary>
+        public JsonElement ServerState()
+        {
+            return JsonDocument.Parse(File.ReadAllText(Path.Combine(Data, "server", "state.json"))).RootElement;
+        }
+    }
+}
