@@ -59,6 +59,8 @@ public class ChatMediator : BaseMediator
     protected override void Init()
     {
         RoleId = UIDataManager.Instance.role._id;
+        DordeFen.KeywordsFilterClass.Init();
+        TimerMgr.Instance.AddCallBack(LoadTextFiter, TimerMgr.RepeatType.OneSecond);
         go = UITool.FindUIGameObject("chat", UITool.PanelType.Center);
         baseView = view = new ChatView(go);
         view.currTab = currTab;
@@ -83,7 +85,7 @@ public class ChatMediator : BaseMediator
         {
             case "Send":
                 // Messages are sent as "roleId&text", and the input box is cleared afterwards.
-                view.chatServer.SendTxtMsg(RoleId + "&" + view.inp.value);
+                view.chatServer.SendTxtMsg(RoleId + "&" + DordeFen.TextFilter.FilterForStr(view.inp.value));
                 view.inp.value = string.Empty;
                 break;
             case "Button_Hide":

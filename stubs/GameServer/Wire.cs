@@ -15,6 +15,7 @@ namespace GameServer
         [ProtoMember(3)] public string Nick;
         [ProtoMember(4)] public List<ConfigItem> Bag = new List<ConfigItem>();
         [ProtoMember(5)] public RoleInfoData RoleInfo;
+        [ProtoMember(11)] public Dictionary<int, int> LimitDic = new Dictionary<int, int>();
         [ProtoMember(15)] public bool Sex;
         [ProtoMember(20)] public long CreateDate;
         [ProtoMember(24)] public int LoginNum;
