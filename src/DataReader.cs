@@ -78,18 +78,11 @@ public class DataReader
         }
     }
 
-    private static IEnumerator Load<T>(string file, Action<T> onLoaded) where T : class
+    private static List<KeyValuePair<string, Action<string>>> tables;
+
+    private static void Table<T>(string file, Action<T> onLoaded) where T : class
     {
-        ResLoader loader = null;
-        bool done = false;
-        ResManager.Instance.GetRes(DataDir + file, delegate(ResLoader data) { loader = data; done = true; });
-        while (!done)
-        {
-            yield return null;
-        }
-        T table = Parse<T>(ReadText(loader));
-        ResManager.Instance.RemoveRes(new string[] { DataDir + file });
-        onLoaded(table);
+        tables.Add(new KeyValuePair<string, Action<string>>(DataDir + file, text => onLoaded(Parse<T>(text))));
     }
 
     private static Dictionary<string, T> ToDic<T>(List<T> list, Func<T, string> key)
@@ -124,20 +117,21 @@ public class DataReader
             yield break;
         }
         reading = true;
-        yield return Load<List<CardsConfig>>("Cards.json", list =>
+        tables = new List<KeyValuePair<string, Action<string>>>();
+        Table<List<CardsConfig>>("Cards.json", list =>
         {
             heroBaseConfigIDDic = ToDic(list, a => a._id);
             heroBaseConfigNameDic = ToDic(list, a => a.BaseData.Name);
         });
-        yield return Load<List<CardsAbuteValueConfig>>("CardsAbuteValue.json", list => CardsAbuteValueConfigDic = ToDic(list, a => a._id));
-        yield return Load<List<FragmentConfig>>("Fragment.json", list => fragmentConfigNameDic = ToDic(list, a => a.Name));
-        yield return Load<List<EquipmentConfig>>("Equipment.json", list =>
+        Table<List<CardsAbuteValueConfig>>("CardsAbuteValue.json", list => CardsAbuteValueConfigDic = ToDic(list, a => a._id));
+        Table<List<FragmentConfig>>("Fragment.json", list => fragmentConfigNameDic = ToDic(list, a => a.Name));
+        Table<List<EquipmentConfig>>("Equipment.json", list =>
         {
             equipmentNameDic = ToDic(list, a => a.Name);
             equipmentIDDic = ToDic(list, a => a._id);
         });
-        yield return Load<List<ShopConfig>>("Shop.json", list => shopConfigDic = ToDic(list, a => a._id));
-        yield return Load<List<GetNewCardPriceConfig>>("GetNewCardPrice.json", list =>
+        Table<List<ShopConfig>>("Shop.json", list => shopConfigDic = ToDic(list, a => a._id));
+        Table<List<GetNewCardPriceConfig>>("GetNewCardPrice.json", list =>
         {
             cardPricesConfig = new Dictionary<GetNewCardType, GetNewCardPriceConfig>();
             if (list != null)
@@ -145,21 +139,21 @@ public class DataReader
                 list.ForEach(a => cardPricesConfig[a.NewCardType] = a);
             }
         });
-        yield return Load<List<VIPConfig>>("VIP.json", list => vipConfigDic = ToDic(list, a => a._id));
-        yield return Load<List<VIPGiftConfig>>("VIPGift.json", list => vipGiftConfigDic = ToDic(list, a => a._id));
-        yield return Load<List<ChargeConfig>>("Charge.json", list => chargeConfigList = list ?? new List<ChargeConfig>());
-        yield return Load<TurntableBack>("Turntable.json", data => tTurntableBacks = data ?? new TurntableBack());
-        yield return Load<List<NewbiGuideConfig>>("NewbiGuide.json", list => NewbiGuideConfigs = list ?? new List<NewbiGuideConfig>());
-        yield return Load<List<LevelDataConfig>>("LevelData.json", list => levelDataConfig = list);
-        yield return Load<List<LianXieSkillConfig>>("LianXieSkill.json", list => lianXieSkillConfigList = list ?? new List<LianXieSkillConfig>());
-        yield return Load<FiefConfig>("Fief.json", data => { if (data != null) { data.Init(); } fiefConfig = data; });
-        yield return Load<List<SkillLevelConfig>>("SkillLevel.json", list => skillLevelConfigList = list);
-        yield return Load<List<SociatyDrawConfig>>("SociatyDraw.json", list => SociatyDrawConfigs = list);
-        yield return Load<List<SociatyScienceConfig>>("SociatyScience.json", list => SociatyScienceConfigs = list);
-        yield return Load<List<SociatyDonationConfig>>("SociatyDonation.json", list => SociatyDonationConfigs = list);
-        yield return Load<List<SociatyLevelConfig>>("SociatyLevel.json", list => SociatyLevelConfigs = list);
-        yield return Load<List<TalentConfig>>("Talent.json", list => talentConfigDic = ToDic(list, a => a._id));
-        yield return Load<List<LimitConfig>>("Limit.json", list =>
+        Table<List<VIPConfig>>("VIP.json", list => vipConfigDic = ToDic(list, a => a._id));
+        Table<List<VIPGiftConfig>>("VIPGift.json", list => vipGiftConfigDic = ToDic(list, a => a._id));
+        Table<List<ChargeConfig>>("Charge.json", list => chargeConfigList = list ?? new List<ChargeConfig>());
+        Table<TurntableBack>("Turntable.json", data => tTurntableBacks = data ?? new TurntableBack());
+        Table<List<NewbiGuideConfig>>("NewbiGuide.json", list => NewbiGuideConfigs = list ?? new List<NewbiGuideConfig>());
+        Table<List<LevelDataConfig>>("LevelData.json", list => levelDataConfig = list);
+        Table<List<LianXieSkillConfig>>("LianXieSkill.json", list => lianXieSkillConfigList = list ?? new List<LianXieSkillConfig>());
+        Table<FiefConfig>("Fief.json", data => { if (data != null) { data.Init(); } fiefConfig = data; });
+        Table<List<SkillLevelConfig>>("SkillLevel.json", list => skillLevelConfigList = list);
+        Table<List<SociatyDrawConfig>>("SociatyDraw.json", list => SociatyDrawConfigs = list);
+        Table<List<SociatyScienceConfig>>("SociatyScience.json", list => SociatyScienceConfigs = list);
+        Table<List<SociatyDonationConfig>>("SociatyDonation.json", list => SociatyDonationConfigs = list);
+        Table<List<SociatyLevelConfig>>("SociatyLevel.json", list => SociatyLevelConfigs = list);
+        Table<List<TalentConfig>>("Talent.json", list => talentConfigDic = ToDic(list, a => a._id));
+        Table<List<LimitConfig>>("Limit.json", list =>
         {
             RoleLimConfigDic = new Dictionary<LimitIdEum, LimitConfig>();
             if (list != null)
@@ -167,17 +161,34 @@ public class DataReader
                 list.ForEach(a => RoleLimConfigDic[a.GetLimitId()] = a);
             }
         });
-        yield return Load<List<StarPasssConfig>>("StarPass.json", list => StarPasssConfigs = list ?? new List<StarPasssConfig>());
-        yield return Load<Dictionary<string, string>>("SkillUpDes.json", data => SkillUpDesDic = data);
-        yield return Load<List<DailyLoginRewardsConfig>>("DailyLoginRewards.json", list => DaiyLoginRewardList = list ?? new List<DailyLoginRewardsConfig>());
-        yield return Load<List<RoleLevelConfig>>("RoleLevel.json", list => roleLevelConfigDic = ToDic(list, a => a._id));
-        yield return Load<List<TaskTableConfig>>("TaskTable.json", list => taskTableConfigDic = ToDic(list, a => a._id));
-        yield return Load<List<ZhuLingStoneConfig>>("ZhuLingStone.json", list => zhuLingConfigNameDic = ToDic(list, a => a.Name));
-        yield return Load<List<ZhuLingStoneUpgradeConfig>>("ZhuLingStoneUpgrade.json", list => zhuLingUpgradeConfigList = list ?? new List<ZhuLingStoneUpgradeConfig>());
-        yield return Load<List<EvolveCardCostConfig>>("EvolveCardCost.json", list => evolveCostList = list);
-        yield return Load<List<ZhenConfig>>("PataStage.json", list => pataStageList = list);
-        yield return Load<List<ZhenConfig>>("ActivityStage.json", list => activityStageList = list);
-        yield return Load<List<FirstGetNewCardConfig>>("FirstGetNewCard.json", list => firstGetNewCardList = list);
+        Table<List<StarPasssConfig>>("StarPass.json", list => StarPasssConfigs = list ?? new List<StarPasssConfig>());
+        Table<Dictionary<string, string>>("SkillUpDes.json", data => SkillUpDesDic = data);
+        Table<List<DailyLoginRewardsConfig>>("DailyLoginRewards.json", list => DaiyLoginRewardList = list ?? new List<DailyLoginRewardsConfig>());
+        Table<List<RoleLevelConfig>>("RoleLevel.json", list => roleLevelConfigDic = ToDic(list, a => a._id));
+        Table<List<TaskTableConfig>>("TaskTable.json", list => taskTableConfigDic = ToDic(list, a => a._id));
+        Table<List<ZhuLingStoneConfig>>("ZhuLingStone.json", list => zhuLingConfigNameDic = ToDic(list, a => a.Name));
+        Table<List<ZhuLingStoneUpgradeConfig>>("ZhuLingStoneUpgrade.json", list => zhuLingUpgradeConfigList = list ?? new List<ZhuLingStoneUpgradeConfig>());
+        Table<List<EvolveCardCostConfig>>("EvolveCardCost.json", list => evolveCostList = list);
+        Table<List<ZhenConfig>>("PataStage.json", list => pataStageList = list);
+        Table<List<ZhenConfig>>("ActivityStage.json", list => activityStageList = list);
+        Table<List<FirstGetNewCardConfig>>("FirstGetNewCard.json", list => firstGetNewCardList = list);
+
+        Dictionary<string, ResLoader> loaded = new Dictionary<string, ResLoader>();
+        foreach (KeyValuePair<string, Action<string>> table in tables)
+        {
+            string path = table.Key;
+            ResManager.Instance.GetRes(path, delegate(ResLoader data) { loaded[path] = data; });
+        }
+        while (loaded.Count < tables.Count)
+        {
+            yield return null;
+        }
+        foreach (KeyValuePair<string, Action<string>> table in tables)
+        {
+            table.Value(ReadText(loaded[table.Key]));
+        }
+        ResManager.Instance.RemoveRes(loaded.Keys.ToArray());
+        tables = null;
         hasRead = true;
         reading = false;
         if (onDone != null)
