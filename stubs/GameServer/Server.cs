@@ -60,6 +60,7 @@ namespace GameServer
         static Server()
         {
             LoginHandlers.Register(Handlers);
+            ShopHandlers.Register(Handlers);
         }
 
         public string Url;
@@ -106,6 +107,12 @@ namespace GameServer
             {
                 // LoginMediator.CheckServer reads "bool,message".
                 if (path == "api/user/IsGameStart") { Write(context, Encoding.UTF8.GetBytes("\"true,ok\"")); return; }
+                // The SDKs' payment and sign-in checks: nothing is paid or signed in here.
+                if (path.StartsWith("api/sdk/", System.StringComparison.OrdinalIgnoreCase))
+                {
+                    Write(context, Encoding.UTF8.GetBytes("{\"respCode\":\"402\",\"respMsg\":\"" + ShopHandlers.Unpaid + "\"}"));
+                    return;
+                }
                 context.Response.StatusCode = 404;
                 return;
             }
