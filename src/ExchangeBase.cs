@@ -70,8 +70,16 @@ public class ExchangeBase
     {
         while (queue.Count > 0) {
             Exchange exchange = queue.Peek();
-            Request request = RequestHelper.NewPostRequest(Global.ServerSource, exchange.path, exchange.data);
-            request.Send();
+            Request request;
+            try {
+                request = RequestHelper.NewPostRequest(Global.ServerSource, exchange.path, exchange.data);
+                request.Send();
+            }
+            catch (Exception e) {
+                queue.Dequeue();
+                Fail(exchange, e.Message, ExchangeResult.ConnectError);
+                continue;
+            }
             while (!request.isDone) {
                 yield return null;
             }
