@@ -15,11 +15,14 @@ namespace GameServer
         [ProtoMember(3)] public string Nick;
         [ProtoMember(4)] public List<ConfigItem> Bag = new List<ConfigItem>();
         [ProtoMember(5)] public RoleInfoData RoleInfo;
+        [ProtoMember(11)] public Dictionary<int, int> LimitDic = new Dictionary<int, int>();
         [ProtoMember(15)] public bool Sex;
         [ProtoMember(20)] public long CreateDate;
         [ProtoMember(24)] public int LoginNum;
         // not sent with the role: the role's mail
         public List<ConfigItem> Notices = new List<ConfigItem>();
+        // not sent with the role: its campaign record
+        public FightState Fight = new FightState();
     }
 
     [ProtoContract]
@@ -32,18 +35,26 @@ namespace GameServer
         [ProtoMember(5)] public double Exp;
         [ProtoMember(7)] public int Level;
         [ProtoMember(8)] public int MaxBag;
+        [ProtoMember(9)] public int LastChapter;
+        [ProtoMember(10)] public int LastStage;
         [ProtoMember(12)] public string HeadCardId;
         [ProtoMember(13)] public int TutorialStep;
         [ProtoMember(14)] public int Leadership;
         [ProtoMember(15)] public long RecordFatigueTime;
         [ProtoMember(17)] public int VIP;
         [ProtoMember(21)] public int MaxFriend;
+        [ProtoMember(32)] public int HardLastChapter;
+        [ProtoMember(33)] public int HardLastStage;
+        [ProtoMember(37)] public int MaxPosition;
+        [ProtoMember(40)] public Dictionary<int, BuyTimes> BuyTimesRecordsDic;
     }
 
     /// <summary>ConfigBaseItem on the wire: _id, then the subclass under its ProtoInclude tag.</summary>
     [ProtoContract]
+    [ProtoInclude(102, typeof(Zhen))]
     [ProtoInclude(109, typeof(NoticeData))]
     [ProtoInclude(121, typeof(HeroCard))]
+    [ProtoInclude(133, typeof(Enemy))]
     [System.Text.Json.Serialization.JsonDerivedType(typeof(NoticeData), "notice")]
     [System.Text.Json.Serialization.JsonDerivedType(typeof(HeroCard), "hero")]
     public class ConfigItem
