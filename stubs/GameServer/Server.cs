@@ -61,6 +61,7 @@ namespace GameServer
         {
             LoginHandlers.Register(Handlers);
             ShopHandlers.Register(Handlers);
+            FightHandlers.Register(Handlers);
         }
 
         public string Url;
