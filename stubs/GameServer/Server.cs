@@ -62,6 +62,7 @@ namespace GameServer
             LoginHandlers.Register(Handlers);
             ShopHandlers.Register(Handlers);
             FightHandlers.Register(Handlers);
+            SocialHandlers.Register(Handlers);
         }
 
         public string Url;
