@@ -15,9 +15,15 @@ namespace GameServer
         [ProtoMember(3)] public string Nick;
         [ProtoMember(4)] public List<ConfigItem> Bag = new List<ConfigItem>();
         [ProtoMember(5)] public RoleInfoData RoleInfo;
+        [ProtoMember(6)] public List<FragmentData> Fragments = new List<FragmentData>();
         [ProtoMember(15)] public bool Sex;
+        [ProtoMember(16)] public List<ZhuLingStoneData> ZhuLingStone = new List<ZhuLingStoneData>();
         [ProtoMember(20)] public long CreateDate;
+        [ProtoMember(22)] public List<EquipBag> AllEquipment = new List<EquipBag>();
+        [ProtoMember(23)] public List<EquipFragment> AllEquipmentFragment = new List<EquipFragment>();
         [ProtoMember(24)] public int LoginNum;
+        // not sent with the role: the names of every card the role has held (the atlas)
+        public List<string> Collected = new List<string>();
         // not sent with the role: the role's mail
         public List<ConfigItem> Notices = new List<ConfigItem>();
     }
@@ -32,20 +38,25 @@ namespace GameServer
         [ProtoMember(5)] public double Exp;
         [ProtoMember(7)] public int Level;
         [ProtoMember(8)] public int MaxBag;
+        [ProtoMember(11)] public int Point;
         [ProtoMember(12)] public string HeadCardId;
         [ProtoMember(13)] public int TutorialStep;
         [ProtoMember(14)] public int Leadership;
         [ProtoMember(15)] public long RecordFatigueTime;
+        [ProtoMember(16)] public int SP;
         [ProtoMember(17)] public int VIP;
         [ProtoMember(21)] public int MaxFriend;
+        [ProtoMember(45)] public int TalentLevel;
     }
 
     /// <summary>ConfigBaseItem on the wire: _id, then the subclass under its ProtoInclude tag.</summary>
     [ProtoContract]
     [ProtoInclude(109, typeof(NoticeData))]
     [ProtoInclude(121, typeof(HeroCard))]
+    [ProtoInclude(130, typeof(ZhuLingStoneData))]
     [System.Text.Json.Serialization.JsonDerivedType(typeof(NoticeData), "notice")]
     [System.Text.Json.Serialization.JsonDerivedType(typeof(HeroCard), "hero")]
+    [System.Text.Json.Serialization.JsonDerivedType(typeof(ZhuLingStoneData), "zhuling")]
     public class ConfigItem
     {
         [ProtoMember(1)] public string _id;
@@ -63,6 +74,7 @@ namespace GameServer
         [ProtoMember(7)] public int Type;
         [ProtoMember(8)] public int ZhuLingLevel;
         [ProtoMember(9)] public int Quality;
+        [ProtoMember(10)] public Dictionary<int, EquipUse> UseEquipment = new Dictionary<int, EquipUse>();
     }
 
     /// <summary>NoticeConfig</summary>
