@@ -358,6 +358,7 @@ namespace UnityEngine
             catch (Exception e) { Debug.LogException(e); more = false; }
             if (!more || c.done) { c.done = true; return; }
             c.waitFor = c.routine.Current;
+            if (c.waitFor is IEnumerator nested) c.waitFor = StartCoroutine(c.owner, nested, null);
             if (c.waitFor is WaitForSeconds w) c.waitUntil = Time.timeD + w.seconds;
         }
         static void RunCoroutines(bool endOfFrame)
