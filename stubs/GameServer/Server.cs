@@ -63,6 +63,7 @@ namespace GameServer
             ShopHandlers.Register(Handlers);
             FightHandlers.Register(Handlers);
             SocialHandlers.Register(Handlers);
+            CardsHandlers.Register(Handlers);
         }
 
         public string Url;
