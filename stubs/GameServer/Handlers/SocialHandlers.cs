@@ -47,7 +47,13 @@ namespace GameServer
             handlers["api/sociaty/SociatyUpdateScience"] = SociatyUpdateScience;
             handlers["api/sociaty/GetSociatyShowList"] = call => new ShowListWire { ShowStr = MyGuildOrRefuse(call).News };
             handlers["api/sociaty/GetSociatySociatyDraw"] = GetSociatySociatyDraw;
+            // The guild screen marks its unlock as seen; the rule is the same for every unlock.
+            if (!handlers.ContainsKey("api/role/SetLimitOpen")) handlers["api/role/SetLimitOpen"] = SetLimitOpen;
             handlers["api/sociaty/GetSociatyDrawList"] = call => new DrawShowWire { DrawShowStr = MyGuildOrRefuse(call).Draws };
+            // The role sent at login carries its guild-draw count for the day (ShopConfig.currPrice reads it).
+            Handler login;
+            if (handlers.TryGetValue("api/role/GetRoleInfo", out login))
+                handlers["api/role/GetRoleInfo"] = call => { RoleData role = (RoleData)login(call); DrawRecord(call, role); Saved(call, null); return role; };
         }
 
         // ---- saved state ----
@@ -65,9 +71,14 @@ namespace GameServer
             public SociatyMemberJob Job;
             public int Contribution;
             public long JoinTime;
-            public string DonatedDay;
-            public string DrawDay;
-            public int DrawsToday;
+        }
+
+        // A role's counts for the day.
+        public class Daily
+        {
+            public string Day;
+            public bool Donated;
+            public int Draws;
         }
 
         public class Apply
@@ -98,6 +109,7 @@ namespace GameServer
         {
             public Dictionary<string, FriendState> Friends = new Dictionary<string, FriendState>();
             public List<Guild> Guilds = new List<Guild>();
+            public Dictionary<string, Daily> Days = new Dictionary<string, Daily>();
         }
 
         public enum SociatyMemberJob { Normal, Members, Eliter, Vice_Chairman, Chairman }
@@ -142,9 +154,43 @@ namespace GameServer
             return role.Bag.Find(c => c is HeroCard && c._id == role.RoleInfo.HeadCardId) as HeroCard;
         }
 
-        private static string Today()
+        private static Daily Today(Call call, RoleData role)
         {
-            return DateTime.Now.ToString("yyyy-MM-dd");
+            string today = DateTime.Now.ToString("yyyy-MM-dd");
+            Daily daily;
+            if (!State(call).Days.TryGetValue(role._id, out daily) || daily.Day != today) State(call).Days[role._id] = daily = new Daily { Day = today };
+            return daily;
+        }
+
+        // BuyShopItemType.SociatyDraw
+        private const int SociatyDraw = 10;
+
+        private static List<int[]> DrawPrices(Call call)
+        {
+            ShopRow shop = Table<ShopRow>(call, "Shop.json").Find(r => r._id == "SociatyDraw");
+            List<int[]> prices = new List<int[]>();
+            foreach (Match m in Regex.Matches(shop == null ? string.Empty : shop.priceSt, @"\((\d+),(\d+),(\d+)\)"))
+                prices.Add(new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value) });
+            return prices;
+        }
+
+        private static void DrawRecord(Call call, RoleData role)
+        {
+            RoleInfoData info = role.RoleInfo;
+            if (info.BuyTimesRecordsDic == null) info.BuyTimesRecordsDic = new Dictionary<int, BuyTimes>();
+            int max = 0;
+            DrawPrices(call).ForEach(p => max = Math.Max(max, p[1]));
+            info.BuyTimesRecordsDic[SociatyDraw] = new BuyTimes { CurrentTime = Today(call, role).Draws, MaxTime = max };
+        }
+
+        // An unlock the role has (1: new) becomes seen (2).
+        private static object SetLimitOpen(Call call)
+        {
+            RoleData role = call.Role;
+            int id = call.Arg<int>(0), state;
+            if (role.LimitDic == null || !role.LimitDic.TryGetValue(id, out state) || state <= 0) throw new Refusal("功能未开启");
+            role.LimitDic[id] = 2;
+            return true;
         }
 
         // ---- friends ----
@@ -526,7 +572,8 @@ namespace GameServer
             Member me = Me(call, guild);
             DonationRow row = Table<DonationRow>(call, "SociatyDonation.json").Find(r => r._id == call.Arg<string>(0));
             if (row == null) throw new Refusal("没有该捐献");
-            if (me.DonatedDay == Today()) throw new Refusal("今天已经捐献过了");
+            Daily today = Today(call, role);
+            if (today.Donated) throw new Refusal("今天已经捐献过了");
             if (row.Type == 0)
             {
                 if (role.RoleInfo.Coin < row.UseCount) throw new Refusal("铜币不足");
@@ -537,7 +584,7 @@ namespace GameServer
                 if (role.RoleInfo.Diamond < row.UseCount) throw new Refusal("元宝不足");
                 role.RoleInfo.Diamond -= row.UseCount;
             }
-            me.DonatedDay = Today();
+            today.Donated = true;
             me.Contribution += row.GetContributionExp;
             guild.Exp += row.GetSociatyExp;
             List<LevelRow> levels = Table<LevelRow>(call, "SociatyLevel.json");
@@ -574,11 +621,10 @@ namespace GameServer
             RoleData role = call.Role;
             Guild guild = MyGuildOrRefuse(call);
             Member me = Me(call, guild);
-            if (me.DrawDay != Today()) { me.DrawDay = Today(); me.DrawsToday = 0; }
-            ShopRow shop = Table<ShopRow>(call, "Shop.json").Find(r => r._id == "SociatyDraw");
+            Daily today = Today(call, role);
             int price = -1;
-            foreach (Match m in Regex.Matches(shop == null ? string.Empty : shop.priceSt, @"\((\d+),(\d+),(\d+)\)"))
-                if (me.DrawsToday + 1 >= int.Parse(m.Groups[1].Value) && me.DrawsToday + 1 <= int.Parse(m.Groups[2].Value)) price = int.Parse(m.Groups[3].Value);
+            foreach (int[] p in DrawPrices(call))
+                if (today.Draws + 1 >= p[0] && today.Draws + 1 <= p[1]) price = p[2];
             if (price < 0) throw new Refusal("今天的抽奖次数已用完");
             if (me.Contribution < price) throw new Refusal("贡献值不足");
             List<DrawRow> rows = Table<DrawRow>(call, "SociatyDraw.json");
@@ -587,7 +633,8 @@ namespace GameServer
             int roll = random.Next(total);
             DrawRow won = rows.Find(r => (roll -= r.Chance) < 0);
             me.Contribution -= price;
-            me.DrawsToday++;
+            today.Draws++;
+            DrawRecord(call, role);
             RewardWire reward = new RewardWire { roleInfo = role.RoleInfo, Win5Str = won.Name };
             Match money = Regex.Match(won.Reward, @"^(金币|元宝)\((\d+)\)$");
             Match card = Regex.Match(won.Reward, @"^卡牌\(([^,]+),(\d+),(\d+)\)$");
