@@ -149,7 +149,7 @@ public class GuildListView : BaseView
     void OnClickItem(BaseItem item)
     {
         if (UIDataManager.Instance.ApplySociatyList != null)
-            curTab = UIDataManager.Instance.ApplySociatyList.Find(a => a._id == (clipView.focusVO as SociatyConfig)._id) != null ? Tab.Cancel : Tab.Join;
+            curTab = UIDataManager.Instance.ApplySociatyList.Find(a => a.ApplySociatyId == (clipView.focusVO as SociatyConfig)._id) != null ? Tab.Cancel : Tab.Join;
         else
             curTab = Tab.Join;
 

@@ -410,8 +410,8 @@ namespace GameServer
             string name = (call.Arg<string>(0) ?? string.Empty).Trim();
             if (name.Length == 0) throw new Refusal("请输入公会名称");
             Guild guild = State(call).Guilds.Find(g => g.Name == name) ?? State(call).Guilds.Find(g => g.Name.Contains(name));
-            if (guild == null) throw new Refusal("没有找到该公会");
-            return ToWire(call, guild);
+            // SearchGuildView reads no guild as "nothing found".
+            return guild == null ? null : ToWire(call, guild);
         }
 
         // The game sends (name, slogan, description, icon "icon,shade,colour").
