@@ -91,5 +91,146 @@ namespace Tests
             Assert.Empty(Ids(friends.GetProperty("r1").GetProperty("Friends")));
             Assert.Empty(Ids(friends.GetProperty("r2").GetProperty("Friends")));
         }
+        static JsonElement Guild(PlayerSession session, string name)
+        {
+            return Social(session).GetProperty("Guilds").EnumerateArray().FirstOrDefault(g => g.GetProperty("Name").GetString() == name);
+        }
+
+        static JsonElement Diamond(PlayerSession session, string user)
+        {
+            return session.ServerState().GetProperty("Roles").GetProperty(user).GetProperty("RoleInfo").GetProperty("Diamond");
+        }
+
+        [Fact]
+        public void GuildCreateApplyAcceptAndDissolve()
+        {
+            PlayerSession session = PlayerSession.From("social-state.json");
+            // carol's 50 ingots do not pay for a guild; alice's first try has no name.
+            session.Play(As("carol",
+                "click Map/Guild",
+                "click GuildList/Btn_Create",
+                "type CreateGuild/Input_Name 魏武",
+                "click CreateGuild/Button",
+                "show TipsMsg"));
+            Assert.Contains("元宝不足", session.After("show TipsMsg"));
+            session.Play(As("alice",
+                "click Map/Guild",
+                "click GuildList/Btn_Create",
+                "click CreateGuild/Button",
+                "click GuildIconSetting/Btn_Confirm",
+                "click GuildIconSetting/Btn_Confirm",
+                "click GuildIconSetting/Btn_Confirm",
+                "show MsgBox",
+                "click MsgBox/Btn_Confirm",
+                "click GuildList/Btn_Create",
+                "type CreateGuild/Input_Name 蜀汉",
+                "type CreateGuild/Input_Description 桃园结义",
+                "click CreateGuild/Button",
+                "click IconStyle/Btn/Btn3",
+                "click GuildIconSetting/Btn_Confirm",
+                "click GuildIconSetting/Btn_Confirm",
+                "click GuildIconSetting/Btn_Confirm",
+                "click TabBtns/TabBtn1",
+                "show MyGuild/GuildInfo",
+                "show MyInfo/Job",
+                "show Data/Gold"));
+            Assert.Contains("请输入公会名称", session.After("show MsgBox"));
+            Assert.Contains("公会名称:蜀汉", session.After("show MyGuild/GuildInfo"));
+            Assert.Contains("gonghui_icon3", session.After("show MyGuild/GuildInfo"));
+            Assert.Contains("职位:会长", session.After("show MyInfo/Job"));
+            Assert.Contains("[label: 0]", session.After("show Data/Gold"));
+            Assert.Equal(0, Diamond(session, "u1").GetInt32());
+            Assert.Equal(50, Diamond(session, "u3").GetInt32());
+            Assert.Equal("3,0,0", Guild(session, "蜀汉").GetProperty("Icon").GetString());
+
+            // bob finds it by search, applies, takes it back and applies again.
+            session.Play(As("bob",
+                "click Map/Guild",
+                "click GuildList/Btn_Search",
+                "type SearchGuild/Input_Search 吴",
+                "click SearchGuild/Button",
+                "show TipsMsg",
+                "click GuildList/Btn_Search",
+                "type SearchGuild/Input_Search 蜀",
+                "click SearchGuild/Button",
+                "click GuildList/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click GuildList/Btn_Join",
+                "click MsgBox/Btn_Confirm",
+                "show Item(Clone)/inviteLabel",
+                "click GuildList/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click GuildList/Btn_Join",
+                "show Item(Clone)/inviteLabel",
+                "click GuildList/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click GuildList/Btn_Join",
+                "click MsgBox/Btn_Confirm"));
+            Assert.Contains("没有搜索到相关公会", session.After("show TipsMsg"));
+            Assert.Contains("(已申请)", session.After("show Item(Clone)/inviteLabel"));
+            Assert.DoesNotContain("(已申请)", session.After("show Item(Clone)/inviteLabel", 2));
+            Assert.Single(Guild(session, "蜀汉").GetProperty("Applies").EnumerateArray());
+
+            // alice takes bob in, then dissolves the guild.
+            session.Play(As("alice",
+                "click Map/Guild",
+                "click TabBtns/TabBtn1",
+                "click TabBtns/GuildMeber",
+                "click Member/Btns/GuildEnroll",
+                "click EnrollCheck/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click EnrollCheck/Btn_Agree",
+                "click MsgBox/Btn_Confirm",
+                "show Member/ClipView",
+                "click TabBtns/MyGuild",
+                "show MyGuild/GuildInfo/Count",
+                "click MyGuild/Btns/Leave",
+                "click MsgBox/Btn_Confirm",
+                "show MsgBox",
+                "click MsgBox/Btn_Confirm",
+                "show Tab/GuildList"));
+            Assert.Contains("赵云迷", session.After("show Member/ClipView"));
+            Assert.Contains("2 /20", session.After("show MyGuild/GuildInfo/Count"));
+            Assert.Contains("确定要解散公会？", session.After("show MsgBox"));
+            Assert.Contains("Btn_Create", session.After("show Tab/GuildList"));
+            Assert.Empty(Social(session).GetProperty("Guilds").EnumerateArray());
+        }
+
+        [Fact]
+        public void GuildLeadersAndLeaving()
+        {
+            PlayerSession session = PlayerSession.From("social-state.json");
+            File.Copy(Path.Combine(PlayerSession.Root, "tests", "Data", "social-guild.json"), Path.Combine(session.Data, "server", "social.json"));
+            // 魏武: carol chairman, bob vice-chairman, alice member. bob may not put out the
+            // chairman; he leaves. carol may not leave a guild with members; she dissolves it.
+            session.Play(As("bob",
+                "click Map/Guild",
+                "click TabBtns/TabBtn1",
+                "click TabBtns/GuildMeber",
+                "click Member/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Btns/Tick",
+                "click MsgBox/Btn_Confirm",
+                "show MsgBox",
+                "click MsgBox/Btn_Confirm",
+                "click TabBtns/MyGuild",
+                "click MyGuild/Btns/Leave",
+                "click MsgBox/Btn_Confirm",
+                "show Tab/GuildList"));
+            Assert.Contains("没有权限", session.After("show MsgBox"));
+            Assert.Contains("Btn_Create", session.After("show Tab/GuildList"));
+            Assert.Equal(new[] { "r3", "r1" }, Guild(session, "魏武").GetProperty("Members").EnumerateArray().Select(m => m.GetProperty("RoleId").GetString()).ToArray());
+
+            session.Play(As("carol",
+                "click Map/Guild",
+                "click TabBtns/TabBtn1",
+                "click MyGuild/Btns/Leave",
+                "click MsgBox/Btn_Cancel",
+                "click MsgBox/Btn_Confirm",
+                "show MsgBox",
+                "click MsgBox/Btn_Confirm",
+                "click MyGuild/Btns/Leave",
+                "click MsgBox/Btn_Confirm",
+                "click MsgBox/Btn_Confirm",
+                "show Tab/GuildList"));
+            Assert.Contains("请先移交会长或解散公会", session.After("show MsgBox"));
+            Assert.Contains("Btn_Create", session.After("show Tab/GuildList"));
+            Assert.Empty(Social(session).GetProperty("Guilds").EnumerateArray());
+        }
     }
 }

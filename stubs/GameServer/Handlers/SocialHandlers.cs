@@ -553,13 +553,15 @@ namespace GameServer
             return Saved(call, Members(call, guild));
         }
 
+        // Leaders (chairman, vice-chairman) put out members of a lower job.
         private static object RemoveSociatyMember(Call call)
         {
-            Guild guild;
-            Member me = Chairman(call, out guild);
+            Guild guild = MyGuildOrRefuse(call);
+            Member me = Me(call, guild);
             Member target = guild.Members.Find(m => m.RoleId == call.Arg<string>(0));
             if (target == null) throw new Refusal("对方不是公会成员");
             if (target == me) throw new Refusal("不能操作自己");
+            if (me.Job < SociatyMemberJob.Vice_Chairman || target.Job >= me.Job) throw new Refusal("没有权限");
             guild.Members.Remove(target);
             return Saved(call, Members(call, guild));
         }
