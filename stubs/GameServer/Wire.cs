@@ -20,6 +20,8 @@ namespace GameServer
         [ProtoMember(24)] public int LoginNum;
         // not sent with the role: the role's mail
         public List<ConfigItem> Notices = new List<ConfigItem>();
+        // not sent with the role: draws, shop stock, VIP gifts and charges (ShopHandlers)
+        public ShopState Shop = new ShopState();
     }
 
     [ProtoContract]
@@ -32,12 +34,27 @@ namespace GameServer
         [ProtoMember(5)] public double Exp;
         [ProtoMember(7)] public int Level;
         [ProtoMember(8)] public int MaxBag;
+        [ProtoMember(11)] public int Point;
         [ProtoMember(12)] public string HeadCardId;
         [ProtoMember(13)] public int TutorialStep;
         [ProtoMember(14)] public int Leadership;
         [ProtoMember(15)] public long RecordFatigueTime;
         [ProtoMember(17)] public int VIP;
+        [ProtoMember(18)] public int TotalVIPExp;
         [ProtoMember(21)] public int MaxFriend;
+        [ProtoMember(22)] public int Lilian;
+        [ProtoMember(23)] public int WinCount;
+        [ProtoMember(31)] public List<bool> VipGitList = new List<bool>();
+        [ProtoMember(40)] public Dictionary<BuyShopItemType, BuyTimesData> BuyTimesRecordsDic = new Dictionary<BuyShopItemType, BuyTimesData>();
+        [ProtoMember(43)] public int TotalCharge;
+    }
+
+    /// <summary>BuyTimesRecord: today's uses of a purchase and its daily limit</summary>
+    [ProtoContract]
+    public class BuyTimesData
+    {
+        [ProtoMember(1)] public int CurrentTime;
+        [ProtoMember(2)] public int MaxTime;
     }
 
     /// <summary>ConfigBaseItem on the wire: _id, then the subclass under its ProtoInclude tag.</summary>

@@ -108,6 +108,7 @@ namespace GameServer
                 };
                 call.Store.Roles[user._id] = role;
             }
+            ShopHandlers.Refresh(role);
             return role;
         }
 
