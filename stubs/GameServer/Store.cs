@@ -12,8 +12,6 @@ namespace GameServer
         public List<User> Users = new List<User>();
         // key: the account's user id
         public Dictionary<string, RoleData> Roles = new Dictionary<string, RoleData>();
-        // activation codes not used yet
-        public List<string> ActivationCodes = new List<string>();
 
         [System.Text.Json.Serialization.JsonIgnore]
         public string Folder;
@@ -30,12 +28,7 @@ namespace GameServer
             if (File.Exists(file))
                 store = JsonSerializer.Deserialize<Store>(File.ReadAllText(file), Options);
             else
-            {
-                // A new server starts with the activation codes handed out to players.
                 store = new Store();
-                store.ActivationCodes = JsonSerializer.Deserialize<List<string>>(
-                    File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "Data", "ActivationCode.json")));
-            }
             store.Folder = folder;
             return store;
         }

@@ -1,6 +1,6 @@
 // Stand-in for the game's server: the tables its rules read. The game's config tables come from
-// the repository's ResControl/Data folder; the server's own (random names, a new role's values,
-// activation codes) from Data/ beside this file.
+// the repository's ResControl/Data folder; the server's own (random names, a new role's values)
+// from Data/ beside this file.
 using System;
 using System.Collections.Generic;
 using System.IO;

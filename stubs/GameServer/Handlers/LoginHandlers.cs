@@ -50,13 +50,10 @@ namespace GameServer
 
         private static object UseLoginActivationCode(Call call)
         {
-            UserCode code = call.Arg<UserCode>(0);
-            User user = call.User;
-            if (user.IsActivation) return true;
-            if (code == null || code.UserId != user._id || !call.Store.ActivationCodes.Remove(code.Code))
-                throw new Refusal("激活码无效");
-            user.IsActivation = true;
-            return true;
+            // Activation is the operator's access check: no code service stands behind this stand-in,
+            // so it holds no codes and refuses every one; an account activated before stays so.
+            if (call.User.IsActivation) return true;
+            throw new Refusal("激活码无效");
         }
 
         // RandomName reads a comma-separated list of names and hands them out one by one.
