@@ -29,6 +29,8 @@ namespace GameServer
         public List<ConfigItem> Notices = new List<ConfigItem>();
         // not sent with the role: its campaign record
         public FightState Fight = new FightState();
+        // not sent with the role: draws, shop stock, VIP gifts and charges (ShopHandlers)
+        public ShopState Shop = new ShopState();
     }
 
     [ProtoContract]
@@ -50,12 +52,25 @@ namespace GameServer
         [ProtoMember(15)] public long RecordFatigueTime;
         [ProtoMember(16)] public int SP;
         [ProtoMember(17)] public int VIP;
+        [ProtoMember(18)] public int TotalVIPExp;
         [ProtoMember(21)] public int MaxFriend;
         [ProtoMember(32)] public int HardLastChapter;
         [ProtoMember(33)] public int HardLastStage;
         [ProtoMember(37)] public int MaxPosition;
-        [ProtoMember(40)] public Dictionary<int, BuyTimes> BuyTimesRecordsDic;
         [ProtoMember(45)] public int TalentLevel;
+        [ProtoMember(22)] public int Lilian;
+        [ProtoMember(23)] public int WinCount;
+        [ProtoMember(31)] public List<bool> VipGitList = new List<bool>();
+        [ProtoMember(40)] public Dictionary<BuyShopItemType, BuyTimesData> BuyTimesRecordsDic = new Dictionary<BuyShopItemType, BuyTimesData>();
+        [ProtoMember(43)] public int TotalCharge;
+    }
+
+    /// <summary>BuyTimesRecord: today's uses of a purchase and its daily limit</summary>
+    [ProtoContract]
+    public class BuyTimesData
+    {
+        [ProtoMember(1)] public int CurrentTime;
+        [ProtoMember(2)] public int MaxTime;
     }
 
     /// <summary>ConfigBaseItem on the wire: _id, then the subclass under its ProtoInclude tag.</summary>

@@ -18,9 +18,7 @@ namespace GameServer
         public const int FreeSweeps = 20;
         public const int DiamondSweepPrice = 2;
         public const int SectionMax = 8;
-        // BuyShopItemType values the client reads from BuyTimesRecordsDic.
-        static readonly int[] BuyRecordKeys = { 0, 1, 4, 6 };
-        const int ShaoDanNum = 6;
+        const BuyShopItemType ShaoDanNum = (BuyShopItemType)6;
         const int HardStageLimit = 5030;
 
         public static void Register(Dictionary<string, Handler> handlers)
@@ -48,14 +46,12 @@ namespace GameServer
             RoleInfoData info = role.RoleInfo;
             FightState state = role.Fight ?? (role.Fight = new FightState());
             string today = DateTime.Now.ToString("yyyy-MM-dd");
-            if (info.BuyTimesRecordsDic == null) info.BuyTimesRecordsDic = new Dictionary<int, BuyTimes>();
-            foreach (int key in BuyRecordKeys)
-                if (!info.BuyTimesRecordsDic.ContainsKey(key)) info.BuyTimesRecordsDic[key] = new BuyTimes();
+            // Every purchase's record, with the day's counts started anew on a new day.
+            ShopHandlers.Refresh(role);
             if (state.Day != today)
             {
                 state.Day = today;
                 state.Used.Clear();
-                info.BuyTimesRecordsDic[ShaoDanNum].CurrentTime = 0;
             }
             info.BuyTimesRecordsDic[ShaoDanNum].MaxTime = FreeSweeps;
             LevelUp(call, role, 0);
@@ -150,7 +146,7 @@ namespace GameServer
             state.Stars.TryGetValue(Key(win.Chapter, win.Stage), out stars);
             if (stars < 3) throw new Refusal("三星通关后才可以扫荡");
             if (TimesLeft(state, win.Chapter, win.Stage) < count) throw new Refusal("该副本挑战次数不足");
-            BuyTimes sweeps = info.BuyTimesRecordsDic[ShaoDanNum];
+            BuyTimesData sweeps = info.BuyTimesRecordsDic[ShaoDanNum];
             int paid = Math.Max(0, count - (sweeps.MaxTime - sweeps.CurrentTime));
             if (info.Diamond < paid * DiamondSweepPrice) throw new Refusal("元宝不足");
             SpendFatigue(info, zhen.Fatigue * count);
@@ -347,14 +343,6 @@ namespace GameServer
         public int Pending;
         public Dictionary<int, string> DefaultZhen = new Dictionary<int, string>();
         public int DefaultLeader;
-    }
-
-    /// <summary>BuyTimesRecord</summary>
-    [ProtoContract]
-    public class BuyTimes
-    {
-        [ProtoMember(1)] public int CurrentTime;
-        [ProtoMember(2)] public int MaxTime;
     }
 
     /// <summary>StageClearRecordConfig (ConfigBaseItem does not include it, so it travels as its own root)</summary>
