@@ -50,10 +50,6 @@ namespace GameServer
             // The guild screen marks its unlock as seen; the rule is the same for every unlock.
             if (!handlers.ContainsKey("api/role/SetLimitOpen")) handlers["api/role/SetLimitOpen"] = SetLimitOpen;
             handlers["api/sociaty/GetSociatyDrawList"] = call => new DrawShowWire { DrawShowStr = MyGuildOrRefuse(call).Draws };
-            // The role sent at login carries its guild-draw count for the day (ShopConfig.currPrice reads it).
-            Handler login;
-            if (handlers.TryGetValue("api/role/GetRoleInfo", out login))
-                handlers["api/role/GetRoleInfo"] = call => { RoleData role = (RoleData)login(call); DrawRecord(call, role); Saved(call, null); return role; };
         }
 
         // ---- saved state ----
@@ -78,7 +74,6 @@ namespace GameServer
         {
             public string Day;
             public bool Donated;
-            public int Draws;
         }
 
         public class Apply
@@ -162,9 +157,6 @@ namespace GameServer
             return daily;
         }
 
-        // BuyShopItemType.SociatyDraw
-        private const int SociatyDraw = 10;
-
         private static List<int[]> DrawPrices(Call call)
         {
             ShopRow shop = Table<ShopRow>(call, "Shop.json").Find(r => r._id == "SociatyDraw");
@@ -172,15 +164,6 @@ namespace GameServer
             foreach (Match m in Regex.Matches(shop == null ? string.Empty : shop.priceSt, @"\((\d+),(\d+),(\d+)\)"))
                 prices.Add(new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value) });
             return prices;
-        }
-
-        private static void DrawRecord(Call call, RoleData role)
-        {
-            RoleInfoData info = role.RoleInfo;
-            if (info.BuyTimesRecordsDic == null) info.BuyTimesRecordsDic = new Dictionary<int, BuyTimes>();
-            int max = 0;
-            DrawPrices(call).ForEach(p => max = Math.Max(max, p[1]));
-            info.BuyTimesRecordsDic[SociatyDraw] = new BuyTimes { CurrentTime = Today(call, role).Draws, MaxTime = max };
         }
 
         // An unlock the role has (1: new) becomes seen (2).
@@ -616,17 +599,19 @@ namespace GameServer
             return Saved(call, next.Level);
         }
 
-        // The guild wheel: costs contribution by the day's count (Shop.json SociatyDraw priceSt
-        // "[(from,to,price)]") and pays one SociatyDraw row picked by its Chance.
+        // The guild wheel: costs contribution by the day's count (the role's SociatyDraw record, priced
+        // by Shop.json's SociatyDraw priceSt "[(from,to,price)]") and pays one SociatyDraw row picked by its Chance.
         private static object GetSociatySociatyDraw(Call call)
         {
             RoleData role = call.Role;
             Guild guild = MyGuildOrRefuse(call);
             Member me = Me(call, guild);
-            Daily today = Today(call, role);
+            ShopHandlers.Refresh(role);
+            BuyTimesData record = role.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.SociatyDraw];
             int price = -1;
             foreach (int[] p in DrawPrices(call))
-                if (today.Draws + 1 >= p[0] && today.Draws + 1 <= p[1]) price = p[2];
+                if (record.CurrentTime + 1 >= p[0] && record.CurrentTime + 1 <= p[1]) price = p[2];
+            if (record.CurrentTime >= record.MaxTime) price = -1;
             if (price < 0) throw new Refusal("今天的抽奖次数已用完");
             if (me.Contribution < price) throw new Refusal("贡献值不足");
             List<DrawRow> rows = Table<DrawRow>(call, "SociatyDraw.json");
@@ -635,8 +620,7 @@ namespace GameServer
             int roll = random.Next(total);
             DrawRow won = rows.Find(r => (roll -= r.Chance) < 0);
             me.Contribution -= price;
-            today.Draws++;
-            DrawRecord(call, role);
+            record.CurrentTime++;
             RewardWire reward = new RewardWire { roleInfo = role.RoleInfo, Win5Str = won.Name };
             Match money = Regex.Match(won.Reward, @"^(金币|元宝)\((\d+)\)$");
             Match card = Regex.Match(won.Reward, @"^卡牌\(([^,]+),(\d+),(\d+)\)$");
