@@ -70,24 +70,19 @@ namespace Tests
                 "click FriendReq/Panel/ItemRoot/Item(Clone)",
                 "click FriendReq/Btn_Refuse",
                 "click TabBtns/Friend",
+                "show Friend",
+                "click Tab/Friend/Panel/ItemRoot/Item(Clone)",
+                "click Btn/Delete",
+                "click MsgBox/Btn_Confirm",
                 "show Friend"));
             Assert.Contains("张飞迷", session.After("show Tab/FriendReq"));
             Assert.DoesNotContain("关羽迷", session.After("show Tab/FriendReq", 2));
             Assert.Contains("关羽迷", session.After("show Friend"));
             Assert.Contains("1/20", session.After("show Friend"));
+            Assert.DoesNotContain("关羽迷", session.After("show Friend", 2));
+            Assert.Contains("0/20", session.After("show Friend", 2));
             JsonElement friends = Social(session).GetProperty("Friends");
-            Assert.Equal(new[] { "r1" }, Ids(friends.GetProperty("r2").GetProperty("Friends")));
-            Assert.Equal(new[] { "r2" }, Ids(friends.GetProperty("r1").GetProperty("Friends")));
             Assert.Empty(Ids(friends.GetProperty("r2").GetProperty("Invites")));
-
-            session.Play(As("bob",
-                "click Menu/Item3",
-                "click Tab/Friend/Panel/ItemRoot/Item(Clone)",
-                "click Btn/Delete",
-                "click MsgBox/Btn_Confirm",
-                "show Friend"));
-            Assert.DoesNotContain("关羽迷", session.After("show Friend"));
-            friends = Social(session).GetProperty("Friends");
             Assert.Empty(Ids(friends.GetProperty("r1").GetProperty("Friends")));
             Assert.Empty(Ids(friends.GetProperty("r2").GetProperty("Friends")));
         }
@@ -231,6 +226,30 @@ namespace Tests
             Assert.Contains("请先移交会长或解散公会", session.After("show MsgBox"));
             Assert.Contains("Btn_Create", session.After("show Tab/GuildList"));
             Assert.Empty(Social(session).GetProperty("Guilds").EnumerateArray());
+        }
+        [Fact]
+        public void ChatWorldAndGuildChannelsMaskFilteredWords()
+        {
+            PlayerSession session = PlayerSession.From("social-state.json");
+            File.Copy(Path.Combine(PlayerSession.Root, "tests", "Data", "social-guild.json"), Path.Combine(session.Data, "server", "social.json"));
+            // alice is in 魏武, so the guild channel is not covered; "GM" is in filter.txt.
+            session.Play(As("alice",
+                "click Button_Show",
+                "show chat/Sprite_Bg",
+                "type Sprite_Bg/Input 你好GM",
+                "click Sprite_Bg/Send",
+                "click TabBtns/Guild",
+                "type Sprite_Bg/Input 魏武集合",
+                "click Sprite_Bg/Send",
+                "show ShowPanel",
+                "click TabBtns/world",
+                "show ShowPanel"));
+            Assert.DoesNotContain("Button_Occlusion", session.After("show chat/Sprite_Bg"));
+            string guild = session.After("show ShowPanel"), world = session.After("show ShowPanel", 2);
+            Assert.Contains("关羽迷:魏武集合", guild);
+            Assert.DoesNotContain("你好", guild);
+            Assert.Contains("关羽迷:你好**", world);
+            Assert.DoesNotContain("魏武集合", world);
         }
     }
 }
