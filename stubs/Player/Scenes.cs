@@ -2,6 +2,7 @@
 // objects and the game components on them, as the code implies (GameObject.Find names, tags,
 // singletons). Everything else materialises as placeholders when the game looks it up.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 namespace Player
@@ -72,9 +73,10 @@ namespace Player
             s.Activate();
         }
 
-        // The battle: "_GameManager" (tag GameManager) with GameManager and the managers its fields
-        // name, "TeamAll" (tag Team) holding the four teams, and the main camera with
-        // MainCameraManager. Heroes, their seats and the current enemy team are set by the game.
+        // The battle: "_GameManager" (tag GameManager) with GameManager, SkillBiSha (its Awake takes
+        // the GameManager beside it) and the managers its fields name; "TeamAll" (tag Team) holding
+        // the player's team and three enemy waves, each with its TalentSkillManager and six seats;
+        // the main camera with MainCameraManager. Heroes and targets are set by the game.
         static void Fight()
         {
             Scene s = new Scene("Fight");
@@ -87,16 +89,94 @@ namespace Player
 
             GameObject gm = s.Root("_GameManager", "GameManager");
             s.Add(gm, "GameManager");
+            s.Add(gm, "SkillBiSha");
             GameObject camera = s.Root("Main Camera", "MainCamera");
             s.Add(camera, "Camera");
             s.Add(camera, "MainCameraManager");
             GameObject teams = s.Root("TeamAll", "Team");
             Component[] enemies = new Component[3];
-            s.Add(s.Child(teams, "PlayerTeam"), "TeamManager");
-            for (int i = 0; i < 3; i++) enemies[i] = s.Add(s.Child(teams, "EnemyTeam" + (i + 1)), "TeamManager");
+            List<Component[]> seats = new List<Component[]>();
+            for (int i = 0; i < 4; i++)
+            {
+                GameObject team = s.Child(teams, i == 0 ? "PlayerTeam" : "EnemyTeam" + i);
+                s.Add(team, "TalentSkillManager");
+                Component[] six = new Component[6];
+                for (int n = 0; n < 6; n++) six[n] = s.Add(s.Child(team, "Seat" + (n + 1), i == 0 ? "Player" : "Enemy"), "SeatManager");
+                seats.Add(six);
+                Component manager = s.Add(team, "TeamManager");
+                if (i > 0) enemies[i - 1] = manager;
+            }
             s.Wire();
             foreach (Component c in s.All("TeamMainManager")) s.Set(c, "EnemyTeamsManagers", enemies);
+            foreach (Component[] six in seats) Formation(s, six);
+            foreach (Component c in s.All("SetShowGame")) DemoFight(s, c);
             s.Activate();
+        }
+
+        // Two lines of three: seats 1-3 and 4-6, front to back; the fronts (1 and 4) fight and cover
+        // each other; a fallen front is refilled from the middle, the middle from the back.
+        static void Formation(Scene s, Component[] seat)
+        {
+            if (Array.IndexOf(seat, null) >= 0) return;
+            for (int n = 0; n < 6; n++)
+            {
+                Component front = seat[n / 3 * 3], middle = seat[n / 3 * 3 + 1], back = seat[n / 3 * 3 + 2];
+                int place = n % 3;
+                s.Set(seat[n], "SeatNum", n + 1);
+                s.Set(seat[n], "Row", n / 3 + 1);
+                s.Set(seat[n], "FightSeat", place == 0);
+                s.Set(seat[n], "Middle", place == 1);
+                s.Set(seat[n], "Back", place == 2);
+                s.Set(seat[n], "HeadSeat", front);
+                s.Set(seat[n], "MiddleSeat", place < 2 ? middle : null);
+                s.Set(seat[n], "BackSeat", back);
+                if (place == 0) s.Set(seat[n], "OtherFightSeat", seat[3 - n]);
+            }
+        }
+
+        // The demo fight's inspector values (SetShowGame): three heroes against one wave of three,
+        // with their quality-1 stats from ResControl's Cards.json.
+        static void DemoFight(Scene s, Component show)
+        {
+            s.Set(show, "MyHeroNum", 3);
+            s.Set(show, "MyEnemyHeroNum", 3);
+            s.Fill(show, "MyHeroSeats", 1, 4, 2);
+            s.Fill(show, "MyHeroId", "10001", "10002", "10003");
+            s.Fill(show, "MyHeroCharacter", 0, 1, 2);
+            s.Fill(show, "MyHeroQulity", 1, 1, 1);
+            s.Fill(show, "MyHeroAtk", 60f, 55f, 40f);
+            s.Fill(show, "MyHeroMethod", 48f, 44f, 32f);
+            s.Fill(show, "MyHeroLife", 600f, 520f, 450f);
+            s.Fill(show, "MyHeroDefense", 24f, 22f, 16f);
+            s.Fill(show, "MyHeroAttackTime", 2f, 1.6f, 2f);
+            s.Fill(show, "MyHeroSkillEffect", "1,1,2,120", "1,1,2,120", "1,1,0,120");
+            s.Fill(show, "MyHeroSkillType", 2, 2, 0);
+            s.Fill(show, "MyEnemySeats", 1, 4, 2);
+            s.Fill(show, "MyEnemyId", "10008", "10009", "10010");
+            s.Fill(show, "MyEnemyName", "黄巾兵", "黄巾弓手", "张角");
+            s.Fill(show, "MyEnemyCharacter", 0, 1, 2);
+            s.Fill(show, "MyEnemyQulity", 1, 1, 1);
+            s.Fill(show, "MyEnemyAtk", 30f, 28f, 56.2f);
+            s.Fill(show, "MyEnemyMethod", 24f, 22.4f, 45f);
+            s.Fill(show, "MyEnemyLife", 300f, 260f, 875f);
+            s.Fill(show, "MyEnemyDefense", 12f, 11.2f, 22.5f);
+            s.Fill(show, "MyEnemyAttackTmie", 2f, 1.6f, 2f);
+            s.Fill(show, "MyEnemySkillEffect", "1,1,2,120", "1,1,2,120", "1,1,0,140");
+            s.Fill(show, "MyEnemySkillType", 2, 2, 0);
+            s.Fill(show, "MyEnemyScale", Vector3.one, Vector3.one, Vector3.one);
+            foreach (string side in new[] { "MyHero", "MyEnemy" })
+            {
+                s.Fill(show, side + "Hit", 20f, 20f, 20f);
+                s.Fill(show, side + "Dodge", 10f, 10f, 10f);
+                s.Fill(show, side + "Crit", 20f, 20f, 20f);
+                s.Fill(show, side + "CritHit", 1.5f, 1.5f, 1.5f);
+                s.Fill(show, side + "SkillCd", 8, 8, 8);
+                s.Fill(show, side + "SkillTarget", 1, 1, 1);
+                s.Fill(show, side + "SkillData1", 120, 120, 120);
+                s.Fill(show, side + "SkillFactor", 1.3f, 1.3f, 1.3f);
+            }
+            s.Fill(show, "MyHeroAntiknock", 20f, 20f, 20f);
+            s.Fill(show, "MyEenmyAntiknock", 20f, 20f, 20f);
         }
     }
 }
