@@ -21,7 +21,19 @@ public class EmbattleView : BasePanel
     protected override void InitStatic()
     {
         closeBtn = mTrans.Find("Btn_Close").gameObject;
+        // Hidden until shown, so that UiEmbattle sets up (OnEnable) with its rows and seats known.
+        cachedGO.SetActive(false);
         embattleComp = cachedGO.GetComponent<UiEmbattle>();
+        // The rows' numbers (seats 1-3 and 4-6) and the seat bases, indexed by seat 1 to 6 (0 unused).
+        embattleComp.Row1.Row = 1;
+        embattleComp.Row2.Row = 2;
+        if (embattleComp.AttackModeSeatList.Count == 0)
+        {
+            for (int i = 0; i <= 6; i++)
+            {
+                embattleComp.AttackModeSeatList.Add(mTrans.Find("Seats/Seat" + i).GetComponent<UISprite>());
+            }
+        }
         bagSelectView = new BagSelect(mTrans.Find("Bag").gameObject, this);
     }
 

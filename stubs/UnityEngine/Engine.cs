@@ -204,6 +204,9 @@ namespace UnityEngine
                     if (ft.IsArray) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
                     if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(ft)); continue; }
                     if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
+                    // A placeholder's own placeholders wire no game components: those a prefab
+                    // leaves to the game (a selected card, an owner) would run as phantoms.
+                    if (fillDepth > 1 && ft.Assembly != typeof(Engine).Assembly && typeof(MonoBehaviour).IsAssignableFrom(ft)) continue;
                     Transform child = c.go.trans.Find(f.Name);
                     object value = ft == typeof(GameObject) ? child.go : (object)child.go.GetComponent(ft);
                     if (value != null) f.SetValue(c, value);
