@@ -14,8 +14,7 @@ namespace GameServer
         // Attempts a day: a normal stage, a hard one (chapter ids 51 and up).
         public const int NormalTimes = 10;
         public const int HardTimes = 3;
-        // Free sweeps a day; each one beyond costs DiamondSaoDan's price.
-        public const int FreeSweeps = 20;
+        // Each sweep beyond the day's free ones (ShaoDanNum) costs DiamondSaoDan's price.
         public const int DiamondSweepPrice = 2;
         public const int SectionMax = 8;
         const BuyShopItemType ShaoDanNum = (BuyShopItemType)6;
@@ -43,7 +42,6 @@ namespace GameServer
         static FightState Prepare(Call call)
         {
             RoleData role = call.Role;
-            RoleInfoData info = role.RoleInfo;
             FightState state = role.Fight ?? (role.Fight = new FightState());
             string today = DateTime.Now.ToString("yyyy-MM-dd");
             // Every purchase's record, with the day's counts started anew on a new day.
@@ -53,7 +51,6 @@ namespace GameServer
                 state.Day = today;
                 state.Used.Clear();
             }
-            info.BuyTimesRecordsDic[ShaoDanNum].MaxTime = FreeSweeps;
             LevelUp(call, role, 0);
             return state;
         }
