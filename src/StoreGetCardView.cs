@@ -267,15 +267,15 @@ public class StoreGetCardView : BaseView
         Type = MyGetCardType.Coin;
 
         storeGetCardTime.CurrentShowType = MyGetCardType.Coin;
-        // Three paths: on the first click a cached config is used directly; after the first click
-        // a missing config is fetched before showing; otherwise the panel opens with what is
-        // cached. StoreCardBuyShow needs ShowCardConfig to be set.
+        // Three paths: on the first click a cached config is used directly; a missing config is
+        // fetched before showing; otherwise the panel opens with what is cached.
+        // StoreCardBuyShow needs ShowCardConfig to be set.
         if (!Init && UIDataManager.Instance.ShowCardConfig != null)
         {
             specialCardView.GetSpCardConfig();
             StoreCardBuyShow();
         }
-        else if (UIDataManager.Instance.ShowCardConfig == null && Init)
+        else if (UIDataManager.Instance.ShowCardConfig == null)
         {
             // The loading overlay stays up until the server reply arrives and the panel is built
             // in the callback.
@@ -375,7 +375,7 @@ public class StoreGetCardView : BaseView
             specialCardView.GetSpCardConfig();
             StoreCardBuyShow();
         }
-        else if (UIDataManager.Instance.ShowCardConfig == null && Init)
+        else if (UIDataManager.Instance.ShowCardConfig == null)
         {
             UITool.ShowLoading(true);
             Cmds1.GetShowCard(delegate (ShowCardConfig param)
