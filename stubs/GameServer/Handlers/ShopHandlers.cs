@@ -137,7 +137,7 @@ namespace GameServer
             for (int i = 0; i < count; i++)
             {
                 CardRow card = Pick(cards, weights);
-                HeroCard hero = AddCard(role, card.BaseData.Name, card.MinQuality);
+                HeroCard hero = CardsHandlers.AddCard(role, card.BaseData.Name, card.MinQuality);
                 reward.RewardCards.Add(hero);
                 reward.Message += "卡牌(" + hero.Name + ",1," + hero.Quality + ");";
             }
@@ -157,13 +157,6 @@ namespace GameServer
                 if (roll < 0) return c;
             }
             return cards[cards.Count - 1];
-        }
-
-        public static HeroCard AddCard(RoleData role, string name, int quality)
-        {
-            HeroCard hero = new HeroCard { _id = Guid.NewGuid().ToString("N"), Name = name, Level = 1, Quality = quality };
-            role.Bag.Add(hero);
-            return hero;
         }
 
         // Unit: 0 coins, 1 ingots, 2 friendship points.
@@ -363,6 +356,22 @@ namespace GameServer
                     case "历练币": info.Lilian += amount; break;
                     case "胜点": info.WinCount += amount; break;
                     case "友情点": info.Point += amount; break;
+                    case "碎片":
+                        FragmentData fragment = role.Fragments.Find(f => f.Name == val[1]);
+                        if (fragment == null) role.Fragments.Add(fragment = new FragmentData { Name = val[1] });
+                        fragment.Count += amount;
+                        (reward.RewardFragments ?? (reward.RewardFragments = new List<FragmentData>())).Add(new FragmentData { Name = val[1], Count = amount });
+                        break;
+                    case "灵石":
+                        ZhuLingStoneData stone = role.ZhuLingStone.Find(z => z.Name == val[1]);
+                        if (stone == null) role.ZhuLingStone.Add(stone = new ZhuLingStoneData { _id = Guid.NewGuid().ToString("N"), Name = val[1] });
+                        stone.Count += amount;
+                        (reward.ZhuLingStoneList ?? (reward.ZhuLingStoneList = new List<ZhuLingStoneData>())).Add(new ZhuLingStoneData { _id = stone._id, Name = val[1], Count = amount });
+                        break;
+                    case "装备":
+                        for (int n = 0; n < amount; n++)
+                            (reward.EquipmentBagList ?? (reward.EquipmentBagList = new List<EquipBag>())).Add(CardsHandlers.AddEquipment(role, val[1]));
+                        break;
                     default: throw new Refusal("无法发放: " + one);
                 }
             }
@@ -526,7 +535,10 @@ namespace GameServer
     {
         [ProtoMember(2)] public RoleInfoData roleInfo;
         [ProtoMember(3)] public List<HeroCard> RewardCards;
+        [ProtoMember(4)] public List<FragmentData> RewardFragments;
         [ProtoMember(6)] public string Message;
+        [ProtoMember(10)] public List<ZhuLingStoneData> ZhuLingStoneList;
+        [ProtoMember(14)] public List<EquipBag> EquipmentBagList;
     }
 
     /// <summary>ShopItemListConfig, laid out as ConfigBaseItem's subtype 116.</summary>
