@@ -1,0 +1,156 @@
+using System.IO;
+using System.Linq;
+using System.Text.Json;
+using System.Text.Json.Nodes;
+using Xunit;
+
+namespace Tests
+{
+    // The store, the shops, buying coins and stamina, VIP and recharge, played from a role with a
+    // finished tutorial (tests/Data/shop-state.json: 50000 coins, 1000 ingots, VIP 0, bag of 12).
+    public class ShopTests
+    {
+        static readonly string[] Login =
+        {
+            "click GameEnter", "type AccountLogin/Account/Input shop", "click AccountLogin/Btn/Login", "wait 3", "click Btn_Confirm"
+        };
+
+        static string[] With(params string[] commands)
+        {
+            return Login.Concat(commands).ToArray();
+        }
+
+        static JsonElement Role(PlayerSession session)
+        {
+            return session.ServerState().GetProperty("Roles").GetProperty("u1");
+        }
+
+        static int Heroes(JsonElement role)
+        {
+            return role.GetProperty("Bag").EnumerateArray().Count(c => c.GetProperty("$type").GetString() == "hero");
+        }
+
+        [Fact]
+        public void DrawCardsForCoins()
+        {
+            PlayerSession session = PlayerSession.From("shop-state.json");
+            session.Play(With(
+                "click Map/Store/Icon",
+                "click Store/Tab/GetCard/Tab1/Button",
+                "show Store/Tab/GetCard/Mask/CardBuy/Tab1/BG1",
+                "click Mask/CardBuy/Tab1/Button",
+                "show Store/Tab/GetCard/CoinTimeLabel",
+                "click Mask/CardBuy/Tab1/Button",
+                "click Mask/CardBuy/Tab2/Button",
+                "show MsgBox"));
+            Assert.Contains("Amount [label: 10000]", session.After("show Store/Tab/GetCard/Mask/CardBuy/Tab1/BG1"));
+            // The first draw is free and starts the cool-down; the second is paid.
+            Assert.Contains("后免费", session.After("show Store/Tab/GetCard/CoinTimeLabel"));
+            // Ten draws cost 90000 coins, more than the 40000 left.
+            Assert.Contains("额，金币不足？", session.After("show MsgBox"));
+            JsonElement role = Role(session);
+            Assert.Equal(3, Heroes(role));
+            Assert.Equal(40000, role.GetProperty("RoleInfo").GetProperty("Coin").GetInt32());
+            Assert.Equal(1, role.GetProperty("Shop").GetProperty("Draws").GetProperty("CurFreeDailyCoinCount").GetInt32());
+        }
+
+        [Fact]
+        public void BuyAndRefreshTheIngotShop()
+        {
+            PlayerSession session = PlayerSession.From("shop-state.json");
+            session.Play(With(
+                "click Map/Shop",
+                "click NewShop/Tab/GoldShop/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click NewShop/BuyBox/BuyBtn",
+                "show NewShop/Tab/GoldShop/Gold_icon",
+                "click Refresh/Refresh_Btn", "click MsgBox/Btn_Confirm",
+                "click Refresh/Refresh_Btn", "click MsgBox/Btn_Confirm",
+                "show NewShop/Tab/GoldShop/Refresh",
+                "click Refresh/Refresh_Btn",
+                "show MsgBox",
+                "click MsgBox/Btn_Confirm",
+                "show NewShop/Tab/GoldShop/Gold_icon"));
+            Assert.Contains("Shengdian_lab [label: 950]", session.After("show NewShop/Tab/GoldShop/Gold_icon"));
+            // Two free refreshes, then one for 20 ingots.
+            Assert.Contains("免费刷新：  0", session.After("show NewShop/Tab/GoldShop/Refresh"));
+            Assert.Contains("确定花费20元宝刷新吗？", session.After("show MsgBox"));
+            Assert.Contains("Shengdian_lab [label: 930]", session.After("show NewShop/Tab/GoldShop/Gold_icon", 2));
+            JsonElement role = Role(session);
+            Assert.Equal(930, role.GetProperty("RoleInfo").GetProperty("Diamond").GetInt32());
+            JsonElement fragment = role.GetProperty("Fragments").EnumerateArray().Single();
+            Assert.Equal("张飞碎片", fragment.GetProperty("Name").GetString());
+            Assert.Equal(5, fragment.GetProperty("Count").GetInt32());
+            // The restock put the bought good back on sale.
+            Assert.All(role.GetProperty("Shop").GetProperty("Stock").GetProperty("DiamondNum").EnumerateArray(),
+                item => Assert.False(item.GetProperty("Body").GetProperty("IsBuy").GetBoolean()));
+        }
+
+        [Fact]
+        public void BuyCoinsAndStaminaUpToTheDailyLimits()
+        {
+            PlayerSession session = PlayerSession.From("shop-state.json");
+            string[] buyGold = Enumerable.Repeat("click BuyGold/Sprite/Button", 5).ToArray();
+            session.Play(With(new[] { "click MainUI/Data/Coin" }.Concat(buyGold).Concat(new[]
+            {
+                "show BuyGold/Sprite/availableCoins",
+                "click BuyGold/Sprite/Button",
+                "show MsgBox",
+                "click MsgBox/Btn_Confirm",
+                "click BuyGold/Btn_Close",
+                "click MainUI/Data/Strength",
+                "click BuyTili/Button_buy",
+                "click BuyTili/Button_buy",
+                "show BuyTili",
+                "click BuyTili/Button_buy",
+                "show MsgBox"
+            }).ToArray()));
+            Assert.Contains("今日已购[82e855]5[-][82e855]/5", session.After("show BuyGold/Sprite/availableCoins"));
+            Assert.Contains("亲，购买次数不足", session.After("show MsgBox"));
+            Assert.Contains("(今日购买次数:2/2)", session.After("show BuyTili"));
+            Assert.Contains("亲，购买次数不足", session.After("show MsgBox", 2));
+            JsonElement info = Role(session).GetProperty("RoleInfo");
+            // Five coin buys at 10 ingots, two stamina buys at 50.
+            Assert.Equal(850, info.GetProperty("Diamond").GetInt32());
+            Assert.True(info.GetProperty("Coin").GetInt32() >= 100000);
+            Assert.Equal(180, info.GetProperty("Fatigue").GetInt32());
+            Assert.Equal(5, info.GetProperty("BuyTimesRecordsDic").GetProperty("BuyCoin").GetProperty("CurrentTime").GetInt32());
+        }
+
+        [Fact]
+        public void RechargeIsUnpaidUntilThePaymentIsConfirmed()
+        {
+            PlayerSession session = PlayerSession.From("shop-state.json");
+            session.Play(With(
+                "click MainUI/Btns_Right/Recharge",
+                "click vip/Recharge/ClipView/Panel/ItemRoot/Item(Clone)",
+                "show MsgBox"));
+            Assert.Contains("支付未完成", session.After("show MsgBox"));
+            JsonElement info = Role(session).GetProperty("RoleInfo");
+            Assert.Equal(1000, info.GetProperty("Diamond").GetInt32());
+            Assert.Equal(0, info.GetProperty("VIP").GetInt32());
+
+            // The test marks pack 1 (60 ingots, doubled on the first charge) paid, as the payment service would.
+            string file = Path.Combine(session.Data, "server", "state.json");
+            JsonNode state = JsonNode.Parse(File.ReadAllText(file));
+            state["Roles"]["u1"]["Shop"]["PaidOrders"] = new JsonArray("1");
+            File.WriteAllText(file, state.ToJsonString());
+            session.Play(With(
+                "click MainUI/Btns_Right/Recharge",
+                "click vip/Recharge/ClipView/Panel/ItemRoot/Item(Clone)",
+                "show MainUI/Data/Gold",
+                "click vip/Sprite_Bg/Sprite_bg/Button_Tab",
+                "click vip/PrivilegesMall/Button_buy",
+                "show MainUI/Data",
+                "click vip/PrivilegesMall/Button_buy"));
+            Assert.Contains("Label [label: 1120]", session.After("show MainUI/Data/Gold"));
+            // The VIP 1 gift: 60 ingots for 50 ingots and 10000 coins, bought once however often clicked.
+            Assert.Contains("Label [label: 1110]", session.After("show MainUI/Data", 2));
+            info = Role(session).GetProperty("RoleInfo");
+            Assert.Equal(1, info.GetProperty("VIP").GetInt32());
+            Assert.Equal(60, info.GetProperty("TotalVIPExp").GetInt32());
+            Assert.Equal(1110, info.GetProperty("Diamond").GetInt32());
+            Assert.Equal(60000, info.GetProperty("Coin").GetInt32());
+            Assert.Equal(0, Role(session).GetProperty("Shop").GetProperty("PaidOrders").GetArrayLength());
+        }
+    }
+}
