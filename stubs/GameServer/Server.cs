@@ -60,6 +60,7 @@ namespace GameServer
         static Server()
         {
             LoginHandlers.Register(Handlers);
+            EventsHandlers.Register(Handlers);
         }
 
         public string Url;

@@ -20,6 +20,11 @@ namespace GameServer
         [ProtoMember(24)] public int LoginNum;
         // not sent with the role: the role's mail
         public List<ConfigItem> Notices = new List<ConfigItem>();
+        // computed each time the role is sent (EventsHandlers)
+        [ProtoMember(8)] [System.Text.Json.Serialization.JsonIgnore] public TaskListData CurrTasks;
+        [ProtoMember(21)] [System.Text.Json.Serialization.JsonIgnore] public SevenTaskData SevenTask;
+        // not sent with the role: what it has claimed from events, sign-in, quests, mail, the wheel
+        public EventsState Events = new EventsState();
     }
 
     [ProtoContract]
@@ -38,6 +43,8 @@ namespace GameServer
         [ProtoMember(15)] public long RecordFatigueTime;
         [ProtoMember(17)] public int VIP;
         [ProtoMember(21)] public int MaxFriend;
+        [ProtoMember(20)] public long LastSiginTimeSpam;
+        [ProtoMember(48)] public int ConsumeDiamond;
     }
 
     /// <summary>ConfigBaseItem on the wire: _id, then the subclass under its ProtoInclude tag.</summary>
