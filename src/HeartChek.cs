@@ -58,6 +58,7 @@ public class HeartChek
 
         //如果跨天 则允许再次请求登录礼包
         LoginAwardMediator.Instance.Destory();
+        UIDataManager.Instance.roleDailyLoginRewRecordConfig = null;
 
         NewPataDupView.pataAllData = null;
         NewPataDupView.MoveToIndex = true;
