@@ -61,6 +61,9 @@ namespace GameServer
         {
             LoginHandlers.Register(Handlers);
             ShopHandlers.Register(Handlers);
+            FightHandlers.Register(Handlers);
+            SocialHandlers.Register(Handlers);
+            CardsHandlers.Register(Handlers);
             EventsHandlers.Register(Handlers);
         }
 

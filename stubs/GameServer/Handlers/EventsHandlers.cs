@@ -190,10 +190,10 @@ namespace GameServer
             return false;
         }
 
-        // Paid charges are recorded by the recharge handlers; nothing here marks one paid.
+        // Paid charges are recorded by the recharge handlers (ShopHandlers); nothing here marks one paid.
         private static int TotalCharge(RoleData role)
         {
-            return 0;
+            return role.RoleInfo.TotalCharge;
         }
 
         private static object UseActivationCode(Call call)
@@ -319,6 +319,13 @@ namespace GameServer
             Grant(role, row.RewardSt, row.VipLevel > 0 && role.RoleInfo.VIP >= row.VipLevel ? 2 : 1);
             state.SignDays++;
             role.RoleInfo.LastSiginTimeSpam = DateTime.UtcNow.Ticks;
+            // Signing in gives the VIP experience of the role's VIP level, which may raise the level.
+            RoleInfoData info = role.RoleInfo;
+            List<VipRowData> vips = Table<List<VipRowData>>(call, "VIP.json", true);
+            VipRowData vip = vips.Find(v => v._id == info.VIP.ToString());
+            info.TotalVIPExp += vip == null ? 0 : vip.AddVipExp;
+            foreach (VipRowData row in vips)
+                if (info.TotalVIPExp >= row.TotalVIPExp && int.Parse(row._id) > info.VIP) info.VIP = int.Parse(row._id);
             return Reward(call, role);
         }
 
@@ -617,6 +624,14 @@ namespace GameServer
         public string _id;
         public int VipLevel;
         public string RewardSt;
+    }
+
+    /// <summary>A row of VIP.json</summary>
+    public class VipRowData
+    {
+        public string _id;
+        public int TotalVIPExp;
+        public int AddVipExp;
     }
 
     /// <summary>TurntableBack (Turntable.json)</summary>
