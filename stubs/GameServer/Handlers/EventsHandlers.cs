@@ -324,8 +324,8 @@ namespace GameServer
             List<VipRowData> vips = Table<List<VipRowData>>(call, "VIP.json", true);
             VipRowData vip = vips.Find(v => v._id == info.VIP.ToString());
             info.TotalVIPExp += vip == null ? 0 : vip.AddVipExp;
-            foreach (VipRowData row in vips)
-                if (info.TotalVIPExp >= row.TotalVIPExp && int.Parse(row._id) > info.VIP) info.VIP = int.Parse(row._id);
+            foreach (VipRowData level in vips)
+                if (info.TotalVIPExp >= level.TotalVIPExp && int.Parse(level._id) > info.VIP) info.VIP = int.Parse(level._id);
             return Reward(call, role);
         }
 
