@@ -70,6 +70,7 @@ namespace GameServer
         [ProtoMember(31)] public List<bool> VipGitList = new List<bool>();
         [ProtoMember(40)] public Dictionary<BuyShopItemType, BuyTimesData> BuyTimesRecordsDic = new Dictionary<BuyShopItemType, BuyTimesData>();
         [ProtoMember(43)] public int TotalCharge;
+        [ProtoMember(44)] public Dictionary<string, string> SaveNewBiGuide = new Dictionary<string, string>();
     }
 
     /// <summary>BuyTimesRecord: today's uses of a purchase and its daily limit</summary>

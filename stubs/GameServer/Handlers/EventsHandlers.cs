@@ -374,7 +374,8 @@ namespace GameServer
 
         // ---- quests ----
 
-        private static TaskListData Tasks(Call call, RoleData role)
+        /// <summary>The role's quests as its state stands now (other areas may send them with their rewards).</summary>
+        public static TaskListData Tasks(Call call, RoleData role)
         {
             EventsState state = State(role);
             long today = LocalDay(DateTime.Now);
@@ -394,7 +395,15 @@ namespace GameServer
             return tasks;
         }
 
-        // A quest's progress from the role's state: "主角(N)" its level, "武将(...,N)" its cards.
+        // Today's uses of a counted purchase or try (the shops' and the arena's daily records).
+        private static int UsedToday(RoleData role, BuyShopItemType type)
+        {
+            BuyTimesData record;
+            return role.RoleInfo.BuyTimesRecordsDic != null && role.RoleInfo.BuyTimesRecordsDic.TryGetValue(type, out record) ? record.CurrentTime : 0;
+        }
+
+        // A quest's progress from the role's state: "主角(N)" its level, "武将(...,N)" its cards,
+        // "购买体力(N)" and "竞技场(挑战,N)" today's stamina purchases and arena tries.
         private static int Progress(RoleData role, string premisest, out int target)
         {
             string[] parts = (premisest ?? "").Split(new[] { "(", ")", ",", "（", "）", "，" }, StringSplitOptions.RemoveEmptyEntries);
@@ -408,6 +417,12 @@ namespace GameServer
                 case "武将":
                     target = int.Parse(parts[parts.Length - 1]);
                     return role.Bag.Count(c => c is HeroCard);
+                case "购买体力":
+                    target = int.Parse(parts[1]);
+                    return UsedToday(role, BuyShopItemType.BuyFatigue);
+                case "竞技场":
+                    target = int.Parse(parts[parts.Length - 1]);
+                    return UsedToday(role, BuyShopItemType.JJCNum);
                 default:
                     target = int.Parse(parts[parts.Length - 1]);
                     return 0;
