@@ -474,6 +474,7 @@ public class UIDataManager
 		HeadCard = Bag.Find(t=> t._id == mRole.RoleInfo.HeadCardId);
 		GetBattleConfig();
 		Facade.Instance.SendNotification("UPDATE_BAG");
+		Facade.Instance.SendNotification("UPDATE_EquipBag");
 	}
 	
 	//增加背包卡牌
