@@ -181,11 +181,12 @@ public class PartCardView : BaseView
         _data.Clear();
         _data.AddRange(mData);
         // The catch-all fragment is taken out before sorting and put back at index 0, so it always
-        // leads the grid; if it is absent, Find returns null and a null is inserted at the top.
+        // leads the grid when the player holds it.
         FragmentConfig unOwnConfig = _data.Find(a => a.Name == "万能碎片");
         _data.Remove(unOwnConfig);
         DataSort.SortDebrisCard(_data, type);
-        _data.Insert(0, unOwnConfig);
+        if (unOwnConfig != null)
+            _data.Insert(0, unOwnConfig);
         currSortType = type;
         clipView.ResetAllItem(_data);
     }

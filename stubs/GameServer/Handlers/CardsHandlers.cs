@@ -326,7 +326,7 @@ namespace GameServer
 
         public static HeroCard AddCard(RoleData role, string name, int quality)
         {
-            HeroCard card = new HeroCard { _id = Guid.NewGuid().ToString("N"), Name = name, Level = 1, Quality = quality };
+            HeroCard card = new HeroCard { _id = NewId(), Name = name, Level = 1, Quality = quality };
             role.Bag.Add(card);
             if (!role.Collected.Contains(name)) role.Collected.Add(name);
             return card;
@@ -334,9 +334,15 @@ namespace GameServer
 
         public static EquipBag AddEquipment(RoleData role, string name)
         {
-            EquipBag bag = new EquipBag { Id = Guid.NewGuid().ToString("N"), Name = name };
+            EquipBag bag = new EquipBag { Id = NewId(), Name = name };
             role.AllEquipment.Add(bag);
             return bag;
+        }
+
+        // Ids grow with time (the bag's newest-first sort compares them).
+        private static string NewId()
+        {
+            return DateTime.UtcNow.Ticks.ToString("x16") + Guid.NewGuid().ToString("N").Substring(0, 8);
         }
 
         private static HeroCard Card(RoleData role, string id)
