@@ -318,7 +318,7 @@ public class HeroCardDetailView : BaseView
 
             if (DataReader.skillLevelConfigList == null && this.vo != null)
             {
-                this.skillCoinLabel.text = DataReader.GetSkillLevelUpCoin(this.vo.SkillKillLevel + 1).ToString();
+                this.skillCoinLabel.text = DataReader.GetSkillLevelUpCoin(this.vo.SkillKillLevel + 2).ToString();
             }
 
             if (DataReader.levelDataConfig == null)
@@ -476,8 +476,6 @@ public class HeroCardDetailView : BaseView
         this.skillCdlabel.text = vo.LvData.SkillKill.SkillCD + "s";
         if (DataReader.skillLevelConfigList != null)
         {
-            // The skill upgrade cost uses level +2 here but +1 in Show, so the two paths can show
-            // different costs.
             this.skillCoinLabel.text = DataReader.GetSkillLevelUpCoin(vo.SkillKillLevel + 2).ToString();
         }
         else
