@@ -64,6 +64,7 @@ namespace GameServer
             FightHandlers.Register(Handlers);
             SocialHandlers.Register(Handlers);
             CardsHandlers.Register(Handlers);
+            ModesHandlers.Register(Handlers);
         }
 
         public string Url;

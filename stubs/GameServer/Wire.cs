@@ -23,6 +23,8 @@ namespace GameServer
         [ProtoMember(22)] public List<EquipBag> AllEquipment = new List<EquipBag>();
         [ProtoMember(23)] public List<EquipFragment> AllEquipmentFragment = new List<EquipFragment>();
         [ProtoMember(24)] public int LoginNum;
+        [ProtoMember(17)] public int jjcScore;
+        [ProtoMember(18)] public int jjcRank;
         // not sent with the role: the names of every card the role has held (the atlas)
         public List<string> Collected = new List<string>();
         // not sent with the role: the role's mail
@@ -31,6 +33,8 @@ namespace GameServer
         public FightState Fight = new FightState();
         // not sent with the role: draws, shop stock, VIP gifts and charges (ShopHandlers)
         public ShopState Shop = new ShopState();
+        // not sent with the role: arena log, strong enemies, trial realm, territory, dungeons (ModesHandlers)
+        public ModesState Modes = new ModesState();
     }
 
     [ProtoContract]
@@ -63,6 +67,9 @@ namespace GameServer
         [ProtoMember(31)] public List<bool> VipGitList = new List<bool>();
         [ProtoMember(40)] public Dictionary<BuyShopItemType, BuyTimesData> BuyTimesRecordsDic = new Dictionary<BuyShopItemType, BuyTimesData>();
         [ProtoMember(43)] public int TotalCharge;
+        [ProtoMember(34)] public int MaxFloorNum;
+        [ProtoMember(38)] public int MaxLiLian;
+        [ProtoMember(41)] public int AnimalMaterial;
     }
 
     /// <summary>BuyTimesRecord: today's uses of a purchase and its daily limit</summary>
