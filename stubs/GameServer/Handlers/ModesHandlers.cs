@@ -53,6 +53,10 @@ namespace GameServer
             handlers["api/fief/HandleCountyBattleFinish"] = HandleCountyBattleFinish;
             handlers["api/fief/HandleCountyGiveUp"] = HandleCountyGiveUp;
 
+            // The role sent at login carries its arena rank.
+            Handler login = handlers["api/role/GetRoleInfo"];
+            handlers["api/role/GetRoleInfo"] = call => { object role = login(call); if (call.Store.FindRole(call.User._id) != null) Ranks(call); return role; };
+
             // Dungeon stages are fought through the campaign's requests; the rest goes on to them.
             Handler fight = handlers["api/fight/Fight"], win = handlers["api/fight/Win"], map = handlers["api/role/GetMapStarList"];
             handlers["api/fight/Fight"] = call => call.Arg<int>(0) >= TowerChapter ? DungeonFight(call) : fight(call);
@@ -163,13 +167,13 @@ namespace GameServer
             RoleData role = call.Role;
             if (win == null || role.LimitDic == null || !role.LimitDic.ContainsKey(StrongEnemyLimit)) return;
             if (LiveBosses(call).Any(b => b.FinderId == role._id)) return;
-            string name = StageEnemy(call, win.Chapter, win.Stage);
-            if (name == null) return;
+            Enemy enemy = StageEnemy(call, win.Chapter, win.Stage);
+            if (enemy == null) return;
             int level = role.RoleInfo.Level + 2;
             State(role).Bosses.RemoveAll(b => b.CurrHealth <= 0 || DateTime.UtcNow.Ticks >= b.BirthTime + TimeSpan.FromHours(BossHours).Ticks);
             State(role).Bosses.Add(new Boss
             {
-                _id = Guid.NewGuid().ToString("N"), Name = name, Quality = 3, Level = level, Coin = 500 * level, Exp = 20 * level,
+                _id = Guid.NewGuid().ToString("N"), Name = enemy.Name, Quality = enemy.Quality, Level = level, Coin = 500 * level, Exp = 20 * level,
                 Life = 1000 * level, CurrHealth = 1000 * level, FinderName = role.Nick, FinderId = role._id, BirthTime = DateTime.UtcNow.Ticks
             });
         }
@@ -609,11 +613,12 @@ namespace GameServer
         static JsonElement Table(Call call) { return JsonDocument.Parse(Text(call, "Fief.json")).RootElement; }
         static Zhen Copy(Zhen z) { return JsonSerializer.Deserialize<Zhen>(JsonSerializer.Serialize(z, Json), Json); }
 
-        static string StageEnemy(Call call, int chapter, int stage)
+        // The strongest of the stage's last wave.
+        static Enemy StageEnemy(Call call, int chapter, int stage)
         {
             Zhen zhen = Rows<Zhen>(call, "Stage.json").Find(z => z.Chapter == chapter && z.Stage == stage);
             Wave wave = zhen == null || zhen.Waves == null ? null : zhen.Waves.LastOrDefault();
-            return wave == null || wave.Heros == null ? null : wave.Heros.Values.Select(e => e.Name).FirstOrDefault();
+            return wave == null || wave.Heros == null ? null : wave.Heros.Values.OrderByDescending(e => e.Quality).FirstOrDefault();
         }
 
         // Shop.json's priceSt "[(from,to,price),...]" for the n-th (0-based) purchase of the day.
