@@ -32,7 +32,7 @@ namespace GameServer
             handlers["api/fight/GetStrongEnemy"] = call => FindBoss(call, call.Arg<string>(0)).Wire();
             handlers["api/fight/WinToEnemy"] = WinToEnemy;
 
-            handlers["api/fight/GetAllLiLianList"] = call => LiLianList(call);
+            handlers["api/fight/GetAllLiLianList"] = call => LiLianWire(call);
             handlers["api/fight/GetLiLianCardsInfo"] = GetLiLianCardsInfo;
             handlers["api/fight/SaveLiLianCardsInfo"] = SaveLiLianCardsInfo;
             handlers["api/fight/FightToLiLian"] = FightToLiLian;
@@ -201,7 +201,8 @@ namespace GameServer
 
         // ---- the trial realm ----
 
-        // Ten stages, the tower's floors in turn with stronger enemies, each paying trial coins.
+        // Ten stages, the tower's floors in turn with stronger enemies, each paying trial coins; the
+        // stage's strongest enemy stands as its leader (MoreInfos: name, level, card, guild).
         static List<Zhen> LiLianList(Call call)
         {
             List<Zhen> floors = Rows<Zhen>(call, "PataStage.json");
@@ -215,6 +216,26 @@ namespace GameServer
                 list.Add(z);
             }
             return list;
+        }
+
+        static List<LiLianZhen> LiLianWire(Call call)
+        {
+            return LiLianList(call).Select(z =>
+            {
+                Enemy lead = z.Waves.Last().Heros.Values.OrderByDescending(e => e.Quality).First();
+                HeroCard card = new HeroCard { _id = lead._id, Name = lead.Name, Level = lead.Level, Quality = lead.Quality };
+                System.IO.MemoryStream bytes = new System.IO.MemoryStream();
+                Serializer.Serialize<ConfigItem>(bytes, card);
+                return new LiLianZhen
+                {
+                    _id = z._id,
+                    Body = new LiLianZhenBody
+                    {
+                        Chapter = z.Chapter, Stage = z.Stage, Waves = z.Waves, Coin = z.Coin, NPCid = z.NPCid, Name = z.Name, Lilian = z.Lilian, Drop = z.Drop,
+                        MoreInfos = new Dictionary<int, string> { { 0, lead.Name }, { 1, lead.Level.ToString() }, { 2, Convert.ToBase64String(bytes.ToArray()) }, { 3, "" } }
+                    }
+                };
+            }).ToList();
         }
 
         static Zhen LiLianStage(Call call, int stage, bool next)
@@ -284,7 +305,7 @@ namespace GameServer
             role.RoleInfo.MaxLiLian = 0;
             State(role).LiLianCards.Clear();
             State(role).LiLianPending = 0;
-            return LiLianList(call);
+            return LiLianWire(call);
         }
 
         // ---- territory ----
@@ -775,6 +796,28 @@ namespace GameServer
         [ProtoMember(3)] public int winNum;
         [ProtoMember(4)] public int Revenge;
         [ProtoMember(5)] public string Nick;
+    }
+
+    /// <summary>ZhenConfig of a trial stage: ConfigBaseItem's _id with the subtype (102) fields in Body.</summary>
+    [ProtoContract]
+    public class LiLianZhen
+    {
+        [ProtoMember(1)] public string _id;
+        [ProtoMember(102)] public LiLianZhenBody Body;
+    }
+
+    [ProtoContract]
+    public class LiLianZhenBody
+    {
+        [ProtoMember(2)] public int Chapter;
+        [ProtoMember(3)] public int Stage;
+        [ProtoMember(4)] public List<Wave> Waves;
+        [ProtoMember(6)] public int Coin;
+        [ProtoMember(9)] public string NPCid;
+        [ProtoMember(10)] public string Name;
+        [ProtoMember(15)] public int Lilian;
+        [ProtoMember(17)] public StageDrop Drop;
+        [ProtoMember(24)] public Dictionary<int, string> MoreInfos;
     }
 
     /// <summary>LiLianCardInfoConfig: ConfigBaseItem's _id with the subtype (122) fields in Body.</summary>
