@@ -316,10 +316,10 @@ namespace GameServer
             FiefWire wire = new FiefWire { DefaultZhen = new FiefWave { Heros = new Dictionary<int, string>(s.FiefZhen) }, Num = s.Searches, LastPlunder = s.LastPlunder };
             foreach (int num in Table(call).GetProperty("PrivateFiefList").EnumerateArray().Select(r => r.GetProperty("Num").GetInt32()).Distinct())
             {
-                if (!s.Plots.ContainsKey(num)) s.Plots[num] = new Plot { Leve = 0, HarvestTime = DateTime.UtcNow };
+                if (!s.Plots.ContainsKey(num)) s.Plots[num] = new Plot { Leve = 0, HarvestTime = DateTime.Now };
                 wire.RoleFiefInfoDic[num] = s.Plots[num];
             }
-            wire.IsProtect = DateTime.UtcNow < s.LastPlunder.AddHours(1);
+            wire.IsProtect = DateTime.Now < s.LastPlunder;
             return wire;
         }
 
@@ -332,15 +332,16 @@ namespace GameServer
         // What a plot or mine has made since its last harvest: Production an hour up to its limit.
         static int Produced(JsonElement row, DateTime since)
         {
-            double hours = Math.Max(0, (DateTime.UtcNow - since).TotalHours);
+            double hours = Math.Max(0, (DateTime.Now - since).TotalHours);
             return (int)Math.Min(row.GetProperty("ProductionLimit").GetInt32(), row.GetProperty("Production").GetInt32() * hours);
         }
 
         static HarvestWire Pay(RoleData role, int type, int amount)
         {
             HarvestWire h = new HarvestWire();
-            if (type == 1) { role.RoleInfo.Diamond += amount; h.HarvestDiamond = amount; }
-            else if (type == 2) { role.RoleInfo.AnimalMaterial += amount; h.HarvestAnimal = amount; }
+            // Fief.json types: 0 gold mine (coins), 1 pasture (beast material), 2 ingot mine.
+            if (type == 2) { role.RoleInfo.Diamond += amount; h.HarvestDiamond = amount; }
+            else if (type == 1) { role.RoleInfo.AnimalMaterial += amount; h.HarvestAnimal = amount; }
             else { role.RoleInfo.Coin += amount; h.HarvestCoin = amount; }
             return h;
         }
@@ -351,10 +352,11 @@ namespace GameServer
             FiefWire(call, role);
             Plot plot;
             if (!State(role).Plots.TryGetValue(call.Arg<int>(0), out plot)) throw new Refusal("没有这块领地");
-            if (DateTime.UtcNow < plot.HarvestTime.AddMinutes(HarvestMinutes)) throw new Refusal("还不能收获");
+            // A plot produces from level 1 on (level 0 is not built yet).
+            if (plot.Leve < 1 || DateTime.Now < plot.HarvestTime.AddMinutes(HarvestMinutes)) throw new Refusal("还不能收获");
             JsonElement row = PlotRow(call, call.Arg<int>(0), plot.Leve);
             HarvestWire h = Pay(role, row.GetProperty("Type").GetInt32(), Produced(row, plot.HarvestTime));
-            plot.HarvestTime = DateTime.UtcNow;
+            plot.HarvestTime = DateTime.Now;
             h.CurRoleFiefInfo = plot;
             return h;
         }
@@ -408,7 +410,7 @@ namespace GameServer
         {
             RoleData me = call.Role;
             ModesState s = Today(me);
-            List<RoleData> others = Players(call).Where(r => r != me && !(r.Modes != null && DateTime.UtcNow < r.Modes.LastPlunder.AddHours(1))).ToList();
+            List<RoleData> others = Players(call).Where(r => r != me && !(r.Modes != null && DateTime.Now < r.Modes.LastPlunder)).ToList();
             if (others.Count == 0) throw new Refusal("暂时没有可以掠夺的领地");
             int price = Price(call, "FiefCostCoin", s.Searches);
             if (me.RoleInfo.Coin < price) throw new Refusal("金币不足");
@@ -436,11 +438,11 @@ namespace GameServer
         static HarvestWire Loot(Call call, RoleData other)
         {
             HarvestWire h = new HarvestWire();
-            foreach (KeyValuePair<int, Plot> plot in State(other).Plots)
+            foreach (KeyValuePair<int, Plot> plot in State(other).Plots.Where(p => p.Value.Leve > 0))
             {
                 JsonElement row = PlotRow(call, plot.Key, plot.Value.Leve);
                 int amount = Produced(row, plot.Value.HarvestTime) / 5;
-                switch (row.GetProperty("Type").GetInt32()) { case 1: h.HarvestDiamond += amount; break; case 2: h.HarvestAnimal += amount; break; default: h.HarvestCoin += amount; break; }
+                switch (row.GetProperty("Type").GetInt32()) { case 2: h.HarvestDiamond += amount; break; case 1: h.HarvestAnimal += amount; break; default: h.HarvestCoin += amount; break; }
             }
             return h;
         }
@@ -459,8 +461,9 @@ namespace GameServer
                 h = Loot(call, other);
                 me.RoleInfo.Coin += h.HarvestCoin; me.RoleInfo.Diamond += h.HarvestDiamond; me.RoleInfo.AnimalMaterial += h.HarvestAnimal;
                 // The robbed share is gone from the other's plots: their harvest clocks move on by a fifth.
-                foreach (Plot plot in State(other).Plots.Values) plot.HarvestTime += TimeSpan.FromTicks((DateTime.UtcNow - plot.HarvestTime).Ticks / 5);
-                State(other).LastPlunder = DateTime.UtcNow;
+                foreach (Plot plot in State(other).Plots.Values) plot.HarvestTime += TimeSpan.FromTicks((DateTime.Now - plot.HarvestTime).Ticks / 5);
+                // A plundered player is protected for an hour (LastPlunder: the protection's end).
+                State(other).LastPlunder = DateTime.Now.AddHours(1);
                 if (info.Revenge > 0) s.FiefLog.RemoveAll(l => l.FromPlayerId == other._id);
                 State(other).FiefLog.Insert(0, new FiefLog
                 {
@@ -512,7 +515,7 @@ namespace GameServer
             if (info.winNum > 0)
             {
                 if (mine.role != null) mine.role.Modes.Mines.Remove(info.Num);
-                State(me).Mines[info.Num] = DateTime.UtcNow;
+                State(me).Mines[info.Num] = DateTime.Now;
             }
             return CountyList(call);
         }
@@ -523,10 +526,10 @@ namespace GameServer
             int num = call.Arg<int>(0);
             DateTime since;
             if (!State(me).Mines.TryGetValue(num, out since)) throw new Refusal("这座矿不属于你");
-            if (DateTime.UtcNow < since.AddMinutes(HarvestMinutes)) throw new Refusal("还不能收获");
+            if (DateTime.Now < since.AddMinutes(HarvestMinutes)) throw new Refusal("还不能收获");
             JsonElement row = Mine(call, num);
             HarvestWire h = Pay(me, row.GetProperty("Type").GetInt32(), Produced(row, since));
-            State(me).Mines[num] = DateTime.UtcNow;
+            State(me).Mines[num] = DateTime.Now;
             h.CurCountyFiefInfo = County(call, num);
             return h;
         }
