@@ -65,6 +65,7 @@ namespace GameServer
             SocialHandlers.Register(Handlers);
             CardsHandlers.Register(Handlers);
             EventsHandlers.Register(Handlers);
+            ModesHandlers.Register(Handlers);
         }
 
         public string Url;
