@@ -1,7 +1,7 @@
 // 资源更新方式
 public enum UpdateType
 {
-    OnlyByNeed,
     Preload,
+    OnlyByNeed,
     BackgroundLoad,
 }

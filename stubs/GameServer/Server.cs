@@ -64,6 +64,7 @@ namespace GameServer
             FightHandlers.Register(Handlers);
             SocialHandlers.Register(Handlers);
             CardsHandlers.Register(Handlers);
+            SettingsHandlers.Register(Handlers);
         }
 
         public string Url;
@@ -116,6 +117,8 @@ namespace GameServer
                     Write(context, Encoding.UTF8.GetBytes("{\"respCode\":\"402\",\"respMsg\":\"" + ShopHandlers.Unpaid + "\"}"));
                     return;
                 }
+                byte[] file = SettingsHandlers.Resource(Tables, path);
+                if (file != null) { Write(context, file); return; }
                 context.Response.StatusCode = 404;
                 return;
             }

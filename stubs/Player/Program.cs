@@ -15,9 +15,10 @@ namespace Player
         public static int Main(string[] args)
         {
             Console.OutputEncoding = System.Text.Encoding.UTF8;
-            string data = null;
+            string data = null, resServer = null;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--data") data = args[++i];
+                else if (args[i] == "--res-server") resServer = args[++i];
             data = Path.GetFullPath(data ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N")));
             Directory.CreateDirectory(data);
 
@@ -27,9 +28,13 @@ namespace Player
                 Console.WriteLine("ResControl folder not found above " + Directory.GetCurrentDirectory());
                 return 1;
             }
-            // A desktop player: dataPath + "/../ResControl/" is the repository's ResControl folder.
-            Engine.SetPaths(Path.Combine(Path.GetDirectoryName(res), "src"), data);
-            StartServer(res, data);
+            // A desktop player installed in the data folder: its local resource folder (dataPath +
+            // "/../ResControl/") starts empty and is filled by the content update from the resource
+            // server, which the setting points at this machine (by default the server stand-in, which
+            // serves the repository's ResControl folder).
+            Engine.SetPaths(Path.Combine(data, "Game_Data"), data);
+            string server = StartServer(res, data);
+            Hosts.Map(ResourceHost, resServer ?? server);
 
             Scenes.Register();
             Engine.LoadScene("GameStart");
@@ -73,13 +78,16 @@ namespace Player
             return null;
         }
 
+        // The resource server that GameStart.InitResManager names.
+        const string ResourceHost = "http://resource.example:8080/";
+
         // The server that ServerList.xml names; started in-process when nothing answers there.
-        static void StartServer(string res, string data)
+        static string StartServer(string res, string data)
         {
             XElement server = XDocument.Load(Path.Combine(res, "Res", "Xml", "ServerList.xml")).Root.Element("Server");
             Uri uri = new Uri(server.Attribute("IP").Value);
-            if (Answers(uri.Host, uri.Port)) return;
-            GameServer.Server.Start(uri.Port, Path.Combine(data, "server"), res);
+            if (!Answers(uri.Host, uri.Port)) GameServer.Server.Start(uri.Port, Path.Combine(data, "server"), res);
+            return "http://" + uri.Host + ":" + uri.Port + "/";
         }
 
         static bool Answers(string host, int port)

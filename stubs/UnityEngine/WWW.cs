@@ -35,7 +35,7 @@ namespace UnityEngine
         {
             try
             {
-                Uri uri = new Uri(address);
+                Uri uri = new Uri(Hosts.Resolve(address));
                 if (uri.IsFile)
                 {
                     if (File.Exists(uri.LocalPath)) data = File.ReadAllBytes(uri.LocalPath);
