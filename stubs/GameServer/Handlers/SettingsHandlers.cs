@@ -1,10 +1,12 @@
 // Stand-in for the game's resource server (the content update): ResControl/'s files by path and its
-// version list (Version.xml: each file's path and MD5, and the list's own MD5 under "Version.xml").
+// version list (Version.xml: each file's path and MD5, and the list's own MD5 under "Version.xml");
+// and the debug panel's GM reward (GUIDebug: "名称(数量);..." added to the role).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using ProtoBuf;
 
 namespace GameServer
 {
@@ -14,6 +16,39 @@ namespace GameServer
 
         public static void Register(Dictionary<string, Handler> handlers)
         {
+            handlers["api/debug/DebugGetReward"] = DebugGetReward;
+        }
+
+        // Each part is a name and an amount in brackets (half or full width), parts split by ';'.
+        static object DebugGetReward(Call call)
+        {
+            RoleData role = call.Role;
+            string text = call.Arg<string>(0);
+            if (string.IsNullOrWhiteSpace(text)) throw new Refusal("GM命令为空");
+            RoleInfoData info = role.RoleInfo;
+            foreach (string part in text.Replace('（', '(').Replace('）', ')').Split(';', StringSplitOptions.RemoveEmptyEntries))
+            {
+                int open = part.IndexOf('('), close = part.IndexOf(')');
+                int amount;
+                if (open <= 0 || close < open || !int.TryParse(part.Substring(open + 1, close - open - 1), out amount) || amount < 0)
+                    throw new Refusal("GM命令格式错误: " + part);
+                switch (part.Substring(0, open).Trim())
+                {
+                    case "体力": info.Fatigue = Add(info.Fatigue, amount); break;
+                    case "天赋点": info.SP = Add(info.SP, amount); break;
+                    case "金币": info.Coin = Add(info.Coin, amount); break;
+                    case "元宝": info.Diamond = Add(info.Diamond, amount); break;
+                    case "历练": info.Lilian = Add(info.Lilian, amount); break;
+                    case "VIP": info.VIP = amount; break;
+                    default: throw new Refusal("未知的奖励: " + part);
+                }
+            }
+            return new DebugReward { roleInfo = info };
+        }
+
+        static int Add(int value, int amount)
+        {
+            return (int)Math.Min(int.MaxValue, (long)value + amount);
         }
 
         // A GET of "ResControl/<path>" (or "<path>", the server list's ResURL form): the file's bytes,
@@ -49,5 +84,12 @@ namespace GameServer
         {
             return Convert.ToHexString(MD5.HashData(data)).ToLowerInvariant();
         }
+    }
+
+    /// <summary>RewardConfig: the role's values after a GM reward.</summary>
+    [ProtoContract]
+    public class DebugReward
+    {
+        [ProtoMember(2)] public RoleInfoData roleInfo;
     }
 }
