@@ -19,6 +19,7 @@ namespace Player
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--data") data = args[++i];
                 else if (args[i] == "--res-server") resServer = args[++i];
+                else if (args[i] == "--sdk") Scenes.Sdk = args[++i];
             data = Path.GetFullPath(data ?? Path.Combine(Path.GetTempPath(), "player-" + Guid.NewGuid().ToString("N")));
             Directory.CreateDirectory(data);
 

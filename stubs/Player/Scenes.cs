@@ -8,6 +8,9 @@ namespace Player
 {
     static class Scenes
     {
+        // The build's SDK (GameStart.SdkTab, an inspector value): --sdk NAME; the default build is NULL.
+        public static string Sdk;
+
         public static void Register()
         {
             Engine.RegisterScene("GameStart", GameStart);
@@ -30,6 +33,7 @@ namespace Player
             s.Child(start, "Main");
             Component gameStart = s.Add(start, "GameStart");
             s.Set(gameStart, "loginPrefab", Resources.Load("UI/Login"));
+            if (Sdk != null) s.Set(gameStart, "SdkTab", Enum.Parse(typeof(GameStart.SDKTab), Sdk, true));
             s.Activate();
         }
 
