@@ -66,6 +66,7 @@ namespace GameServer
             CardsHandlers.Register(Handlers);
             EventsHandlers.Register(Handlers);
             ModesHandlers.Register(Handlers);
+            SettingsHandlers.Register(Handlers);
         }
 
         public string Url;
@@ -118,6 +119,8 @@ namespace GameServer
                     Write(context, Encoding.UTF8.GetBytes("{\"respCode\":\"402\",\"respMsg\":\"" + ShopHandlers.Unpaid + "\"}"));
                     return;
                 }
+                byte[] file = SettingsHandlers.Resource(Tables, path);
+                if (file != null) { Write(context, file); return; }
                 context.Response.StatusCode = 404;
                 return;
             }
