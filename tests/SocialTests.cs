@@ -24,10 +24,18 @@ namespace Tests
             return list.EnumerateArray().Select(e => e.GetString()).ToArray();
         }
 
-        [Fact]
-        public void FriendsInviteByNickAcceptAndRemove()
+        static PlayerSession From(string social)
         {
             PlayerSession session = PlayerSession.From("social-state.json");
+            File.Copy(Path.Combine(PlayerSession.Root, "tests", "Data", social), Path.Combine(session.Data, "server", "social.json"));
+            return session;
+        }
+
+        [Fact]
+        public void FriendsInviteByNickAcceptRefuseAndRemove()
+        {
+            // carol has asked bob already.
+            PlayerSession session = From("social-friends.json");
             session.Play(As("alice",
                 "click Menu/Item3",
                 "click TabBtns/Stranger",
@@ -51,15 +59,9 @@ namespace Tests
             Assert.Contains("该玩家不存在", session.After("show MsgBox"));
             Assert.Contains("不能添加自己为好友", session.After("show MsgBox", 2));
             Assert.Contains("请求已发送", session.After("show TipsMsg"));
+            Assert.Equal(new[] { "r3", "r1" }, Ids(Social(session).GetProperty("Friends").GetProperty("r2").GetProperty("Invites")));
 
-            session.Play(As("carol",
-                "click Menu/Item3",
-                "click TabBtns/FriendFind",
-                "type FriendFind/InputName 赵云迷",
-                "click FriendFind/Btn_Comfirm"));
-            Assert.Equal(new[] { "r1", "r3" }, Ids(Social(session).GetProperty("Friends").GetProperty("r2").GetProperty("Invites")));
-
-            // bob takes alice and turns carol away, then removes alice again.
+            // bob takes carol, turns alice away, then removes carol again.
             session.Play(As("bob",
                 "click Menu/Item3",
                 "click TabBtns/FriendReq",
@@ -69,23 +71,26 @@ namespace Tests
                 "show Tab/FriendReq",
                 "click FriendReq/Panel/ItemRoot/Item(Clone)",
                 "click FriendReq/Btn_Refuse",
+                "show Tab/FriendReq",
                 "click TabBtns/Friend",
                 "show Friend",
                 "click Tab/Friend/Panel/ItemRoot/Item(Clone)",
                 "click Btn/Delete",
                 "click MsgBox/Btn_Confirm",
                 "show Friend"));
-            Assert.Contains("张飞迷", session.After("show Tab/FriendReq"));
-            Assert.DoesNotContain("关羽迷", session.After("show Tab/FriendReq", 2));
-            Assert.Contains("关羽迷", session.After("show Friend"));
+            Assert.Contains("关羽迷", session.After("show Tab/FriendReq"));
+            Assert.DoesNotContain("张飞迷", session.After("show Tab/FriendReq", 2));
+            Assert.DoesNotContain("关羽迷", session.After("show Tab/FriendReq", 3));
+            Assert.Contains("张飞迷", session.After("show Friend"));
             Assert.Contains("1/20", session.After("show Friend"));
-            Assert.DoesNotContain("关羽迷", session.After("show Friend", 2));
+            Assert.DoesNotContain("张飞迷", session.After("show Friend", 2));
             Assert.Contains("0/20", session.After("show Friend", 2));
             JsonElement friends = Social(session).GetProperty("Friends");
             Assert.Empty(Ids(friends.GetProperty("r2").GetProperty("Invites")));
-            Assert.Empty(Ids(friends.GetProperty("r1").GetProperty("Friends")));
+            Assert.Empty(Ids(friends.GetProperty("r3").GetProperty("Friends")));
             Assert.Empty(Ids(friends.GetProperty("r2").GetProperty("Friends")));
         }
+
         static JsonElement Guild(PlayerSession session, string name)
         {
             return Social(session).GetProperty("Guilds").EnumerateArray().FirstOrDefault(g => g.GetProperty("Name").GetString() == name);
@@ -190,8 +195,7 @@ namespace Tests
         [Fact]
         public void GuildLeadersAndLeaving()
         {
-            PlayerSession session = PlayerSession.From("social-state.json");
-            File.Copy(Path.Combine(PlayerSession.Root, "tests", "Data", "social-guild.json"), Path.Combine(session.Data, "server", "social.json"));
+            PlayerSession session = From("social-guild.json");
             // 魏武: carol chairman, bob vice-chairman, alice member. bob may not put out the
             // chairman; he leaves. carol may not leave a guild with members; she dissolves it.
             session.Play(As("bob",
@@ -230,8 +234,7 @@ namespace Tests
         [Fact]
         public void ChatWorldAndGuildChannelsMaskFilteredWords()
         {
-            PlayerSession session = PlayerSession.From("social-state.json");
-            File.Copy(Path.Combine(PlayerSession.Root, "tests", "Data", "social-guild.json"), Path.Combine(session.Data, "server", "social.json"));
+            PlayerSession session = From("social-guild.json");
             // alice is in 魏武, so the guild channel is not covered; "GM" is in filter.txt.
             session.Play(As("alice",
                 "click Button_Show",
