@@ -44,7 +44,7 @@ namespace Tests
         /// <summary>Runs one start of the game with these typed commands (then quit); returns all it printed.</summary>
         public string Play(params string[] commands)
         {
-            string config = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+            string config = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
             string player = Path.Combine(Root, "stubs", "Player", "bin", config, "net10.0", "Player.dll");
             ProcessStartInfo start = new ProcessStartInfo("dotnet")
             {
