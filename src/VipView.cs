@@ -164,7 +164,7 @@ public class VipView : BasePanel {
         roleInfo = UIDataManager.Instance.role.RoleInfo;
         roleVip = UIDataManager.Instance.role.RoleInfo.VIP;
         privilegesMallView.spriteVIP1.alpha = 1;
-        if (roleInfo.VipGitList[lab-1])
+        if (lab <= roleVip && !roleInfo.VipGitList[lab])
         {
             privilegesMallView.buySprite.color = Color.gray;
         }
