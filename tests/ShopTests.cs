@@ -31,7 +31,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DrawCardsForCoins()
+        public void DrawCards()
         {
             PlayerSession session = PlayerSession.From("shop-state.json");
             session.Play(With(
@@ -41,21 +41,33 @@ namespace Tests
                 "click Mask/CardBuy/Tab1/Button",
                 "show Store/Tab/GetCard/CoinTimeLabel",
                 "click Mask/CardBuy/Tab1/Button",
+                "click Store/Tab/GetCard/Tab3/Button",
+                "click Mask/CardBuy/Tab1/Button",
+                "show Store/Tab/GetCard/FamousTimeLabel",
+                "click Store/Tab/GetCard/Tab1/Button",
                 "click Mask/CardBuy/Tab2/Button",
-                "show MsgBox"));
+                "show MsgBox",
+                "click MsgBox/Btn_Cancel",
+                "show BuyGold/Sprite/availableCoins"));
             Assert.Contains("Amount [label: 10000]", session.After("show Store/Tab/GetCard/Mask/CardBuy/Tab1/BG1"));
-            // The first draw is free and starts the cool-down; the second is paid.
+            // The first coin draw is free and starts its cool-down; the second is paid. The first
+            // famous draw is free too and starts its 48 hours.
             Assert.Contains("后免费", session.After("show Store/Tab/GetCard/CoinTimeLabel"));
-            // Ten draws cost 90000 coins, more than the 40000 left.
+            Assert.Contains("47:59:5", session.After("show Store/Tab/GetCard/FamousTimeLabel"));
+            // Ten coin draws cost 90000, more than the 40000 left: the check offers buying coins.
             Assert.Contains("额，金币不足？", session.After("show MsgBox"));
+            Assert.Contains("今日已购", session.After("show BuyGold/Sprite/availableCoins"));
             JsonElement role = Role(session);
-            Assert.Equal(3, Heroes(role));
+            Assert.Equal(4, Heroes(role));
             Assert.Equal(40000, role.GetProperty("RoleInfo").GetProperty("Coin").GetInt32());
-            Assert.Equal(1, role.GetProperty("Shop").GetProperty("Draws").GetProperty("CurFreeDailyCoinCount").GetInt32());
+            Assert.Equal(1000, role.GetProperty("RoleInfo").GetProperty("Diamond").GetInt32());
+            JsonElement draws = role.GetProperty("Shop").GetProperty("Draws");
+            Assert.Equal(1, draws.GetProperty("CurFreeDailyCoinCount").GetInt32());
+            Assert.NotEqual(0, draws.GetProperty("LastGetProbDiamodCardTick").GetInt64());
         }
 
         [Fact]
-        public void BuyAndRefreshTheIngotShop()
+        public void BuyAndRefreshShops()
         {
             PlayerSession session = PlayerSession.From("shop-state.json");
             session.Play(With(
@@ -69,7 +81,11 @@ namespace Tests
                 "click Refresh/Refresh_Btn",
                 "show MsgBox",
                 "click MsgBox/Btn_Confirm",
-                "show NewShop/Tab/GoldShop/Gold_icon"));
+                "show NewShop/Tab/GoldShop/Gold_icon",
+                "click NewShop/TabBtn/LilianShop",
+                "click NewShop/Tab/LilianShop/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click NewShop/BuyBox/BuyBtn",
+                "show NewShop/Tab/LilianShop/Gold_icon"));
             Assert.Contains("Shengdian_lab [label: 950]", session.After("show NewShop/Tab/GoldShop/Gold_icon"));
             // Two free refreshes, then one for 20 ingots.
             Assert.Contains("免费刷新：  0", session.After("show NewShop/Tab/GoldShop/Refresh"));
@@ -77,9 +93,11 @@ namespace Tests
             Assert.Contains("Shengdian_lab [label: 930]", session.After("show NewShop/Tab/GoldShop/Gold_icon", 2));
             JsonElement role = Role(session);
             Assert.Equal(930, role.GetProperty("RoleInfo").GetProperty("Diamond").GetInt32());
-            JsonElement fragment = role.GetProperty("Fragments").EnumerateArray().Single();
-            Assert.Equal("张飞碎片", fragment.GetProperty("Name").GetString());
-            Assert.Equal(5, fragment.GetProperty("Count").GetInt32());
+            // The trial-coin tab charges trial coins.
+            Assert.Contains("Shengdian_lab [label: 200]", session.After("show NewShop/Tab/LilianShop/Gold_icon"));
+            Assert.Equal(200, role.GetProperty("RoleInfo").GetProperty("Lilian").GetInt32());
+            string fragments = string.Join(",", role.GetProperty("Fragments").EnumerateArray().Select(f => f.GetProperty("Name").GetString() + f.GetProperty("Count").GetInt32()));
+            Assert.Equal("张飞碎片5,吕布碎片1", fragments);
             // The restock put the bought good back on sale.
             Assert.All(role.GetProperty("Shop").GetProperty("Stock").GetProperty("DiamondNum").EnumerateArray(),
                 item => Assert.False(item.GetProperty("Body").GetProperty("IsBuy").GetBoolean()));
