@@ -23,14 +23,23 @@ namespace GameServer
         [ProtoMember(22)] public List<EquipBag> AllEquipment = new List<EquipBag>();
         [ProtoMember(23)] public List<EquipFragment> AllEquipmentFragment = new List<EquipFragment>();
         [ProtoMember(24)] public int LoginNum;
+        [ProtoMember(17)] public int jjcScore;
+        [ProtoMember(18)] public int jjcRank;
         // not sent with the role: the names of every card the role has held (the atlas)
         public List<string> Collected = new List<string>();
         // not sent with the role: the role's mail
         public List<ConfigItem> Notices = new List<ConfigItem>();
+        // computed each time the role is sent (EventsHandlers)
+        [ProtoMember(8)] [System.Text.Json.Serialization.JsonIgnore] public TaskListData CurrTasks;
+        [ProtoMember(21)] [System.Text.Json.Serialization.JsonIgnore] public SevenTaskData SevenTask;
+        // not sent with the role: what it has claimed from events, sign-in, quests, mail, the wheel
+        public EventsState Events = new EventsState();
         // not sent with the role: its campaign record
         public FightState Fight = new FightState();
         // not sent with the role: draws, shop stock, VIP gifts and charges (ShopHandlers)
         public ShopState Shop = new ShopState();
+        // not sent with the role: arena log, strong enemies, trial realm, territory, dungeons (ModesHandlers)
+        public ModesState Modes = new ModesState();
     }
 
     [ProtoContract]
@@ -54,6 +63,8 @@ namespace GameServer
         [ProtoMember(17)] public int VIP;
         [ProtoMember(18)] public int TotalVIPExp;
         [ProtoMember(21)] public int MaxFriend;
+        [ProtoMember(20)] public long LastSiginTimeSpam;
+        [ProtoMember(48)] public int ConsumeDiamond;
         [ProtoMember(32)] public int HardLastChapter;
         [ProtoMember(33)] public int HardLastStage;
         [ProtoMember(37)] public int MaxPosition;
@@ -64,6 +75,9 @@ namespace GameServer
         [ProtoMember(40)] public Dictionary<BuyShopItemType, BuyTimesData> BuyTimesRecordsDic = new Dictionary<BuyShopItemType, BuyTimesData>();
         [ProtoMember(43)] public int TotalCharge;
         [ProtoMember(44)] public Dictionary<string, string> SaveNewBiGuide = new Dictionary<string, string>();
+        [ProtoMember(34)] public int MaxFloorNum;
+        [ProtoMember(38)] public int MaxLiLian;
+        [ProtoMember(41)] public int AnimalMaterial;
     }
 
     /// <summary>BuyTimesRecord: today's uses of a purchase and its daily limit</summary>
