@@ -97,8 +97,8 @@ public class StoreGetCardView : BaseView
     public UILabel TenTimeCostAmount;
 
     /// <summary>
-    /// Stays false until the first coin draw click; only OnClickBtn1 sets it, and it decides
-    /// whether the featured card config is fetched from the server.
+    /// Stays false until the first coin draw click; only OnClickBtn1 sets it, and until then a
+    /// config already held also fills the special card view.
     /// </summary>
     bool Init;
     bool isLoading;
