@@ -159,10 +159,15 @@ namespace Tests
                 "click vip/Sprite_Bg/Sprite_bg/Button_Tab",
                 "click vip/PrivilegesMall/Button_buy",
                 "show MainUI/Data",
-                "click vip/PrivilegesMall/Button_buy"));
+                "click vip/PrivilegesMall/Button_buy",
+                "click vip/Btn_Close",
+                "click MainUI/Data/Strength",
+                "show BuyTili/Label_Num"));
             Assert.Contains("Label [label: 1120]", session.After("show MainUI/Data/Gold"));
             // The VIP 1 gift: 60 ingots for 50 ingots and 10000 coins, bought once however often clicked.
             Assert.Contains("Label [label: 1110]", session.After("show MainUI/Data", 2));
+            // VIP 1 buys stamina three times a day.
+            Assert.Contains("(今日购买次数:0/3)", session.After("show BuyTili/Label_Num"));
             info = Role(session).GetProperty("RoleInfo");
             Assert.Equal(1, info.GetProperty("VIP").GetInt32());
             Assert.Equal(60, info.GetProperty("TotalVIPExp").GetInt32());
