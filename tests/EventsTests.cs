@@ -214,22 +214,30 @@ namespace Tests
         }
 
         [Fact]
-        public void LeaderboardsRankByPowerAndLevel_WithThePlayersOwnRow()
+        public void LeaderboardsRankByPowerLevelAndArena_WithThePlayersOwnRow()
         {
-            PlayerSession session = Session();
+            // 吕布 holds the arena's first place, 曹操 the second.
+            PlayerSession session = Session(state =>
+            {
+                state["Roles"]["u1"]["jjcRank"] = 1;
+                state["Roles"]["u2"]["jjcRank"] = 2;
+            });
             session.Play(Then(Enter,
-                "click Rank", "show Rank/Tab/Fight", "click TabBtn/Level", "show Rank/Tab/Level"));
+                "click Rank", "show Rank/Tab/Fight", "click TabBtn/Level", "show Rank/Tab/Level",
+                "click TabBtn/Arena", "show Rank/Tab/Arena"));
 
             string fight = session.After("show Rank/Tab/Fight");
-            // 曹操 (赵云 level 20, quality 3: power 350) above 吕布 (关羽 level 5, quality 2: 150).
+            // 曹操 (赵云 level 20, quality 3: power 2150) above 吕布 (关羽 level 5, quality 2: 600).
             Assert.True(fight.IndexOf("曹操") < fight.LastIndexOf("吕布"));
-            Assert.Contains("[label: 350]", fight);
-            Assert.Contains("[label: 150]", fight);
+            Assert.Contains("[label: 2150]", fight);
+            Assert.Contains("[label: 600]", fight);
             string own = fight.Substring(fight.IndexOf("MyRank"), fight.IndexOf("ClipView") - fight.IndexOf("MyRank"));
             Assert.Contains("[label: 2]", own);
             string level = session.After("show Rank/Tab/Level");
             Assert.True(level.IndexOf("[label: 15]") < level.LastIndexOf("[label: 10]"));
             Assert.Contains("[sprite: rank1]", level);
+            string arena = session.After("show Rank/Tab/Arena");
+            Assert.True(arena.LastIndexOf("吕布") < arena.LastIndexOf("曹操"));
         }
     }
 }

@@ -489,10 +489,10 @@ namespace GameServer
 
         // ---- leaderboards ----
 
-        // A role's power: its five strongest cards, by level and quality.
+        // A role's power: its five strongest cards, each by level and quality as the arena counts them.
         public static int Power(RoleData role)
         {
-            return role.Bag.OfType<HeroCard>().Select(c => c.Level * 10 + c.Quality * 50)
+            return role.Bag.OfType<HeroCard>().Select(c => c.Level * 100 + c.Quality * 50)
                 .OrderByDescending(p => p).Take(5).Sum();
         }
 
@@ -505,14 +505,15 @@ namespace GameServer
             // ListTypes: Level, Fighting, jjcRank
             if (listType == 0) roles = roles.OrderByDescending(r => r.RoleInfo.Level).ThenBy(r => r.CreateDate).ToList();
             else if (listType == 1) roles = roles.OrderByDescending(Power).ThenBy(r => r.CreateDate).ToList();
-            else roles = new List<RoleData>();
+            // the arena's ranks, given to a role when the arena is first opened
+            else roles = roles.Where(r => r.jjcRank > 0).OrderBy(r => r.jjcRank).ToList();
             RankData rank = new RankData();
             for (int i = 0; i < roles.Count && i < 10; i++)
             {
                 RoleData r = roles[i];
                 rank.RoleAndRank[i + 1] = new RankRoleData
                 {
-                    _id = r._id, Nick = r.Nick, Level = r.RoleInfo.Level, Fighting = Power(r),
+                    _id = r._id, Nick = r.Nick, Level = r.RoleInfo.Level, jjcRank = r.jjcRank, Fighting = Power(r),
                     headCard = r.Bag.OfType<HeroCard>().FirstOrDefault(c => c._id == r.RoleInfo.HeadCardId)
                 };
             }
