@@ -32,7 +32,6 @@ public class CompoundMediator : BaseMediator
         {
             case "OPEN_Compound":
                 OpenView();
-                UpdateData();
                 break;
             case "UPDATE_DEBRIS_BAG":
             case "UPDATE_PartEquip_BAG":
@@ -52,6 +51,12 @@ public class CompoundMediator : BaseMediator
     protected override void AddEvent()
     {
         view.onClickBtn = OnClickBtn;
+    }
+
+    // Each opening (also coming back from a fragment's detail) shows the fragments held now.
+    protected override void Update()
+    {
+        UpdateData();
     }
 
     void OnClickBtn(string btnName)
