@@ -83,7 +83,7 @@ public class FengFieldData
                     }
                     Facade.Instance.SendNotification(ConstValues.UPDATE_ROLE_INFO);
                     Facade.Instance.SendNotification(ConstValues.UPDATE_ROLEFIELDCONFIG);
-                    newBattleWin.Instance.StoreFengDiCoin = recadata.HarvestCoin;
+                    if (newBattleWin.Instance != null) newBattleWin.Instance.StoreFengDiCoin = recadata.HarvestCoin;
                     if (callback != null)
                     {
                         callback(recadata);

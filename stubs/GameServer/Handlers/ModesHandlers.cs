@@ -512,6 +512,7 @@ namespace GameServer
             CountyWire mine = County(call, info.Num);
             if (mine.PlayerId == me._id) throw new Refusal("这座矿已经是你的了");
             if ((mine.PlayerId ?? "") != (info.thisRoleID ?? "")) throw new Refusal("矿的主人已经变了");
+            if (State(me).Mines.Count > 0) throw new Refusal("只能占领一座中立矿");
             if (info.winNum > 0)
             {
                 if (mine.role != null) mine.role.Modes.Mines.Remove(info.Num);
