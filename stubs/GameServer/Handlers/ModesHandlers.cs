@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the other fight modes. Dungeons (the tower, chapter 100 in
-// PataStage.json, and the time-limited stages, chapters 200 and up in ActivityStage.json) go through
+// PataStage.json, and the time-limited stages, chapters 150-152 in ActivityStage.json) go through
 // the campaign's Fight/Win; the arena (api/pvp), strong enemies, the trial realm (LiLian) and
 // territory (api/fief) keep their state with the role (RoleData.Modes).
 using System;
@@ -60,6 +60,8 @@ namespace GameServer
             // Dungeon stages are fought through the campaign's requests; the rest goes on to them.
             Handler fight = handlers["api/fight/Fight"], win = handlers["api/fight/Win"], map = handlers["api/role/GetMapStarList"];
             handlers["api/fight/Fight"] = call => call.Arg<int>(0) >= TowerChapter ? DungeonFight(call) : fight(call);
+            Handler info = handlers["api/fight/GetStageInfo"];
+            handlers["api/fight/GetStageInfo"] = call => call.Arg<int>(0) >= TowerChapter ? Dungeons(call).Find(z => z.Chapter == call.Arg<int>(0) && z.Stage == call.Arg<int>(1)) ?? throw new Refusal("关卡不存在") : info(call);
             handlers["api/fight/Win"] = call =>
             {
                 WinRequest w = call.Arg<WinRequest>(0);
@@ -561,10 +563,12 @@ namespace GameServer
             Zhen zhen = Dungeons(call).Find(z => z.Chapter == chapter && z.Stage == stage);
             if (zhen == null) throw new Refusal("关卡不存在");
             if (role.RoleInfo.Level < zhen.LevelLimit) throw new Refusal(zhen.LevelLimit + "级开启关卡");
-            // The tower is climbed floor by floor; a time-limited stage opens on its days of the week (Cyclest, 1 = Monday ... 7 = Sunday).
+            // The tower is climbed floor by floor; a stage with a period (Cyclest a, b, c, d: days 1-7,
+            // 8-14, 15-21 and the rest of the month) opens only in it.
             if (chapter == TowerChapter && stage > role.RoleInfo.MaxFloorNum + 1) throw new Refusal("请先通过上一层");
-            int day = ((int)DateTime.Now.DayOfWeek + 6) % 7 + 1;
-            if (!string.IsNullOrEmpty(zhen.Cyclest) && !zhen.Cyclest.Split(',').Contains(day.ToString())) throw new Refusal("今天未开放");
+            int day = DateTime.UtcNow.Day;
+            string period = day <= 7 ? "a" : day <= 14 ? "b" : day <= 21 ? "c" : "d";
+            if (!string.IsNullOrEmpty(zhen.Cyclest) && !zhen.Cyclest.Contains(period)) throw new Refusal("今天未开放");
             if (DungeonLeft(Today(role), zhen) <= 0) throw new Refusal("挑战次数已经用完");
             return zhen;
         }
