@@ -29,6 +29,11 @@ namespace GameServer
         public List<string> Collected = new List<string>();
         // not sent with the role: the role's mail
         public List<ConfigItem> Notices = new List<ConfigItem>();
+        // computed each time the role is sent (EventsHandlers)
+        [ProtoMember(8)] [System.Text.Json.Serialization.JsonIgnore] public TaskListData CurrTasks;
+        [ProtoMember(21)] [System.Text.Json.Serialization.JsonIgnore] public SevenTaskData SevenTask;
+        // not sent with the role: what it has claimed from events, sign-in, quests, mail, the wheel
+        public EventsState Events = new EventsState();
         // not sent with the role: its campaign record
         public FightState Fight = new FightState();
         // not sent with the role: draws, shop stock, VIP gifts and charges (ShopHandlers)
@@ -58,6 +63,8 @@ namespace GameServer
         [ProtoMember(17)] public int VIP;
         [ProtoMember(18)] public int TotalVIPExp;
         [ProtoMember(21)] public int MaxFriend;
+        [ProtoMember(20)] public long LastSiginTimeSpam;
+        [ProtoMember(48)] public int ConsumeDiamond;
         [ProtoMember(32)] public int HardLastChapter;
         [ProtoMember(33)] public int HardLastStage;
         [ProtoMember(37)] public int MaxPosition;
@@ -67,6 +74,7 @@ namespace GameServer
         [ProtoMember(31)] public List<bool> VipGitList = new List<bool>();
         [ProtoMember(40)] public Dictionary<BuyShopItemType, BuyTimesData> BuyTimesRecordsDic = new Dictionary<BuyShopItemType, BuyTimesData>();
         [ProtoMember(43)] public int TotalCharge;
+        [ProtoMember(44)] public Dictionary<string, string> SaveNewBiGuide = new Dictionary<string, string>();
         [ProtoMember(34)] public int MaxFloorNum;
         [ProtoMember(38)] public int MaxLiLian;
         [ProtoMember(41)] public int AnimalMaterial;
