@@ -70,12 +70,13 @@ namespace Tests
                 "show Experience/Detail/Info",
                 "click Experience/Reword/Button_Restart", "click MsgBox/Btn_Confirm",
                 "show Experience/Reword/ExperienceNum",
-                "click Experience/Reword/Button_Restart"));
+                "click Experience/Reword/Button_Restart",
+                "show TipsMsg"));
             // Only the next stage can be entered; the one after it is still closed.
             Assert.Contains("its collider is off", session.After("click Experience/ClipView/Panel/Chapter1/Sections/item1"));
             Assert.Contains("NameLab [label: 黄巾兵]", session.After("show Experience/Detail/Info"));
             Assert.Contains("value [label: 0]", session.After("show Experience/Reword/ExperienceNum"));
-            Assert.Contains("历练秘境重置次数不足", session.After("click Experience/Reword/Button_Restart", 2));
+            Assert.Contains("历练秘境重置次数不足", session.After("show TipsMsg"));
             Assert.Equal(1, Info(session, "u1").GetProperty("BuyTimesRecordsDic").GetProperty("LiLian").GetProperty("CurrentTime").GetInt32());
         }
 
@@ -88,26 +89,29 @@ namespace Tests
                 "click Map/Fief",
                 "click Btn_Confirm",
                 "click " + My + "/Sections/item0",
+                "show TipsMsg",
                 "click " + My + "/Sections/item3",
                 "click NationalWar/Management/Button_Upgrade",
                 "show " + My + "/Sections/item3",
                 "click " + My + "/Button_Plunder",
                 "show NationalWar/Plunder/Label_Name",
                 "click NationalWar/Plunder/Button_Revenge",
+                "show TipsMsg",
                 "click " + My + "/Sections/itemMy",
                 "click NationalWar/NeutralTerritory/Sections/item0",
                 "click NationalWar/NeutralMine/Button_Begin",
                 "show NationalWar/NeutralTerritory/Sections/item0",
                 "click NationalWar/NeutralTerritory/Sections/item1",
-                "click NationalWar/NeutralMine/Button_Begin"));
+                "click NationalWar/NeutralMine/Button_Begin",
+                "show TipsMsg"));
             // A level-1 gold plot left for days gives its limit.
-            Assert.Contains("收获了2000金币", session.After("click " + My + "/Sections/item0"));
+            Assert.Contains("收获了2000金币", session.After("show TipsMsg"));
             Assert.Contains("Lv.1金矿", session.After("show " + My + "/Sections/item3"));
             Assert.Contains("小红的封地", session.After("show NationalWar/Plunder/Label_Name"));
             // A raid takes a fifth of the other's unharvested 2000.
-            Assert.Contains("掠夺成功，获得400金币", session.After("click NationalWar/Plunder/Button_Revenge"));
+            Assert.Contains("掠夺成功，获得400金币", session.After("show TipsMsg", 2));
             Assert.Contains("Lv.1 中立金矿", session.After("show NationalWar/NeutralTerritory/Sections/item0"));
-            Assert.Contains("只能占领一个中立封地", session.After("click NationalWar/NeutralMine/Button_Begin", 2));
+            Assert.Contains("只能占领一个中立封地", session.After("show TipsMsg", 3));
             JsonElement info = Info(session, "u1");
             // 50000 + 2000 harvested - 1000 for the search + 400 plundered; the upgrade was paid in ingots.
             Assert.Equal(51400, info.GetProperty("Coin").GetInt32());
@@ -148,7 +152,7 @@ namespace Tests
             Assert.Contains("LeftLab [label: 2]", tower);
             Assert.Contains("爬塔", session.After("show MapMessage/Title"));
             Assert.Contains("2次", session.After("show " + Timed + "/LimitDupLvChoice/LeftNum"));
-            string stage = session.After("show MapMessage");
+            string stage = session.After("show MapMessage", 2);
             Assert.Contains("金币副本·初级", stage);
             Assert.Contains("Coin [label: 5000]", stage);
             Assert.DoesNotContain("关卡不存在", session.Output);
@@ -166,6 +170,7 @@ namespace Tests
                 "click MainUI/Btns_Right/Boss",
                 "show Boss/BossList",
                 "click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Fight",
+                "show TipsMsg",
                 "click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Detail",
                 "show Boss/BossDetail/BossInfo/Label"));
             string list = session.After("show Boss/BossList");
@@ -173,7 +178,7 @@ namespace Tests
             Assert.DoesNotContain("张角", list);
             Assert.Contains("Finder [label: 小红]", list);
             // 小明 has used his three attacks on the first one.
-            Assert.Contains("一个强敌最大只能攻击3次", session.After("click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Fight"));
+            Assert.Contains("一个强敌最大只能攻击3次", session.After("show TipsMsg"));
             Assert.Contains("剩余血量：20000/32000", session.After("show Boss/BossDetail/BossInfo/Label"));
         }
     }
