@@ -1,0 +1,52 @@
+using System.IO;
+using System.Text.Json;
+using Xunit;
+
+namespace Tests
+{
+    // The content update at the start, and the debug panel (GUIDebug) played from a role behind the
+    // activation check (tests/Data/settings-state.json).
+    public class SettingsTests
+    {
+        static readonly string[] Login =
+        {
+            "click GameEnter", "type AccountLogin/Account/Input settings", "click AccountLogin/Btn/Login", "wait 3", "click Btn_Confirm"
+        };
+
+        [Fact]
+        public void ContentUpdateDownloadsChangedFilesOnce()
+        {
+            PlayerSession session = new PlayerSession();
+            session.Play("show Login(Clone)/Tab");
+            Assert.Contains("GameEnter", session.After("show Login(Clone)/Tab"));
+            // The version list and every file come from the resource server stand-in into the data folder.
+            string local = Path.Combine(session.Data, "ResControl");
+            string cards = Path.Combine(local, "Data", "Cards.json");
+            Assert.Equal(File.ReadAllText(Path.Combine(PlayerSession.Root, "ResControl", "Data", "Cards.json")), File.ReadAllText(cards));
+            Assert.Contains("relativePath=\"Data/Cards.json\"", File.ReadAllText(Path.Combine(local, "Version.xml")));
+
+            // The next start downloads only what is missing or changed.
+            System.DateTime written = File.GetLastWriteTimeUtc(cards);
+            File.Delete(Path.Combine(local, "Data", "Stage.json"));
+            session.Play("show Login(Clone)/Tab");
+            Assert.True(File.Exists(Path.Combine(local, "Data", "Stage.json")));
+            Assert.Equal(written, File.GetLastWriteTimeUtc(cards));
+        }
+
+        [Fact]
+        public void DebugPanelGivesRewardsAndLogsOut()
+        {
+            PlayerSession session = PlayerSession.From("settings-state.json");
+            string[] commands = new string[Login.Length + 4];
+            Login.CopyTo(commands, 0);
+            new[] { "gui RMB", "show MainUI/Data", "gui LoginOut", "show Login(Clone)/Tab" }.CopyTo(commands, Login.Length);
+            session.Play(commands);
+            Assert.Contains("Coin\n    Label [label: 10049999]", session.After("show MainUI/Data").Replace("\r", ""));
+            Assert.Contains("GameEnter", session.After("show Login(Clone)/Tab"));
+            JsonElement info = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("RoleInfo");
+            Assert.Equal(10049999, info.GetProperty("Coin").GetInt32());
+            Assert.Equal(10000999, info.GetProperty("Diamond").GetInt32());
+            Assert.Equal(10, info.GetProperty("VIP").GetInt32());
+        }
+    }
+}
