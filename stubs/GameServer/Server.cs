@@ -64,6 +64,8 @@ namespace GameServer
             FightHandlers.Register(Handlers);
             SocialHandlers.Register(Handlers);
             CardsHandlers.Register(Handlers);
+            EventsHandlers.Register(Handlers);
+            ModesHandlers.Register(Handlers);
             SettingsHandlers.Register(Handlers);
         }
 
