@@ -34,6 +34,24 @@ namespace Tests
         }
 
         [Fact]
+        public void SettingsAreKeptAcrossStarts()
+        {
+            PlayerSession session = PlayerSession.From("settings-state.json");
+            string[] commands = new string[Login.Length + 6];
+            Login.CopyTo(commands, 0);
+            new[] { "click PlayerInfo/Toggle", "click HeroMenu/Btn/Item2", "show System", "click Music/Btn_Reset", "click Notice/Toggle_OFF", "click System/Btn_Close" }.CopyTo(commands, Login.Length);
+            session.Play(commands);
+            Assert.Contains("Toggle_OFF", session.After("show System"));
+            string prefs = File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json"));
+            Assert.Contains("\"musicVolume\":\"f:1\"", prefs);
+            Assert.Contains("\"soundVolume\":\"f:0.7\"", prefs);
+            Assert.Contains("\"isEnbaleTip\":\"i:0\"", prefs);
+            // AudioTool reads them at the next start and saves them again when the game quits.
+            session.Play("show Login(Clone)/Tab");
+            Assert.Contains("\"musicVolume\":\"f:1\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
+        }
+
+        [Fact]
         public void DebugPanelGivesRewardsAndLogsOut()
         {
             PlayerSession session = PlayerSession.From("settings-state.json");
