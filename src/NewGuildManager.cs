@@ -383,7 +383,7 @@ public class NewGuildManager : Mediator {
 			Facade.Instance.SendNotification("ADD_START_GUILD");
 			break; 
 		case NewGuildConfig.GuideNum.HARDDUP:
-			Facade.Instance.SendNotification("ADD_START_GUILD");
+			Facade.Instance.SendNotification("ADD_HARDDUP_GUILD");
 			break; 
 		// Equipment steps always send ADD_EQUIMENT_GUILD. They then also start either the
 		// main-scene guide or the battle guide.

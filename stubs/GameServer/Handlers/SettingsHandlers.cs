@@ -1,11 +1,13 @@
 // Stand-in for the game's resource server (the content update): ResControl/'s files by path and its
 // version list (Version.xml: each file's path and MD5, and the list's own MD5 under "Version.xml");
+// the tutorial's saved steps (one action per guide group, from NewbiGuide.json; group 109 = skipped);
 // and the debug panel's GM reward (GUIDebug: "名称(数量);..." added to the role).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.Json;
 using ProtoBuf;
 
 namespace GameServer
@@ -17,6 +19,36 @@ namespace GameServer
         public static void Register(Dictionary<string, Handler> handlers)
         {
             handlers["api/debug/DebugGetReward"] = DebugGetReward;
+            handlers["api/role/SaveNewbiGuide"] = SaveNewbiGuide;
+        }
+
+        // NewGuildManager.OverGuild saves this action of this group when the tutorial is skipped.
+        const string SkipGroup = "109", SkipAction = "10901";
+
+        // A step of a group is saved when the table holds it; a group never moves back, and nothing
+        // is saved after the tutorial was skipped.
+        static object SaveNewbiGuide(Call call)
+        {
+            RoleData role = call.Role;
+            SaveGuide step = call.Arg<SaveGuide>(0);
+            if (step == null || string.IsNullOrEmpty(step.GuideNum) || string.IsNullOrEmpty(step.GuideAction)) throw new Refusal("引导步骤为空");
+            Dictionary<string, string> saved = role.RoleInfo.SaveNewBiGuide;
+            if (saved.ContainsKey(SkipGroup)) return saved;
+            if (step.GuideNum == SkipGroup)
+            {
+                if (step.GuideAction != SkipAction) throw new Refusal("引导步骤不存在");
+            }
+            else
+            {
+                bool known = false;
+                foreach (JsonElement row in JsonDocument.Parse(call.Tables.ReadRes("Data/NewbiGuide.json") ?? "[]").RootElement.EnumerateArray())
+                    if (row.GetProperty("GuideAction").GetString() == step.GuideAction && row.GetProperty("GuideNum").GetString() == step.GuideNum) known = true;
+                if (!known) throw new Refusal("引导步骤不存在");
+                string before;
+                if (saved.TryGetValue(step.GuideNum, out before) && int.Parse(before) >= int.Parse(step.GuideAction)) return saved;
+            }
+            saved[step.GuideNum] = step.GuideAction;
+            return saved;
         }
 
         // Each part is a name and an amount in brackets (half or full width), parts split by ';'.
@@ -84,6 +116,14 @@ namespace GameServer
         {
             return Convert.ToHexString(MD5.HashData(data)).ToLowerInvariant();
         }
+    }
+
+    /// <summary>SaveGuideNum: one tutorial step.</summary>
+    [ProtoContract]
+    public class SaveGuide
+    {
+        [ProtoMember(1)] public string GuideAction;
+        [ProtoMember(2)] public string GuideNum;
     }
 
     /// <summary>RewardConfig: the role's values after a GM reward.</summary>
