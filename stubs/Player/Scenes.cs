@@ -135,6 +135,7 @@ namespace Player
                 s.Set(seat[n], "MiddleSeat", place < 2 ? middle : null);
                 s.Set(seat[n], "BackSeat", back);
                 if (place == 0) s.Set(seat[n], "OtherFightSeat", seat[3 - n]);
+                foreach (string own in new[] { "Root", "GameObject", "Transform" }) s.Set(seat[n], own, null);
             }
         }
 
