@@ -18,6 +18,15 @@ namespace Player
             Engine.RegisterScene("Load", Load);
             Engine.RegisterScene("MainScene", MainScene);
             Engine.RegisterScene("Fight", Fight);
+            Engine.RegisterPrefab("DialogBox", DialogBox);
+        }
+
+        // The opening cutscene (GuideMananger.Creat_DialogBox): its PassBtn and the four Spine clips
+        // that DialogBox.Go and Go2 play in turn.
+        static void DialogBox(GameObject go)
+        {
+            DialogBox box = go.AddComponent<DialogBox>();
+            for (int i = 0; i < 4; i++) box.SkeletonAnimations.Add(go.transform.Find("Clip" + i).gameObject.AddComponent<SkeletonAnimation>());
         }
 
         // GameStart.Awake finds UI_Root (UITool.Init reads its UIRoot, Camera and anchors) and keeps

@@ -1,4 +1,4 @@
-// Stands in for the Unity engine: assets (Resources, AssetBundle, Texture, AudioClip, Material, TextAsset) as blank placeholders.
+// Stands in for the Unity engine: assets (Resources, AssetBundle, Texture, AudioClip, Material, TextAsset) as blank placeholders, or the prefabs the Player registers.
 using System;
 using System.Collections.Generic;
 
@@ -16,7 +16,7 @@ namespace UnityEngine
             if (!loaded.TryGetValue(key, out Object asset) || asset == null)
             {
                 int slash = path.LastIndexOf('/');
-                asset = Engine.PlaceholderAsset(slash >= 0 ? path.Substring(slash + 1) : path, systemTypeInstance);
+                asset = Engine.PrefabAsset(path, systemTypeInstance) ?? Engine.PlaceholderAsset(slash >= 0 ? path.Substring(slash + 1) : path, systemTypeInstance);
                 loaded[key] = asset;
             }
             return asset;

@@ -21,6 +21,7 @@ namespace UnityEngine
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
         static readonly List<string> sceneOrder = new List<string>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
         static string pendingLevel;
@@ -49,6 +50,8 @@ namespace UnityEngine
             scenes[name] = build;
         }
         public static void LoadScene(string name) { DoLoadLevel(name, false); }
+        // A prefab that Resources.Load(path) gives: a placeholder asset that build wires as the prefab would.
+        public static void RegisterPrefab(string path, Action<GameObject> build) { prefabs[path] = build; }
         public static IEnumerable<GameObject> Roots { get { return roots.ToArray(); } }
         public static GameObject Placeholder(string name) { return new GameObject(name, false, true); }
         public static void PressGui(string text) { pendingGui = text; pendingGuiFrame = Time.frame + 1; }
@@ -207,10 +210,22 @@ namespace UnityEngine
                     // A placeholder's own placeholders wire no game components: those a prefab
                     // leaves to the game (a selected card, an owner) would run as phantoms.
                     if (fillDepth > 1 && ft.Assembly != typeof(Engine).Assembly && typeof(MonoBehaviour).IsAssignableFrom(ft)) continue;
+                    // A prefab never holds a scene singleton: the game's own one is found at run time.
+                    if (ft.Assembly != typeof(Engine).Assembly && typeof(MonoBehaviour).IsAssignableFrom(ft) && IsSingleton(ft)) continue;
                     Transform child = c.go.trans.Find(f.Name);
                     object value = ft == typeof(GameObject) ? child.go : (object)child.go.GetComponent(ft);
                     if (value != null) f.SetValue(c, value);
                 }
+        }
+        static bool IsSingleton(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                foreach (FieldInfo f in t.GetFields(statics)) if (f.FieldType == type) return true;
+                foreach (PropertyInfo p in t.GetProperties(statics)) if (p.PropertyType == type) return true;
+            }
+            return false;
         }
         internal static bool IsSerialized(FieldInfo f)
         {
@@ -227,6 +242,14 @@ namespace UnityEngine
                 if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
             }
             return null;
+        }
+        internal static Object PrefabAsset(string path, Type type)
+        {
+            if (!prefabs.TryGetValue(path, out Action<GameObject> build) || type != typeof(Object) && type != typeof(GameObject)) return null;
+            int slash = path.LastIndexOf('/');
+            GameObject go = new GameObject(slash >= 0 ? path.Substring(slash + 1) : path, true, true);
+            build(go);
+            return go;
         }
         internal static Object PlaceholderAsset(string name, Type type)
         {
