@@ -47,12 +47,16 @@ namespace Tests
         }
 
         [Fact]
-        public void HeroBagAvatarMenuAndSelling()
+        public void HeroBagAvatarMenuAtlasAndSelling()
         {
             PlayerSession session = PlayerSession.From("cards-state.json");
             session.Play(With(HeadCardGuanYu, new[]
             {
                 "show PlayerInfo/Toggle/Detials/Item1",
+                "click PlayerInfo/Toggle", "click HeroMenu/Btn/Item3",
+                "show Atlas/Bag/count",
+                "show Atlas/Bag/ClipView/Panel/ItemRoot",
+                "click Atlas/Btn_Close",
                 "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0",
                 "show Charactar/Bag/Count",
                 "click Charactar/Bag/Btn_Sell",
@@ -65,6 +69,9 @@ namespace Tests
                 "show MainUI/Data/Coin"
             }));
             Assert.Contains("Name [label: 关羽]", session.After("show PlayerInfo/Toggle"));
+            // The atlas, 蜀: 关羽, 赵云 and 张飞 held of five.
+            Assert.Contains("Label [label: 3/5]", session.After("show Atlas/Bag/count"));
+            Assert.Contains("Name [label: 诸葛亮]", session.After("show Atlas/Bag/ClipView"));
             Assert.Contains("Label [label: 7/50]", session.After("show Charactar/Bag/Count"));
             // In the sale list (no head or locked card), newest first: 黄巾弓手 c7 is the last card the role got.
             Assert.Contains("Name [label: 黄巾弓手]", session.After("show Charactar/Bag/ClipView"));
@@ -152,7 +159,7 @@ namespace Tests
         }
 
         [Fact]
-        public void EvolveWithADuplicate()
+        public void EvolveAndSpiritInfusion()
         {
             PlayerSession session = PlayerSession.From("cards-state.json");
             session.Play(With(HeadCardGuanYu, new[]
@@ -167,26 +174,8 @@ namespace Tests
                 "click Forge/Btn_Close",
                 "click CardAttribute/Btn/Btn_Evole",
                 "click Forge/Evolve/Btn_Confirm",
-                "show TipsMsg"
-            }));
-            // Three stars evolve at the third EvolveCardCost row.
-            Assert.Contains("Label [label: 15000]", session.After("show Forge/Evolve/Detail1/Coin"));
-            Assert.Contains("Label [label: 85000]", session.After("show MainUI/Data/Coin"));
-            Assert.Contains("缺少进化的素材卡", session.After("show TipsMsg"));
-            JsonElement role = Role(session);
-            Assert.Equal(4, Card(role, "c1").GetProperty("Quality").GetInt32());
-            Assert.False(Has(role, "c2"));
-            Assert.Equal(85000, Coin(role));
-        }
-
-        [Fact]
-        public void SpiritInfusion()
-        {
-            PlayerSession session = PlayerSession.From("cards-state.json");
-            session.Play(With(HeadCardGuanYu, new[]
-            {
-                "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0",
-                "click Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "show TipsMsg",
+                "click Forge/Btn_Close",
                 "click CardAttribute/Btn/Btn_Noteling",
                 "show NoteLing/Tab/Upgrade/Detail/ProgressBar",
                 "click NoteLing/Tab/Upgrade/Detail/Button_NoteLing",
@@ -194,28 +183,20 @@ namespace Tests
                 "click NoteLing/Tab/Upgrade/Detail/Button_NoteLing",
                 "show TipsMsg"
             }));
-            // Level 1 takes 2 first-grade stones, level 2 takes 4.
+            // Three stars evolve at the third EvolveCardCost row.
+            Assert.Contains("Label [label: 15000]", session.After("show Forge/Evolve/Detail1/Coin"));
+            Assert.Contains("Label [label: 85000]", session.After("show MainUI/Data/Coin"));
+            Assert.Contains("缺少进化的素材卡", session.After("show TipsMsg"));
+            // Spirit infusion level 1 takes 2 first-grade stones, level 2 takes 4.
             Assert.Contains("Label_page [label: 3/2]", session.After("show NoteLing/Tab/Upgrade/Detail/ProgressBar"));
             Assert.Contains("Label_page [label: 1/4]", session.After("show NoteLing/Tab/Upgrade/Detail/ProgressBar", 2));
-            Assert.Contains("灵石不足，无法注灵", session.After("show TipsMsg"));
+            Assert.Contains("灵石不足，无法注灵", session.After("show TipsMsg", 2));
             JsonElement role = Role(session);
+            Assert.Equal(4, Card(role, "c1").GetProperty("Quality").GetInt32());
             Assert.Equal(1, Card(role, "c1").GetProperty("ZhuLingLevel").GetInt32());
             Assert.Equal(1, role.GetProperty("ZhuLingStone").EnumerateArray().Single().GetProperty("Count").GetInt32());
-        }
-
-        [Fact]
-        public void AtlasMarksOwnedCards()
-        {
-            PlayerSession session = PlayerSession.From("cards-state.json");
-            session.Play(With(new[]
-            {
-                "click PlayerInfo/Toggle", "click HeroMenu/Btn/Item3",
-                "show Atlas/Bag/count",
-                "show Atlas/Bag/ClipView/Panel/ItemRoot"
-            }));
-            // 蜀: 关羽, 赵云 and 张飞 held of five.
-            Assert.Contains("Label [label: 3/5]", session.After("show Atlas/Bag/count"));
-            Assert.Contains("Name [label: 诸葛亮]", session.After("show Atlas/Bag/ClipView"));
+            Assert.False(Has(role, "c2"));
+            Assert.Equal(85000, Coin(role));
         }
 
         [Fact]
