@@ -126,6 +126,29 @@ namespace Tests
         }
 
         [Fact]
+        public void StrengthenNeedsTheCoins()
+        {
+            PlayerSession session = PlayerSession.From("cards-state.json");
+            string state = System.IO.Path.Combine(session.Data, "server", "state.json");
+            System.IO.File.WriteAllText(state, System.IO.File.ReadAllText(state).Replace("\"Coin\": 100000", "\"Coin\": 200"));
+            session.Play(With(HeadCardGuanYu, new[]
+            {
+                "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0",
+                "click Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click CardAttribute/Btn/TabBtn_Upgrade",
+                "click CardUpgrade/Btn/Btn_Choice",
+                "click CardUpgrade/Btn/Btn_Confirm",
+                "show MsgBox/Text"
+            }));
+            // The two materials cost 240 coins; the server refuses and keeps them.
+            Assert.Contains("金币不足", session.After("show MsgBox/Text"));
+            JsonElement role = Role(session);
+            Assert.True(Has(role, "c6") && Has(role, "c7"));
+            Assert.False(Card(role, "c1").TryGetProperty("Exp", out JsonElement exp) && exp.GetDouble() > 0);
+            Assert.Equal(200, Coin(role));
+        }
+
+        [Fact]
         public void CombineFragments()
         {
             PlayerSession session = PlayerSession.From("cards-state.json");
