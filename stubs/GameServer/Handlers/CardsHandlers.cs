@@ -87,15 +87,18 @@ namespace GameServer
                 default: throw new Refusal("强化类型不对");
             }
             if (role.RoleInfo.Coin < cost) throw new Refusal("金币不足");
+            int level = main.Level;
+            double total = main.Exp + exp;
+            while (level < maxLv && total >= LevelRow(call, level, "LevelUpExp", main.Quality))
+            {
+                total -= LevelRow(call, level, "LevelUpExp", main.Quality);
+                level++;
+            }
+            if (level > role.RoleInfo.Level) throw new Refusal("素材卡经验过高");
             role.RoleInfo.Coin -= cost;
             foreach (HeroCard m in materials) RemoveCard(role, m);
-            main.Exp += exp;
-            while (main.Level < maxLv && main.Exp >= LevelRow(call, main.Level, "LevelUpExp", main.Quality))
-            {
-                main.Exp -= LevelRow(call, main.Level, "LevelUpExp", main.Quality);
-                main.Level++;
-            }
-            if (main.Level >= maxLv) main.Exp = 0;
+            main.Level = level;
+            main.Exp = level >= maxLv ? 0 : total;
             return new RewardData { roleInfo = role.RoleInfo, RewardCards = new List<HeroCard> { main } };
         }
 
