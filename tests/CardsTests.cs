@@ -12,7 +12,7 @@ namespace Tests
     {
         static readonly string[] Login =
         {
-            "click GameEnter", "type AccountLogin/Account/Input cards", "click AccountLogin/Btn/Login", "wait 3"
+            "click GameEnter", "type AccountLogin/Account/Input cards", "click AccountLogin/Btn/Login"
         };
 
         // The avatar menu makes 关羽 c1 the head card, which the bag then lists first.
