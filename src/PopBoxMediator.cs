@@ -309,6 +309,7 @@ public class PopBoxMediator : BaseMediator
     public void OpenHeroCardSort(HeroCardSort callback, HeroCardSortType type = HeroCardSortType.CollectTime)
     {
         sortCallback = callback;
+        lastCardSortType = type;
         currTab = PopBoxView.Tab.HeroSort;
         OpenView();
         // The enum name is passed as the toggle key, so enum names must match the toggle object

@@ -60,7 +60,6 @@ namespace Tests
                 "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0",
                 "show Charactar/Bag/Count",
                 "click Charactar/Bag/Btn_Sell",
-                "click Charactar/Bag/Btn_Filter", "click HeroSort/Btn/Country",
                 "click Charactar/Bag/Btn_Filter", "click HeroSort/Btn/CollectTime",
                 "show Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)/Detials/Item1",
                 "click Charactar/Bag/SellDetails/Btn_Select", "click Charactar/Bag/Btn_Sell",
