@@ -24,6 +24,14 @@ public class EmbattleView : BasePanel
         // Hidden until shown, so that UiEmbattle sets up (OnEnable) with its rows and seats known.
         cachedGO.SetActive(false);
         embattleComp = cachedGO.GetComponent<UiEmbattle>();
+        // No card is picked on the buttons yet, and the hints belong to this screen.
+        foreach (MyUiButton button in new MyUiButton[] { embattleComp.BChangeMode, embattleComp.BDetails })
+        {
+            button.CurrentCard.gameObject.SetActive(false);
+            button.CurrentCard = null;
+        }
+        embattleComp.HintManager.UiEmbattle.gameObject.SetActive(false);
+        embattleComp.HintManager.UiEmbattle = embattleComp;
         // The rows' numbers (seats 1-3 and 4-6) and the seat bases, indexed by seat 1 to 6 (0 unused).
         embattleComp.Row1.Row = 1;
         embattleComp.Row2.Row = 2;

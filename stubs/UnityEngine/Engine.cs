@@ -204,13 +204,31 @@ namespace UnityEngine
                     if (ft.IsArray) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
                     if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(ft)); continue; }
                     if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
-                    // A placeholder's own placeholders wire no game components: those a prefab
-                    // leaves to the game (a selected card, an owner) would run as phantoms.
-                    if (fillDepth > 1 && ft.Assembly != typeof(Engine).Assembly && typeof(MonoBehaviour).IsAssignableFrom(ft)) continue;
+                    // A game component that the object or its owners carry, or a scene's manager
+                    // outside this placeholder, is the one referenced: a prefab points at its
+                    // owner, and the game hands it the scene's; no phantom copy of it runs.
+                    if (ft != typeof(GameObject) && ft.Assembly != typeof(Engine).Assembly)
+                    {
+                        Component found = Existing(c, ft);
+                        if ((object)found != null) { f.SetValue(c, found); continue; }
+                    }
                     Transform child = c.go.trans.Find(f.Name);
                     object value = ft == typeof(GameObject) ? child.go : (object)child.go.GetComponent(ft);
                     if (value != null) f.SetValue(c, value);
                 }
+        }
+        static Component Existing(Component c, Type type)
+        {
+            GameObject go = c.go, top = go;
+            for (Transform t = go.trans; t != null; t = t.parent)
+            {
+                Component own = t.go.components.Find(x => x != c && !x.destroyed && type.IsInstanceOfType(x));
+                if ((object)own != null) return own;
+                if (t.go.placeholder) top = t.go;
+            }
+            // a scene's managers sit on its root objects or just below them
+            return behaviours.Find(b => !b.destroyed && type.IsInstanceOfType(b) && !b.go.trans.IsChildOf(top.trans)
+                && (b.go.trans.parent == null || b.go.trans.parent.parent == null));
         }
         internal static bool IsSerialized(FieldInfo f)
         {
