@@ -114,7 +114,21 @@ namespace Player
             foreach (Component c in s.All("TeamMainManager")) s.Set(c, "EnemyTeamsManagers", enemies);
             foreach (Component[] six in seats) Formation(s, six);
             foreach (Component c in s.All("SetShowGame")) DemoFight(s, c);
+            foreach (Component c in s.All("MyPoolManager")) Pools(s, c);
             s.Activate();
+        }
+
+        // The pools MyPoolManager preloads: the floating damage numbers, plain and critical.
+        static void Pools(Scene s, Component pools)
+        {
+            string[] names = { "FlashLabel", "CriLabel" };
+            List<GameObject> prefabs = new List<GameObject>();
+            foreach (string name in names) prefabs.Add((GameObject)Resources.Load("Fight/" + name));
+            s.Set(pools, "MyPreGameObjects", prefabs);
+            s.Set(pools, "MyPrePoolNames", new List<string>(names));
+            s.Set(pools, "MyNums", new List<int> { 10, 5 });
+            s.Set(pools, "MyParents", new List<GameObject> { pools.gameObject, pools.gameObject });
+            s.Set(pools, "MyScale", new List<Vector3> { Vector3.one, Vector3.one });
         }
 
         // Two lines of three: seats 1-3 and 4-6, front to back; the fronts (1 and 4) fight and cover
