@@ -94,7 +94,8 @@ namespace Tests
                 role["RoleInfo"]["LastSiginTimeSpam"] = DateTime.UtcNow.AddDays(-1).Ticks;
                 role["Events"] = new JsonObject { ["SignMonth"] = lastMonth.Year * 100 + lastMonth.Month, ["SignDays"] = 5 };
             });
-            session.Play(Then(Enter,
+            // A minute on, the day-change check (HeartChek) finds the last sign-in on an earlier day and fetches the role again.
+            session.Play(Then(Enter, "wait 61",
                 "click SignIn", "click LoginAward/ClipView/Panel/ItemRoot/Item(Clone)", "show SignInTips",
                 "click Btn_SignIn", "show MainUI/Data", "show LoginAward/ClipView",
                 "click LoginAward/ClipView/Panel/ItemRoot/Item(Clone)", "show SignInTips"));
