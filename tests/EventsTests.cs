@@ -185,7 +185,7 @@ namespace Tests
         {
             PlayerSession session = Session();
             session.Play(Then(Enter,
-                "click Menu/Item2", "click Btn_level", "show NewActivity/levelbg",
+                "click Menu/Item2", "click Button_firstPunch", "show vip", "click Menu/Item2", "click Btn_level", "show NewActivity/levelbg",
                 "click Item(Clone)/Button", "click Item(Clone)/Button", "click Item(Clone)/Button", "show TipsMsg", "show NewActivity/levelbg",
                 "click Btn_jihuoma", "type Activation/Input LIBAO2026", "click Button_Receive", "show TipsMsg",
                 "click Button_Receive", "show MsgBox", "click MsgBox/Btn_Confirm",
@@ -194,6 +194,8 @@ namespace Tests
                 "click Item(Clone)/Button", "show NewActivity/qiri/ClipView",
                 "show MainUI/Data"));
 
+            // Nothing charged: the first top-up gift sends the player to recharge.
+            Assert.DoesNotContain("no active object", session.After("show vip"));
             Assert.Contains("[label: 等级20]", session.After("show NewActivity/levelbg"));
             // Level 10 claims the level 5 and 10 gifts; the level 20 one is refused.
             Assert.Contains("等级不够", session.After("show TipsMsg"));
@@ -212,6 +214,31 @@ namespace Tests
             // Gifts 5000+10000 coins, 20+50 ingots; the code 5000 and 50; the 7-day 20 ingots and 10000 coins.
             Assert.Equal(5000 + 15000 + 5000 + 10000, Info(session, "Coin"));
             Assert.Equal(100 + 70 + 50 + 20, Info(session, "Diamond"));
+        }
+
+        [Fact]
+        public void TopUpGiftsFollowTheRecordedCharges()
+        {
+            // A paid charge of 100 (TotalCharge counts tenths: 10 yuan), as the recharge records it.
+            PlayerSession session = Session(state =>
+            {
+                state["Roles"]["u1"]["RoleInfo"]["TotalCharge"] = 100;
+                state["Roles"]["u1"]["Shop"] = new JsonObject { ["Charges"] = new JsonObject { ["IsCharge"] = true } };
+            });
+            session.Play(Then(Enter,
+                "click Menu/Item2", "click Button_firstPunch", "show TipsMsg", "show NewActivity/firstPunch",
+                "click Btn_leiji", "click Item(Clone)/Button", "click Item(Clone)/Button", "show TipsMsg", "show MainUI/Data"));
+
+            Assert.Contains("首充礼包领取成功", session.After("show TipsMsg"));
+            Assert.DoesNotContain("Button_firstPunch", session.After("show NewActivity/firstPunch"));
+            // The 10 yuan gift is claimed; the 100 yuan one is out of reach.
+            Assert.Contains("未达到要求", session.After("show TipsMsg", 2));
+            // 100 + 50 ingots, 20000 coins.
+            Assert.Contains("[label: 250]", session.After("show MainUI/Data"));
+            Assert.Contains("[label: 25000]", session.After("show MainUI/Data"));
+            JsonElement role = Role(session);
+            Assert.Equal(new[] { "1", "8" }, role.GetProperty("Events").GetProperty("ActivityClaims").EnumerateObject().Select(p => p.Name).OrderBy(n => n));
+            Assert.True(role.GetProperty("Shop").GetProperty("Charges").GetProperty("IsGainFirstChargeReward").GetBoolean());
         }
 
         [Fact]

@@ -175,6 +175,7 @@ namespace GameServer
             }
             Grant(role, a.Rewards);
             state.ActivityClaims[id] = DateTime.UtcNow.Ticks;
+            if (a.Type == FirstCharge) role.Shop.Charges.IsGainFirstChargeReward = true;
             return Reward(call, role);
         }
 
