@@ -84,8 +84,21 @@ namespace GameServer
 
         // ---- rewards ----
 
-        /// <summary>Adds a reward string ("金币(100);元宝(10)") to the role, times over; refuses one it cannot give before adding any.</summary>
+        /// <summary>Adds a reward string ("金币(100);元宝(10)") to the role, times over.</summary>
         public static void Grant(RoleData role, string rewards, int times = 1)
+        {
+            RoleInfoData info = role.RoleInfo;
+            foreach (KeyValuePair<string, int> part in Parse(rewards, times))
+            {
+                if (part.Key == "金币") info.Coin += part.Value;
+                else if (part.Key == "元宝") info.Diamond += part.Value;
+                else if (part.Key == "体力") info.Fatigue += part.Value;
+                else info.Exp += part.Value;
+            }
+        }
+
+        // The parts of a reward string; refuses one that cannot be given, before anything is added.
+        private static List<KeyValuePair<string, int>> Parse(string rewards, int times = 1)
         {
             List<KeyValuePair<string, int>> parts = new List<KeyValuePair<string, int>>();
             foreach (string part in (rewards ?? "").Split(new[] { ";", "；" }, StringSplitOptions.RemoveEmptyEntries))
@@ -96,19 +109,12 @@ namespace GameServer
                     throw new Refusal("无法发放的奖励: " + part);
                 parts.Add(new KeyValuePair<string, int>(val[0], count * times));
             }
-            RoleInfoData info = role.RoleInfo;
-            foreach (KeyValuePair<string, int> part in parts)
-            {
-                if (part.Key == "金币") info.Coin += part.Value;
-                else if (part.Key == "元宝") info.Diamond += part.Value;
-                else if (part.Key == "体力") info.Fatigue += part.Value;
-                else info.Exp += part.Value;
-            }
+            return parts;
         }
 
         private static readonly string[] Granted = { "金币", "元宝", "体力", "经验" };
 
-        private static EventsReward Reward(Call call, RoleData role)
+        private static EventsReward Reward(RoleData role)
         {
             return new EventsReward { Time = DateTime.UtcNow, roleInfo = role.RoleInfo };
         }
@@ -176,7 +182,7 @@ namespace GameServer
             Grant(role, a.Rewards);
             state.ActivityClaims[id] = DateTime.UtcNow.Ticks;
             if (a.Type == FirstCharge) role.Shop.Charges.IsGainFirstChargeReward = true;
-            return Reward(call, role);
+            return Reward(role);
         }
 
         // GetTime: "11:30-13:30", windows separated by semicolons.
@@ -209,7 +215,7 @@ namespace GameServer
             if (state.GiftCodes.Contains(code)) throw new Refusal("兑换码已使用");
             Grant(role, rewards);
             state.GiftCodes.Add(code);
-            return Reward(call, role);
+            return Reward(role);
         }
 
         // ---- 7-day tasks ----
@@ -268,7 +274,7 @@ namespace GameServer
             Grant(role, item.rewardStr);
             State(role).SevenRewarded.Add(id);
             role.SevenTask = SevenTask(call, role);
-            EventsReward reward = Reward(call, role);
+            EventsReward reward = Reward(role);
             reward.SevenTask = role.SevenTask;
             return reward;
         }
@@ -327,7 +333,7 @@ namespace GameServer
             info.TotalVIPExp += vip == null ? 0 : vip.AddVipExp;
             foreach (VipRowData level in vips)
                 if (info.TotalVIPExp >= level.TotalVIPExp && int.Parse(level._id) > info.VIP) info.VIP = int.Parse(level._id);
-            return Reward(call, role);
+            return Reward(role);
         }
 
         // ---- lucky wheel ----
@@ -345,6 +351,7 @@ namespace GameServer
                 DateTime.Parse(t.OpenTime) <= today && today <= DateTime.Parse(t.EndTime));
             int total = open.Sum(t => t.Chance);
             if (total <= 0) throw new Refusal("转盘未开放");
+            foreach (TurntableItemData t in open) Parse(t.ItemDesc);
             role.RoleInfo.ConsumeDiamond -= price;
             List<EventsReward> results = new List<EventsReward>();
             DateTime time = DateTime.UtcNow;
@@ -364,7 +371,7 @@ namespace GameServer
         // The latest ten prizes won by anyone, oldest first.
         private static object HandleGetTurntableUserList(Call call)
         {
-            RoleData me = call.Role;
+            _ = call.Role; // signed in only
             return call.Store.Roles.Values
                 .Where(r => r.Events != null)
                 .SelectMany(r => r.Events.WheelWins.Select(w => new { r.Nick, w }))
@@ -443,7 +450,7 @@ namespace GameServer
             if (row.TypeSt == "每日任务") State(role).DailyTasksRewarded[id] = LocalDay(DateTime.Now);
             else State(role).TasksRewarded.Add(id);
             role.CurrTasks = Tasks(call, role);
-            EventsReward reward = Reward(call, role);
+            EventsReward reward = Reward(role);
             reward.CurrTasks = role.CurrTasks;
             return reward;
         }
@@ -485,7 +492,7 @@ namespace GameServer
             if (mail.IsRead) throw new Refusal("附件已领取");
             Grant(role, mail.GitSt);
             mail.IsRead = true;
-            return Reward(call, role);
+            return Reward(role);
         }
 
         // ---- leaderboards ----
