@@ -871,11 +871,11 @@ public class RecordView : BaseView
 	public override void Show(bool isShow = true)
 	{
 		base.Show(isShow);
-		if (isShow && MainSceneManager.HasNews.ContainsKey((int)ModuleEum.Challenge))
+		if (isShow)
 		{
 			// The first Show always fetches the records. Later shows fetch only while the
-			// Challenge news flag is true. Without a HasNews key there is no fetch at all.
-			if (MainSceneManager.HasNews[(int)ModuleEum.Challenge] || Init)
+			// Challenge news flag is true.
+			if (Init || (MainSceneManager.HasNews.ContainsKey((int)ModuleEum.Challenge) && MainSceneManager.HasNews[(int)ModuleEum.Challenge]))
 			{
 				Init = false;
 				UITool.ShowLoading(true, true);

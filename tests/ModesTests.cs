@@ -8,7 +8,8 @@ namespace Tests
 {
     // The other fight modes, played from tests/Data/modes-state.json: 小明 (account "modes", level 30,
     // 50000 coins, 1000 ingots, one level-1 gold plot long unharvested) and 小红 (account "rival",
-    // arena rank 1, one level-1 gold plot long unharvested, two strong enemies found).
+    // arena rank 1, one level-1 gold plot long unharvested, two strong enemies found); 小红 beat 小明
+    // in the arena once.
     public class ModesTests
     {
         static string[] As(string account, params string[] commands)
@@ -41,6 +42,7 @@ namespace Tests
                 "show " + Mine + "/Chance",
                 "click " + Mine + "/Btns/Button_buychance", "click MsgBox/Btn_Confirm",
                 "show MsgBox/Text",
+                "click Challenge/Center/Record/Button_Close",
                 "click " + Mine + "/Btns/Button_Record",
                 "show Challenge/Center/Record"));
             string rival = session.After("show Challenge/Center/MainView/Challenge/Role");
@@ -51,7 +53,10 @@ namespace Tests
             Assert.Contains("7[-] / 5", session.After("show " + Mine + "/Chance"));
             // Two tries a day can be bought at VIP 0; the third purchase is refused.
             Assert.Contains("购买次数不足", session.After("show MsgBox/Text"));
-            Assert.Contains("Record", session.After("show Challenge/Center/Record"));
+            // The record lists the fight in which 小红 beat 小明.
+            string record = session.After("show Challenge/Center/Record");
+            Assert.Contains("Label_Tip0 [label: 小红 在 ", record);
+            Assert.Contains("挑战你, 你失败了", record);
             JsonElement info = Info(session, "u1");
             Assert.Equal(960, info.GetProperty("Diamond").GetInt32());
             Assert.Equal(-2, info.GetProperty("BuyTimesRecordsDic").GetProperty("JJCNum").GetProperty("CurrentTime").GetInt32());

@@ -100,6 +100,7 @@ namespace GameServer
             BuyTimesData tries = me.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.JJCNum];
             if (tries.MaxTime - tries.CurrentTime < 1) throw new Refusal("剩余挑战次数为0");
             ModesState mine = State(me);
+            // Revenge is on one who beat this player.
             if (save.Revenge > 0 && !mine.ArenaLog.Exists(l => l.FromPlayerId == rival._id && l.winNum > 0)) throw new Refusal("没有可以复仇的战报");
             Ranks(call);
             bool won = save.winNum > 0;
@@ -108,11 +109,13 @@ namespace GameServer
             me.jjcScore += won ? 2 : 1;
             me.RoleInfo.WinCount += won ? 10 : 2;
             me.RoleInfo.Coin += won ? 1000 : 200;
-            if (save.Revenge > 0 && won) mine.ArenaLog.RemoveAll(l => l.FromPlayerId == rival._id);
             JjcLog log = new JjcLog { FromPlayerId = me._id, Nick = me.Nick, ToNick = rival.Nick, HeadCard = Head(me), ToHeadCard = Head(rival), InsertDate = DateTime.UtcNow, winNum = save.winNum };
-            List<JjcLog> theirs = State(rival).ArenaLog;
-            theirs.Insert(0, log);
-            if (theirs.Count > ArenaLogMax) theirs.RemoveRange(ArenaLogMax, theirs.Count - ArenaLogMax);
+            // The record lists both sides' fights: the challenger's and the challenged one's.
+            foreach (List<JjcLog> records in new[] { mine.ArenaLog, State(rival).ArenaLog })
+            {
+                records.Insert(0, log);
+                if (records.Count > ArenaLogMax) records.RemoveRange(ArenaLogMax, records.Count - ArenaLogMax);
+            }
             return me;
         }
 
