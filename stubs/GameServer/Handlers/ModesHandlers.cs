@@ -600,7 +600,9 @@ namespace GameServer
             role.RoleInfo.Diamond += zhen.Diamond;
             role.RoleInfo.Lilian += zhen.Lilian;
             AddExp(call, role, zhen.Exp);
-            return new StageReward { roleInfo = role.RoleInfo, Message = "金币(" + zhen.Coin + ");经验(" + zhen.Exp + ")" };
+            string prize = "金币(" + zhen.Coin + ");经验(" + zhen.Exp + ")";
+            // Win5Str: the prize that the tower's prize view lists.
+            return new DungeonReward { roleInfo = role.RoleInfo, Message = prize, Win5Str = prize };
         }
 
         // ---- shared ----
@@ -703,6 +705,15 @@ namespace GameServer
         public DateTime LastPlunder;
         public int Searches;
         public string Target;
+    }
+
+    /// <summary>RewardConfig of a dungeon win</summary>
+    [ProtoContract]
+    public class DungeonReward
+    {
+        [ProtoMember(2)] public RoleInfoData roleInfo;
+        [ProtoMember(6)] public string Message;
+        [ProtoMember(12)] public string Win5Str;
     }
 
     /// <summary>StrongEnimyCreateConfig as kept; Wire() lays it out as ConfigBaseItem's subtype 112.</summary>
