@@ -52,6 +52,40 @@ namespace Tests
         }
 
         [Fact]
+        public void TutorialStepsResumeAndSkip()
+        {
+            // A new role (no step saved) after its first fight: the first step points at the store.
+            PlayerSession session = PlayerSession.From("settings-tutorial.json");
+            string[] commands = new string[Login.Length + 4];
+            Login.CopyTo(commands, 0);
+            new[] { "show Map/Store/Icon", "click Map/Store/Icon", "show Store/Tab/GetCard/NewGuide(Clone)", "click Store/Tab/GetCard/Tab1/Button" }.CopyTo(commands, Login.Length);
+            session.Play(commands);
+            Assert.Contains("来招募你的第一位武将吧！", session.After("show Map/Store/Icon"));
+            Assert.Contains("点击这里继续。", session.After("show Store/Tab/GetCard/NewGuide(Clone)"));
+            // Steps with IsSubmit "0" are kept only on this device.
+            Assert.Contains("\"r1loacalSavaGuildAction\":\"s:10103\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
+            Assert.Equal(JsonValueKind.Undefined, Guide(session).ValueKind);
+
+            // A restart resumes the unfinished group at its first step; the skip button (after 15 s) ends the tutorial.
+            Login.CopyTo(commands, 0);
+            new[] { "show Map/Store/Icon", "wait 16", "click GuildBtn", "click MsgBox/Btn_Confirm" }.CopyTo(commands, Login.Length);
+            session.Play(commands);
+            Assert.Contains("来招募你的第一位武将吧！", session.After("show Map/Store/Icon"));
+            Assert.Equal("10901", Guide(session).GetProperty("109").GetString());
+
+            // Skipped for good: no step at the next start.
+            session.Play(Login[0], Login[1], Login[2], Login[3], Login[4], "show Map/Store/Icon");
+            Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Store/Icon"));
+        }
+
+        static JsonElement Guide(PlayerSession session)
+        {
+            JsonElement info = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("RoleInfo");
+            JsonElement guide;
+            return info.TryGetProperty("SaveNewBiGuide", out guide) && guide.EnumerateObject().GetEnumerator().MoveNext() ? guide : default(JsonElement);
+        }
+
+        [Fact]
         public void DebugPanelGivesRewardsAndLogsOut()
         {
             PlayerSession session = PlayerSession.From("settings-state.json");
