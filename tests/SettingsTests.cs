@@ -37,17 +37,28 @@ namespace Tests
         public void SettingsAreKeptAcrossStarts()
         {
             PlayerSession session = PlayerSession.From("settings-state.json");
-            string[] commands = new string[Login.Length + 6];
+            string[] open = { "click PlayerInfo/Toggle", "click HeroMenu/Btn/Item2", "show System/Setting" };
+            string[] commands = new string[Login.Length + open.Length + 5];
             Login.CopyTo(commands, 0);
-            new[] { "click PlayerInfo/Toggle", "click HeroMenu/Btn/Item2", "show System", "click Music/Btn_Reset", "click Notice/Toggle_OFF", "click System/Btn_Close" }.CopyTo(commands, Login.Length);
+            open.CopyTo(commands, Login.Length);
+            new[] { "type Music/Slider 0.25", "type Sound/Slider 0.5", "click Notice/Toggle_OFF", "show System/Setting", "click System/Btn_Close" }.CopyTo(commands, Login.Length + open.Length);
             session.Play(commands);
-            Assert.Contains("Toggle_OFF", session.After("show System"));
+            Assert.Contains("Music\n    Btn_Reset\n    Slider [slider: 0.7]", session.After("show System/Setting").Replace("\r", ""));
             string prefs = File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json"));
-            Assert.Contains("\"musicVolume\":\"f:1\"", prefs);
-            Assert.Contains("\"soundVolume\":\"f:0.7\"", prefs);
+            Assert.Contains("\"musicVolume\":\"f:0.25\"", prefs);
+            Assert.Contains("\"soundVolume\":\"f:0.5\"", prefs);
             Assert.Contains("\"isEnbaleTip\":\"i:0\"", prefs);
-            // AudioTool reads them at the next start and saves them again when the game quits.
-            session.Play("show Login(Clone)/Tab");
+
+            // The next start reads them back; a reset puts the music back to full.
+            string[] again = new string[Login.Length + open.Length + 2];
+            Login.CopyTo(again, 0);
+            open.CopyTo(again, Login.Length);
+            new[] { "click Music/Btn_Reset", "show System/Setting" }.CopyTo(again, Login.Length + open.Length);
+            session.Play(again);
+            string shown = session.After("show System/Setting").Replace("\r", "");
+            Assert.Contains("Music\n    Btn_Reset\n    Slider [slider: 0.25]", shown);
+            Assert.Contains("Sound\n    Btn_Reset\n    Slider [slider: 0.5]", shown);
+            Assert.Contains("Music\n    Btn_Reset\n    Slider [slider: 1]", session.After("show System/Setting", 2).Replace("\r", ""));
             Assert.Contains("\"musicVolume\":\"f:1\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
         }
 

@@ -34,6 +34,15 @@ namespace Player
                 {
                     GameObject go = Resolve(NextWord(rest, out rest));
                     if (go == null) break;
+                    UISlider[] sliders = go.GetComponents<UISlider>();
+                    float at;
+                    if (sliders.Length > 0 && float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out at))
+                    {
+                        // A slider is dragged to the typed value (0 to 1).
+                        sliders[0].value = at;
+                        Console.WriteLine("slid " + PathOf(go) + " to " + sliders[0].value.ToString(CultureInfo.InvariantCulture));
+                        break;
+                    }
                     if (go.GetComponent<UIInput>() == null) { Console.WriteLine("no input at " + PathOf(go)); break; }
                     UIInput.Type(go, rest);
                     Console.WriteLine("typed into " + PathOf(go));
@@ -54,7 +63,7 @@ namespace Player
                     Console.WriteLine("waited " + rest + " s");
                     break;
                 default:
-                    Console.WriteLine("unknown command: " + verb + " (show [path], click path, type path text, gui text, wait seconds, quit)");
+                    Console.WriteLine("unknown command: " + verb + " (show [path], click path, type path text (or a slider's value), gui text, wait seconds, quit)");
                     break;
             }
             return true;
@@ -157,6 +166,8 @@ namespace Player
                 sb.Append(" [label: ").Append(label.text.Replace("\n", "\\n")).Append(']');
             foreach (UISprite sprite in t.GetComponents<UISprite>())
                 sb.Append(" [sprite: ").Append(sprite.spriteName).Append(']');
+            foreach (UISlider slider in t.GetComponents<UISlider>())
+                sb.Append(" [slider: ").Append(slider.value.ToString(CultureInfo.InvariantCulture)).Append(']');
             Console.WriteLine(sb.ToString());
             foreach (Transform child in t) Print(child, depth + 1);
         }
