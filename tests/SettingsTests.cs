@@ -97,19 +97,25 @@ namespace Tests
         }
 
         [Fact]
-        public void DebugPanelGivesRewardsAndLogsOut()
+        public void DebugPanelGivesRewardsFightsAndLogsOut()
         {
             PlayerSession session = PlayerSession.From("settings-state.json");
-            string[] commands = new string[Login.Length + 4];
+            string[] panel = { "gui RMB", "show MainUI/Data", "gui enemy", "show TipsMsg", "gui fight 1-9", "wait 10", "gui LoginOut", "show Login(Clone)/Tab" };
+            string[] commands = new string[Login.Length + panel.Length];
             Login.CopyTo(commands, 0);
-            new[] { "gui RMB", "show MainUI/Data", "gui LoginOut", "show Login(Clone)/Tab" }.CopyTo(commands, Login.Length);
+            panel.CopyTo(commands, Login.Length);
             session.Play(commands);
             Assert.Contains("Coin\n    Label [label: 10049999]", session.After("show MainUI/Data").Replace("\r", ""));
+            Assert.Contains("没有强敌了", session.After("show TipsMsg"));
             Assert.Contains("GameEnter", session.After("show Login(Clone)/Tab"));
             JsonElement info = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("RoleInfo");
-            Assert.Equal(10049999, info.GetProperty("Coin").GetInt32());
             Assert.Equal(10000999, info.GetProperty("Diamond").GetInt32());
             Assert.Equal(10, info.GetProperty("VIP").GetInt32());
+            // The eight test fights of chapter 1 went through the campaign's Fight and Win: won, paid and rewarded.
+            Assert.Equal(1, info.GetProperty("LastChapter").GetInt32());
+            Assert.Equal(8, info.GetProperty("LastStage").GetInt32());
+            Assert.True(info.GetProperty("Coin").GetInt32() > 10049999);
+            Assert.True(info.GetProperty("Fatigue").GetInt32() < 10000059);
         }
     }
 }
