@@ -37,34 +37,85 @@ namespace Tests
         public void SettingsAreKeptAcrossStarts()
         {
             PlayerSession session = PlayerSession.From("settings-state.json");
-            string[] commands = new string[Login.Length + 6];
+            string[] open = { "click PlayerInfo/Toggle", "click HeroMenu/Btn/Item2", "show System/Setting" };
+            string[] commands = new string[Login.Length + open.Length + 5];
             Login.CopyTo(commands, 0);
-            new[] { "click PlayerInfo/Toggle", "click HeroMenu/Btn/Item2", "show System", "click Music/Btn_Reset", "click Notice/Toggle_OFF", "click System/Btn_Close" }.CopyTo(commands, Login.Length);
+            open.CopyTo(commands, Login.Length);
+            new[] { "type Music/Slider 0.25", "type Sound/Slider 0.5", "click Notice/Toggle_OFF", "show System/Setting", "click System/Btn_Close" }.CopyTo(commands, Login.Length + open.Length);
             session.Play(commands);
-            Assert.Contains("Toggle_OFF", session.After("show System"));
+            Assert.Contains("Music\n    Btn_Reset\n    Slider [slider: 0.7]", session.After("show System/Setting").Replace("\r", ""));
             string prefs = File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json"));
-            Assert.Contains("\"musicVolume\":\"f:1\"", prefs);
-            Assert.Contains("\"soundVolume\":\"f:0.7\"", prefs);
+            Assert.Contains("\"musicVolume\":\"f:0.25\"", prefs);
+            Assert.Contains("\"soundVolume\":\"f:0.5\"", prefs);
             Assert.Contains("\"isEnbaleTip\":\"i:0\"", prefs);
-            // AudioTool reads them at the next start and saves them again when the game quits.
-            session.Play("show Login(Clone)/Tab");
+
+            // The next start reads them back; a reset puts the music back to full.
+            string[] again = new string[Login.Length + open.Length + 2];
+            Login.CopyTo(again, 0);
+            open.CopyTo(again, Login.Length);
+            new[] { "click Music/Btn_Reset", "show System/Setting" }.CopyTo(again, Login.Length + open.Length);
+            session.Play(again);
+            string shown = session.After("show System/Setting").Replace("\r", "");
+            Assert.Contains("Music\n    Btn_Reset\n    Slider [slider: 0.25]", shown);
+            Assert.Contains("Sound\n    Btn_Reset\n    Slider [slider: 0.5]", shown);
+            Assert.Contains("Music\n    Btn_Reset\n    Slider [slider: 1]", session.After("show System/Setting", 2).Replace("\r", ""));
             Assert.Contains("\"musicVolume\":\"f:1\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
         }
 
         [Fact]
-        public void DebugPanelGivesRewardsAndLogsOut()
+        public void TutorialStepsResumeAndSkip()
         {
-            PlayerSession session = PlayerSession.From("settings-state.json");
+            // A new role (no step saved) after its first fight: the first step points at the store.
+            PlayerSession session = PlayerSession.From("settings-tutorial.json");
             string[] commands = new string[Login.Length + 4];
             Login.CopyTo(commands, 0);
-            new[] { "gui RMB", "show MainUI/Data", "gui LoginOut", "show Login(Clone)/Tab" }.CopyTo(commands, Login.Length);
+            new[] { "show Map/Store/Icon", "click Map/Store/Icon", "show Store/Tab/GetCard/NewGuide(Clone)", "click Store/Tab/GetCard/Tab1/Button" }.CopyTo(commands, Login.Length);
+            session.Play(commands);
+            Assert.Contains("来招募你的第一位武将吧！", session.After("show Map/Store/Icon"));
+            Assert.Contains("点击这里继续。", session.After("show Store/Tab/GetCard/NewGuide(Clone)"));
+            // Steps with IsSubmit "0" are kept only on this device.
+            Assert.Contains("\"r1loacalSavaGuildAction\":\"s:10103\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
+            Assert.Equal(JsonValueKind.Undefined, Guide(session).ValueKind);
+
+            // A restart resumes the unfinished group at its first step; the skip button (after 15 s) ends the tutorial.
+            Login.CopyTo(commands, 0);
+            new[] { "show Map/Store/Icon", "wait 16", "click GuildBtn", "click MsgBox/Btn_Confirm" }.CopyTo(commands, Login.Length);
+            session.Play(commands);
+            Assert.Contains("来招募你的第一位武将吧！", session.After("show Map/Store/Icon"));
+            Assert.Equal("10901", Guide(session).GetProperty("109").GetString());
+
+            // Skipped for good: no step at the next start.
+            session.Play(Login[0], Login[1], Login[2], Login[3], Login[4], "show Map/Store/Icon");
+            Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Store/Icon"));
+        }
+
+        static JsonElement Guide(PlayerSession session)
+        {
+            JsonElement info = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("RoleInfo");
+            JsonElement guide;
+            return info.TryGetProperty("SaveNewBiGuide", out guide) && guide.EnumerateObject().GetEnumerator().MoveNext() ? guide : default(JsonElement);
+        }
+
+        [Fact]
+        public void DebugPanelGivesRewardsFightsAndLogsOut()
+        {
+            PlayerSession session = PlayerSession.From("settings-state.json");
+            string[] panel = { "gui RMB", "show MainUI/Data", "gui enemy", "show TipsMsg", "gui fight 1-9", "wait 10", "gui LoginOut", "show Login(Clone)/Tab" };
+            string[] commands = new string[Login.Length + panel.Length];
+            Login.CopyTo(commands, 0);
+            panel.CopyTo(commands, Login.Length);
             session.Play(commands);
             Assert.Contains("Coin\n    Label [label: 10049999]", session.After("show MainUI/Data").Replace("\r", ""));
+            Assert.Contains("没有强敌了", session.After("show TipsMsg"));
             Assert.Contains("GameEnter", session.After("show Login(Clone)/Tab"));
             JsonElement info = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("RoleInfo");
-            Assert.Equal(10049999, info.GetProperty("Coin").GetInt32());
             Assert.Equal(10000999, info.GetProperty("Diamond").GetInt32());
             Assert.Equal(10, info.GetProperty("VIP").GetInt32());
+            // The eight test fights of chapter 1 went through the campaign's Fight and Win: won, paid and rewarded.
+            Assert.Equal(1, info.GetProperty("LastChapter").GetInt32());
+            Assert.Equal(8, info.GetProperty("LastStage").GetInt32());
+            Assert.True(info.GetProperty("Coin").GetInt32() > 10049999);
+            Assert.True(info.GetProperty("Fatigue").GetInt32() < 10000059);
         }
     }
 }
