@@ -124,6 +124,7 @@ public class SceneControl : MonoBehaviour
             return;
 
         StartupCommand.Instance.RegisterOtherMediators();
+        Facade.Instance.SendNotification("CLOSE_LOGIN");
         firstEnterMain = true;
         EnterCount = 0;
         HeartChek.Instance.Init();

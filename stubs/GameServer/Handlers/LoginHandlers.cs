@@ -150,6 +150,8 @@ namespace GameServer
             };
             role.Bag.Add(card);
             role.RoleInfo.HeadCardId = card._id;
+            // the client takes this role as its own: it carries its quests as at login
+            EventsHandlers.Refresh(call, role);
             return role;
         }
 
