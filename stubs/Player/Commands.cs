@@ -92,7 +92,8 @@ namespace Player
             return word;
         }
 
-        // A path from a root ("UI_Root/Camera/..."), or from the first active object of that name.
+        // A path from a root ("UI_Root/Camera/..."), or from the first active object of that name;
+        // a step "name#n" takes the n-th active child of that name.
         // Only existing active objects: looking up never creates one.
         static GameObject Resolve(string path)
         {
@@ -111,9 +112,14 @@ namespace Player
         {
             for (int i = 1; i < parts.Length && t != null; i++)
             {
+                // "name#n": the n-th active child of that name (list items share one name).
+                string name = parts[i];
+                int hash = name.LastIndexOf('#'), n = 1;
+                if (hash > 0 && int.TryParse(name.Substring(hash + 1), out n)) name = name.Substring(0, hash);
+                else n = 1;
                 Transform next = null;
                 foreach (Transform child in t)
-                    if (child.name == parts[i] && child.gameObject.activeInHierarchy) { next = child; break; }
+                    if (child.name == name && child.gameObject.activeInHierarchy && --n == 0) { next = child; break; }
                 t = next;
             }
             return t != null ? t.gameObject : null;
