@@ -17,4 +17,8 @@ public class DataHeader
 
     [ProtoMember(4)]
     public string message;
+
+    /// <summary>回复时服务器的 UTC 时间（Ticks）</summary>
+    [ProtoMember(5)]
+    public long ticks;
 }

@@ -101,6 +101,11 @@ public class ExchangeBase
             if (reply.header != null && !string.IsNullOrEmpty(reply.header.session)) {
                 session = reply.header.session;
             }
+            // 记下服务器时间和此刻的本地时间，界面上的服务器时间都由这两个数推算
+            if (reply.header != null && reply.header.ticks != 0) {
+                UIDataManager.Instance.serverTicks = reply.header.ticks;
+                UIDataManager.Instance.localTicks = DateTime.UtcNow.Ticks;
+            }
             if (reply.header != null && reply.header.result != ExchangeResult.Success) {
                 Fail(exchange, reply.header.message, reply.header.result);
                 continue;

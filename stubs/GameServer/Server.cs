@@ -127,7 +127,7 @@ namespace GameServer
             MemoryStream input = new MemoryStream();
             context.Request.InputStream.CopyTo(input);
             ExchangeData request = ExchangeBody.FromBytes<ExchangeData>(input.ToArray());
-            ExchangeData reply = new ExchangeData { header = new DataHeader { path = path } };
+            ExchangeData reply = new ExchangeData { header = new DataHeader { path = path, ticks = DateTime.UtcNow.Ticks } };
             lock (Store)
             {
                 Call call = new Call
