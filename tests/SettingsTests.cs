@@ -65,28 +65,35 @@ namespace Tests
         [Fact]
         public void TutorialStepsResumeAndSkip()
         {
-            // A new role (no step saved) after its first fight: the first step points at the store.
+            // A new role (no step saved) after its first fight: the first hint points at the store,
+            // the in-fight teaching waits on the battle screen.
             PlayerSession session = PlayerSession.From("settings-tutorial.json");
-            string[] commands = new string[Login.Length + 4];
-            Login.CopyTo(commands, 0);
-            new[] { "show Map/Store/Icon", "click Map/Store/Icon", "show Store/Tab/GetCard/NewGuide(Clone)", "click Store/Tab/GetCard/Tab1/Button" }.CopyTo(commands, Login.Length);
-            session.Play(commands);
+            session.Play(With("show Map/Store/Icon", "click Map/Store/Icon", "click Store/Btn_Close", "click Map/Battle", "show Battle/Level"));
             Assert.Contains("来招募你的第一位武将吧！", session.After("show Map/Store/Icon"));
-            Assert.Contains("点击这里继续。", session.After("show Store/Tab/GetCard/NewGuide(Clone)"));
+            Assert.Contains("NewGuide(Clone)", session.After("show Battle/Level"));
             // Steps with IsSubmit "0" are kept only on this device.
-            Assert.Contains("\"r1loacalSavaGuildAction\":\"s:10103\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
+            Assert.Contains("\"r1loacalSavaGuildAction\":\"s:10502\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
             Assert.Equal(JsonValueKind.Undefined, Guide(session).ValueKind);
 
-            // A restart resumes the unfinished group at its first step; the skip button (after 15 s) ends the tutorial.
-            Login.CopyTo(commands, 0);
-            new[] { "show Map/Store/Icon", "wait 16", "click GuildBtn", "click MsgBox/Btn_Confirm" }.CopyTo(commands, Login.Length);
-            session.Play(commands);
-            Assert.Contains("来招募你的第一位武将吧！", session.After("show Map/Store/Icon"));
+            // A restart resumes the unfinished group (at its first step, taught in the fight) instead of
+            // starting over at the store; the skip button (after 15 s) ends the tutorial.
+            session.Play(With("show Map/Store/Icon", "wait 16", "click GuildBtn", "click MsgBox/Btn_Confirm"));
+            Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Store/Icon"));
             Assert.Equal("10901", Guide(session).GetProperty("109").GetString());
+            Assert.Contains("\"r1loacalSavaGuildAction\":\"s:109\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
 
             // Skipped for good: no step at the next start.
-            session.Play(Login[0], Login[1], Login[2], Login[3], Login[4], "show Map/Store/Icon");
+            session.Play(With("show Map/Store/Icon", "click Map/Battle", "show Battle/Level"));
             Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Store/Icon"));
+            Assert.DoesNotContain("NewGuide(Clone)", session.After("show Battle/Level"));
+        }
+
+        static string[] With(params string[] commands)
+        {
+            string[] all = new string[Login.Length + commands.Length];
+            Login.CopyTo(all, 0);
+            commands.CopyTo(all, Login.Length);
+            return all;
         }
 
         static JsonElement Guide(PlayerSession session)
