@@ -115,6 +115,7 @@ namespace Player
             foreach (Component[] six in seats) Formation(s, six);
             foreach (Component c in s.All("SetShowGame")) DemoFight(s, c);
             foreach (Component c in s.All("MyPoolManager")) Pools(s, c);
+            foreach (Component c in s.All("newBattleWin")) ResultScreen(s, c);
             s.Activate();
         }
 
@@ -129,6 +130,21 @@ namespace Player
             s.Set(pools, "MyNums", new List<int> { 10, 5 });
             s.Set(pools, "MyParents", new List<GameObject> { pools.gameObject, pools.gameObject });
             s.Set(pools, "MyScale", new List<Vector3> { Vector3.one, Vector3.one });
+        }
+
+        // The result screen's three stars, six drop chests and the lose screen's four links.
+        static void ResultScreen(Scene s, Component win)
+        {
+            s.Set(win, "Starts", Children(s, win.gameObject, "Stars/Star", 3));
+            s.Set(win, "Treasures", Children(s, win.gameObject, "Treasures/Treasure", 6));
+            s.Set(win, "Items", Children(s, win.gameObject, "FailGameObject/Item", 4));
+        }
+
+        static GameObject[] Children(Scene s, GameObject parent, string path, int count)
+        {
+            GameObject[] children = new GameObject[count];
+            for (int i = 0; i < count; i++) children[i] = s.Child(parent, path + i);
+            return children;
         }
 
         // Two lines of three: seats 1-3 and 4-6, front to back; the fronts (1 and 4) fight and cover

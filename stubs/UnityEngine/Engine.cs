@@ -219,15 +219,13 @@ namespace UnityEngine
         }
         static Component Existing(Component c, Type type)
         {
-            GameObject go = c.go, top = go;
-            for (Transform t = go.trans; t != null; t = t.parent)
+            for (Transform t = c.go.trans; t != null; t = t.parent)
             {
                 Component own = t.go.components.Find(x => x != c && !x.destroyed && type.IsInstanceOfType(x));
                 if ((object)own != null) return own;
-                if (t.go.placeholder) top = t.go;
             }
             // a scene's managers sit on its root objects or just below them
-            return behaviours.Find(b => !b.destroyed && type.IsInstanceOfType(b) && !b.go.trans.IsChildOf(top.trans)
+            return behaviours.Find(b => !b.destroyed && type.IsInstanceOfType(b) && !b.go.trans.IsChildOf(c.go.trans)
                 && (b.go.trans.parent == null || b.go.trans.parent.parent == null));
         }
         internal static bool IsSerialized(FieldInfo f)
