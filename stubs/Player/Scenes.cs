@@ -136,7 +136,11 @@ namespace Player
         static void ResultScreen(Scene s, Component win)
         {
             s.Set(win, "Starts", Children(s, win.gameObject, "Stars/Star", 3));
-            s.Set(win, "Treasures", Children(s, win.gameObject, "Treasures/Treasure", 6));
+            GameObject[] chests = Children(s, win.gameObject, "Treasures/Treasure", 6);
+            s.Set(win, "Treasures", chests);
+            // each chest's frame colour by the card's show value (0 to 5)
+            foreach (GameObject chest in chests)
+                s.Set(chest.GetComponent("Treasure"), "MyColors", new[] { Color.white, Color.white, Color.green, Color.blue, Color.magenta, Color.yellow });
             s.Set(win, "Items", Children(s, win.gameObject, "FailGameObject/Item", 4));
         }
 
