@@ -123,7 +123,6 @@ namespace GameServer
             if (star > old) state.Stars[Key(win.Chapter, win.Stage)] = star;
             Advance(role.RoleInfo, win.Chapter, win.Stage);
             StageReward reward = new StageReward { roleInfo = role.RoleInfo };
-            role.RoleInfo.Coin += zhen.Coin;
             Grant(call, role, zhen.Drop == null ? null : zhen.Drop.DropStForShow, reward);
             reward.LimitDic = LevelUp(call, role, zhen.Exp);
             return reward;
@@ -153,7 +152,6 @@ namespace GameServer
             SweepReply reply = new SweepReply { Rewards = new StageReward { roleInfo = info }, rewadlist = new List<string>() };
             for (int i = 0; i < count; i++)
             {
-                info.Coin += zhen.Coin;
                 string drop = zhen.Drop == null ? null : zhen.Drop.DropStForShow;
                 Grant(call, role, drop, reply.Rewards);
                 reply.rewadlist.Add("经验(" + zhen.Exp + ")" + (string.IsNullOrEmpty(drop) ? "" : ";" + drop));
@@ -237,22 +235,29 @@ namespace GameServer
             info.RecordFatigueTime = now;
         }
 
-        // Adds a reward text ("金币(500);元宝(20);体力(10);经验(30)") to the role.
+        // Adds a reward text ("金币(500);元宝(20);体力(10);经验(30);碎片(关羽碎片,1)") to the role;
+        // a stage's drop text carries its coins.
         static void Grant(Call call, RoleData role, string text, StageReward reward)
         {
             if (string.IsNullOrEmpty(text)) return;
             foreach (string item in text.Split(new[] { ';', '；' }, StringSplitOptions.RemoveEmptyEntries))
             {
-                string[] val = item.Split(new[] { '(', ')', '（', '）' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] val = item.Split(new[] { '(', ')', '（', '）', ',', '，' }, StringSplitOptions.RemoveEmptyEntries);
                 if (val.Length < 2) continue;
                 int amount;
-                int.TryParse(val[1], out amount);
+                int.TryParse(val[val.Length - 1], out amount);
                 switch (val[0])
                 {
                     case "金币": role.RoleInfo.Coin += amount; break;
                     case "元宝": role.RoleInfo.Diamond += amount; break;
                     case "体力": role.RoleInfo.Fatigue += amount; break;
                     case "经验": LevelUp(call, role, amount); break;
+                    case "碎片":
+                        FragmentData fragment = role.Fragments.Find(f => f.Name == val[1]);
+                        if (fragment == null) role.Fragments.Add(fragment = new FragmentData { Name = val[1] });
+                        fragment.Count += amount;
+                        (reward.RewardFragments ?? (reward.RewardFragments = new List<FragmentData>())).Add(new FragmentData { Name = val[1], Count = amount });
+                        break;
                 }
             }
         }
@@ -426,6 +431,7 @@ namespace GameServer
     public class StageReward
     {
         [ProtoMember(2)] public RoleInfoData roleInfo;
+        [ProtoMember(4)] public List<FragmentData> RewardFragments;
         [ProtoMember(6)] public string Message;
         [ProtoMember(7)] public Dictionary<int, int> LimitDic;
     }

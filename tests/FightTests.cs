@@ -1,0 +1,97 @@
+using System.Text.Json;
+using Xunit;
+
+namespace Tests
+{
+    public class FightTests
+    {
+        static readonly string[] Login =
+        {
+            "click GameEnter",
+            "type AccountLogin/Account/Input fighter",
+            "click AccountLogin/Btn/Login",
+            "wait 3",
+            "click Map/Battle",
+        };
+
+        static string[] Then(params string[] commands)
+        {
+            string[] all = new string[Login.Length + commands.Length];
+            Login.CopyTo(all, 0);
+            commands.CopyTo(all, Login.Length);
+            return all;
+        }
+
+        static JsonElement Role(PlayerSession session)
+        {
+            return session.ServerState().GetProperty("Roles").GetProperty("u1");
+        }
+
+        // Jobs 3, 4 and 5: the first stage is open and the next locked; its page shows the stage
+        // and its drops; a sweep needs three stars; the team is set up and the fight begins on the
+        // server (stamina spent, the stage's fight pending).
+        [Fact]
+        public void PickAStageSetUpTheTeamAndFight()
+        {
+            PlayerSession session = PlayerSession.From("fight-state.json");
+            session.Play(Then(
+                "click Chapter0/Sections/item1",
+                "click Chapter0/Sections/item0",
+                "show MapMessage",
+                "click MapMessage/Detial/SaoDang/OneTimesBtn",
+                "click MapMessage/EnterBtn",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "show Embattle/Seats",
+                "click Embattle/Trigger_Commit",
+                "wait 5",
+                "show TeamAll/PlayerTeam"));
+
+            Assert.Contains("its collider is off", session.After("click Chapter0/Sections/item1"));
+            string stage = session.After("show MapMessage");
+            Assert.Contains("Title [label: 黄巾初现]", stage);
+            Assert.Contains("Coin [label: 500]", stage);
+            Assert.Contains("三星通关后才可以扫荡", session.After("click MapMessage/Detial/SaoDang/OneTimesBtn"));
+            Assert.Contains("Seat1 [sprite: buzhandizuo1]", session.After("show Embattle/Seats"));
+            Assert.Contains("LoadLevel: Fight", session.After("click Embattle/Trigger_Commit"));
+            Assert.Contains("Hero_10001(Clone)", session.After("show TeamAll/PlayerTeam"));
+
+            JsonElement role = Role(session);
+            Assert.Equal(54, role.GetProperty("RoleInfo").GetProperty("Fatigue").GetInt32());
+            Assert.Equal(101, role.GetProperty("Fight").GetProperty("Pending").GetInt32());
+            Assert.Equal(0, role.GetProperty("RoleInfo").GetProperty("LastStage").GetInt32());
+        }
+
+        // Job 3's rules: ten sweeps of a three-star stage pay its drops ten times and use the day's
+        // attempts and free sweeps, after which the stage refuses more; the chapter's star chest
+        // pays once.
+        [Fact]
+        public void SweepTenTimesAndClaimTheStarChest()
+        {
+            PlayerSession session = PlayerSession.From("fight-cleared.json");
+            session.Play(Then(
+                "click Chapter0/Sections/item0",
+                "click MapMessage/Detial/SaoDang/TenTimesBtn",
+                "show MapMessage/Detial/SaoDang",
+                "click MapMessage/Detial/SaoDang/TenTimesBtn",
+                "click MapMessage/Btn_Close",
+                "click ModeBtn/Reword/RewardSprite",
+                "click PassReward/Rewards/Item0/GetBtn",
+                "click PassReward/Rewards/Item0/GetBtn"));
+
+            Assert.Contains("今日剩余副本次数:0", session.After("show MapMessage/Detial/SaoDang"));
+            Assert.Contains("该副本挑战次数不足", session.After("click MapMessage/Detial/SaoDang/TenTimesBtn", 2));
+            Assert.Contains("领取成功", session.After("click PassReward/Rewards/Item0/GetBtn"));
+
+            JsonElement role = Role(session);
+            JsonElement info = role.GetProperty("RoleInfo");
+            Assert.Equal(5000 + 10 * 500 + 5000, info.GetProperty("Coin").GetInt32());
+            Assert.Equal(100 + 20, info.GetProperty("Diamond").GetInt32());
+            Assert.Equal(0, info.GetProperty("Fatigue").GetInt32());
+            Assert.Equal(2, info.GetProperty("Level").GetInt32());
+            Assert.Equal(10, info.GetProperty("BuyTimesRecordsDic").GetProperty("ShaoDanNum").GetProperty("CurrentTime").GetInt32());
+            Assert.Equal(10, role.GetProperty("Fight").GetProperty("Used").GetProperty("101").GetInt32());
+            Assert.Equal("[10]", role.GetProperty("Fight").GetProperty("StarRewards").GetRawText().Replace(" ", "").Replace("\n", ""));
+            Assert.Contains("\"关羽碎片\"", role.GetProperty("Fragments").GetRawText());
+        }
+    }
+}
