@@ -1,5 +1,5 @@
 // Stand-in for the game's server: the other fight modes. Dungeons (the tower, chapter 100 in
-// PataStage.json, and the time-limited stages, chapters 200 and up in ActivityStage.json) go through
+// PataStage.json, and the time-limited stages, chapters 150-152 in ActivityStage.json) go through
 // the campaign's Fight/Win; the arena (api/pvp), strong enemies, the trial realm (LiLian) and
 // territory (api/fief) keep their state with the role (RoleData.Modes).
 using System;
@@ -60,6 +60,8 @@ namespace GameServer
             // Dungeon stages are fought through the campaign's requests; the rest goes on to them.
             Handler fight = handlers["api/fight/Fight"], win = handlers["api/fight/Win"], map = handlers["api/role/GetMapStarList"];
             handlers["api/fight/Fight"] = call => call.Arg<int>(0) >= TowerChapter ? DungeonFight(call) : fight(call);
+            Handler info = handlers["api/fight/GetStageInfo"];
+            handlers["api/fight/GetStageInfo"] = call => call.Arg<int>(0) >= TowerChapter ? Dungeons(call).Find(z => z.Chapter == call.Arg<int>(0) && z.Stage == call.Arg<int>(1)) ?? throw new Refusal("关卡不存在") : info(call);
             handlers["api/fight/Win"] = call =>
             {
                 WinRequest w = call.Arg<WinRequest>(0);
@@ -98,6 +100,7 @@ namespace GameServer
             BuyTimesData tries = me.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.JJCNum];
             if (tries.MaxTime - tries.CurrentTime < 1) throw new Refusal("剩余挑战次数为0");
             ModesState mine = State(me);
+            // Revenge is on one who beat this player.
             if (save.Revenge > 0 && !mine.ArenaLog.Exists(l => l.FromPlayerId == rival._id && l.winNum > 0)) throw new Refusal("没有可以复仇的战报");
             Ranks(call);
             bool won = save.winNum > 0;
@@ -106,11 +109,13 @@ namespace GameServer
             me.jjcScore += won ? 2 : 1;
             me.RoleInfo.WinCount += won ? 10 : 2;
             me.RoleInfo.Coin += won ? 1000 : 200;
-            if (save.Revenge > 0 && won) mine.ArenaLog.RemoveAll(l => l.FromPlayerId == rival._id);
             JjcLog log = new JjcLog { FromPlayerId = me._id, Nick = me.Nick, ToNick = rival.Nick, HeadCard = Head(me), ToHeadCard = Head(rival), InsertDate = DateTime.UtcNow, winNum = save.winNum };
-            List<JjcLog> theirs = State(rival).ArenaLog;
-            theirs.Insert(0, log);
-            if (theirs.Count > ArenaLogMax) theirs.RemoveRange(ArenaLogMax, theirs.Count - ArenaLogMax);
+            // The record lists both sides' fights: the challenger's and the challenged one's.
+            foreach (List<JjcLog> records in new[] { mine.ArenaLog, State(rival).ArenaLog })
+            {
+                records.Insert(0, log);
+                if (records.Count > ArenaLogMax) records.RemoveRange(ArenaLogMax, records.Count - ArenaLogMax);
+            }
             return me;
         }
 
@@ -512,6 +517,7 @@ namespace GameServer
             CountyWire mine = County(call, info.Num);
             if (mine.PlayerId == me._id) throw new Refusal("这座矿已经是你的了");
             if ((mine.PlayerId ?? "") != (info.thisRoleID ?? "")) throw new Refusal("矿的主人已经变了");
+            if (State(me).Mines.Count > 0) throw new Refusal("只能占领一座中立矿");
             if (info.winNum > 0)
             {
                 if (mine.role != null) mine.role.Modes.Mines.Remove(info.Num);
@@ -560,10 +566,12 @@ namespace GameServer
             Zhen zhen = Dungeons(call).Find(z => z.Chapter == chapter && z.Stage == stage);
             if (zhen == null) throw new Refusal("关卡不存在");
             if (role.RoleInfo.Level < zhen.LevelLimit) throw new Refusal(zhen.LevelLimit + "级开启关卡");
-            // The tower is climbed floor by floor; a time-limited stage opens on its days of the week (Cyclest, 1 = Monday ... 7 = Sunday).
+            // The tower is climbed floor by floor; a stage with a period (Cyclest a, b, c, d: days 1-7,
+            // 8-14, 15-21 and the rest of the month) opens only in it.
             if (chapter == TowerChapter && stage > role.RoleInfo.MaxFloorNum + 1) throw new Refusal("请先通过上一层");
-            int day = ((int)DateTime.Now.DayOfWeek + 6) % 7 + 1;
-            if (!string.IsNullOrEmpty(zhen.Cyclest) && !zhen.Cyclest.Split(',').Contains(day.ToString())) throw new Refusal("今天未开放");
+            int day = DateTime.UtcNow.Day;
+            string period = day <= 7 ? "a" : day <= 14 ? "b" : day <= 21 ? "c" : "d";
+            if (!string.IsNullOrEmpty(zhen.Cyclest) && !zhen.Cyclest.Contains(period)) throw new Refusal("今天未开放");
             if (DungeonLeft(Today(role), zhen) <= 0) throw new Refusal("挑战次数已经用完");
             return zhen;
         }
@@ -592,7 +600,9 @@ namespace GameServer
             role.RoleInfo.Diamond += zhen.Diamond;
             role.RoleInfo.Lilian += zhen.Lilian;
             AddExp(call, role, zhen.Exp);
-            return new StageReward { roleInfo = role.RoleInfo, Message = "金币(" + zhen.Coin + ");经验(" + zhen.Exp + ")" };
+            string prize = "金币(" + zhen.Coin + ");经验(" + zhen.Exp + ")";
+            // Win5Str: the prize that the tower's prize view lists.
+            return new DungeonReward { roleInfo = role.RoleInfo, Message = prize, Win5Str = prize };
         }
 
         // ---- shared ----
@@ -695,6 +705,15 @@ namespace GameServer
         public DateTime LastPlunder;
         public int Searches;
         public string Target;
+    }
+
+    /// <summary>RewardConfig of a dungeon win</summary>
+    [ProtoContract]
+    public class DungeonReward
+    {
+        [ProtoMember(2)] public RoleInfoData roleInfo;
+        [ProtoMember(6)] public string Message;
+        [ProtoMember(12)] public string Win5Str;
     }
 
     /// <summary>StrongEnimyCreateConfig as kept; Wire() lays it out as ConfigBaseItem's subtype 112.</summary>
