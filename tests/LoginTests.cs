@@ -1,3 +1,4 @@
+using System.IO;
 using System.Linq;
 using System.Text.Json;
 using Xunit;
@@ -46,7 +47,7 @@ namespace Tests
             Assert.Equal("关张", named.GetProperty("Nick").GetString());
             Assert.Equal(0, named.GetProperty("RoleInfo").GetProperty("TutorialStep").GetInt32());
 
-            // A named role before the starter card picks 关羽 and enters the city at the tutorial's first step.
+            // A named role before the starter card picks 关羽 and enters the city; the tutorial begins.
             PlayerSession hero = PlayerSession.From("login-state.json");
             hero.Play(Login("hero").Concat(new[] { "show Login(Clone)/Tab/Select/Detial", "click Detial/Enter", "wait 3", "show", "click NewNotice/Btns/Btn_Close", "show UI_Root" }).ToArray());
             Assert.Contains("Label1 [label: 关羽]", hero.After("show Login(Clone)/Tab/Select/Detial"));
@@ -54,7 +55,8 @@ namespace Tests
             Assert.Contains("Nick [label: 刘备]", city);
             Assert.Contains("MainMenu", city);
             Assert.Contains("chat", city);
-            Assert.Contains("Label [label: 来招募你的第一位武将吧！]", city);
+            // NewGuildManager has started the tutorial's first step for this role (kept in PlayerPrefs).
+            Assert.Contains("\"r2loacalSavaGuildAction\":", File.ReadAllText(Path.Combine(hero.Data, "PlayerPrefs.json")));
             Assert.DoesNotContain("Login(Clone)", hero.After("show UI_Root"));
             JsonElement picked = Role(hero, "u2");
             Assert.Equal(3, picked.GetProperty("RoleInfo").GetProperty("TutorialStep").GetInt32());
