@@ -64,7 +64,7 @@ namespace Tests
         }
 
         [Fact]
-        public void TrialRealmShowsStagesAndResetsOnceADay()
+        public void TrialRealmFightsItsStagesAndResetsOnceADay()
         {
             PlayerSession session = PlayerSession.From("modes-state.json");
             session.Play(As("modes",
@@ -73,16 +73,27 @@ namespace Tests
                 "click Experience/ClipView/Panel/Chapter1/Sections/item1",
                 "click Experience/ClipView/Panel/Chapter1/Sections/item0",
                 "show Experience/Detail/Info",
+                "click Experience/Detail/GoBtn",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit",
+                "wait 3"));
+            // Only the next stage can be entered; the one after it is still closed.
+            Assert.Contains("its collider is off", session.After("click Experience/ClipView/Panel/Chapter1/Sections/item1"));
+            Assert.Contains("NameLab [label: 黄巾兵]", session.After("show Experience/Detail/Info"));
+            // The first stage's fight was accepted by the server and is awaited.
+            Assert.Equal(1, Role(session, "u1").GetProperty("Modes").GetProperty("LiLianPending").GetInt32());
+
+            session.Play(As("modes",
+                "click Map/Trial",
+                "click Btn_Confirm",
                 "click Experience/Reword/Button_Restart", "click MsgBox/Btn_Confirm",
                 "show Experience/Reword/ExperienceNum",
                 "click Experience/Reword/Button_Restart",
                 "show TipsMsg"));
-            // Only the next stage can be entered; the one after it is still closed.
-            Assert.Contains("its collider is off", session.After("click Experience/ClipView/Panel/Chapter1/Sections/item1"));
-            Assert.Contains("NameLab [label: 黄巾兵]", session.After("show Experience/Detail/Info"));
             Assert.Contains("value [label: 0]", session.After("show Experience/Reword/ExperienceNum"));
             Assert.Contains("历练秘境重置次数不足", session.After("show TipsMsg"));
             Assert.Equal(1, Info(session, "u1").GetProperty("BuyTimesRecordsDic").GetProperty("LiLian").GetProperty("CurrentTime").GetInt32());
+            Assert.Equal(0, Role(session, "u1").GetProperty("Modes").GetProperty("LiLianPending").GetInt32());
         }
 
         [Fact]
@@ -136,7 +147,7 @@ namespace Tests
         }
 
         [Fact]
-        public void DungeonsOpenTheTowerAndTheTimedStages()
+        public void DungeonsFightTheTowerAndOpenTheTimedStages()
         {
             const string Timed = "Dup/Tab/TimeLimitDup";
             PlayerSession session = PlayerSession.From("modes-state.json");
@@ -146,18 +157,27 @@ namespace Tests
                 "show Dup/Tab/PataDup",
                 "click Dup/Tab/PataDup/Btn_Challenge",
                 "show MapMessage/Title",
-                "click MapMessage/Btn_Close",
-                "click Dup/TabBtn/TimeLimitDup",
-                "click " + Timed + "/Panel/item1/Button",
-                "show " + Timed + "/LimitDupLvChoice/LeftNum",
-                "click " + Timed + "/LimitDupLvChoice/Panel/item1/Button",
-                "show MapMessage"));
+                "click MapMessage/EnterBtn",
+                "click AidSelect/Btn_Cancel",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit",
+                "wait 3"));
             string tower = session.After("show Dup/Tab/PataDup");
             Assert.Contains("FloorLab [label: 第1层]", tower);
             Assert.Contains("LeftLab [label: 2]", tower);
             Assert.Contains("爬塔", session.After("show MapMessage/Title"));
+            // The floor's fight took its stamina and is awaited (chapter 100, floor 1).
+            Assert.Equal(54, Info(session, "u1").GetProperty("Fatigue").GetInt32());
+            Assert.Equal(10001, Role(session, "u1").GetProperty("Modes").GetProperty("DungeonPending").GetInt32());
+            session.Play(As("modes",
+                "click Map/TimedStage",
+                "click Btn_Confirm",
+                "click " + Timed + "/Panel/item1/Button",
+                "show " + Timed + "/LimitDupLvChoice/LeftNum",
+                "click " + Timed + "/LimitDupLvChoice/Panel/item1/Button",
+                "show MapMessage"));
             Assert.Contains("2次", session.After("show " + Timed + "/LimitDupLvChoice/LeftNum"));
-            string stage = session.After("show MapMessage", 2);
+            string stage = session.After("show MapMessage");
             Assert.Contains("金币副本·初级", stage);
             Assert.Contains("Coin [label: 5000]", stage);
             Assert.DoesNotContain("关卡不存在", session.Output);
