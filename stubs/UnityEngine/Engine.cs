@@ -21,6 +21,7 @@ namespace UnityEngine
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<KeyValuePair<Object, double>> destroyQueue = new List<KeyValuePair<Object, double>>();
         static readonly Dictionary<string, Action> scenes = new Dictionary<string, Action>();
+        static readonly Dictionary<string, Action<GameObject>> prefabs = new Dictionary<string, Action<GameObject>>();
         static readonly List<string> sceneOrder = new List<string>();
         static readonly Dictionary<(Type, string, bool), MethodInfo> methodCache = new Dictionary<(Type, string, bool), MethodInfo>();
         static string pendingLevel;
@@ -49,6 +50,8 @@ namespace UnityEngine
             scenes[name] = build;
         }
         public static void LoadScene(string name) { DoLoadLevel(name, false); }
+        // A prefab that Resources.Load(path) gives: a placeholder asset that build wires as the prefab would.
+        public static void RegisterPrefab(string path, Action<GameObject> build) { prefabs[path] = build; }
         public static IEnumerable<GameObject> Roots { get { return roots.ToArray(); } }
         public static GameObject Placeholder(string name) { return new GameObject(name, false, true); }
         public static void PressGui(string text) { pendingGui = text; pendingGuiFrame = Time.frame + 1; }
@@ -204,6 +207,8 @@ namespace UnityEngine
                     if (ft.IsArray) { f.SetValue(c, Array.CreateInstance(ft.GetElementType(), 0)); continue; }
                     if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) { f.SetValue(c, Activator.CreateInstance(ft)); continue; }
                     if (ft != typeof(GameObject) && !typeof(Component).IsAssignableFrom(ft)) continue;
+                    // A prefab never holds a scene singleton: the game's own one is found at run time.
+                    if (ft.Assembly != typeof(Engine).Assembly && typeof(MonoBehaviour).IsAssignableFrom(ft) && IsSingleton(ft)) continue;
                     // A game component that the object or its owners carry, or a scene's manager
                     // outside this placeholder, is the one referenced: a prefab points at its
                     // owner, and the game hands it the scene's; no phantom copy of it runs.
@@ -217,17 +222,25 @@ namespace UnityEngine
                     if (value != null) f.SetValue(c, value);
                 }
         }
+        static bool IsSingleton(Type type)
+        {
+            for (Type t = type; t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+            {
+                const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly;
+                foreach (FieldInfo f in t.GetFields(statics)) if (f.FieldType == type) return true;
+                foreach (PropertyInfo p in t.GetProperties(statics)) if (p.PropertyType == type) return true;
+            }
+            return false;
+        }
         static Component Existing(Component c, Type type)
         {
-            GameObject go = c.go, top = go;
-            for (Transform t = go.trans; t != null; t = t.parent)
+            for (Transform t = c.go.trans; t != null; t = t.parent)
             {
                 Component own = t.go.components.Find(x => x != c && !x.destroyed && type.IsInstanceOfType(x));
                 if ((object)own != null) return own;
-                if (t.go.placeholder) top = t.go;
             }
             // a scene's managers sit on its root objects or just below them
-            return behaviours.Find(b => !b.destroyed && type.IsInstanceOfType(b) && !b.go.trans.IsChildOf(top.trans)
+            return behaviours.Find(b => !b.destroyed && type.IsInstanceOfType(b) && !b.go.trans.IsChildOf(c.go.trans)
                 && (b.go.trans.parent == null || b.go.trans.parent.parent == null));
         }
         internal static bool IsSerialized(FieldInfo f)
@@ -245,6 +258,14 @@ namespace UnityEngine
                 if (t != null && typeof(Component).IsAssignableFrom(t)) return t;
             }
             return null;
+        }
+        internal static Object PrefabAsset(string path, Type type)
+        {
+            if (!prefabs.TryGetValue(path, out Action<GameObject> build) || type != typeof(Object) && type != typeof(GameObject)) return null;
+            int slash = path.LastIndexOf('/');
+            GameObject go = new GameObject(slash >= 0 ? path.Substring(slash + 1) : path, true, true);
+            build(go);
+            return go;
         }
         internal static Object PlaceholderAsset(string name, Type type)
         {
