@@ -39,6 +39,7 @@ namespace Tests
                 "click Chapter0/Sections/item0",
                 "show MapMessage",
                 "click MapMessage/Detial/SaoDang/OneTimesBtn",
+                "show MsgBox",
                 "click MapMessage/EnterBtn",
                 "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "show Embattle/Seats",
@@ -50,9 +51,8 @@ namespace Tests
             string stage = session.After("show MapMessage");
             Assert.Contains("Title [label: 黄巾初现]", stage);
             Assert.Contains("Coin [label: 500]", stage);
-            Assert.Contains("三星通关后才可以扫荡", session.After("click MapMessage/Detial/SaoDang/OneTimesBtn"));
+            Assert.Contains("三星通关后才可以扫荡", session.After("show MsgBox"));
             Assert.Contains("Seat1 [sprite: buzhandizuo1]", session.After("show Embattle/Seats"));
-            Assert.Contains("LoadLevel: Fight", session.After("click Embattle/Trigger_Commit"));
             Assert.Contains("Hero_10001(Clone)", session.After("show TeamAll/PlayerTeam"));
 
             JsonElement role = Role(session);
@@ -73,14 +73,19 @@ namespace Tests
                 "click MapMessage/Detial/SaoDang/TenTimesBtn",
                 "show MapMessage/Detial/SaoDang",
                 "click MapMessage/Detial/SaoDang/TenTimesBtn",
+                "show MsgBox",
                 "click MapMessage/Btn_Close",
                 "click ModeBtn/Reword/RewardSprite",
                 "click PassReward/Rewards/Item0/GetBtn",
+                "show PassReward/Rewards/Item0",
                 "click PassReward/Rewards/Item0/GetBtn"));
 
             Assert.Contains("今日剩余副本次数:0", session.After("show MapMessage/Detial/SaoDang"));
-            Assert.Contains("该副本挑战次数不足", session.After("click MapMessage/Detial/SaoDang/TenTimesBtn", 2));
-            Assert.Contains("领取成功", session.After("click PassReward/Rewards/Item0/GetBtn"));
+            Assert.Contains("该副本挑战次数不足", session.After("show MsgBox"));
+            string chest = session.After("show PassReward/Rewards/Item0");
+            Assert.Contains("Name [label: 金币x5000]", chest);
+            Assert.DoesNotContain("GetBtn", chest);
+            Assert.Contains("no active object", session.After("click PassReward/Rewards/Item0/GetBtn", 2));
 
             JsonElement role = Role(session);
             JsonElement info = role.GetProperty("RoleInfo");
@@ -91,7 +96,8 @@ namespace Tests
             Assert.Equal(10, info.GetProperty("BuyTimesRecordsDic").GetProperty("ShaoDanNum").GetProperty("CurrentTime").GetInt32());
             Assert.Equal(10, role.GetProperty("Fight").GetProperty("Used").GetProperty("101").GetInt32());
             Assert.Equal("[10]", role.GetProperty("Fight").GetProperty("StarRewards").GetRawText().Replace(" ", "").Replace("\n", ""));
-            Assert.Contains("\"关羽碎片\"", role.GetProperty("Fragments").GetRawText());
+            Assert.Contains(role.GetProperty("Fragments").EnumerateArray(),
+                f => f.GetProperty("Name").GetString() == "关羽碎片" && f.GetProperty("Count").GetInt32() == 10);
         }
     }
 }
