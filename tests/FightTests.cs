@@ -99,5 +99,30 @@ namespace Tests
             Assert.Contains(role.GetProperty("Fragments").EnumerateArray(),
                 f => f.GetProperty("Name").GetString() == "关羽碎片" && f.GetProperty("Count").GetInt32() == 10);
         }
+
+        // Job 5's result on the server, through the game's own debug tool (each stage fought and
+        // reported won with three stars, in order): stages open one after another, each win pays
+        // the stage's coins and experience and moves the progress, stamina is spent per fight, and
+        // chapter 2 (level 8) is refused to a level-2 role.
+        [Fact]
+        public void WinsMoveTheProgressAndPayTheStage()
+        {
+            PlayerSession session = PlayerSession.From("fight-state.json");
+            session.Play("click GameEnter", "type AccountLogin/Account/Input fighter", "click AccountLogin/Btn/Login", "wait 3",
+                "gui Debug ON", "gui fight 1-9", "wait 20");
+
+            JsonElement role = Role(session);
+            JsonElement info = role.GetProperty("RoleInfo");
+            Assert.Equal(1, info.GetProperty("LastChapter").GetInt32());
+            Assert.Equal(8, info.GetProperty("LastStage").GetInt32());
+            Assert.Equal(5000 + 500 + 600 + 700 + 800 + 1000 + 1000 + 1100 + 2000, info.GetProperty("Coin").GetInt32());
+            Assert.Equal(60 - 8 * 6, info.GetProperty("Fatigue").GetInt32());
+            Assert.Equal(2, info.GetProperty("Level").GetInt32());
+            JsonElement fight = role.GetProperty("Fight");
+            Assert.Equal(0, fight.GetProperty("Pending").GetInt32());
+            Assert.Equal(3, fight.GetProperty("Stars").GetProperty("108").GetInt32());
+            Assert.False(fight.GetProperty("Stars").TryGetProperty("201", out _));
+            Assert.Contains(role.GetProperty("AllEquipment").EnumerateArray(), e => e.GetProperty("Name").GetString() == "铁飞镖");
+        }
     }
 }

@@ -235,7 +235,7 @@ namespace GameServer
             info.RecordFatigueTime = now;
         }
 
-        // Adds a reward text ("金币(500);元宝(20);体力(10);经验(30);碎片(关羽碎片,1)") to the role;
+        // Adds a reward text ("金币(500);元宝(20);体力(10);经验(30);碎片(关羽碎片,1);装备(皮甲,1)") to the role;
         // a stage's drop text carries its coins.
         static void Grant(Call call, RoleData role, string text, StageReward reward)
         {
@@ -257,6 +257,14 @@ namespace GameServer
                         if (fragment == null) role.Fragments.Add(fragment = new FragmentData { Name = val[1] });
                         fragment.Count += amount;
                         (reward.RewardFragments ?? (reward.RewardFragments = new List<FragmentData>())).Add(new FragmentData { Name = val[1], Count = amount });
+                        break;
+                    case "装备":
+                        for (int i = 0; i < amount; i++)
+                        {
+                            EquipBag equip = new EquipBag { Id = Guid.NewGuid().ToString("N"), Name = val[1] };
+                            role.AllEquipment.Add(equip);
+                            (reward.EquipmentBagList ?? (reward.EquipmentBagList = new List<EquipBag>())).Add(equip);
+                        }
                         break;
                 }
             }
@@ -434,6 +442,7 @@ namespace GameServer
         [ProtoMember(4)] public List<FragmentData> RewardFragments;
         [ProtoMember(6)] public string Message;
         [ProtoMember(7)] public Dictionary<int, int> LimitDic;
+        [ProtoMember(14)] public List<EquipBag> EquipmentBagList;
     }
 
     /// <summary>GetShaoDanReward1Config</summary>
