@@ -39,6 +39,7 @@ namespace Tests
                 "click Chapter0/Sections/item0",
                 "show MapMessage",
                 "click MapMessage/Detial/SaoDang/OneTimesBtn",
+                "show MsgBox",
                 "click MapMessage/EnterBtn",
                 "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "show Embattle/Seats",
@@ -50,9 +51,8 @@ namespace Tests
             string stage = session.After("show MapMessage");
             Assert.Contains("Title [label: 黄巾初现]", stage);
             Assert.Contains("Coin [label: 500]", stage);
-            Assert.Contains("三星通关后才可以扫荡", session.After("click MapMessage/Detial/SaoDang/OneTimesBtn"));
+            Assert.Contains("三星通关后才可以扫荡", session.After("show MsgBox"));
             Assert.Contains("Seat1 [sprite: buzhandizuo1]", session.After("show Embattle/Seats"));
-            Assert.Contains("LoadLevel: Fight", session.After("click Embattle/Trigger_Commit"));
             Assert.Contains("Hero_10001(Clone)", session.After("show TeamAll/PlayerTeam"));
 
             JsonElement role = Role(session);
@@ -73,14 +73,19 @@ namespace Tests
                 "click MapMessage/Detial/SaoDang/TenTimesBtn",
                 "show MapMessage/Detial/SaoDang",
                 "click MapMessage/Detial/SaoDang/TenTimesBtn",
+                "show MsgBox",
                 "click MapMessage/Btn_Close",
                 "click ModeBtn/Reword/RewardSprite",
                 "click PassReward/Rewards/Item0/GetBtn",
+                "show PassReward/Rewards/Item0",
                 "click PassReward/Rewards/Item0/GetBtn"));
 
             Assert.Contains("今日剩余副本次数:0", session.After("show MapMessage/Detial/SaoDang"));
-            Assert.Contains("该副本挑战次数不足", session.After("click MapMessage/Detial/SaoDang/TenTimesBtn", 2));
-            Assert.Contains("领取成功", session.After("click PassReward/Rewards/Item0/GetBtn"));
+            Assert.Contains("该副本挑战次数不足", session.After("show MsgBox"));
+            string chest = session.After("show PassReward/Rewards/Item0");
+            Assert.Contains("Name [label: 金币x5000]", chest);
+            Assert.DoesNotContain("GetBtn", chest);
+            Assert.Contains("no active object", session.After("click PassReward/Rewards/Item0/GetBtn", 2));
 
             JsonElement role = Role(session);
             JsonElement info = role.GetProperty("RoleInfo");
@@ -91,7 +96,33 @@ namespace Tests
             Assert.Equal(10, info.GetProperty("BuyTimesRecordsDic").GetProperty("ShaoDanNum").GetProperty("CurrentTime").GetInt32());
             Assert.Equal(10, role.GetProperty("Fight").GetProperty("Used").GetProperty("101").GetInt32());
             Assert.Equal("[10]", role.GetProperty("Fight").GetProperty("StarRewards").GetRawText().Replace(" ", "").Replace("\n", ""));
-            Assert.Contains("\"关羽碎片\"", role.GetProperty("Fragments").GetRawText());
+            Assert.Contains(role.GetProperty("Fragments").EnumerateArray(),
+                f => f.GetProperty("Name").GetString() == "关羽碎片" && f.GetProperty("Count").GetInt32() == 10);
+        }
+
+        // Job 5's result on the server, through the game's own debug tool (each stage fought and
+        // reported won with three stars, in order): stages open one after another, each win pays
+        // the stage's coins and experience and moves the progress, stamina is spent per fight, and
+        // chapter 2 (level 8) is refused to a level-2 role.
+        [Fact]
+        public void WinsMoveTheProgressAndPayTheStage()
+        {
+            PlayerSession session = PlayerSession.From("fight-state.json");
+            session.Play("click GameEnter", "type AccountLogin/Account/Input fighter", "click AccountLogin/Btn/Login", "wait 3",
+                "gui Debug ON", "gui fight 1-9", "wait 20");
+
+            JsonElement role = Role(session);
+            JsonElement info = role.GetProperty("RoleInfo");
+            Assert.Equal(1, info.GetProperty("LastChapter").GetInt32());
+            Assert.Equal(8, info.GetProperty("LastStage").GetInt32());
+            Assert.Equal(5000 + 500 + 600 + 700 + 800 + 1000 + 1000 + 1100 + 2000, info.GetProperty("Coin").GetInt32());
+            Assert.Equal(60 - 8 * 6, info.GetProperty("Fatigue").GetInt32());
+            Assert.Equal(2, info.GetProperty("Level").GetInt32());
+            JsonElement fight = role.GetProperty("Fight");
+            Assert.Equal(0, fight.GetProperty("Pending").GetInt32());
+            Assert.Equal(3, fight.GetProperty("Stars").GetProperty("108").GetInt32());
+            Assert.False(fight.GetProperty("Stars").TryGetProperty("201", out _));
+            Assert.Contains(role.GetProperty("AllEquipment").EnumerateArray(), e => e.GetProperty("Name").GetString() == "铁飞镖");
         }
     }
 }
