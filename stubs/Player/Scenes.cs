@@ -87,7 +87,7 @@ namespace Player
         }
 
         // The battle: "_GameManager" (tag GameManager) with GameManager, SkillBiSha (its Awake takes
-        // the GameManager beside it) and the managers its fields name; "TeamAll" (tag Team) holding
+        // the GameManager beside it), FightWinManager and the managers its fields name; "TeamAll" (tag Team) holding
         // the player's team and three enemy waves, each with its TalentSkillManager and six seats;
         // the main camera with MainCameraManager. Heroes and targets are set by the game.
         static void Fight()
@@ -103,6 +103,8 @@ namespace Player
             GameObject gm = s.Root("_GameManager", "GameManager");
             s.Add(gm, "GameManager");
             s.Add(gm, "SkillBiSha");
+            // Nothing creates the battle-result reporter that every win calls as FightWinManager.Instance.
+            s.Add(gm, "FightWinManager");
             GameObject camera = s.Root("Main Camera", "MainCamera");
             s.Add(camera, "Camera");
             s.Add(camera, "MainCameraManager");
