@@ -15,6 +15,8 @@ namespace Tests
     public sealed class PlayerSession
     {
         public readonly string Data;
+        /// <summary>The Player's other options, e.g. { "--sdk", "ANYSDK" }.</summary>
+        public string[] Options = new string[0];
         public string Output { get; private set; }
 
         public PlayerSession(string data = null)
@@ -57,6 +59,7 @@ namespace Tests
             start.ArgumentList.Add(player);
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(Data);
+            foreach (string option in Options) start.ArgumentList.Add(option);
             using (Process process = Process.Start(start))
             {
                 process.ErrorDataReceived += (s, e) => { };

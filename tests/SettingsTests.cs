@@ -34,6 +34,17 @@ namespace Tests
         }
 
         [Fact]
+        public void AnSdkBuildSignsInThroughItsSdkAndStopsAtActivation()
+        {
+            PlayerSession session = new PlayerSession { Options = new[] { "--sdk", "ANYSDK" } };
+            session.Play("click GameEnter", "show Login(Clone)/Tab");
+            Assert.Contains("ActivationCodBtn", session.After("show Login(Clone)/Tab"));
+            // The SDK's device account reached the server as a new, not activated account.
+            JsonElement user = session.ServerState().GetProperty("Users")[0];
+            Assert.False(user.GetProperty("IsActivation").GetBoolean());
+        }
+
+        [Fact]
         public void SettingsAreKeptAcrossStarts()
         {
             PlayerSession session = PlayerSession.From("settings-state.json");
