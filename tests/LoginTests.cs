@@ -6,9 +6,8 @@ using Xunit;
 namespace Tests
 {
     // The start: a new account, naming a role, the demo fight, the starter card and the main screen.
-    // Behind the activation check, tests/Data/login-state.json holds three activated accounts:
-    // newbie (no role yet), hero (刘备, named, before the starter card) and city (曹操, level 5,
-    // 12345 coins, 678 ingots, tutorial done).
+    // Behind the activation check, tests/Data/login-state.json holds two activated accounts:
+    // newbie (no role yet) and city (曹操, level 5, 12345 coins, 678 ingots, tutorial done).
     public class LoginTests
     {
         static string[] Login(string account)
@@ -22,7 +21,7 @@ namespace Tests
         }
 
         [Fact]
-        public void NewAccountNamedRoleStarterCardAndSecondStart()
+        public void NewAccountNamedRoleDemoFightStarterCardAndSecondStart()
         {
             // A new account stops at the activation screen: the server holds no codes.
             PlayerSession fresh = new PlayerSession();
@@ -32,41 +31,39 @@ namespace Tests
             Assert.Equal("alice", user.GetProperty("name").GetString());
             Assert.False(user.GetProperty("IsActivation").GetBoolean());
 
-            // An activated account's new role is named, then the demo fight's opening cutscene plays.
+            // An activated account's new role is named (the random-name button fills the name), the
+            // demo fight opens with its cutscene, the game's debug panel skips the rest of it, the
+            // starter card is picked and the city is entered; the tutorial begins.
             PlayerSession newbie = PlayerSession.From("login-state.json");
             newbie.Play(Login("newbie").Concat(new[]
             {
                 "show RegisterName/Name", "click RegisterName/Btn/RandomName", "show RegisterName/Name",
-                "type RegisterName/Name/Input 关张", "click RegisterName/Btn/Login", "wait 10", "show TeamAll/PlayerTeam", "show Dialog"
+                "type RegisterName/Name/Input 关张", "click RegisterName/Btn/Login", "wait 10", "show TeamAll/PlayerTeam", "show Dialog",
+                "gui 跳过开场战斗", "show Login(Clone)/Tab/Select/Detial", "click Detial/Enter", "wait 3", "show",
+                "click NewNotice/Btns/Btn_Close", "show UI_Root"
             }).ToArray());
             Assert.Matches(@"Label \[label: \S+\]", newbie.After("show RegisterName/Name"));
             Assert.Matches(@"Label \[label: \S+\]", newbie.After("show RegisterName/Name", 2));
             Assert.Contains("Hero_10001(Clone)", newbie.After("show TeamAll/PlayerTeam"));
             Assert.Contains("Name [label: 吕布]", newbie.After("show Dialog"));
-            JsonElement named = Role(newbie, "u1");
-            Assert.Equal("关张", named.GetProperty("Nick").GetString());
-            Assert.Equal(0, named.GetProperty("RoleInfo").GetProperty("TutorialStep").GetInt32());
-
-            // A named role before the starter card picks 关羽 and enters the city; the tutorial begins.
-            PlayerSession hero = PlayerSession.From("login-state.json");
-            hero.Play(Login("hero").Concat(new[] { "show Login(Clone)/Tab/Select/Detial", "click Detial/Enter", "wait 3", "show", "click NewNotice/Btns/Btn_Close", "show UI_Root" }).ToArray());
-            Assert.Contains("Label1 [label: 关羽]", hero.After("show Login(Clone)/Tab/Select/Detial"));
-            string city = hero.After("show", 2);
-            Assert.Contains("Nick [label: 刘备]", city);
+            Assert.Contains("Label1 [label: 关羽]", newbie.After("show Login(Clone)/Tab/Select/Detial"));
+            string city = newbie.After("show", 6);
+            Assert.Contains("Nick [label: 关张]", city);
             Assert.Contains("MainMenu", city);
             Assert.Contains("chat", city);
+            Assert.DoesNotContain("Login(Clone)", newbie.After("show UI_Root"));
             // NewGuildManager has started the tutorial's first step for this role (kept in PlayerPrefs).
-            Assert.Contains("\"r2loacalSavaGuildAction\":", File.ReadAllText(Path.Combine(hero.Data, "PlayerPrefs.json")));
-            Assert.DoesNotContain("Login(Clone)", hero.After("show UI_Root"));
-            JsonElement picked = Role(hero, "u2");
-            Assert.Equal(3, picked.GetProperty("RoleInfo").GetProperty("TutorialStep").GetInt32());
-            Assert.Equal("关羽", picked.GetProperty("Bag")[0].GetProperty("Name").GetString());
+            JsonElement named = Role(newbie, "u1");
+            Assert.Contains("\"" + named.GetProperty("_id").GetString() + "loacalSavaGuildAction\":", File.ReadAllText(Path.Combine(newbie.Data, "PlayerPrefs.json")));
+            Assert.Equal("关张", named.GetProperty("Nick").GetString());
+            Assert.Equal(3, named.GetProperty("RoleInfo").GetProperty("TutorialStep").GetInt32());
+            Assert.Equal("关羽", named.GetProperty("Bag")[0].GetProperty("Name").GetString());
 
             // A second start with the same data folder offers the same account and logs it straight in.
-            hero.Play("click GameEnter", "show AccountLogin/Account/Input", "click AccountLogin/Btn/Login", "wait 3", "show PlayerInfo/Toggle/Label");
-            Assert.Contains("Label [label: hero]", hero.After("show AccountLogin/Account/Input"));
-            Assert.Contains("Nick [label: 刘备]", hero.After("show PlayerInfo/Toggle/Label"));
-            Assert.Equal(3, Role(hero, "u2").GetProperty("LoginNum").GetInt32());
+            newbie.Play("click GameEnter", "show AccountLogin/Account/Input", "click AccountLogin/Btn/Login", "wait 3", "show PlayerInfo/Toggle/Label");
+            Assert.Contains("Label [label: newbie]", newbie.After("show AccountLogin/Account/Input"));
+            Assert.Contains("Nick [label: 关张]", newbie.After("show PlayerInfo/Toggle/Label"));
+            Assert.Equal(2, Role(newbie, "u1").GetProperty("LoginNum").GetInt32());
         }
 
         [Fact]
