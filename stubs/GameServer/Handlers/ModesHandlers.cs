@@ -14,6 +14,9 @@ namespace GameServer
     {
         public const int BossTries = 3;
         public const int BossHours = 2;
+        // The boss's attack a level: with none it could never beat the team, and a boss the team
+        // cannot kill would keep the fight going for ever.
+        public const int BossAttack = 50;
         public const int LiLianStages = 10;
         public const int ArenaLogMax = 10;
         public const int HarvestMinutes = 5;
@@ -734,7 +737,7 @@ namespace GameServer
                 {
                     Name = Name, Quality = Quality, Level = Level, Coin = Coin, Exp = Exp, CurrHealth = CurrHealth, FinderName = FinderName,
                     FinderId = FinderId, BirthTime = BirthTime, DeadTime = BirthTime + TimeSpan.FromHours(ModesHandlers.BossHours).Ticks,
-                    CardsBattle = new BattleWire { Life = Life }, Teamer = Teamer
+                    CardsBattle = new BattleWire { Life = Life, Attack = ModesHandlers.BossAttack * Level }, Teamer = Teamer
                 }
             };
         }
@@ -768,6 +771,7 @@ namespace GameServer
     [ProtoContract]
     public class BattleWire
     {
+        [ProtoMember(1)] public double Attack;
         [ProtoMember(4)] public double Life;
     }
 
