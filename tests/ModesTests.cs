@@ -7,8 +7,8 @@ using Xunit;
 namespace Tests
 {
     // The other fight modes, played from tests/Data/modes-state.json: 小明 (account "modes", level 30,
-    // 50000 coins, 1000 ingots, one level-1 gold plot long unharvested) and 小红 (account "rival",
-    // arena rank 1, one level-1 gold plot long unharvested, two strong enemies found); 小红 beat 小明
+    // 50000 coins, 1000 ingots, 60 stamina, one level-1 gold plot long unharvested) and 小红 (account "rival",
+    // arena rank 1, one level-1 gold plot long unharvested, two strong enemies found, 小明 has attacked the first twice); 小红 beat 小明
     // in the arena once.
     public class ModesTests
     {
@@ -37,6 +37,15 @@ namespace Tests
                 "click Map/Arena/Icon",
                 "show Challenge/Center/MainView/Challenge/Role",
                 "show " + Mine + "/Ranking/Label_Ranking",
+                "click Challenge/Center/MainView/Challenge/Role/Button_Challenge",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit",
+                "wait 90",
+                "show NewBattleWin",
+                "click NewBattleWin/ExitButton4",
+                "wait 3",
+                "click Map/Arena/Icon",
+                "show " + Mine + "/Ranking/Label_Ranking",
                 "click " + Mine + "/Btns/Button_buychance", "click MsgBox/Btn_Confirm",
                 "click " + Mine + "/Btns/Button_buychance", "click MsgBox/Btn_Confirm",
                 "show " + Mine + "/Chance",
@@ -44,23 +53,36 @@ namespace Tests
                 "show MsgBox/Text",
                 "click Challenge/Center/Record/Button_Close",
                 "click " + Mine + "/Btns/Button_Record",
+                "wait 1",
                 "show Challenge/Center/Record"));
             string rival = session.After("show Challenge/Center/MainView/Challenge/Role");
             Assert.Contains("Label_Name [label: 小红]", rival);
             Assert.Contains("排名: 1", rival);
-            // A new player enters below the last one.
+            // A new player enters below the last one; beating the one above swaps their ranks.
             Assert.Contains("[label: 2]", session.After("show " + Mine + "/Ranking"));
-            Assert.Contains("7[-] / 5", session.After("show " + Mine + "/Chance"));
+            string result = session.After("show NewBattleWin");
+            Assert.Contains("CrankLabel [label: 2]", result);
+            Assert.Contains("TrankLabel [label: 1]", result);
+            Assert.Contains("[label: 1]", session.After("show " + Mine + "/Ranking", 2));
+            // Five tries a day, one fought, two bought.
+            Assert.Contains("6[-] / 5", session.After("show " + Mine + "/Chance"));
             // Two tries a day can be bought at VIP 0; the third purchase is refused.
             Assert.Contains("购买次数不足", session.After("show MsgBox/Text"));
             // The record lists the fight in which 小红 beat 小明.
             string record = session.After("show Challenge/Center/Record");
             Assert.Contains("Label_Tip0 [label: 小红 在 ", record);
             Assert.Contains("挑战你, 你失败了", record);
+            Assert.Contains("挑战了 小红,你胜利了", record);
             JsonElement info = Info(session, "u1");
             Assert.Equal(960, info.GetProperty("Diamond").GetInt32());
-            Assert.Equal(-2, info.GetProperty("BuyTimesRecordsDic").GetProperty("JJCNum").GetProperty("CurrentTime").GetInt32());
-            Assert.Equal(2, Role(session, "u1").GetProperty("jjcRank").GetInt32());
+            Assert.Equal(51000, info.GetProperty("Coin").GetInt32());
+            Assert.Equal(-1, info.GetProperty("BuyTimesRecordsDic").GetProperty("JJCNum").GetProperty("CurrentTime").GetInt32());
+            Assert.Equal(1, Role(session, "u1").GetProperty("jjcRank").GetInt32());
+            Assert.Equal(2, Role(session, "u2").GetProperty("jjcRank").GetInt32());
+            // The beaten player's record lists the fight too.
+            JsonElement log = Role(session, "u2").GetProperty("Modes").GetProperty("ArenaLog")[0];
+            Assert.Equal("r1", log.GetProperty("FromPlayerId").GetString());
+            Assert.Equal(1, log.GetProperty("winNum").GetInt32());
         }
 
         [Fact]
@@ -76,12 +98,22 @@ namespace Tests
                 "click Experience/Detail/GoBtn",
                 "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click Embattle/Trigger_Commit",
+                "wait 90",
+                "show NewBattleWin",
+                "click NewBattleWin/ExitBotton",
                 "wait 3"));
             // Only the next stage can be entered; the one after it is still closed.
             Assert.Contains("its collider is off", session.After("click Experience/ClipView/Panel/Chapter1/Sections/item1"));
             Assert.Contains("NameLab [label: 黄巾兵]", session.After("show Experience/Detail/Info"));
-            // The first stage's fight was accepted by the server and is awaited.
-            Assert.Equal(1, Role(session, "u1").GetProperty("Modes").GetProperty("LiLianPending").GetInt32());
+            // The first stage is won: passed, its trial coins and coins paid, the team's state kept.
+            Assert.Contains("WinGameObject", session.After("show NewBattleWin"));
+            JsonElement won = Info(session, "u1");
+            Assert.Equal(1, won.GetProperty("MaxLiLian").GetInt32());
+            Assert.Equal(20, won.GetProperty("Lilian").GetInt32());
+            Assert.Equal(50500, won.GetProperty("Coin").GetInt32());
+            JsonElement modes = Role(session, "u1").GetProperty("Modes");
+            Assert.Equal(0, modes.GetProperty("LiLianPending").GetInt32());
+            Assert.Equal("c1", modes.GetProperty("LiLianCards").GetProperty("0")[0].GetProperty("_id").GetString());
 
             session.Play(As("modes",
                 "click Map/Trial",
@@ -93,7 +125,9 @@ namespace Tests
             Assert.Contains("value [label: 0]", session.After("show Experience/Reword/ExperienceNum"));
             Assert.Contains("历练秘境重置次数不足", session.After("show TipsMsg"));
             Assert.Equal(1, Info(session, "u1").GetProperty("BuyTimesRecordsDic").GetProperty("LiLian").GetProperty("CurrentTime").GetInt32());
-            Assert.Equal(0, Role(session, "u1").GetProperty("Modes").GetProperty("LiLianPending").GetInt32());
+            // The reset opens the chain from its first stage with a fresh team.
+            Assert.Equal(0, Info(session, "u1").GetProperty("MaxLiLian").GetInt32());
+            Assert.Empty(Role(session, "u1").GetProperty("Modes").GetProperty("LiLianCards").EnumerateObject());
         }
 
         [Fact]
@@ -161,14 +195,21 @@ namespace Tests
                 "click AidSelect/Btn_Cancel",
                 "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click Embattle/Trigger_Commit",
-                "wait 3"));
+                "wait 90",
+                "show NewBattleWin"));
             string tower = session.After("show Dup/Tab/PataDup");
             Assert.Contains("FloorLab [label: 第1层]", tower);
             Assert.Contains("LeftLab [label: 2]", tower);
             Assert.Contains("爬塔", session.After("show MapMessage/Title"));
-            // The floor's fight took its stamina and is awaited (chapter 100, floor 1).
-            Assert.Equal(54, Info(session, "u1").GetProperty("Fatigue").GetInt32());
-            Assert.Equal(10001, Role(session, "u1").GetProperty("Modes").GetProperty("DungeonPending").GetInt32());
+            // The climb goes on floor after floor in one fight; each won floor took its stamina, paid
+            // its coins (1000, then 200 more a floor) and raised the highest floor.
+            Assert.Contains("WinGameObject", session.After("show NewBattleWin"));
+            JsonElement info = Info(session, "u1");
+            int floors = info.GetProperty("MaxFloorNum").GetInt32();
+            Assert.InRange(floors, 1, 5);
+            Assert.Equal(60 - 6 * floors, info.GetProperty("Fatigue").GetInt32());
+            Assert.Equal(50000 + Enumerable.Range(1, floors).Sum(f => 800 + 200 * f), info.GetProperty("Coin").GetInt32());
+            Assert.Equal(0, Role(session, "u1").GetProperty("Modes").GetProperty("DungeonPending").GetInt32());
             session.Play(As("modes",
                 "click Map/TimedStage",
                 "click Btn_Confirm",
@@ -195,6 +236,14 @@ namespace Tests
                 "click MainUI/Btns_Right/Boss",
                 "show Boss/BossList",
                 "click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Fight",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit",
+                "wait 90",
+                "show NewBattleWin",
+                "click NewBattleWin/ExitBotton",
+                "wait 3",
+                "click MainUI/Btns_Right/Boss",
+                "click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Fight",
                 "show TipsMsg",
                 "click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Detail",
                 "show Boss/BossDetail/BossInfo/Label"));
@@ -202,9 +251,18 @@ namespace Tests
             Assert.Contains("Boss [label: Lv.32吕布]", list);
             Assert.DoesNotContain("张角", list);
             Assert.Contains("Finder [label: 小红]", list);
-            // 小明 has used his three attacks on the first one.
+            // 小明's third attack: the enemy, too strong to kill, beats his team; the damage done is
+            // paid a coin for ten and taken off the enemy's health, and his tries are used up.
             Assert.Contains("一个强敌最大只能攻击3次", session.After("show TipsMsg"));
-            Assert.Contains("剩余血量：20000/32000", session.After("show Boss/BossDetail/BossInfo/Label"));
+            JsonElement boss = Role(session, "u2").GetProperty("Modes").GetProperty("Bosses")[0];
+            int health = (int)boss.GetProperty("CurrHealth").GetDouble(), damage = 200000 - health;
+            Assert.True(damage > 0);
+            Assert.Contains("Count [label: x" + damage / 10 + "]", session.After("show NewBattleWin"));
+            Assert.Contains("剩余血量：" + health + "/320000", session.After("show Boss/BossDetail/BossInfo/Label"));
+            JsonElement me = boss.GetProperty("Teamer")[0];
+            Assert.Equal(3, me.GetProperty("AttackNum").GetInt32());
+            Assert.Equal(12000 + damage, me.GetProperty("AttackHp").GetInt32());
+            Assert.Equal(50000 + damage / 10, Info(session, "u1").GetProperty("Coin").GetInt32());
         }
     }
 }

@@ -193,7 +193,7 @@ namespace GameServer
             int damage = Math.Max(0, call.Arg<int>(1));
             TeamerWire me = boss.Teamer.Find(t => t.RoleId == role._id);
             if (me != null && me.AttackNum >= BossTries) throw new Refusal("一个强敌最大只能攻击" + BossTries + "次");
-            if (me == null) boss.Teamer.Add(me = new TeamerWire { RoleId = role._id, RoleName = role.Nick, HeadId = role.RoleInfo.HeadCardId });
+            if (me == null) boss.Teamer.Add(me = new TeamerWire { RoleId = role._id, RoleName = role.Nick, HeadId = HeadConfigId(call, role) });
             damage = (int)Math.Min(damage, boss.CurrHealth);
             me.AttackNum++;
             me.AttackHp += damage;
@@ -638,6 +638,15 @@ namespace GameServer
 
         static HeroCard Card(RoleData r, string id) { return r.Bag.Find(c => c is HeroCard && c._id == id) as HeroCard; }
         static HeroCard Head(RoleData r) { return Card(r, r.RoleInfo.HeadCardId); }
+
+        // The head card's config id (Cards.json), by which the strong enemy's attacker list draws it.
+        static string HeadConfigId(Call call, RoleData r)
+        {
+            HeroCard head = Head(r);
+            JsonElement row = JsonDocument.Parse(Text(call, "Cards.json")).RootElement.EnumerateArray()
+                .FirstOrDefault(c => head != null && c.GetProperty("BaseData").GetProperty("Name").GetString() == head.Name);
+            return row.ValueKind == JsonValueKind.Object ? row.GetProperty("_id").GetString() : null;
+        }
 
         static string Text(Call call, string table)
         {
