@@ -103,6 +103,7 @@ namespace Player
             GameObject gm = s.Root("_GameManager", "GameManager");
             s.Add(gm, "GameManager");
             s.Add(gm, "SkillBiSha");
+            s.Add(gm, "FightWinManager");
             GameObject camera = s.Root("Main Camera", "MainCamera");
             s.Add(camera, "Camera");
             s.Add(camera, "MainCameraManager");
