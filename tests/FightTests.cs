@@ -45,7 +45,9 @@ namespace Tests
                 "show Embattle/Seats",
                 "click Embattle/Trigger_Commit",
                 "wait 5",
-                "show TeamAll/PlayerTeam"));
+                "show TeamAll/PlayerTeam",
+                "wait 130",
+                "show _GameManager/NewBattleWin/CoinNum"));
 
             Assert.Contains("its collider is off", session.After("click Chapter0/Sections/item1"));
             string stage = session.After("show MapMessage");
@@ -58,7 +60,40 @@ namespace Tests
             JsonElement role = Role(session);
             Assert.Equal(54, role.GetProperty("RoleInfo").GetProperty("Fatigue").GetInt32());
             Assert.Equal(101, role.GetProperty("Fight").GetProperty("Pending").GetInt32());
+            // A lone level-1 hero falls to the third wave: the loss reports nothing and moves nothing.
+            Assert.DoesNotContain("[label: 500]", session.After("show _GameManager/NewBattleWin/CoinNum"));
             Assert.Equal(0, role.GetProperty("RoleInfo").GetProperty("LastStage").GetInt32());
+            Assert.Equal(5000, role.GetProperty("RoleInfo").GetProperty("Coin").GetInt32());
+        }
+
+        // Job 5: a strong hero beats the three waves; the result screen shows the stage's coins,
+        // experience and drops, and the server keeps the win (progress, stars, coins, fragment).
+        [Fact]
+        public void WinAStage()
+        {
+            PlayerSession session = PlayerSession.From("fight-strong.json");
+            session.Play(Then(
+                "click Chapter0/Sections/item0",
+                "click MapMessage/EnterBtn",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit",
+                "wait 150",
+                "show _GameManager/NewBattleWin"));
+
+            string result = session.After("show _GameManager/NewBattleWin");
+            Assert.Contains("CoinNum [label: 500]", result);
+            Assert.Contains("ExpNum [label: 30]", result);
+            Assert.Contains("Sprite [sprite: C100011]", result);
+
+            JsonElement role = Role(session);
+            JsonElement info = role.GetProperty("RoleInfo");
+            Assert.Equal(5500, info.GetProperty("Coin").GetInt32());
+            Assert.Equal(1, info.GetProperty("LastChapter").GetInt32());
+            Assert.Equal(1, info.GetProperty("LastStage").GetInt32());
+            Assert.Equal(3, role.GetProperty("Fight").GetProperty("Stars").GetProperty("101").GetInt32());
+            Assert.Equal(0, role.GetProperty("Fight").GetProperty("Pending").GetInt32());
+            Assert.Contains(role.GetProperty("Fragments").EnumerateArray(),
+                f => f.GetProperty("Name").GetString() == "关羽碎片" && f.GetProperty("Count").GetInt32() == 1);
         }
 
         // Job 3's rules: ten sweeps of a three-star stage pay its drops ten times and use the day's
