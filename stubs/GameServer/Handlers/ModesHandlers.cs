@@ -14,6 +14,9 @@ namespace GameServer
     {
         public const int BossTries = 3;
         public const int BossHours = 2;
+        // The boss's attack a level: with none it could never beat the team, and a boss the team
+        // cannot kill would keep the fight going for ever.
+        public const int BossAttack = 50;
         public const int LiLianStages = 10;
         public const int ArenaLogMax = 10;
         public const int HarvestMinutes = 5;
@@ -190,7 +193,7 @@ namespace GameServer
             int damage = Math.Max(0, call.Arg<int>(1));
             TeamerWire me = boss.Teamer.Find(t => t.RoleId == role._id);
             if (me != null && me.AttackNum >= BossTries) throw new Refusal("一个强敌最大只能攻击" + BossTries + "次");
-            if (me == null) boss.Teamer.Add(me = new TeamerWire { RoleId = role._id, RoleName = role.Nick, HeadId = role.RoleInfo.HeadCardId });
+            if (me == null) boss.Teamer.Add(me = new TeamerWire { RoleId = role._id, RoleName = role.Nick, HeadId = HeadConfigId(call, role) });
             damage = (int)Math.Min(damage, boss.CurrHealth);
             me.AttackNum++;
             me.AttackHp += damage;
@@ -636,6 +639,15 @@ namespace GameServer
         static HeroCard Card(RoleData r, string id) { return r.Bag.Find(c => c is HeroCard && c._id == id) as HeroCard; }
         static HeroCard Head(RoleData r) { return Card(r, r.RoleInfo.HeadCardId); }
 
+        // The head card's config id (Cards.json), by which the strong enemy's attacker list draws it.
+        static string HeadConfigId(Call call, RoleData r)
+        {
+            HeroCard head = Head(r);
+            JsonElement row = JsonDocument.Parse(Text(call, "Cards.json")).RootElement.EnumerateArray()
+                .FirstOrDefault(c => head != null && c.GetProperty("BaseData").GetProperty("Name").GetString() == head.Name);
+            return row.ValueKind == JsonValueKind.Object ? row.GetProperty("_id").GetString() : null;
+        }
+
         static string Text(Call call, string table)
         {
             string text;
@@ -734,7 +746,7 @@ namespace GameServer
                 {
                     Name = Name, Quality = Quality, Level = Level, Coin = Coin, Exp = Exp, CurrHealth = CurrHealth, FinderName = FinderName,
                     FinderId = FinderId, BirthTime = BirthTime, DeadTime = BirthTime + TimeSpan.FromHours(ModesHandlers.BossHours).Ticks,
-                    CardsBattle = new BattleWire { Life = Life }, Teamer = Teamer
+                    CardsBattle = new BattleWire { Life = Life, Attack = ModesHandlers.BossAttack * Level }, Teamer = Teamer
                 }
             };
         }
@@ -768,6 +780,7 @@ namespace GameServer
     [ProtoContract]
     public class BattleWire
     {
+        [ProtoMember(1)] public double Attack;
         [ProtoMember(4)] public double Life;
     }
 
