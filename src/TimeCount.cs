@@ -32,7 +32,7 @@ public class TimeCount : MonoBehaviour
     {
         Time = time;
         _second = 0;
-        _run = true;
+        _run = time > 0;
         if (_gameManager != null)
         {
             _gameManager.HasTimeOver = false;
