@@ -32,22 +32,26 @@ namespace Tests
             Assert.False(user.GetProperty("IsActivation").GetBoolean());
 
             // An activated account's new role is named (the random-name button fills the name), the
-            // demo fight opens with its cutscene, the game's debug panel skips the rest of it, the
-            // starter card is picked and the city is entered; the tutorial begins.
+            // demo fight opens with its cutscene and dialogue, is played to its end and the defeat
+            // dialogue is clicked through, the starter card is picked and the city is entered; the tutorial begins.
             PlayerSession newbie = PlayerSession.From("login-state.json");
             newbie.Play(Login("newbie").Concat(new[]
             {
                 "show RegisterName/Name", "click RegisterName/Btn/RandomName", "show RegisterName/Name",
                 "type RegisterName/Name/Input 关张", "click RegisterName/Btn/Login", "wait 10", "show TeamAll/PlayerTeam", "show Dialog",
-                "gui 跳过开场战斗", "show Login(Clone)/Tab/Select/Detial", "click Detial/Enter", "wait 3", "show",
+                "click Dialog", "wait 0.5", "click Dialog", "wait 0.5", "click Dialog", "wait 0.5", "click Dialog", "wait 0.5", "click Dialog",
+                "wait 60", "show Dialog", "click Dialog", "wait 0.5", "click Dialog", "wait 0.5", "click Dialog", "wait 0.5", "click Dialog", "wait 10",
+                "show Login(Clone)/Tab/Select/Detial", "click Detial/Enter", "wait 3", "show",
                 "click NewNotice/Btns/Btn_Close", "show UI_Root"
             }).ToArray());
             Assert.Matches(@"Label \[label: \S+\]", newbie.After("show RegisterName/Name"));
             Assert.Matches(@"Label \[label: \S+\]", newbie.After("show RegisterName/Name", 2));
             Assert.Contains("Hero_10001(Clone)", newbie.After("show TeamAll/PlayerTeam"));
             Assert.Contains("Name [label: 吕布]", newbie.After("show Dialog"));
+            // The fight runs to its scripted defeat: the defeat exchange opens, then the cutscene and the card choice.
+            Assert.Contains("Message [label: 这次真的被秒杀了!对不起!]", newbie.After("show Dialog", 2));
             Assert.Contains("Label1 [label: 关羽]", newbie.After("show Login(Clone)/Tab/Select/Detial"));
-            string city = newbie.After("show", 6);
+            string city = newbie.After("show", 7);
             Assert.Contains("Nick [label: 关张]", city);
             Assert.Contains("MainMenu", city);
             Assert.Contains("chat", city);
