@@ -40,6 +40,7 @@ namespace Tests
                 "show Store/Tab/GetCard/Mask/CardBuy/Tab1/BG1",
                 "click Mask/CardBuy/Tab1/Button",
                 "show Store/Tab/GetCard/CoinTimeLabel",
+                "show ChouZhuangBei",
                 "click Mask/CardBuy/Tab1/Button",
                 "click Store/Tab/GetCard/Tab3/Button",
                 "click Mask/CardBuy/Tab1/Button",
@@ -53,6 +54,11 @@ namespace Tests
             // The first coin draw is free and starts its cool-down; the second is paid. The first
             // famous draw is free too and starts its 48 hours.
             Assert.Contains("后免费", session.After("show Store/Tab/GetCard/CoinTimeLabel"));
+            // The result screen shows the drawn card and its buttons.
+            string result = session.After("show ChouZhuangBei");
+            Assert.Matches(@"Parent\s+ItemObj\s+UiSprite \[sprite: C\d+\]\s+UiLabel \[label: [^\]]+\]", result);
+            Assert.Contains("AgainBtn", result);
+            Assert.Contains("BackBtn", result);
             Assert.Contains("47:59:5", session.After("show Store/Tab/GetCard/FamousTimeLabel"));
             // Ten coin draws cost 90000, more than the 40000 left: the check offers buying coins.
             Assert.Contains("额，金币不足？", session.After("show MsgBox"));

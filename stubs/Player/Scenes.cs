@@ -40,7 +40,9 @@ namespace Player
             s.Add(uiRoot, "AudioSource");
             GameObject start = s.Root("GameStart");
             s.Add(start, "AudioSource");
-            s.Child(start, "Main");
+            GameObject main = s.Child(start, "Main");
+            // the draw's result screen (UITool.FindUIEffect) pools ItemObj: its frame colours by quality
+            s.Set(s.Add(s.Child(main, "ChouZhuangBei/ItemObj"), "ZhuangBeiItem"), "QulityColors", new List<Color> { Color.white, Color.white, Color.green, Color.blue, Color.magenta, Color.yellow });
             Component gameStart = s.Add(start, "GameStart");
             s.Set(gameStart, "loginPrefab", Resources.Load("UI/Login"));
             if (Sdk != null) s.Set(gameStart, "SdkTab", Enum.Parse(typeof(GameStart.SDKTab), Sdk, true));
