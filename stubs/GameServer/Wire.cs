@@ -141,4 +141,22 @@ namespace GameServer
         [ProtoMember(4)] public int MaxQuality;
         [ProtoMember(5)] public string Des;
     }
+
+    /// <summary>RewardConfig: one reply for every reward the handlers send; each fills the parts it gives.</summary>
+    [ProtoContract]
+    public class RewardData
+    {
+        [ProtoMember(2)] public RoleInfoData roleInfo;
+        [ProtoMember(3)] public List<HeroCard> RewardCards;
+        [ProtoMember(4)] public List<FragmentData> RewardFragments;
+        [ProtoMember(5)] public TaskListData CurrTasks;
+        [ProtoMember(6)] public string Message;
+        [ProtoMember(7)] public Dictionary<int, int> LimitDic;
+        [ProtoMember(10)] public List<ZhuLingStoneData> ZhuLingStoneList;
+        [ProtoMember(11)] public List<ZhuLingStoneData> ZhuLingStoneListAfter;
+        [ProtoMember(12)] public string Win5Str;
+        [ProtoMember(13)] public SevenTaskData SevenTask;
+        [ProtoMember(14)] public List<EquipBag> EquipmentBagList;
+        [ProtoMember(16)] public System.DateTime Time;
+    }
 }

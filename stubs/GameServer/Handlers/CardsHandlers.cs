@@ -537,15 +537,4 @@ namespace GameServer
         [ProtoMember(5)] public int Order;
         [ProtoMember(6)] public int IsShow;
     }
-
-    /// <summary>RewardConfig: the parts these handlers send.</summary>
-    [ProtoContract]
-    public class RewardData
-    {
-        [ProtoMember(2)] public RoleInfoData roleInfo;
-        [ProtoMember(3)] public List<HeroCard> RewardCards;
-        [ProtoMember(4)] public List<FragmentData> RewardFragments;
-        [ProtoMember(11)] public List<ZhuLingStoneData> ZhuLingStoneListAfter;
-        [ProtoMember(14)] public List<EquipBag> EquipmentBagList;
-    }
 }

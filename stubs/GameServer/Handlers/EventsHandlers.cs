@@ -114,9 +114,9 @@ namespace GameServer
 
         private static readonly string[] Granted = { "金币", "元宝", "体力", "经验" };
 
-        private static EventsReward Reward(RoleData role)
+        private static RewardData Reward(RoleData role)
         {
-            return new EventsReward { Time = DateTime.UtcNow, roleInfo = role.RoleInfo };
+            return new RewardData { Time = DateTime.UtcNow, roleInfo = role.RoleInfo };
         }
 
         private static long LocalDay(DateTime local)
@@ -274,7 +274,7 @@ namespace GameServer
             Grant(role, item.rewardStr);
             State(role).SevenRewarded.Add(id);
             role.SevenTask = SevenTask(call, role);
-            EventsReward reward = Reward(role);
+            RewardData reward = Reward(role);
             reward.SevenTask = role.SevenTask;
             return reward;
         }
@@ -353,14 +353,14 @@ namespace GameServer
             if (total <= 0) throw new Refusal("转盘未开放");
             foreach (TurntableItemData t in open) Parse(t.ItemDesc);
             role.RoleInfo.ConsumeDiamond -= price;
-            List<EventsReward> results = new List<EventsReward>();
+            List<RewardData> results = new List<RewardData>();
             DateTime time = DateTime.UtcNow;
             for (int i = 0; i < num; i++)
             {
                 int roll = random.Next(total);
                 TurntableItemData prize = open.First(t => (roll -= t.Chance) < 0);
                 Grant(role, prize.ItemDesc);
-                results.Add(new EventsReward { Time = time.AddMilliseconds(i), roleInfo = role.RoleInfo, Win5Str = prize.Name });
+                results.Add(new RewardData { Time = time.AddMilliseconds(i), roleInfo = role.RoleInfo, Win5Str = prize.Name });
                 List<WheelWin> wins = State(role).WheelWins;
                 wins.Add(new WheelWin { Prize = prize.Name, Ticks = time.Ticks + i });
                 if (wins.Count > 10) wins.RemoveAt(0);
@@ -450,7 +450,7 @@ namespace GameServer
             if (row.TypeSt == "每日任务") State(role).DailyTasksRewarded[id] = LocalDay(DateTime.Now);
             else State(role).TasksRewarded.Add(id);
             role.CurrTasks = Tasks(call, role);
-            EventsReward reward = Reward(role);
+            RewardData reward = Reward(role);
             reward.CurrTasks = role.CurrTasks;
             return reward;
         }
@@ -550,17 +550,6 @@ namespace GameServer
     {
         public string Prize;
         public long Ticks;
-    }
-
-    /// <summary>RewardConfig: the parts these handlers send.</summary>
-    [ProtoContract]
-    public class EventsReward
-    {
-        [ProtoMember(2)] public RoleInfoData roleInfo;
-        [ProtoMember(5)] public TaskListData CurrTasks;
-        [ProtoMember(12)] public string Win5Str;
-        [ProtoMember(13)] public SevenTaskData SevenTask;
-        [ProtoMember(16)] public DateTime Time;
     }
 
     /// <summary>ActivityConfig (also a row of Data/Activity.json)</summary>

@@ -85,7 +85,7 @@ namespace GameServer
             if (role.RoleInfo.VIP < rewards[index].GetProperty("VipLevel").GetInt32()) throw new Refusal("VIP等级不足");
             if (state.StarRewards.Contains(chapter * 10 + index)) throw new Refusal("已经领取");
             state.StarRewards.Add(chapter * 10 + index);
-            StageReward reward = new StageReward { roleInfo = role.RoleInfo };
+            RewardData reward = new RewardData { roleInfo = role.RoleInfo };
             Grant(call, role, rewards[index].GetProperty("Rewardst").GetString(), reward);
             return reward;
         }
@@ -122,7 +122,7 @@ namespace GameServer
             state.Stars.TryGetValue(Key(win.Chapter, win.Stage), out old);
             if (star > old) state.Stars[Key(win.Chapter, win.Stage)] = star;
             Advance(role.RoleInfo, win.Chapter, win.Stage);
-            StageReward reward = new StageReward { roleInfo = role.RoleInfo };
+            RewardData reward = new RewardData { roleInfo = role.RoleInfo };
             Grant(call, role, zhen.Drop == null ? null : zhen.Drop.DropStForShow, reward);
             reward.LimitDic = LevelUp(call, role, zhen.Exp);
             return reward;
@@ -149,7 +149,7 @@ namespace GameServer
             info.Diamond -= paid * DiamondSweepPrice;
             sweeps.CurrentTime = Math.Min(sweeps.MaxTime, sweeps.CurrentTime + count);
             state.Used[Key(win.Chapter, win.Stage)] = Used(state, win.Chapter, win.Stage) + count;
-            SweepReply reply = new SweepReply { Rewards = new StageReward { roleInfo = info }, rewadlist = new List<string>() };
+            SweepReply reply = new SweepReply { Rewards = new RewardData { roleInfo = info }, rewadlist = new List<string>() };
             for (int i = 0; i < count; i++)
             {
                 string drop = zhen.Drop == null ? null : zhen.Drop.DropStForShow;
@@ -237,7 +237,7 @@ namespace GameServer
 
         // Adds a reward text ("金币(500);元宝(20);体力(10);经验(30);碎片(关羽碎片,1);装备(皮甲,1)") to the role;
         // a stage's drop text carries its coins.
-        static void Grant(Call call, RoleData role, string text, StageReward reward)
+        static void Grant(Call call, RoleData role, string text, RewardData reward)
         {
             if (string.IsNullOrEmpty(text)) return;
             foreach (string item in text.Split(new[] { ';', '；' }, StringSplitOptions.RemoveEmptyEntries))
@@ -434,22 +434,11 @@ namespace GameServer
         [ProtoMember(6)] public string TeamerId;
     }
 
-    /// <summary>RewardConfig: the parts a stage's reward sends.</summary>
-    [ProtoContract]
-    public class StageReward
-    {
-        [ProtoMember(2)] public RoleInfoData roleInfo;
-        [ProtoMember(4)] public List<FragmentData> RewardFragments;
-        [ProtoMember(6)] public string Message;
-        [ProtoMember(7)] public Dictionary<int, int> LimitDic;
-        [ProtoMember(14)] public List<EquipBag> EquipmentBagList;
-    }
-
     /// <summary>GetShaoDanReward1Config</summary>
     [ProtoContract]
     public class SweepReply
     {
-        [ProtoMember(2)] public StageReward Rewards;
+        [ProtoMember(2)] public RewardData Rewards;
         [ProtoMember(3)] public List<string> rewadlist;
     }
 

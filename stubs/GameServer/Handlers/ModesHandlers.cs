@@ -204,7 +204,7 @@ namespace GameServer
             role.RoleInfo.Coin += coin;
             AddExp(call, role, exp);
             string message = "金币(" + coin + ")" + (exp > 0 ? ";经验(" + exp + ")" : "");
-            return new StageReward { roleInfo = role.RoleInfo, Message = message };
+            return new RewardData { roleInfo = role.RoleInfo, Message = message };
         }
 
         // ---- the trial realm ----
@@ -300,7 +300,7 @@ namespace GameServer
             role.RoleInfo.MaxLiLian = stage;
             role.RoleInfo.Lilian += z.Lilian;
             role.RoleInfo.Coin += z.Coin;
-            return new StageReward { roleInfo = role.RoleInfo, Message = z.Drop.DropStForShow };
+            return new RewardData { roleInfo = role.RoleInfo, Message = z.Drop.DropStForShow };
         }
 
         static object ReStartLiLian(Call call)

@@ -33,7 +33,7 @@ namespace GameServer
             handlers["api/shop/BuyShopItem"] = BuyShopItem;
             handlers["api/shop/GetBuyGiftList"] = GetBuyGiftList;
             handlers["api/shop/Charge"] = Charge;
-            handlers["api/role/GetNewRole"] = call => new ShopReward { roleInfo = GrantPaid(call, Today(call), null) };
+            handlers["api/role/GetNewRole"] = call => new RewardData { roleInfo = GrantPaid(call, Today(call), null) };
             handlers["api/role/GetRoleChargeRec"] = call => Today(call).Shop.Charges;
         }
 
@@ -133,7 +133,7 @@ namespace GameServer
             // Coin and friendship draws favour the lower stars; ingot draws the higher.
             int[] weights = price.Unit == 1 ? new[] { 0, 0, 50, 40, 10 } : new[] { 0, 50, 35, 13, 2 };
             List<CardRow> cards = Cards(call);
-            ShopReward reward = new ShopReward { RewardCards = new List<HeroCard>(), Message = "" };
+            RewardData reward = new RewardData { RewardCards = new List<HeroCard>(), Message = "" };
             for (int i = 0; i < count; i++)
             {
                 CardRow card = Pick(cards, weights);
@@ -245,7 +245,7 @@ namespace GameServer
                 paid.CurrentTime++;
             }
             ShopItemList list = ListOf(role, tab, Stock(call, role, tab, true));
-            list.Body.Reward = new ShopReward { roleInfo = info };
+            list.Body.Reward = new RewardData { roleInfo = info };
             return list;
         }
 
@@ -276,7 +276,7 @@ namespace GameServer
             if (good.ShopType == ShopItemType.Vip8Num && role.RoleInfo.VIP < 8) throw new Refusal("要到vip8才能购买");
             // Goods of the ingot tab are paid in coins when they are coin goods; others in the tab's currency.
             Spend(role.RoleInfo, good.ShopType == ShopItemType.CoinNum ? ShopItemType.CoinNum : tab, good.Price);
-            ShopReward reward = Grant(call, role, good.ItemDesc);
+            RewardData reward = Grant(call, role, good.ItemDesc);
             good.IsBuy = true;
             return reward;
         }
@@ -316,7 +316,7 @@ namespace GameServer
                 case null: Effects[type](call, role); break;
                 default: throw new Refusal("没有这种购买");
             }
-            return new ShopReward { roleInfo = info };
+            return new RewardData { roleInfo = info };
         }
 
         private static ShopRowData ShopRow(Call call, BuyShopItemType type)
@@ -340,10 +340,10 @@ namespace GameServer
         // ---- rewards ----
 
         // Adds a reward string ("金币(100);元宝(5)") to the role.
-        private static ShopReward Grant(Call call, RoleData role, string rewards)
+        private static RewardData Grant(Call call, RoleData role, string rewards)
         {
             RoleInfoData info = role.RoleInfo;
-            ShopReward reward = new ShopReward { roleInfo = info };
+            RewardData reward = new RewardData { roleInfo = info };
             foreach (string one in rewards.Split(new[] { ";", "；" }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] val = one.Split(new[] { "(", ")", "（", "）", ",", "，" }, StringSplitOptions.RemoveEmptyEntries);
@@ -390,7 +390,7 @@ namespace GameServer
             if (level > role.RoleInfo.VIP) throw new Refusal("无法领取，当前VIP等级不够");
             if (role.Shop.BoughtVipGifts.Contains(level)) throw new Refusal("已领取");
             Pay(role.RoleInfo, 1, gift.DiscountPrice);
-            ShopReward reward = Grant(call, role, gift.Content);
+            RewardData reward = Grant(call, role, gift.Content);
             role.Shop.BoughtVipGifts.Add(level);
             Refresh(role);
             return reward;
@@ -403,7 +403,7 @@ namespace GameServer
             string chargeId = call.Arg<string>(0);
             if (Read<List<ChargeRow>>(call, "Charge.json").Find(c => c._id == chargeId) == null) throw new Refusal("没有这个充值项");
             if (!role.Shop.PaidOrders.Contains(chargeId)) throw new Refusal(Unpaid);
-            return new ShopReward { roleInfo = GrantPaid(call, role, chargeId) };
+            return new RewardData { roleInfo = GrantPaid(call, role, chargeId) };
         }
 
         // Grants the confirmed payments (of one pack, or all): ingots, the first-charge gift, VIP experience.
@@ -529,18 +529,6 @@ namespace GameServer
         [ProtoMember(2)] public int RewardCounts;
     }
 
-    /// <summary>RewardConfig: the parts the shop handlers send.</summary>
-    [ProtoContract]
-    public class ShopReward
-    {
-        [ProtoMember(2)] public RoleInfoData roleInfo;
-        [ProtoMember(3)] public List<HeroCard> RewardCards;
-        [ProtoMember(4)] public List<FragmentData> RewardFragments;
-        [ProtoMember(6)] public string Message;
-        [ProtoMember(10)] public List<ZhuLingStoneData> ZhuLingStoneList;
-        [ProtoMember(14)] public List<EquipBag> EquipmentBagList;
-    }
-
     /// <summary>ShopItemListConfig, laid out as ConfigBaseItem's subtype 116.</summary>
     [ProtoContract]
     public class ShopItemList
@@ -554,7 +542,7 @@ namespace GameServer
     {
         [ProtoMember(2)] public Dictionary<ShopItemType, Dictionary<ShopItemType, List<ShopItem>>> ShopItemList;
         [ProtoMember(3)] public Dictionary<ShopItemType, long> LastGetNewItemTime;
-        [ProtoMember(4)] public ShopReward Reward;
+        [ProtoMember(4)] public RewardData Reward;
     }
 
     /// <summary>ShopItemConfig, laid out as ConfigBaseItem's subtype 115.</summary>
