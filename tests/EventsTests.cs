@@ -153,7 +153,7 @@ namespace Tests
         }
 
         [Fact]
-        public void FinishedQuestsAreClaimedOnce_EachQuestLinksToItsScreen()
+        public void FinishedQuestsAreClaimedOnce_EachQuestLinksToItsScreen_ProgressShowsInTheSameSession()
         {
             PlayerSession session = Session();
             session.Play(Then(Enter,
@@ -161,7 +161,9 @@ namespace Tests
                 "click Btn_Get", "show MainUI/Data", "show Task/Tab/0",
                 "click Task/Tab/0/Panel/ItemRoot/Item(Clone)/Goto", "show Battle",
                 "click Battle/Btn_Close", "click Menu/Item1",
-                "click TabBtns/1", "show Task/Tab/1", "click Task/Tab/1/Panel/ItemRoot/Item(Clone)/Goto", "show MsgBox"));
+                "click TabBtns/1", "show Task/Tab/1", "click Task/Tab/1/Panel/ItemRoot/Item(Clone)/Goto", "show MsgBox",
+                "click MsgBox/Btn_Confirm", "click Task/Btn_Close", "click Menu/Item1", "click TabBtns/1", "show Task/Tab/1",
+                "click Task/Btn_Close", "click BigWheel", "show BigWheel/Sprite_Bg/LuckyNum"));
 
             string quests = session.After("show Task/Tab/0");
             Assert.Contains("初出茅庐:主角等级达到3级", quests);
@@ -178,6 +180,14 @@ namespace Tests
             Assert.Contains("每日体力:购买体力1次", session.After("show Task/Tab/1"));
             Assert.Contains("[label: 0/1]", session.After("show Task/Tab/1"));
             Assert.Contains("体力吗", session.After("show MsgBox"));
+            // Bought in the same session, the stamina shows on the quest screen opened again, finished;
+            // the 50 ingots spent add to the wheel's luck (30).
+            string daily = session.After("show Task/Tab/1", 2);
+            Assert.Contains("[label: 1/1]", daily);
+            Assert.Contains("Btn_Get", daily);
+            Assert.Contains("幸运值:80", session.After("show BigWheel/Sprite_Bg/LuckyNum"));
+            Assert.Equal(80, Info(session, "ConsumeDiamond"));
+            Assert.Equal(60, Info(session, "Diamond"));
         }
 
         [Fact]

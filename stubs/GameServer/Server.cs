@@ -67,6 +67,7 @@ namespace GameServer
             EventsHandlers.Register(Handlers);
             ModesHandlers.Register(Handlers);
             SettingsHandlers.Register(Handlers);
+            EventsHandlers.SendTasks(Handlers);
         }
 
         public string Url;

@@ -35,14 +35,6 @@ namespace GameServer
             configItem.AddSubType(132, typeof(TaskData));
             configItem.AddSubType(139, typeof(PublicNoticeData));
 
-            // The role's quests and 7-day tasks follow its state each time it is sent.
-            Handler getRoleInfo = handlers["api/role/GetRoleInfo"];
-            handlers["api/role/GetRoleInfo"] = call =>
-            {
-                RoleData role = (RoleData)getRoleInfo(call);
-                Refresh(call, role);
-                return role;
-            };
             handlers["api/activity/GetActivityList"] = GetActivityList;
             handlers["api/activity/AcitivtyReward"] = AcitivtyReward;
             handlers["api/activity/GetSevenActiveList"] = call => SevenList(call);
@@ -57,6 +49,31 @@ namespace GameServer
             handlers["api/notice/ReadedNotice"] = ReadedNotice;
             handlers["api/notice/GetPublicNoticeList"] = call => Table<List<PublicNoticeData>>(call, "PublicNotice.json", false);
             handlers["api/pvp/GetPvPTop10"] = GetPvPTop10;
+        }
+
+        /// <summary>
+        /// Called once every area has registered: each reply that the game takes as its role
+        /// (Role) or passes to AddRewardData (RewardConfig, alone, in a list or in a sweep's reply)
+        /// carries the quests as they stand after the request, which is how the quest screen learns them.
+        /// </summary>
+        public static void SendTasks(Dictionary<string, Handler> handlers)
+        {
+            foreach (string path in handlers.Keys.ToList())
+            {
+                Handler handler = handlers[path];
+                handlers[path] = call => WithTasks(call, handler(call));
+            }
+        }
+
+        private static object WithTasks(Call call, object reply)
+        {
+            if (reply is RoleData role) { Refresh(call, role); return reply; }
+            IEnumerable<RewardData> rewards = reply is SweepReply sweep ? new[] { sweep.Rewards }
+                : reply is RewardData one ? new[] { one } : reply as IEnumerable<RewardData>;
+            if (rewards == null || !rewards.Any()) return reply;
+            TaskListData tasks = Tasks(call, call.Role);
+            foreach (RewardData reward in rewards) if (reward != null) reward.CurrTasks = tasks;
+            return reply;
         }
 
         // ---- tables ----
@@ -113,6 +130,14 @@ namespace GameServer
         }
 
         private static readonly string[] Granted = { "金币", "元宝", "体力", "经验" };
+
+        /// <summary>Spends ingots; what is spent adds to the role's luck for the lucky wheel (ConsumeDiamond).</summary>
+        public static void SpendDiamond(RoleInfoData info, int price)
+        {
+            if (info.Diamond < price) throw new Refusal("元宝不足");
+            info.Diamond -= price;
+            info.ConsumeDiamond += price;
+        }
 
         private static RewardData Reward(RoleData role)
         {

@@ -146,7 +146,7 @@ namespace GameServer
             int paid = Math.Max(0, count - (sweeps.MaxTime - sweeps.CurrentTime));
             if (info.Diamond < paid * DiamondSweepPrice) throw new Refusal("元宝不足");
             SpendFatigue(info, zhen.Fatigue * count);
-            info.Diamond -= paid * DiamondSweepPrice;
+            EventsHandlers.SpendDiamond(info, paid * DiamondSweepPrice);
             sweeps.CurrentTime = Math.Min(sweeps.MaxTime, sweeps.CurrentTime + count);
             state.Used[Key(win.Chapter, win.Stage)] = Used(state, win.Chapter, win.Stage) + count;
             SweepReply reply = new SweepReply { Rewards = new RewardData { roleInfo = info }, rewadlist = new List<string>() };

@@ -387,8 +387,7 @@ namespace GameServer
             else
             {
                 int price = row.GetProperty("UpgradeDiamond").GetInt32();
-                if (role.RoleInfo.Diamond < price) throw new Refusal("元宝不足");
-                role.RoleInfo.Diamond -= price;
+                EventsHandlers.SpendDiamond(role.RoleInfo, price);
             }
             plot.Leve++;
             return true;

@@ -163,7 +163,7 @@ namespace GameServer
         private static void Pay(RoleInfoData info, int unit, int price)
         {
             if (unit == 0) { if (info.Coin < price) throw new Refusal("金币不足"); info.Coin -= price; }
-            else if (unit == 1) { if (info.Diamond < price) throw new Refusal("元宝不足"); info.Diamond -= price; }
+            else if (unit == 1) EventsHandlers.SpendDiamond(info, price);
             else { if (info.Point < price) throw new Refusal("友情点不足"); info.Point -= price; }
         }
 

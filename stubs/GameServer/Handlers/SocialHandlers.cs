@@ -410,8 +410,7 @@ namespace GameServer
             if (desc.Length > MaxGuildDesc) throw new Refusal("公会描述不超过" + MaxGuildDesc + "个字");
             if (!ValidIcon(icon)) throw new Refusal("请选择公会图标");
             if (State(call).Guilds.Exists(g => g.Name == name)) throw new Refusal("该公会名称已被使用");
-            if (role.RoleInfo.Diamond < CreatePrice) throw new Refusal("元宝不足");
-            role.RoleInfo.Diamond -= CreatePrice;
+            EventsHandlers.SpendDiamond(role.RoleInfo, CreatePrice);
             Guild guild = new Guild
             {
                 Id = Guid.NewGuid().ToString("N"), Name = name, Slogan = call.Arg<string>(1), Desc = desc, Icon = icon,
@@ -566,8 +565,7 @@ namespace GameServer
             }
             else
             {
-                if (role.RoleInfo.Diamond < row.UseCount) throw new Refusal("元宝不足");
-                role.RoleInfo.Diamond -= row.UseCount;
+                EventsHandlers.SpendDiamond(role.RoleInfo, row.UseCount);
             }
             today.Donated = true;
             me.Contribution += row.GetContributionExp;
