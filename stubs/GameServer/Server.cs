@@ -113,10 +113,15 @@ namespace GameServer
             {
                 // LoginMediator.CheckServer reads "bool,message".
                 if (path == "api/user/IsGameStart") { Write(context, Encoding.UTF8.GetBytes("\"true,ok\"")); return; }
-                // The SDKs' payment and sign-in checks: nothing is paid or signed in here.
+                // The SDKs' orders and sign-in checks: nothing is paid or signed in here. An order (a path ending in Trade) is
+                // refused as the controls read it (respCode other than "200"); a sign-in check by its state code
+                // (UC signs in on 1, ZhuoDong on 0) and its "state" key (VIVO signs in on a reply without "stat").
                 if (path.StartsWith("api/sdk/", System.StringComparison.OrdinalIgnoreCase))
                 {
-                    Write(context, Encoding.UTF8.GetBytes("{\"respCode\":\"402\",\"respMsg\":\"" + ShopHandlers.Unpaid + "\"}"));
+                    string refusal = path.EndsWith("Trade", System.StringComparison.OrdinalIgnoreCase)
+                        ? "{\"respCode\":\"402\",\"respMsg\":\"" + ShopHandlers.Unpaid + "\"}"
+                        : "{\"state\":{\"code\":-1,\"msg\":\"登录验证失败\"}}";
+                    Write(context, Encoding.UTF8.GetBytes(refusal));
                     return;
                 }
                 byte[] file = SettingsHandlers.Resource(Tables, path);

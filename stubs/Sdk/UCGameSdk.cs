@@ -1,6 +1,7 @@
 // Stands in for the UC game SDK: UCGameSdk (calls into the native SDK), UCConfig (the game's SDK settings) and
 // UCCallbackMessage (the component the native SDK answers, by name, with a JSON message). Sign-in answers with this
-// device's stand-in account as the session id; payment answers unpaid; exit is confirmed.
+// device's stand-in account as the session id (by itself once a run, then from the login window's IMGUI button);
+// payment answers unpaid; exit is confirmed.
 using System.Collections;
 using System.Collections.Generic;
 using System.Reflection;
@@ -26,6 +27,7 @@ public static class UCGameSdk
     private const int CodeSuccess = 0;
     private const int CodeFail = -1;
     private static bool initialized;
+    private static bool signedIn;
 
     public static void setLogLevel(int logLevel) { }
 
@@ -46,6 +48,19 @@ public static class UCGameSdk
             Answer("login", CodeFail, null);
             return;
         }
+        // UC's login window: the device's remembered account signs in by itself once a run; asked again (the game
+        // refused that sign-in) the window stays open until the player signs in from it.
+        if (signedIn)
+        {
+            UCCallbackMessage.loginWindow = true;
+            return;
+        }
+        SignIn();
+    }
+
+    internal static void SignIn()
+    {
+        signedIn = true;
         Answer("login", CodeSuccess, SdkDevice.AccountId);
     }
 
@@ -76,10 +91,20 @@ public static class UCGameSdk
 public class UCCallbackMessage : MonoBehaviour
 {
     internal static UCCallbackMessage receiver;
+    internal static bool loginWindow;
 
     void Awake()
     {
         receiver = this;
+    }
+
+    void OnGUI()
+    {
+        if (loginWindow && GUI.Button(new Rect(Screen.width / 2 - 60, Screen.height / 2, 120, 40), "UC登录"))
+        {
+            loginWindow = false;
+            UCGameSdk.SignIn();
+        }
     }
 
     void OnUCGameSdkCallback(string json)
