@@ -32,6 +32,8 @@ namespace GameServer
         // computed each time the role is sent (EventsHandlers)
         [ProtoMember(8)] [System.Text.Json.Serialization.JsonIgnore] public TaskListData CurrTasks;
         [ProtoMember(21)] [System.Text.Json.Serialization.JsonIgnore] public SevenTaskData SevenTask;
+        // computed each time the role is sent at login (ModesHandlers): its arena defence line-up
+        [ProtoMember(7)] [System.Text.Json.Serialization.JsonIgnore] public FiefWave DefaultZhen;
         // not sent with the role: what it has claimed from events, sign-in, quests, mail, the wheel
         public EventsState Events = new EventsState();
         // not sent with the role: its campaign record

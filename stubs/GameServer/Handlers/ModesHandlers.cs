@@ -56,9 +56,15 @@ namespace GameServer
             handlers["api/fief/HandleCountyBattleFinish"] = HandleCountyBattleFinish;
             handlers["api/fief/HandleCountyGiveUp"] = HandleCountyGiveUp;
 
-            // The role sent at login carries its arena rank.
+            // The role sent at login carries its arena rank and defence line-up.
             Handler login = handlers["api/role/GetRoleInfo"];
-            handlers["api/role/GetRoleInfo"] = call => { object role = login(call); if (call.Store.FindRole(call.User._id) != null) Ranks(call); return role; };
+            handlers["api/role/GetRoleInfo"] = call =>
+            {
+                object role = login(call);
+                RoleData me = call.Store.FindRole(call.User._id);
+                if (me != null) { Ranks(call); me.DefaultZhen = new FiefWave { Heros = new Dictionary<int, string>(me.Fight.DefaultZhen) }; }
+                return role;
+            };
 
             // Dungeon stages are fought through the campaign's requests; the rest goes on to them.
             Handler fight = handlers["api/fight/Fight"], win = handlers["api/fight/Win"], map = handlers["api/role/GetMapStarList"];
@@ -491,6 +497,8 @@ namespace GameServer
             CountyWire c = new CountyWire { Name = row.GetProperty("Name").GetString(), Level = 1 };
             if (owner != null)
             {
+                // A held mine shows its holder (NeutralMineView: "占领者:" + Name).
+                c.Name = owner.Nick; c.Level = owner.RoleInfo.Level;
                 c.PlayerId = owner._id; c.role = owner; c.HarvestTime = owner.Modes.Mines[num];
                 c.DefaultZhen = new FiefWave { Heros = new Dictionary<int, string>(owner.Modes.FiefZhen) };
             }
