@@ -2,14 +2,15 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Tests
 {
     // The other fight modes, played from tests/Data/modes-state.json: 小明 (account "modes", level 30,
     // 50000 coins, 1000 ingots, 60 stamina, one level-1 gold plot long unharvested) and 小红 (account "rival",
-    // arena rank 1, one level-1 gold plot long unharvested, two strong enemies found, 小明 has attacked the first twice); 小红 beat 小明
-    // in the arena once.
+    // arena rank 1, one level-1 gold plot long unharvested, the second neutral mine, a strong second card, two strong enemies
+    // found, 小明 has attacked the first twice); 小红 beat 小明 in the arena once.
     public class ModesTests
     {
         static string[] As(string account, params string[] commands)
@@ -83,6 +84,25 @@ namespace Tests
             JsonElement log = Role(session, "u2").GetProperty("Modes").GetProperty("ArenaLog")[0];
             Assert.Equal("r1", log.GetProperty("FromPlayerId").GetString());
             Assert.Equal(1, log.GetProperty("winNum").GetInt32());
+        }
+
+        [Fact]
+        public void ArenaDefenceLineUpIsSavedAndComesBackAtLogin()
+        {
+            const string Defend = "Challenge/Center/MainView/Defend";
+            PlayerSession session = PlayerSession.From("modes-state.json");
+            session.Play(As("rival",
+                "click Map/Arena/Icon",
+                "click " + Defend + "/Button_SetCards",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit"));
+            JsonElement zhen = Role(session, "u2").GetProperty("Fight").GetProperty("DefaultZhen");
+            Assert.Equal("d2", zhen.EnumerateObject().Single().Value.GetString());
+            // The next start shows the saved line-up (sent with the role).
+            session.Play(As("rival", "click Map/Arena/Icon", "show " + Defend));
+            string shown = session.After("show " + Defend);
+            Assert.Contains("Name [label: 关羽]", shown);
+            Assert.Contains("Level [label: 50]", shown);
         }
 
         [Fact]
@@ -160,7 +180,7 @@ namespace Tests
             Assert.Contains("小红的封地", session.After("show NationalWar/Plunder/Label_Name"));
             // A raid takes a fifth of the other's unharvested 2000.
             Assert.Contains("掠夺成功，获得400金币", session.After("show TipsMsg", 2));
-            Assert.Contains("Lv.1 中立金矿", session.After("show NationalWar/NeutralTerritory/Sections/item0"));
+            Assert.Contains("Lv.30 小明", session.After("show NationalWar/NeutralTerritory/Sections/item0"));
             Assert.Contains("只能占领一个中立封地", session.After("show TipsMsg", 3));
             JsonElement info = Info(session, "u1");
             // 50000 + 2000 harvested - 1000 for the search + 400 plundered; the upgrade was paid in ingots.
@@ -178,6 +198,82 @@ namespace Tests
             Assert.Contains("Label_Name [label: 小明]", revenge);
             Assert.Contains("损失400金币", revenge);
             Assert.True(DateTime.Parse(Role(session, "u2").GetProperty("Modes").GetProperty("LastPlunder").GetString()) > DateTime.Now);
+        }
+
+        [Fact]
+        public void TerritoryFightsAgainstDefenders()
+        {
+            const string My = "NationalWar/MyTerritory", Pick = "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)";
+            PlayerSession session = PlayerSession.From("modes-state.json");
+            // 小红's plot and mine are defended by her 吕布 (the other territory test raids her undefended).
+            string state = Path.Combine(session.Data, "server", "state.json");
+            JsonNode saved = JsonNode.Parse(File.ReadAllText(state));
+            saved["Roles"]["u2"]["Modes"]["FiefZhen"] = new JsonObject { ["2"] = "d1" };
+            File.WriteAllText(state, saved.ToJsonString());
+            session.Play(As("modes",
+                "click Map/Fief",
+                "click Btn_Confirm",
+                "click NationalWar/Defend/Button_SetCards", Pick, "click Embattle/Trigger_Commit",
+                "show NationalWar/Defend",
+                "click " + My + "/Button_Plunder",
+                "show NationalWar/Plunder/Defend",
+                "click NationalWar/Plunder/Button_Revenge", Pick, "click Embattle/Trigger_Commit",
+                "wait 90",
+                "show NewBattleWin/CoinNum",
+                "click NewBattleWin/ExitBotton",
+                "wait 3",
+                "click Map/Fief",
+                "click " + My + "/Sections/itemMy",
+                "click NationalWar/NeutralTerritory/Sections/item1",
+                "show NationalWar/NeutralMine/Label_Name",
+                "click NationalWar/NeutralMine/Button_Begin", Pick, "click Embattle/Trigger_Commit",
+                "wait 90",
+                "click NewBattleWin/ExitBotton",
+                "wait 3",
+                "click Map/Fief",
+                "show NationalWar/NeutralTerritory/Sections/item1"));
+            // 小明 sets his plot's defence, beats 小红's defender for a fifth of her 2000, then takes her mine by fight.
+            Assert.Contains("Name [label: 关羽]", session.After("show NationalWar/Defend"));
+            Assert.Contains("Name [label: 吕布]", session.After("show NationalWar/Plunder/Defend"));
+            Assert.Contains("CoinNum [label: 400]", session.After("show NewBattleWin/CoinNum"));
+            Assert.Contains("占领者:小红", session.After("show NationalWar/NeutralMine/Label_Name"));
+            Assert.Contains("Lv.30 小明", session.After("show NationalWar/NeutralTerritory/Sections/item1"));
+            Assert.Equal(49400, Info(session, "u1").GetProperty("Coin").GetInt32());
+            JsonElement mine = Role(session, "u1").GetProperty("Modes"), hers = Role(session, "u2").GetProperty("Modes");
+            Assert.Contains(mine.GetProperty("FiefZhen").EnumerateObject(), seat => seat.Value.GetString() == "c1");
+            Assert.True(mine.GetProperty("Mines").TryGetProperty("2", out _));
+            Assert.Empty(hers.GetProperty("Mines").EnumerateObject());
+            JsonElement log = hers.GetProperty("FiefLog")[0];
+            Assert.Equal(400, log.GetProperty("RobbedCoin").GetInt32());
+            Assert.Equal("关羽", log.GetProperty("Bag")[0].GetProperty("Name").GetString());
+
+            // 小红 takes revenge from her list: 小明's defender is beaten, his 2000 give her 400, and her entry is spent.
+            session.Play(As("rival",
+                "click Map/Fief",
+                "click Btn_Confirm",
+                "click " + My + "/Button_Revencge",
+                "show NationalWar/Revenge",
+                "click NationalWar/Revenge/ClipView/Panel/ItemRoot/Item(Clone)/ChangelBtn", Pick, "click Embattle/Trigger_Commit",
+                "wait 90",
+                "show NewBattleWin/CoinNum",
+                "click NewBattleWin/ExitBotton",
+                "wait 3",
+                "click Map/Fief",
+                "click " + My + "/Button_Revencge",
+                "show TipsMsg"));
+            string revenge = session.After("show NationalWar/Revenge");
+            Assert.Contains("Label_Name [label: 小明]", revenge);
+            Assert.Contains("Name [label: 关羽]", revenge);
+            Assert.Contains("CoinNum [label: 400]", session.After("show NewBattleWin/CoinNum"));
+            Assert.Contains("您的复仇列表为空", session.After("show TipsMsg"));
+            Assert.Equal(1400, Info(session, "u2").GetProperty("Coin").GetInt32());
+            hers = Role(session, "u2").GetProperty("Modes");
+            Assert.Empty(hers.GetProperty("FiefLog").EnumerateArray());
+            // Attacking ended her own hour of protection; 小明, plundered now, is protected and sees her in his list.
+            Assert.True(DateTime.Parse(hers.GetProperty("LastPlunder").GetString()) <= DateTime.Now);
+            mine = Role(session, "u1").GetProperty("Modes");
+            Assert.True(DateTime.Parse(mine.GetProperty("LastPlunder").GetString()) > DateTime.Now);
+            Assert.Equal("小红", mine.GetProperty("FiefLog")[0].GetProperty("Name").GetString());
         }
 
         [Fact]

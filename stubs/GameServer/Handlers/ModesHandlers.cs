@@ -469,6 +469,8 @@ namespace GameServer
             RoleData other = info == null ? null : RoleById(call, info.thisRoleID);
             if (other == null || s.Target != other._id) throw new Refusal("没有进行中的掠夺");
             s.Target = null;
+            // An attack ends the attacker's own protection (the game clears IsProtect after every finish).
+            if (s.LastPlunder > DateTime.Now) s.LastPlunder = DateTime.Now;
             HarvestWire h = new HarvestWire();
             if (info.winNum > 0)
             {
