@@ -197,7 +197,7 @@ namespace Tests
             string revenge = session.After("show NationalWar/Revenge");
             Assert.Contains("Label_Name [label: 小明]", revenge);
             Assert.Contains("损失400金币", revenge);
-            Assert.True(DateTime.Parse(Role(session, "u2").GetProperty("Modes").GetProperty("LastPlunder").GetString()) > DateTime.Now);
+            Assert.True(DateTime.Parse(Role(session, "u2").GetProperty("Modes").GetProperty("LastPlunder").GetString()) > DateTime.Now.AddMinutes(-5));
         }
 
         [Fact]
@@ -270,9 +270,9 @@ namespace Tests
             hers = Role(session, "u2").GetProperty("Modes");
             Assert.Empty(hers.GetProperty("FiefLog").EnumerateArray());
             // Attacking ended her own hour of protection; 小明, plundered now, is protected and sees her in his list.
-            Assert.True(DateTime.Parse(hers.GetProperty("LastPlunder").GetString()) <= DateTime.Now);
+            Assert.True(DateTime.Parse(hers.GetProperty("LastPlunder").GetString()) < DateTime.Now.AddHours(-1));
             mine = Role(session, "u1").GetProperty("Modes");
-            Assert.True(DateTime.Parse(mine.GetProperty("LastPlunder").GetString()) > DateTime.Now);
+            Assert.True(DateTime.Parse(mine.GetProperty("LastPlunder").GetString()) > DateTime.Now.AddMinutes(-5));
             Assert.Equal("小红", mine.GetProperty("FiefLog")[0].GetProperty("Name").GetString());
         }
 

@@ -333,7 +333,7 @@ namespace GameServer
                 if (!s.Plots.ContainsKey(num)) s.Plots[num] = new Plot { Leve = 0, HarvestTime = DateTime.Now };
                 wire.RoleFiefInfoDic[num] = s.Plots[num];
             }
-            wire.IsProtect = DateTime.Now < s.LastPlunder;
+            wire.IsProtect = Protected(s);
             return wire;
         }
 
@@ -418,12 +418,14 @@ namespace GameServer
             return new FiefWave { Heros = seats };
         }
 
+        static bool Protected(ModesState s) { return DateTime.Now < s.LastPlunder.AddHours(1); }
+
         // A plunder search: another player's territory, paid in coins by the day's search count.
         static object HandleGetOpponent(Call call)
         {
             RoleData me = call.Role;
             ModesState s = Today(me);
-            List<RoleData> others = Players(call).Where(r => r != me && !(r.Modes != null && DateTime.Now < r.Modes.LastPlunder)).ToList();
+            List<RoleData> others = Players(call).Where(r => r != me && !(r.Modes != null && Protected(r.Modes))).ToList();
             if (others.Count == 0) throw new Refusal("暂时没有可以掠夺的领地");
             int price = Price(call, "FiefCostCoin", s.Searches);
             if (me.RoleInfo.Coin < price) throw new Refusal("金币不足");
@@ -469,7 +471,7 @@ namespace GameServer
             if (other == null || s.Target != other._id) throw new Refusal("没有进行中的掠夺");
             s.Target = null;
             // An attack ends the attacker's own protection (the game clears IsProtect after every finish).
-            if (s.LastPlunder > DateTime.Now) s.LastPlunder = DateTime.Now;
+            if (Protected(s)) s.LastPlunder = DateTime.MinValue;
             HarvestWire h = new HarvestWire();
             if (info.winNum > 0)
             {
@@ -477,8 +479,8 @@ namespace GameServer
                 me.RoleInfo.Coin += h.HarvestCoin; me.RoleInfo.Diamond += h.HarvestDiamond; me.RoleInfo.AnimalMaterial += h.HarvestAnimal;
                 // The robbed share is gone from the other's plots: their harvest clocks move on by a fifth.
                 foreach (Plot plot in State(other).Plots.Values) plot.HarvestTime += TimeSpan.FromTicks((DateTime.Now - plot.HarvestTime).Ticks / 5);
-                // A plundered player is protected for an hour (LastPlunder: the protection's end).
-                State(other).LastPlunder = DateTime.Now.AddHours(1);
+                // A plundered player is protected for an hour from the raid (LastPlunder, shown as the time since it).
+                State(other).LastPlunder = DateTime.Now;
                 if (info.Revenge > 0) s.FiefLog.RemoveAll(l => l.FromPlayerId == other._id);
                 State(other).FiefLog.Insert(0, new FiefLog
                 {
