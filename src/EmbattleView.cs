@@ -30,6 +30,10 @@ public class EmbattleView : BasePanel
             button.CurrentCard.gameObject.SetActive(false);
             button.CurrentCard = null;
         }
+        // The prefab leaves AidHero empty (the helper's card comes from the pool; a blank one would
+        // be Rest on close), and tags the bag that a dragged card (MyDragDrop) goes back to.
+        embattleComp.AidHero = null;
+        embattleComp.Bag.gameObject.tag = "Bag";
         embattleComp.HintManager.UiEmbattle.gameObject.SetActive(false);
         embattleComp.HintManager.UiEmbattle = embattleComp;
         // The rows' numbers (seats 1-3 and 4-6) and the seat bases, indexed by seat 1 to 6 (0 unused).

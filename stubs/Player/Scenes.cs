@@ -43,6 +43,11 @@ namespace Player
             GameObject main = s.Child(start, "Main");
             // the draw's result screen (UITool.FindUIEffect) pools ItemObj: its frame colours by quality
             s.Set(s.Add(s.Child(main, "ChouZhuangBei/ItemObj"), "ZhuangBeiItem"), "QulityColors", new List<Color> { Color.white, Color.white, Color.green, Color.blue, Color.magenta, Color.yellow });
+            // the trial screen (ExperienceView, hidden until opened): each of its ten chests carries its
+            // opening animation, started before a chest is tapped
+            GameObject trial = uiRoot.transform.Find("Camera/CenterAnchor/Experience").gameObject;
+            for (int i = 0; i < 10; i++) s.Add(trial.transform.Find("ClipView/Panel/Chapter1/Sections/item" + i + "/Sprite0").gameObject, "BoxMoveAnimator");
+            trial.SetActive(false);
             Component gameStart = s.Add(start, "GameStart");
             s.Set(gameStart, "loginPrefab", Resources.Load("UI/Login"));
             if (Sdk != null) s.Set(gameStart, "SdkTab", Enum.Parse(typeof(GameStart.SDKTab), Sdk, true));
@@ -125,7 +130,7 @@ namespace Player
             }
             s.Wire();
             foreach (Component c in s.All("TeamMainManager")) s.Set(c, "EnemyTeamsManagers", enemies);
-            foreach (Component[] six in seats) Formation(s, six);
+            for (int i = 0; i < seats.Count; i++) Formation(s, seats[i], i == 0 ? -1 : 1);
             foreach (Component c in s.All("SetShowGame")) DemoFight(s, c);
             foreach (Component c in s.All("MyPoolManager")) Pools(s, c);
             foreach (Component c in s.All("newBattleWin")) ResultScreen(s, c);
@@ -165,14 +170,18 @@ namespace Player
         }
 
         // Two lines of three: seats 1-3 and 4-6, front to back; the fronts (1 and 4) fight and cover
-        // each other; a fallen front is refilled from the middle, the middle from the back.
-        static void Formation(Scene s, Component[] seat)
+        // each other; a fallen front is refilled from the middle, the middle from the back. The
+        // player's team stands left of the centre facing right (side -1), the enemy waves right of
+        // it: fronts 8 from the centre, 6 between places in a line (the walk keeps a middle
+        // within 6.5 of its front, a back within 8 of its middle), the lines 4 apart.
+        static void Formation(Scene s, Component[] seat, int side)
         {
             if (Array.IndexOf(seat, null) >= 0) return;
             for (int n = 0; n < 6; n++)
             {
                 Component front = seat[n / 3 * 3], middle = seat[n / 3 * 3 + 1], back = seat[n / 3 * 3 + 2];
                 int place = n % 3;
+                seat[n].transform.localPosition = new Vector3(side * (8 + 6 * place), n < 3 ? 2 : -2, 0);
                 s.Set(seat[n], "SeatNum", n + 1);
                 s.Set(seat[n], "Row", n / 3 + 1);
                 s.Set(seat[n], "FightSeat", place == 0);
