@@ -43,6 +43,10 @@ namespace Tests
                 "click MapMessage/EnterBtn",
                 "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "show Embattle/Seats",
+                "click Embattle/Btn_Close",
+                "click Chapter0/Sections/item0",
+                "click MapMessage/EnterBtn",
+                "show Embattle/Row1",
                 "click Embattle/Trigger_Commit",
                 "wait 5",
                 "show TeamAll/PlayerTeam",
@@ -55,6 +59,8 @@ namespace Tests
             Assert.Contains("Coin [label: 500]", stage);
             Assert.Contains("三星通关后才可以扫荡", session.After("show MsgBox"));
             Assert.Contains("Seat1 [sprite: buzhandizuo1]", session.After("show Embattle/Seats"));
+            // Closing puts the card back and keeps the team: reopened, the row holds it once.
+            Assert.Single(System.Text.RegularExpressions.Regex.Matches(session.After("show Embattle/Row1"), "HeroImage"));
             Assert.Contains("Hero_10001(Clone)", session.After("show TeamAll/PlayerTeam"));
 
             JsonElement role = Role(session);

@@ -101,12 +101,15 @@ namespace Tests
                 "wait 90",
                 "show NewBattleWin",
                 "click NewBattleWin/ExitBotton",
-                "wait 3"));
+                "wait 3",
+                "show Experience/Reward"));
             // Only the next stage can be entered; the one after it is still closed.
             Assert.Contains("its collider is off", session.After("click Experience/ClipView/Panel/Chapter1/Sections/item1"));
             Assert.Contains("NameLab [label: 黄巾兵]", session.After("show Experience/Detail/Info"));
             // The first stage is won: passed, its trial coins and coins paid, the team's state kept.
             Assert.Contains("WinGameObject", session.After("show NewBattleWin"));
+            // Back on the trial screen the won stage's chest opens and shows its prize.
+            Assert.Contains("CoinLabel [label: 500]", session.After("show Experience/Reward"));
             JsonElement won = Info(session, "u1");
             Assert.Equal(1, won.GetProperty("MaxLiLian").GetInt32());
             Assert.Equal(20, won.GetProperty("Lilian").GetInt32());
