@@ -76,27 +76,33 @@ namespace Tests
         [Fact]
         public void TutorialStepsResumeAndSkip()
         {
-            // A new role (no step saved) after its first fight: the first hint points at the store,
-            // the in-fight teaching waits on the battle screen.
+            // A new role (no step saved) after its first fight: one group guides, the recruiting. It is
+            // played through: the store, the first draw, the drawn card, back, the second draw, back;
+            // the group is saved and the next one (the first fight) points at the battle building.
             PlayerSession session = PlayerSession.From("settings-tutorial.json");
-            session.Play(With("show Map/Store/Icon", "click Map/Store/Icon", "click Store/Btn_Close", "click Map/Battle", "show Battle/Level"));
+            session.Play(With("show Map/Store/Icon", "click Map/Store/Icon", "show Store/Tab/GetCard/NewGuide(Clone)",
+                "click Store/Tab/GetCard/Tab2/Button", "wait 5", "show ChouZhuangBei", "click ChouZhuangBei/BackBtn",
+                "click Store/Tab/GetCard/Tab3/Button", "click Store/Tab/GetCard/Mask/CardBuy/Tab1/Button", "wait 5",
+                "click ChouZhuangBei/BackBtn", "click Store/Btn_Close", "show Map/Battle"));
             Assert.Contains("来招募你的第一位武将吧！", session.After("show Map/Store/Icon"));
-            Assert.Contains("NewGuide(Clone)", session.After("show Battle/Level"));
+            Assert.Contains("Label [label: 点击这里继续。]", session.After("show Store/Tab/GetCard/NewGuide(Clone)"));
+            Assert.Contains("NewGuide(Clone)", session.After("show ChouZhuangBei"));
+            Assert.Contains("出征！攻打第一个关卡。", session.After("show Map/Battle"));
+            Assert.Equal("10106", Guide(session).GetProperty("101").GetString());
+            Assert.Equal(3, session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("Bag").GetArrayLength());
             // Steps with IsSubmit "0" are kept only on this device.
-            Assert.Contains("\"r1loacalSavaGuildAction\":\"s:10502\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
-            Assert.Equal(JsonValueKind.Undefined, Guide(session).ValueKind);
+            Assert.Contains("\"r1loacalSavaGuildAction\":\"s:10201\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
 
-            // A restart resumes the unfinished group (at its first step, taught in the fight) instead of
-            // starting over at the store; the skip button (after 15 s) ends the tutorial.
-            session.Play(With("show Map/Store/Icon", "wait 16", "click GuildBtn", "click MsgBox/Btn_Confirm"));
-            Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Store/Icon"));
+            // A restart resumes at the saved step; the skip button (after 15 s) ends the tutorial.
+            session.Play(With("show Map/Battle", "wait 16", "click GuildBtn", "click MsgBox/Btn_Confirm"));
+            Assert.Contains("出征！攻打第一个关卡。", session.After("show Map/Battle"));
             Assert.Equal("10901", Guide(session).GetProperty("109").GetString());
             Assert.Contains("\"r1loacalSavaGuildAction\":\"s:109\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
 
             // Skipped for good: no step at the next start.
-            session.Play(With("show Map/Store/Icon", "click Map/Battle", "show Battle/Level"));
+            session.Play(With("show Map/Battle", "show Map/Store/Icon"));
+            Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Battle"));
             Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Store/Icon"));
-            Assert.DoesNotContain("NewGuide(Clone)", session.After("show Battle/Level"));
         }
 
         static string[] With(params string[] commands)
