@@ -39,7 +39,7 @@ public class BattleMediator : BaseMediator
             "ADD_BATTILE_GUILD",
             "ADD_EVOlE_GUILD",
             "ADD_FIGHT_GUILD",
-            
+            "ADD_MAINREWARD_GUILD",
 			"ADD_START_GUILD",
             "ADD_HARDDUP_GUILD",
             "ADD_EQUIMENT_GUILD"
@@ -90,6 +90,7 @@ public class BattleMediator : BaseMediator
             case "ADD_BATTILE_GUILD":
             case "ADD_EVOlE_GUILD":
             case "ADD_FIGHT_GUILD":
+            case "ADD_MAINREWARD_GUILD":
             case "ADD_START_GUILD":
             case "ADD_HARDDUP_GUILD":
             case "ADD_EQUIMENT_GUILD":
