@@ -56,9 +56,15 @@ namespace GameServer
             handlers["api/fief/HandleCountyBattleFinish"] = HandleCountyBattleFinish;
             handlers["api/fief/HandleCountyGiveUp"] = HandleCountyGiveUp;
 
-            // The role sent at login carries its arena rank.
+            // The role sent at login carries its arena rank and defence line-up.
             Handler login = handlers["api/role/GetRoleInfo"];
-            handlers["api/role/GetRoleInfo"] = call => { object role = login(call); if (call.Store.FindRole(call.User._id) != null) Ranks(call); return role; };
+            handlers["api/role/GetRoleInfo"] = call =>
+            {
+                object role = login(call);
+                RoleData me = call.Store.FindRole(call.User._id);
+                if (me != null) { Ranks(call); me.DefaultZhen = new FiefWave { Heros = new Dictionary<int, string>(me.Fight.DefaultZhen) }; }
+                return role;
+            };
 
             // Dungeon stages are fought through the campaign's requests; the rest goes on to them.
             Handler fight = handlers["api/fight/Fight"], win = handlers["api/fight/Win"], map = handlers["api/role/GetMapStarList"];
@@ -327,7 +333,7 @@ namespace GameServer
                 if (!s.Plots.ContainsKey(num)) s.Plots[num] = new Plot { Leve = 0, HarvestTime = DateTime.Now };
                 wire.RoleFiefInfoDic[num] = s.Plots[num];
             }
-            wire.IsProtect = DateTime.Now < s.LastPlunder;
+            wire.IsProtect = Protected(s);
             return wire;
         }
 
@@ -387,8 +393,7 @@ namespace GameServer
             else
             {
                 int price = row.GetProperty("UpgradeDiamond").GetInt32();
-                if (role.RoleInfo.Diamond < price) throw new Refusal("元宝不足");
-                role.RoleInfo.Diamond -= price;
+                EventsHandlers.SpendDiamond(role.RoleInfo, price);
             }
             plot.Leve++;
             return true;
@@ -413,12 +418,14 @@ namespace GameServer
             return new FiefWave { Heros = seats };
         }
 
+        static bool Protected(ModesState s) { return DateTime.Now < s.LastPlunder.AddHours(1); }
+
         // A plunder search: another player's territory, paid in coins by the day's search count.
         static object HandleGetOpponent(Call call)
         {
             RoleData me = call.Role;
             ModesState s = Today(me);
-            List<RoleData> others = Players(call).Where(r => r != me && !(r.Modes != null && DateTime.Now < r.Modes.LastPlunder)).ToList();
+            List<RoleData> others = Players(call).Where(r => r != me && !(r.Modes != null && Protected(r.Modes))).ToList();
             if (others.Count == 0) throw new Refusal("暂时没有可以掠夺的领地");
             int price = Price(call, "FiefCostCoin", s.Searches);
             if (me.RoleInfo.Coin < price) throw new Refusal("金币不足");
@@ -463,6 +470,8 @@ namespace GameServer
             RoleData other = info == null ? null : RoleById(call, info.thisRoleID);
             if (other == null || s.Target != other._id) throw new Refusal("没有进行中的掠夺");
             s.Target = null;
+            // An attack ends the attacker's own protection (the game clears IsProtect after every finish).
+            if (Protected(s)) s.LastPlunder = DateTime.MinValue;
             HarvestWire h = new HarvestWire();
             if (info.winNum > 0)
             {
@@ -470,8 +479,8 @@ namespace GameServer
                 me.RoleInfo.Coin += h.HarvestCoin; me.RoleInfo.Diamond += h.HarvestDiamond; me.RoleInfo.AnimalMaterial += h.HarvestAnimal;
                 // The robbed share is gone from the other's plots: their harvest clocks move on by a fifth.
                 foreach (Plot plot in State(other).Plots.Values) plot.HarvestTime += TimeSpan.FromTicks((DateTime.Now - plot.HarvestTime).Ticks / 5);
-                // A plundered player is protected for an hour (LastPlunder: the protection's end).
-                State(other).LastPlunder = DateTime.Now.AddHours(1);
+                // A plundered player is protected for an hour from the raid (LastPlunder, shown as the time since it).
+                State(other).LastPlunder = DateTime.Now;
                 if (info.Revenge > 0) s.FiefLog.RemoveAll(l => l.FromPlayerId == other._id);
                 State(other).FiefLog.Insert(0, new FiefLog
                 {
@@ -491,6 +500,8 @@ namespace GameServer
             CountyWire c = new CountyWire { Name = row.GetProperty("Name").GetString(), Level = 1 };
             if (owner != null)
             {
+                // A held mine shows its holder (NeutralMineView: "占领者:" + Name).
+                c.Name = owner.Nick; c.Level = owner.RoleInfo.Level;
                 c.PlayerId = owner._id; c.role = owner; c.HarvestTime = owner.Modes.Mines[num];
                 c.DefaultZhen = new FiefWave { Heros = new Dictionary<int, string>(owner.Modes.FiefZhen) };
             }
