@@ -1455,6 +1455,8 @@ public class UiEmbattle : MonoBehaviour
         }
         AddHeroFromBag(heroGrid);
         StoreLastTeam();
+        if (NewGuildManager.Instance.GuideAction == NewGuildConfig.GuideAction.BATTLE_Step4)
+            NewGuildManager.Instance.removeGuild(gameObject, true);
     }
 
     public void RemoveHero(BaseItem heroGird)

@@ -453,8 +453,11 @@ namespace GameServer
             List<CardRow> cards = Read<List<CardRow>>(call, "Cards.json");
             foreach (CardRow card in cards)
             {
+                // A hero is drawn at its lowest quality of 3 and up (1 and 2 are fodder, as the bag and
+                // evolving treat them); a card with no such quality at its lowest.
                 card.MinQuality = int.MaxValue;
-                foreach (CardRow.Lv lv in card.LvData) card.MinQuality = Math.Min(card.MinQuality, lv.Quality);
+                foreach (CardRow.Lv lv in card.LvData) if (lv.Quality >= 3) card.MinQuality = Math.Min(card.MinQuality, lv.Quality);
+                if (card.MinQuality == int.MaxValue) foreach (CardRow.Lv lv in card.LvData) card.MinQuality = Math.Min(card.MinQuality, lv.Quality);
             }
             return cards;
         }
