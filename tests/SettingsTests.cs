@@ -103,6 +103,24 @@ namespace Tests
             session.Play(With("show Map/Battle", "show Map/Store/Icon"));
             Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Battle"));
             Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Store/Icon"));
+
+            // The first fight's guide on a new role whose heroes are heroes (quality 3 and up): the
+            // line-up asks for a hero, the added hero is offered as leader, and the fight starts.
+            PlayerSession fight = PlayerSession.From("settings-tutorial.json");
+            fight.Play(With("click Map/Store/Icon", "click Store/Tab/GetCard/Tab2/Button", "wait 5", "click ChouZhuangBei/BackBtn",
+                "click Store/Tab/GetCard/Tab3/Button", "click Store/Tab/GetCard/Mask/CardBuy/Tab1/Button", "wait 5",
+                "click ChouZhuangBei/BackBtn", "click Store/Btn_Close", "click Map/Battle", "click Chapter0/Sections/item0",
+                "click MapMessage/EnterBtn", "show Embattle/NewGuide(Clone)", "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/ChangeAid", "show AidSelect/LeaderClipView", "click AidSelect/LeaderClipView/Panel/ItemRoot/Item(Clone)",
+                "click AidSelect/Btn_Confirm", "click Embattle/Trigger_Commit", "wait 5", "show TeamAll/PlayerTeam"));
+            Assert.Contains("NewGuide(Clone)", fight.After("show Embattle/NewGuide(Clone)"));
+            Assert.Contains("Label_Skill", fight.After("show AidSelect/LeaderClipView"));
+            Assert.Contains("(Clone)", fight.After("show TeamAll/PlayerTeam"));
+            Assert.Equal("10211", Guide(fight).GetProperty("102").GetString());
+            JsonElement role = fight.ServerState().GetProperty("Roles").GetProperty("u1");
+            Assert.Equal(101, role.GetProperty("Fight").GetProperty("Pending").GetInt32());
+            foreach (JsonElement card in role.GetProperty("Bag").EnumerateArray())
+                Assert.True(card.GetProperty("Quality").GetInt32() >= 3);
         }
 
         static string[] With(params string[] commands)
