@@ -109,8 +109,8 @@ namespace Tests
             PlayerSession fight = PlayerSession.From("settings-tutorial.json");
             fight.Play(With("click Map/Store/Icon", "click Store/Tab/GetCard/Tab2/Button", "wait 5", "click ChouZhuangBei/BackBtn",
                 "click Store/Tab/GetCard/Tab3/Button", "click Store/Tab/GetCard/Mask/CardBuy/Tab1/Button", "wait 5",
-                "click ChouZhuangBei/BackBtn", "click Store/Btn_Close", "click Map/Battle", "click Chapter0/Sections/item0",
-                "click MapMessage/EnterBtn", "show Embattle/NewGuide(Clone)", "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click ChouZhuangBei/BackBtn", "click Store/Btn_Close", "click Map/Battle", "wait 2", "click Chapter0/Sections/item0",
+                "click MapMessage/EnterBtn", "wait 2", "show Embattle/NewGuide(Clone)", "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click Embattle/ChangeAid", "show AidSelect/LeaderClipView", "click AidSelect/LeaderClipView/Panel/ItemRoot/Item(Clone)",
                 "click AidSelect/Btn_Confirm", "click Embattle/Trigger_Commit", "wait 5", "show TeamAll/PlayerTeam"));
             Assert.Contains("NewGuide(Clone)", fight.After("show Embattle/NewGuide(Clone)"));
