@@ -75,6 +75,12 @@ public class NewLitmitDupView : BaseView
         base.Show(isShow);
 		if (isShow) {
             infoView.Show(false);
+            if (UIDataManager.Instance.stageClearRecord == null)
+            {
+                // The day's role refresh (HeartChek) drops the clear record; fetch it before the counts are read.
+                Cmds1.GetMapStarList(param => { UIDataManager.Instance.stageClearRecord = param; Show(true); });
+                return;
+            }
             // The stage list is loaded once and cached; later opens reuse it without refreshing
             // attempt counts.
             if (UIDataManager.Instance.litmitDupList == null)

@@ -315,12 +315,29 @@ namespace Tests
                 "click " + Timed + "/Panel/item1/Button",
                 "show " + Timed + "/LimitDupLvChoice/LeftNum",
                 "click " + Timed + "/LimitDupLvChoice/Panel/item1/Button",
-                "show MapMessage"));
+                "show MapMessage",
+                "click MapMessage/EnterBtn",
+                "click AidSelect/Btn_Cancel",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit",
+                "wait 90",
+                "show NewBattleWin",
+                "click NewBattleWin/ExitBotton",
+                "wait 3",
+                "click " + Timed + "/Panel/item1/Button",
+                "show " + Timed + "/LimitDupLvChoice/LeftNum"));
             Assert.Contains("2次", session.After("show " + Timed + "/LimitDupLvChoice/LeftNum"));
             string stage = session.After("show MapMessage");
             Assert.Contains("金币副本·初级", stage);
             Assert.Contains("Coin [label: 5000]", stage);
             Assert.DoesNotContain("关卡不存在", session.Output);
+            // The timed stage's three waves beaten in time: the win is paid and the day's try used.
+            Assert.Contains("WinGameObject", session.After("show NewBattleWin"));
+            Assert.Contains("1次", session.After("show " + Timed + "/LimitDupLvChoice/LeftNum", 2));
+            JsonElement after = Info(session, "u1");
+            Assert.Equal(info.GetProperty("Coin").GetInt32() + 5000, after.GetProperty("Coin").GetInt32());
+            Assert.Equal(info.GetProperty("Fatigue").GetInt32() - 6, after.GetProperty("Fatigue").GetInt32());
+            Assert.Equal(1, Role(session, "u1").GetProperty("Modes").GetProperty("DungeonUsed").GetProperty("15001").GetInt32());
         }
 
         [Fact]
