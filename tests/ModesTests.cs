@@ -337,7 +337,10 @@ namespace Tests
             JsonElement after = Info(session, "u1");
             Assert.Equal(info.GetProperty("Coin").GetInt32() + 5000, after.GetProperty("Coin").GetInt32());
             Assert.Equal(info.GetProperty("Fatigue").GetInt32() - 6, after.GetProperty("Fatigue").GetInt32());
-            Assert.Equal(1, Role(session, "u1").GetProperty("Modes").GetProperty("DungeonUsed").GetProperty("15001").GetInt32());
+            // The coin stages share the day's tries.
+            JsonElement used = Role(session, "u1").GetProperty("Modes").GetProperty("DungeonUsed");
+            Assert.Equal(1, used.GetProperty("15001").GetInt32());
+            Assert.Equal(1, used.GetProperty("15002").GetInt32());
         }
 
         [Fact]

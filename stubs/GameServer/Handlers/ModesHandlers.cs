@@ -608,7 +608,9 @@ namespace GameServer
             if (s.DungeonPending != win.Chapter * 100 + win.Stage) throw new Refusal("没有进行中的战斗");
             Zhen zhen = Dungeon(call, win.Chapter, win.Stage);
             s.DungeonPending = 0;
-            s.DungeonUsed[win.Chapter * 100 + win.Stage] = zhen.AllNum - DungeonLeft(s, zhen) + 1;
+            // A time-limited stage's win uses a try of every stage of its type (ZhenType), as the game counts it.
+            foreach (Zhen z in Dungeons(call).Where(z => z.Chapter == zhen.Chapter && z.Stage == zhen.Stage || zhen.ZhenType != 0 && z.ZhenType == zhen.ZhenType))
+                s.DungeonUsed[z.Chapter * 100 + z.Stage] = z.AllNum - DungeonLeft(s, z) + 1;
             if (win.Chapter == TowerChapter) role.RoleInfo.MaxFloorNum = Math.Max(role.RoleInfo.MaxFloorNum, win.Stage);
             role.RoleInfo.Coin += zhen.Coin;
             role.RoleInfo.Diamond += zhen.Diamond;
