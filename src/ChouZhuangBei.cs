@@ -349,9 +349,9 @@ public class ChouZhuangBei : MonoBehaviour {
                 return myItem2;
             case "卡牌":
                 HeroConfig heroConfig1 = UIDataManager.Instance.GetHeroBaseConfigByName(item[1]).CardsToSimple().GetHeroConfigFromSimple(true, 0);
-                // Card entries need a fourth field holding the quality; the parsed config is
-                // overwritten with it before the id is built.
-                heroConfig1.LvData.Quality = int.Parse(item[3]);
+                // Card entries need a fourth field holding the quality; the card's row of that
+                // quality is taken before the id is built (the shared table row is left as it is).
+                heroConfig1.LvData = UIDataManager.Instance.GetHeroBaseConfigByName(item[1]).GetLvDataByQuality(int.Parse(item[3]));
                 string id1 = "C" + heroConfig1.CardId + DataSource.GetImageInfo(Config.GetIsFirstCardName(heroConfig1.Name) && heroConfig1.LvData.Quality == 4 ? 5 : heroConfig1.LvData.Quality);
                 MyItem myItem4 = SetMyitme(heroConfig1, id1, item[1], heroConfig1.BaseData.ShowValue, 1, false, Convert.ToInt16(item[2]));
                 return myItem4;

@@ -90,6 +90,9 @@ namespace Tests
             Assert.Contains("出征！攻打第一个关卡。", session.After("show Map/Battle"));
             Assert.Equal("10106", Guide(session).GetProperty("101").GetString());
             Assert.Equal(3, session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("Bag").GetArrayLength());
+            // A new role's heroes, the starter and the drawn ones, are heroes: quality 3 and up.
+            foreach (JsonElement card in session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("Bag").EnumerateArray())
+                Assert.True(card.GetProperty("Quality").GetInt32() >= 3);
             // Steps with IsSubmit "0" are kept only on this device.
             Assert.Contains("\"r1loacalSavaGuildAction\":\"s:10201\"", File.ReadAllText(Path.Combine(session.Data, "PlayerPrefs.json")));
 
@@ -104,8 +107,8 @@ namespace Tests
             Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Battle"));
             Assert.DoesNotContain("NewGuide(Clone)", session.After("show Map/Store/Icon"));
 
-            // The first fight's guide on a new role whose heroes are heroes (quality 3 and up): the
-            // line-up asks for a hero, the added hero is offered as leader, and the fight starts.
+            // The first fight's guide on a new role: the line-up asks for a hero, the added hero is
+            // offered as leader, and the fight starts.
             PlayerSession fight = PlayerSession.From("settings-tutorial.json");
             fight.Play(With("click Map/Store/Icon", "click Store/Tab/GetCard/Tab2/Button", "wait 5", "click ChouZhuangBei/BackBtn",
                 "click Store/Tab/GetCard/Tab3/Button", "click Store/Tab/GetCard/Mask/CardBuy/Tab1/Button", "wait 5",
@@ -113,14 +116,11 @@ namespace Tests
                 "click MapMessage/EnterBtn", "wait 2", "show Embattle/NewGuide(Clone)", "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click Embattle/ChangeAid", "show AidSelect/LeaderClipView", "click AidSelect/LeaderClipView/Panel/ItemRoot/Item(Clone)",
                 "click AidSelect/Btn_Confirm", "click Embattle/Trigger_Commit", "wait 5", "show TeamAll/PlayerTeam"));
-            Assert.Contains("NewGuide(Clone)", fight.After("show Embattle/NewGuide(Clone)"));
+            Assert.Contains("Label [label: 点击这里继续。]", fight.After("show Embattle/NewGuide(Clone)"));
             Assert.Contains("Label_Skill", fight.After("show AidSelect/LeaderClipView"));
             Assert.Contains("(Clone)", fight.After("show TeamAll/PlayerTeam"));
             Assert.Equal("10211", Guide(fight).GetProperty("102").GetString());
-            JsonElement role = fight.ServerState().GetProperty("Roles").GetProperty("u1");
-            Assert.Equal(101, role.GetProperty("Fight").GetProperty("Pending").GetInt32());
-            foreach (JsonElement card in role.GetProperty("Bag").EnumerateArray())
-                Assert.True(card.GetProperty("Quality").GetInt32() >= 3);
+            Assert.Equal(101, fight.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("Fight").GetProperty("Pending").GetInt32());
         }
 
         static string[] With(params string[] commands)
