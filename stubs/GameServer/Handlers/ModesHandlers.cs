@@ -759,7 +759,8 @@ namespace GameServer
                 {
                     Name = Name, Quality = Quality, Level = Level, Coin = Coin, Exp = Exp, CurrHealth = CurrHealth, FinderName = FinderName,
                     FinderId = FinderId, BirthTime = BirthTime, DeadTime = BirthTime + TimeSpan.FromHours(ModesHandlers.BossHours).Ticks,
-                    CardsBattle = new BattleWire { Life = Life, Attack = ModesHandlers.BossAttack * Level }, Teamer = Teamer
+                    CardsBattle = new BattleWire { Life = Life, Attack = ModesHandlers.BossAttack * Level }, Teamer = Teamer,
+                    Drop = new List<DropWire> { new DropWire { DropStForShow = "金币(" + Coin + ");经验(" + Exp + ")" } }
                 }
             };
         }
@@ -785,6 +786,7 @@ namespace GameServer
         [ProtoMember(10)] public string FinderName;
         [ProtoMember(11)] public long BirthTime;
         [ProtoMember(12)] public string FinderId;
+        [ProtoMember(13)] public List<DropWire> Drop;
         [ProtoMember(15)] public BattleWire CardsBattle;
         [ProtoMember(17)] public List<TeamerWire> Teamer;
     }
@@ -795,6 +797,13 @@ namespace GameServer
     {
         [ProtoMember(1)] public double Attack;
         [ProtoMember(4)] public double Life;
+    }
+
+    /// <summary>DropForEnemyConfig: what the killing blow pays</summary>
+    [ProtoContract]
+    public class DropWire
+    {
+        [ProtoMember(2)] public string DropStForShow;
     }
 
     /// <summary>TeamerRole</summary>
