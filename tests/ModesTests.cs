@@ -10,7 +10,7 @@ namespace Tests
     // The other fight modes, played from tests/Data/modes-state.json: 小明 (account "modes", level 30,
     // 50000 coins, 1000 ingots, 60 stamina, one level-1 gold plot long unharvested) and 小红 (account "rival",
     // arena rank 1, one level-1 gold plot long unharvested, the second neutral mine, a strong second card, two strong enemies
-    // found, 小明 has attacked the first twice); 小红 beat 小明 in the arena once.
+    // found (小明 has attacked the first twice), may hunt strong enemies); 小红 beat 小明 in the arena once.
     public class ModesTests
     {
         static string[] As(string account, params string[] commands)
@@ -382,6 +382,50 @@ namespace Tests
             Assert.Equal(3, me.GetProperty("AttackNum").GetInt32());
             Assert.Equal(12000 + damage, me.GetProperty("AttackHp").GetInt32());
             Assert.Equal(50000 + damage / 10, Info(session, "u1").GetProperty("Coin").GetInt32());
+
+            // 小红's campaign win finds an enemy, which the list shows; her strong team kills it, the
+            // killing blow pays its own reward as its detail shows it, and it leaves the list.
+            session = PlayerSession.From("modes-state.json");
+            session.Play(As("rival",
+                "click Map/Battle",
+                "click Chapter0/Sections/item0",
+                "click MapMessage/EnterBtn",
+                "click AidSelect/Btn_Cancel",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit",
+                "wait 150",
+                "click _GameManager/NewBattleWin/ExitBotton",
+                "wait 3",
+                "click MainUI/Btns_Right/Boss",
+                "show Boss/BossList",
+                "click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Detail",
+                "show Boss/BossDetail/BossInfo",
+                "click Boss/BossDetail/BossInfo/Btn_Fight",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit",
+                "wait 300",
+                "show NewBattleWin",
+                "click NewBattleWin/ExitBotton",
+                "wait 3",
+                "click MainUI/Btns_Right/Boss",
+                "show TipsMsg"));
+            list = session.After("show Boss/BossList");
+            Assert.Contains("Boss [label: Lv.32黄巾兵]", list);
+            Assert.Contains("Finder [label: 小红]", list);
+            string detail = session.After("show Boss/BossDetail/BossInfo");
+            Assert.Contains("剩余血量：32000/32000", detail);
+            Assert.Contains("Coin [label: 16000]", detail);
+            Assert.Contains("Exp [label: 640]", detail);
+            Assert.Contains("Count [label: x640]", session.After("show NewBattleWin"));
+            Assert.Contains("尚未发现强敌", session.After("show TipsMsg"));
+            boss = Role(session, "u2").GetProperty("Modes").GetProperty("Bosses")[0];
+            Assert.Equal("r2", boss.GetProperty("FinderId").GetString());
+            Assert.Equal(0, boss.GetProperty("CurrHealth").GetDouble());
+            Assert.Equal(32000, boss.GetProperty("Teamer")[0].GetProperty("AttackHp").GetInt32());
+            // 1000 coins, the stage's 500, a coin for ten damage and the enemy's 16000; the stage's 30 exp and its 640.
+            JsonElement info = Info(session, "u2");
+            Assert.Equal(1000 + 500 + 3200 + 16000, info.GetProperty("Coin").GetInt32());
+            Assert.Equal(30 + 640, info.GetProperty("Exp").GetInt32());
         }
     }
 }
