@@ -95,14 +95,15 @@ public class UISeat : MonoBehaviour
         {
             if (myHero.RoleData.Character == 0)
                 myHero.TryCdReady();
-            else
+            else if (myHero.GameManager.SkillCanUse && !myHero.RoleData.HasDebuffIce)
                 UseSkill();
         }
     }
 
     /// <summary>
     /// The hero refuses the skill while frozen, paused or before skills are allowed; the seat then
-    /// stays as it was and tries again.
+    /// stays as it was. A refused request still stops the hero's coroutines (its walk between
+    /// waves), so a full cooldown retries each frame only while skills are allowed.
     /// </summary>
     private void UseSkill()
     {
