@@ -235,44 +235,15 @@ namespace GameServer
             info.RecordFatigueTime = now;
         }
 
-        // Adds a reward text ("金币(500);元宝(20);体力(10);经验(30);碎片(关羽碎片,1);装备(皮甲,1)") to the role;
-        // a stage's drop text carries its coins.
+        // A stage's reward or drop text; a stage's drop text carries its coins.
         static void Grant(Call call, RoleData role, string text, RewardData reward)
         {
-            if (string.IsNullOrEmpty(text)) return;
-            foreach (string item in text.Split(new[] { ';', '；' }, StringSplitOptions.RemoveEmptyEntries))
-            {
-                string[] val = item.Split(new[] { '(', ')', '（', '）', ',', '，' }, StringSplitOptions.RemoveEmptyEntries);
-                if (val.Length < 2) continue;
-                int amount;
-                int.TryParse(val[val.Length - 1], out amount);
-                switch (val[0])
-                {
-                    case "金币": role.RoleInfo.Coin += amount; break;
-                    case "元宝": role.RoleInfo.Diamond += amount; break;
-                    case "体力": role.RoleInfo.Fatigue += amount; break;
-                    case "经验": LevelUp(call, role, amount); break;
-                    case "碎片":
-                        FragmentData fragment = role.Fragments.Find(f => f.Name == val[1]);
-                        if (fragment == null) role.Fragments.Add(fragment = new FragmentData { Name = val[1] });
-                        fragment.Count += amount;
-                        (reward.RewardFragments ?? (reward.RewardFragments = new List<FragmentData>())).Add(new FragmentData { Name = val[1], Count = amount });
-                        break;
-                    case "装备":
-                        for (int i = 0; i < amount; i++)
-                        {
-                            EquipBag equip = new EquipBag { Id = Guid.NewGuid().ToString("N"), Name = val[1] };
-                            role.AllEquipment.Add(equip);
-                            (reward.EquipmentBagList ?? (reward.EquipmentBagList = new List<EquipBag>())).Add(equip);
-                        }
-                        break;
-                }
-            }
+            if (!string.IsNullOrEmpty(text)) ShopHandlers.Grant(call, role, text, reward);
         }
 
         // Adds experience; each level reached gives its seats, and level-given unlocks are added
         // ("5级开启助战" in Limit.json). Returns the unlocks when one is new, else null.
-        static Dictionary<int, int> LevelUp(Call call, RoleData role, int exp)
+        internal static Dictionary<int, int> LevelUp(Call call, RoleData role, int exp)
         {
             RoleInfoData info = role.RoleInfo;
             info.Exp += exp;

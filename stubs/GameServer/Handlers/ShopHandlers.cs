@@ -339,11 +339,11 @@ namespace GameServer
 
         // ---- rewards ----
 
-        // Adds a reward string ("金币(100);元宝(5)") to the role.
-        private static RewardData Grant(Call call, RoleData role, string rewards)
+        // Adds a reward string ("金币(100);元宝(5);碎片(关羽碎片,1)") to the role, listed in reward (a new one when none is given).
+        internal static RewardData Grant(Call call, RoleData role, string rewards, RewardData reward = null)
         {
             RoleInfoData info = role.RoleInfo;
-            RewardData reward = new RewardData { roleInfo = info };
+            if (reward == null) reward = new RewardData { roleInfo = info };
             foreach (string one in rewards.Split(new[] { ";", "；" }, StringSplitOptions.RemoveEmptyEntries))
             {
                 string[] val = one.Split(new[] { "(", ")", "（", "）", ",", "，" }, StringSplitOptions.RemoveEmptyEntries);
@@ -353,6 +353,7 @@ namespace GameServer
                     case "金币": info.Coin += amount; break;
                     case "元宝": info.Diamond += amount; break;
                     case "体力": info.Fatigue += amount; break;
+                    case "经验": FightHandlers.LevelUp(call, role, amount); break;
                     case "历练币": info.Lilian += amount; break;
                     case "胜点": info.WinCount += amount; break;
                     case "友情点": info.Point += amount; break;
