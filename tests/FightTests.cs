@@ -143,8 +143,8 @@ namespace Tests
 
         // Job 5's result on the server, through the game's own debug tool (each stage fought and
         // reported won with three stars, in order): stages open one after another, each win pays
-        // the stage's coins and experience and moves the progress, stamina is spent per fight, and
-        // chapter 2 (level 8) is refused to a level-2 role.
+        // the stage's coins, experience and drops (1-2's card) and moves the progress, stamina is
+        // spent per fight, and chapter 2 (level 8) is refused to a level-2 role.
         [Fact]
         public void WinsMoveTheProgressAndPayTheStage()
         {
@@ -164,6 +164,7 @@ namespace Tests
             Assert.Equal(3, fight.GetProperty("Stars").GetProperty("108").GetInt32());
             Assert.False(fight.GetProperty("Stars").TryGetProperty("201", out _));
             Assert.Contains(role.GetProperty("AllEquipment").EnumerateArray(), e => e.GetProperty("Name").GetString() == "铁飞镖");
+            Assert.Contains(role.GetProperty("Bag").EnumerateArray(), c => c.GetProperty("Name").GetString() == "黄巾兵" && c.GetProperty("Quality").GetInt32() == 1);
         }
     }
 }

@@ -123,6 +123,31 @@ namespace Tests
             Assert.Equal(101, fight.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("Fight").GetProperty("Pending").GetInt32());
         }
 
+        [Fact]
+        public void TheUpgradeGuideLeadsToTheFirstUpgrade()
+        {
+            // Stage 1-2 won (the role at level 2, its drop a white card) and the game left at the
+            // upgrade group's first step, kept on this device: the next start resumes it.
+            PlayerSession session = PlayerSession.From("settings-tutorial-upgrade.json");
+            File.WriteAllText(Path.Combine(session.Data, "PlayerPrefs.json"), "{\"r1loacalSavaGuildAction\":\"s:10601\"}");
+            session.Play(With("click NewNotice/Btns/Btn_Close", "click Map/Battle", "wait 2", "show Battle/NewGuide(Clone)",
+                "click Battle/Btn_Close", "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0", "wait 1",
+                "click Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)", "wait 1", "click CardAttribute/Btn/TabBtn_Upgrade", "wait 1",
+                "click CardAttribute/Tab/CardUpgrade/Btn/Btn_Choice", "show CardAttribute/Tab/CardUpgrade/Card/Material/Item0",
+                "click CardAttribute/Tab/CardUpgrade/Btn/Btn_Confirm", "wait 3", "show CardAttribute/Tab/CardUpgrade/Detail/Level",
+                "click CardAttribute/Btn/Btn_Close", "wait 2", "show MainScene/Map/Battle", "click MainScene/Map/Battle", "wait 2"));
+            Assert.Contains("强化武将，提升战力。", session.After("show Battle/NewGuide(Clone)"));
+            // The white card is picked as material, the hero rises to level 2, and the guide ends at
+            // the battle building: the group is saved.
+            Assert.Contains("Name [label: 黄巾兵]", session.After("show CardAttribute/Tab/CardUpgrade/Card/Material/Item0"));
+            Assert.Contains("等级:[e66e6e]2[-]", session.After("show CardAttribute/Tab/CardUpgrade/Detail/Level"));
+            Assert.Contains("NewGuide(Clone)", session.After("show MainScene/Map/Battle"));
+            Assert.Equal("10608", Guide(session).GetProperty("106").GetString());
+            JsonElement bag = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("Bag");
+            Assert.Equal(3, bag.GetArrayLength());
+            Assert.Contains(bag.EnumerateArray(), card => card.GetProperty("Level").GetInt32() == 2);
+        }
+
         static string[] With(params string[] commands)
         {
             string[] all = new string[Login.Length + commands.Length];

@@ -339,7 +339,7 @@ namespace GameServer
 
         // ---- rewards ----
 
-        // Adds a reward string ("金币(100);元宝(5);碎片(关羽碎片,1)") to the role, listed in reward (a new one when none is given).
+        // Adds a reward string ("金币(100);元宝(5);碎片(关羽碎片,1);卡牌(name,level,quality)") to the role, listed in reward (a new one when none is given).
         internal static RewardData Grant(Call call, RoleData role, string rewards, RewardData reward = null)
         {
             RoleInfoData info = role.RoleInfo;
@@ -368,6 +368,11 @@ namespace GameServer
                         if (stone == null) role.ZhuLingStone.Add(stone = new ZhuLingStoneData { _id = Guid.NewGuid().ToString("N"), Name = val[1] });
                         stone.Count += amount;
                         (reward.ZhuLingStoneList ?? (reward.ZhuLingStoneList = new List<ZhuLingStoneData>())).Add(new ZhuLingStoneData { _id = stone._id, Name = val[1], Count = amount });
+                        break;
+                    case "卡牌":
+                        HeroCard card = CardsHandlers.AddCard(role, val[1], amount);
+                        card.Level = int.Parse(val[2]);
+                        (reward.RewardCards ?? (reward.RewardCards = new List<HeroCard>())).Add(card);
                         break;
                     case "装备":
                         for (int n = 0; n < amount; n++)
