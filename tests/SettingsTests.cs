@@ -135,7 +135,10 @@ namespace Tests
                 "click Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)", "wait 1", "click CardAttribute/Btn/TabBtn_Upgrade", "wait 1",
                 "click CardAttribute/Tab/CardUpgrade/Btn/Btn_Choice", "show CardAttribute/Tab/CardUpgrade/Card/Material/Item0",
                 "click CardAttribute/Tab/CardUpgrade/Btn/Btn_Confirm", "wait 3", "show CardAttribute/Tab/CardUpgrade/Detail/Level",
-                "click CardAttribute/Btn/Btn_Close", "wait 2", "show MainScene/Map/Battle", "click MainScene/Map/Battle", "wait 2"));
+                "click CardAttribute/Btn/Btn_Close", "wait 2", "show MainScene/Map/Battle", "click MainScene/Map/Battle", "wait 2",
+                "click Battle/Btn_Close", "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0", "wait 1",
+                "click Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)", "wait 1", "click CardAttribute/Btn/TabBtn_Upgrade", "wait 1",
+                "click CardAttribute/Tab/CardUpgrade/Btn/Btn_Choice", "show TipsMsg"));
             Assert.Contains("强化武将，提升战力。", session.After("show Battle/NewGuide(Clone)"));
             // The white card is picked as material, the hero rises to level 2, and the guide ends at
             // the battle building: the group is saved.
@@ -143,6 +146,8 @@ namespace Tests
             Assert.Contains("等级:[e66e6e]2[-]", session.After("show CardAttribute/Tab/CardUpgrade/Detail/Level"));
             Assert.Contains("NewGuide(Clone)", session.After("show MainScene/Map/Battle"));
             Assert.Equal("10608", Guide(session).GetProperty("106").GetString());
+            // The upgraded hero now stands at the role's level: no further upgrade.
+            Assert.Contains("卡牌等级不能大于主角等级", session.After("show TipsMsg"));
             JsonElement bag = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("Bag");
             Assert.Equal(3, bag.GetArrayLength());
             Assert.Contains(bag.EnumerateArray(), card => card.GetProperty("Level").GetInt32() == 2);
