@@ -370,7 +370,7 @@ namespace GameServer
                         (reward.ZhuLingStoneList ?? (reward.ZhuLingStoneList = new List<ZhuLingStoneData>())).Add(new ZhuLingStoneData { _id = stone._id, Name = val[1], Count = amount });
                         break;
                     case "卡牌":
-                        HeroCard card = CardsHandlers.AddCard(role, val[1], amount);
+                        HeroCard card = CardsHandlers.AddCard(role, val[1], int.Parse(val[3]));
                         card.Level = int.Parse(val[2]);
                         (reward.RewardCards ?? (reward.RewardCards = new List<HeroCard>())).Add(card);
                         break;
