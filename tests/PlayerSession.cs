@@ -18,6 +18,10 @@ namespace Tests
         /// <summary>The Player's other options, e.g. { "--sdk", "ANYSDK" }.</summary>
         public string[] Options = new string[0];
         public string Output { get; private set; }
+        /// <summary>What the game logged on standard error (Debug.Log*, exceptions).</summary>
+        public string Log { get; private set; }
+        /// <summary>Set by a test that means to provoke an exception; otherwise a session that shows one fails.</summary>
+        public bool ExpectsException;
 
         public PlayerSession(string data = null)
         {
@@ -60,16 +64,25 @@ namespace Tests
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(Data);
             foreach (string option in Options) start.ArgumentList.Add(option);
+            System.Text.StringBuilder log = new System.Text.StringBuilder();
             using (Process process = Process.Start(start))
             {
-                process.ErrorDataReceived += (s, e) => { };
+                process.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
                 process.BeginErrorReadLine();
                 foreach (string command in commands) process.StandardInput.WriteLine(command);
                 process.StandardInput.WriteLine("quit");
                 process.StandardInput.Close();
                 Output = process.StandardOutput.ReadToEnd();
                 if (!process.WaitForExit(300000)) process.Kill(true);
+                process.WaitForExit();
             }
+            lock (log) Log = log.ToString();
+            if (!ExpectsException)
+                foreach (string text in new[] { Output, Log })
+                {
+                    int at = text.IndexOf("Exception", StringComparison.Ordinal);
+                    Assert.True(at < 0, "the session showed an exception:\n" + text.Substring(Math.Max(0, at - 2000), Math.Min(text.Length - Math.Max(0, at - 2000), 4000)));
+                }
             return Output;
         }
 
