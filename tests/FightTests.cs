@@ -78,7 +78,10 @@ namespace Tests
         public void WinAStage()
         {
             PlayerSession session = PlayerSession.From("fight-strong.json");
+            // The hero screen, opened first, loads the hero's prefab before any fight scene exists.
             session.Play(Then(
+                "click Battle/Btn_Close", "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0",
+                "click Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)", "click CardAttribute/Btn/Btn_Close", "click Map/Battle",
                 "click Chapter0/Sections/item0",
                 "click MapMessage/EnterBtn",
                 "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
@@ -150,7 +153,7 @@ namespace Tests
         {
             PlayerSession session = PlayerSession.From("fight-state.json");
             session.Play("click GameEnter", "type AccountLogin/Account/Input fighter", "click AccountLogin/Btn/Login", "wait 3",
-                "gui Debug ON", "gui fight 1-9", "wait 20");
+                "gui fight 1-9", "wait 20");
 
             JsonElement role = Role(session);
             JsonElement info = role.GetProperty("RoleInfo");

@@ -33,6 +33,9 @@ namespace UnityEngine
         internal static int mouseUpButton = -1;
         internal static readonly List<string> guiSeen = new List<string>();
         static List<string> guiLastFrame = new List<string>();
+        static readonly List<string> guiButtons = new List<string>();
+        static List<string> guiButtonsLastFrame = new List<string>();
+        static string pendingGuiText;
 
         class Invocation { public MonoBehaviour mb; public string name; public double at; public float rate; }
 
@@ -56,6 +59,16 @@ namespace UnityEngine
         public static GameObject Placeholder(string name) { return new GameObject(name, false, true); }
         public static void PressGui(string text) { pendingGui = text; pendingGuiFrame = Time.frame + 1; }
         public static IList<string> GuiTexts { get { return guiLastFrame.AsReadOnly(); } }
+        public static bool GuiButtonDrawn(string text) { return guiButtonsLastFrame.Contains(text); }
+        // Text typed into the first IMGUI text field that the next frame draws; false when the last
+        // frame drew none.
+        public static bool TypeGui(string text)
+        {
+            if (!guiLastFrame.Exists(t => t.StartsWith(GuiField))) return false;
+            pendingGuiText = text;
+            return true;
+        }
+        const string GuiField = "text field: ";
         public static void PressKey(KeyCode key) { keysDown.Add(key); }
         public static void ClickMouse(int button, Vector3 screenPosition) { mouseUpButton = button; Input.mousePos = screenPosition; }
         public static bool IsIdle
@@ -112,9 +125,12 @@ namespace UnityEngine
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.enabledState && mb.started && !mb.destroyed) CallMessage(mb, "LateUpdate", null);
             guiSeen.Clear();
+            guiButtons.Clear();
             foreach (MonoBehaviour mb in behaviours.ToArray())
                 if (mb.enabledState && !mb.destroyed) CallMessage(mb, "OnGUI", null);
             guiLastFrame = new List<string>(guiSeen);
+            guiButtonsLastFrame = new List<string>(guiButtons);
+            pendingGuiText = null;
             if (pendingGui != null && Time.frame >= pendingGuiFrame) pendingGui = null;
             RunCoroutines(true);
             foreach (KeyValuePair<Object, double> d in destroyQueue.ToArray())
@@ -125,9 +141,16 @@ namespace UnityEngine
             mouseUpButton = -1;
         }
 
+        internal static string TakeGuiText(string text)
+        {
+            if (pendingGuiText != null) { text = pendingGuiText; pendingGuiText = null; }
+            guiSeen.Add(GuiField + text);
+            return text;
+        }
         internal static bool TakeGuiPress(string text)
         {
             guiSeen.Add(text);
+            guiButtons.Add(text);
             if (pendingGui == null || pendingGui != text) return false;
             pendingGui = null;
             return true;
@@ -220,6 +243,22 @@ namespace UnityEngine
                     Transform child = c.go.trans.Find(f.Name);
                     object value = ft == typeof(GameObject) ? child.go : (object)child.go.GetComponent(ft);
                     if (value != null) f.SetValue(c, value);
+                }
+        }
+        // A placeholder prefab filled before the scene it enters held blank copies (children named
+        // after the field) of game components that this scene carries: the copy takes the scene's, as
+        // a prefab filled in this scene would, and the blank copy goes.
+        static void Rebind(Component c)
+        {
+            for (Type t = c.GetType(); t != null && t != typeof(MonoBehaviour); t = t.BaseType)
+                foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!IsSerialized(f) || f.FieldType.Assembly == typeof(Engine).Assembly || !(f.GetValue(c) is Component blank)
+                        || blank.go.name != f.Name || blank.go.trans.parentTrans != c.go.trans) continue;
+                    Component found = Existing(c, f.FieldType);
+                    if ((object)found == null || !found.go.activeInHierarchy) continue;
+                    f.SetValue(c, found);
+                    DestroyNow(blank.go);
                 }
         }
         static bool IsSingleton(Type type)
@@ -528,6 +567,8 @@ namespace UnityEngine
             GameObject copy = CopyTree(source, null, map);
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Key is Component from && !(from is Transform)) CopyFields(from, (Component)pair.Value, map);
+            foreach (Object o in map.Values)
+                if (o is MonoBehaviour mb && mb.go.placeholder && !mb.destroyed) Rebind(mb);
             copy.name = source.name + "(Clone)";
             copy.asset = false;
             roots.Add(copy);
