@@ -172,12 +172,13 @@ namespace Tests
         public void DebugPanelGivesRewardsFightsAndLogsOut()
         {
             PlayerSession session = PlayerSession.From("settings-state.json");
-            string[] panel = { "gui RMB", "show MainUI/Data", "gui enemy", "show TipsMsg", "gui fight 1-9", "wait 10", "gui LoginOut", "show Login(Clone)/Tab" };
+            string[] panel = { "gui RMB", "type gui 金币(1)", "gui Send GM", "show MainUI/Data", "gui enemy", "show TipsMsg", "gui fight 1-9", "wait 10", "gui LoginOut", "show Login(Clone)/Tab" };
             string[] commands = new string[Login.Length + panel.Length];
             Login.CopyTo(commands, 0);
             panel.CopyTo(commands, Login.Length);
             session.Play(commands);
-            Assert.Contains("Coin\n    Label [label: 10049999]", session.After("show MainUI/Data").Replace("\r", ""));
+            // RMB's coins and one more from the GM command typed into the panel's field
+            Assert.Contains("Coin\n    Label [label: 10050000]", session.After("show MainUI/Data").Replace("\r", ""));
             Assert.Contains("没有强敌了", session.After("show TipsMsg"));
             Assert.Contains("GameEnter", session.After("show Login(Clone)/Tab"));
             JsonElement info = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("RoleInfo");

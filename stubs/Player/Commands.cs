@@ -32,7 +32,14 @@ namespace Player
                 }
                 case "type":
                 {
-                    GameObject go = Resolve(NextWord(rest, out rest));
+                    string path = NextWord(rest, out rest);
+                    if (path == "gui")
+                    {
+                        // The IMGUI text field that the screen draws (the debug panel's GM field).
+                        Console.WriteLine(Engine.TypeGui(rest) ? "typed into the IMGUI text field" : "no IMGUI text field drawn");
+                        break;
+                    }
+                    GameObject go = Resolve(path);
                     if (go == null) break;
                     UISlider[] sliders = go.GetComponents<UISlider>();
                     float at;
@@ -50,6 +57,7 @@ namespace Player
                 }
                 case "gui":
                     if (rest.Length == 0) { Console.WriteLine("gui: which button? " + string.Join(" | ", Engine.GuiTexts)); break; }
+                    if (!Engine.GuiButtonDrawn(rest)) { Console.WriteLine("no IMGUI button " + rest + " drawn"); break; }
                     Engine.PressGui(rest);
                     Console.WriteLine("pressed " + rest);
                     break;
