@@ -52,7 +52,6 @@ namespace Tests
                 "show " + Mine + "/Chance",
                 "click " + Mine + "/Btns/Button_buychance", "click MsgBox/Btn_Confirm",
                 "show MsgBox/Text",
-                "click Challenge/Center/Record/Button_Close",
                 "click " + Mine + "/Btns/Button_Record",
                 "wait 1",
                 "show Challenge/Center/Record"));

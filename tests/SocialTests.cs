@@ -117,12 +117,7 @@ namespace Tests
                 "click Map/Guild",
                 "click GuildList/Btn_Create",
                 "click CreateGuild/Button",
-                "click GuildIconSetting/Btn_Confirm",
-                "click GuildIconSetting/Btn_Confirm",
-                "click GuildIconSetting/Btn_Confirm",
-                "show MsgBox",
-                "click MsgBox/Btn_Confirm",
-                "click GuildList/Btn_Create",
+                "show TipsMsg",
                 "type CreateGuild/Input_Name 蜀汉",
                 "type CreateGuild/Input_Description 桃园结义",
                 "click CreateGuild/Button",
@@ -134,7 +129,8 @@ namespace Tests
                 "show MyGuild/GuildInfo",
                 "show MyInfo/Job",
                 "show Data/Gold"));
-            Assert.Contains("请输入公会名称", session.After("show MsgBox"));
+            // The name field still shows its hint: refused at once.
+            Assert.Contains("请输入公会名称", session.After("show TipsMsg"));
             Assert.Contains("公会名称:蜀汉", session.After("show MyGuild/GuildInfo"));
             Assert.Contains("gonghui_icon3", session.After("show MyGuild/GuildInfo"));
             Assert.Contains("职位:会长", session.After("show MyInfo/Job"));

@@ -48,6 +48,20 @@ namespace Player
             GameObject trial = uiRoot.transform.Find("Camera/CenterAnchor/Experience").gameObject;
             for (int i = 0; i < 10; i++) s.Add(trial.transform.Find("ClipView/Panel/Chapter1/Sections/item" + i + "/Sprite0").gameObject, "BoxMoveAnimator");
             trial.SetActive(false);
+            // popups that a screen opens from its own buttons (or a chest's animation) and closes with
+            // its own close button or mask, never hiding them on opening, start hidden as the prefabs
+            // have them (ChallengeView.ShowRecordGO returns while the record shows)
+            foreach (string popup in new[] { "Challenge/Center/Rule", "Challenge/Center/Record", "Experience/Rule", "Experience/Reward", "NationalWar/MyTerritory/Rule" })
+                uiRoot.transform.Find("Camera/CenterAnchor/" + popup).gameObject.SetActive(false);
+            // the guild inputs whose label the views take for empty while it shows the prefab's hint
+            // (CreatGuildView, SearchGuildView, GuildDesSettingView) start showing it
+            string[] hints = { "CreateGuild/Input_Name", "请输入公会名称", "CreateGuild/Input_Description", "公会描述不超过15个字", "SearchGuild/Input_Search", "请输入公会名称" };
+            foreach (string guild in new[] { "Guild/Tab/GuildList/", "GuildDetail/Tab/" })
+                for (int i = 0; i < hints.Length; i += 2) uiRoot.transform.Find("Camera/CenterAnchor/" + guild + hints[i] + "/Label").GetComponent<UILabel>().text = hints[i + 1];
+            uiRoot.transform.Find("Camera/CenterAnchor/Guild/Tab/Myguild/GuildDesSetting/Input_Description/Label").GetComponent<UILabel>().text = hints[3];
+            // like the trial screen, the screens shaped here are hidden until their mediator opens them
+            foreach (string screen in new[] { "Challenge", "NationalWar", "Guild", "GuildDetail" })
+                uiRoot.transform.Find("Camera/CenterAnchor/" + screen).gameObject.SetActive(false);
             Component gameStart = s.Add(start, "GameStart");
             s.Set(gameStart, "loginPrefab", Resources.Load("UI/Login"));
             if (Sdk != null) s.Set(gameStart, "SdkTab", Enum.Parse(typeof(GameStart.SDKTab), Sdk, true));
