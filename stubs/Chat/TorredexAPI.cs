@@ -1,23 +1,36 @@
-// Stands in for the torredex chat SDK's TorredexAPI: a small in-process chat service. Each TorredexAPI is one client
-// (GetInstance is this device's); clients log in, enter and leave rooms, and send text messages that reach the other
-// clients in the room. A call the service cannot carry out returns its error code and calls nothing back; voice is
-// not supported.
+// Stands in for the torredex chat SDK's TorredexAPI: the client of a small chat service that the server stand-in
+// carries (its chat/ paths, at the address Service that the Player sets from ServerList.xml), so the clients of every
+// Player on that server share its users and rooms. GetInstance is this device's client; it logs in, enters and leaves
+// rooms and sends text messages; on the engine's frames it fetches what the other clients sent to its rooms and
+// hands each to the listeners' onReceiveMessage. A call the service cannot carry out returns its error code and
+// calls nothing back; voice is not supported.
 using System;
 using System.Collections.Generic;
+using System.Net.Http;
+using System.Text;
+using System.Text.Json;
+using UnityEngine;
 
 namespace torredex
 {
     public class TorredexAPI
     {
+        // The chat service's address (the server stand-in's), set by the Player.
+        public static string Service;
+        private static readonly HttpClient http = new HttpClient();
         private static TorredexAPI instance;
-        private static long lastUserId;
-        private static readonly Dictionary<long, List<TorredexAPI>> roomMembers = new Dictionary<long, List<TorredexAPI>>();
 
         private readonly List<TorredexListener> listeners = new List<TorredexListener>();
         private readonly Dictionary<long, List<TorredexMessage>> localMessages = new Dictionary<long, List<TorredexMessage>>();
         private readonly Dictionary<long, TorredexRoom> rooms = new Dictionary<long, TorredexRoom>();
         private string appKey;
         private TorredexUser user;
+        private float nextFetch;
+
+        private TorredexAPI()
+        {
+            Engine.Tick += Fetch;
+        }
 
         public static TorredexAPI GetInstance()
         {
@@ -42,7 +55,7 @@ namespace torredex
             if (appKey == null) return TorredexStatusCode.CodeNotInit;
             if (string.IsNullOrEmpty(name)) return TorredexStatusCode.CodeInvalidParam;
             if (user != null) Logout();
-            user = new TorredexUser(++lastUserId, name);
+            user = new TorredexUser(long.Parse(Call("login", 0, name)), name);
             Notify(l => l.onLogin(TorredexStatusCode.CodeOK, user));
             return TorredexStatusCode.CodeOK;
         }
@@ -51,6 +64,7 @@ namespace torredex
         {
             if (user == null) return TorredexStatusCode.CodeNotLogin;
             foreach (TorredexRoom room in new List<TorredexRoom>(rooms.Values)) LeaveRoom(room);
+            Call("logout", 0, null);
             user = null;
             Notify(l => l.onLogout(TorredexStatusCode.CodeOK));
             return TorredexStatusCode.CodeOK;
@@ -62,10 +76,8 @@ namespace torredex
             if (room == null) return TorredexStatusCode.CodeInvalidParam;
             if (!rooms.ContainsKey(room.ID))
             {
+                Call("enter", room.ID, null);
                 rooms[room.ID] = room;
-                List<TorredexAPI> members;
-                if (!roomMembers.TryGetValue(room.ID, out members)) roomMembers[room.ID] = members = new List<TorredexAPI>();
-                members.Add(this);
             }
             Notify(l => l.onEnterRoom(TorredexStatusCode.CodeOK, room));
             return TorredexStatusCode.CodeOK;
@@ -75,7 +87,7 @@ namespace torredex
         {
             if (user == null) return TorredexStatusCode.CodeNotLogin;
             if (room == null || !rooms.Remove(room.ID)) return TorredexStatusCode.CodeNotInRoom;
-            roomMembers[room.ID].Remove(this);
+            Call("leave", room.ID, null);
             Notify(l => l.onLeaveRoom(TorredexStatusCode.CodeOK, room));
             return TorredexStatusCode.CodeOK;
         }
@@ -86,12 +98,9 @@ namespace torredex
             if (message == null || message.receiver == null) return TorredexStatusCode.CodeInvalidParam;
             if (!message.type.Equals(TorredexMessageKind.Text)) return TorredexStatusCode.CodeNotSupported;
             if (!rooms.ContainsKey(message.receiver.ID)) return TorredexStatusCode.CodeNotInRoom;
+            if (Call("send", message.receiver.ID, message.text) != "ok") return TorredexStatusCode.CodeNotInRoom;
             message.sender = user;
-            foreach (TorredexAPI member in roomMembers[message.receiver.ID].ToArray())
-            {
-                member.Keep(message);
-                if (member != this) member.Notify(l => l.onReceiveMessage(message));
-            }
+            Keep(message);
             Notify(l => l.onSendMessage(TorredexStatusCode.CodeOK, message));
             return TorredexStatusCode.CodeOK;
         }
@@ -133,6 +142,30 @@ namespace torredex
         public TorredexStatusCode StopPlay()
         {
             return TorredexStatusCode.CodeNotSupported;
+        }
+
+        // Each half simulated second while logged in: the texts the other clients sent to this client's rooms.
+        private void Fetch()
+        {
+            if (user == null || Time.unscaledTime < nextFetch) return;
+            nextFetch = Time.unscaledTime + 0.5f;
+            foreach (JsonElement letter in JsonDocument.Parse(Call("receive", 0, null)).RootElement.EnumerateArray())
+            {
+                TorredexRoom room;
+                if (!rooms.TryGetValue(letter.GetProperty("Room").GetInt64(), out room)) continue;
+                TorredexMessage message = TorredexMessage.CreateTextMessage(room, letter.GetProperty("Text").GetString());
+                message.sender = new TorredexUser(letter.GetProperty("Sender").GetInt64(), letter.GetProperty("Name").GetString());
+                Keep(message);
+                Notify(l => l.onReceiveMessage(message));
+            }
+        }
+
+        // One call to the chat service: chat/call?user=..&room=.. with the text as the body; its answer.
+        private string Call(string call, long room, string text)
+        {
+            string url = Service.TrimEnd('/') + "/chat/" + call + "?user=" + (user == null ? 0 : user.ID) + "&room=" + room;
+            using (HttpResponseMessage response = http.Send(new HttpRequestMessage(HttpMethod.Post, url) { Content = new StringContent(text ?? "", Encoding.UTF8) }))
+                return response.Content.ReadAsStringAsync().GetAwaiter().GetResult();
         }
 
         private void Keep(TorredexMessage message)

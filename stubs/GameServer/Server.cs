@@ -1,5 +1,6 @@
 // Stand-in for the game's server: the HTTP listener on 127.0.0.1 that decodes each ExchangeData,
-// dispatches its path to a handler and answers with the handler's reply or refusal.
+// dispatches its path to a handler and answers with the handler's reply or refusal; it also carries the chat
+// service's chat/ paths (ChatHandlers).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -110,6 +111,8 @@ namespace GameServer
         private void Answer(HttpListenerContext context)
         {
             string path = context.Request.Url.AbsolutePath.Trim('/');
+            byte[] chat = ChatHandlers.Answer(context.Request, path);
+            if (chat != null) { Write(context, chat); return; }
             if (context.Request.HttpMethod == "GET")
             {
                 // LoginMediator.CheckServer reads "bool,message".

@@ -35,6 +35,7 @@ namespace Player
             // serves the repository's ResControl folder).
             Engine.SetPaths(Path.Combine(data, "Game_Data"), data);
             string server = StartServer(res, data);
+            torredex.TorredexAPI.Service = server;
             Hosts.Map(ResourceHost, resServer ?? server);
 
             Scenes.Register();
