@@ -22,6 +22,8 @@ namespace Tests
         public string Log { get; private set; }
         /// <summary>Set by a test that means to provoke an exception; otherwise a session that shows one fails.</summary>
         public bool ExpectsException;
+        Process running;
+        readonly System.Text.StringBuilder output = new System.Text.StringBuilder(), log = new System.Text.StringBuilder();
 
         public PlayerSession(string data = null)
         {
@@ -47,8 +49,43 @@ namespace Tests
             }
         }
 
-        /// <summary>Runs one start of the game with these typed commands (then quit); returns all it printed.</summary>
+        /// <summary>Starts the game and types these commands, leaving it running; returns once it has taken up the last
+        /// one (all before it answered). Play types the rest, then quit.</summary>
+        public void Start(params string[] commands)
+        {
+            running = Launch();
+            foreach (string command in commands) running.StandardInput.WriteLine(command);
+            running.StandardInput.Flush();
+            for (int waited = 0; waited < 300000 && !running.HasExited; waited += 100)
+            {
+                lock (output) if (output.ToString().Split("\n> ").Length > commands.Length) return;
+                System.Threading.Thread.Sleep(100);
+            }
+        }
+
+        /// <summary>Runs one start of the game (or the started one) with these typed commands (then quit); returns all it printed.</summary>
         public string Play(params string[] commands)
+        {
+            using (Process process = running ?? Launch())
+            {
+                foreach (string command in commands) process.StandardInput.WriteLine(command);
+                process.StandardInput.WriteLine("quit");
+                process.StandardInput.Close();
+                if (!process.WaitForExit(300000)) process.Kill(true);
+                process.WaitForExit();
+            }
+            lock (output) Output = output.ToString();
+            lock (log) Log = log.ToString();
+            if (!ExpectsException)
+                foreach (string text in new[] { Output, Log })
+                {
+                    int at = text.IndexOf("Exception", StringComparison.Ordinal);
+                    Assert.True(at < 0, "the session showed an exception:\n" + text.Substring(Math.Max(0, at - 2000), Math.Min(text.Length - Math.Max(0, at - 2000), 4000)));
+                }
+            return Output;
+        }
+
+        Process Launch()
         {
             string config = new DirectoryInfo(Path.TrimEndingDirectorySeparator(AppContext.BaseDirectory)).Parent.Name;
             string player = Path.Combine(Root, "stubs", "Player", "bin", config, "net10.0", "Player.dll");
@@ -64,26 +101,12 @@ namespace Tests
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(Data);
             foreach (string option in Options) start.ArgumentList.Add(option);
-            System.Text.StringBuilder log = new System.Text.StringBuilder();
-            using (Process process = Process.Start(start))
-            {
-                process.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
-                process.BeginErrorReadLine();
-                foreach (string command in commands) process.StandardInput.WriteLine(command);
-                process.StandardInput.WriteLine("quit");
-                process.StandardInput.Close();
-                Output = process.StandardOutput.ReadToEnd();
-                if (!process.WaitForExit(300000)) process.Kill(true);
-                process.WaitForExit();
-            }
-            lock (log) Log = log.ToString();
-            if (!ExpectsException)
-                foreach (string text in new[] { Output, Log })
-                {
-                    int at = text.IndexOf("Exception", StringComparison.Ordinal);
-                    Assert.True(at < 0, "the session showed an exception:\n" + text.Substring(Math.Max(0, at - 2000), Math.Min(text.Length - Math.Max(0, at - 2000), 4000)));
-                }
-            return Output;
+            Process process = Process.Start(start);
+            process.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
+            process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Append(e.Data).Append('\n'); };
+            process.BeginErrorReadLine();
+            process.BeginOutputReadLine();
+            return process;
         }
 
         /// <summary>What the Player answered to the n-th typed command that starts with this text.</summary>

@@ -254,5 +254,24 @@ namespace Tests
             Assert.Contains("关羽迷:你好**", world);
             Assert.DoesNotContain("魏武集合", world);
         }
+
+        [Fact]
+        public void ChatWorldMessageReachesAnotherPlayerInTheGame()
+        {
+            // bob's Player starts the server; alice's, on its own data folder, finds it answering. bob's chat is open
+            // (in the world room) once his Player takes up the show.
+            PlayerSession bob = PlayerSession.From("social-state.json"), alice = new PlayerSession();
+            bob.Start(As("bob", "click Button_Show", "show ShowPanel"));
+            try
+            {
+                alice.Play(As("alice", "click Button_Show", "type Sprite_Bg/Input 你好GM", "click Sprite_Bg/Send"));
+            }
+            finally
+            {
+                bob.Play("wait 1", "show ShowPanel");
+            }
+            Assert.DoesNotContain("你好", bob.After("show ShowPanel"));
+            Assert.Contains("关羽迷:你好**", bob.After("show ShowPanel", 2));
+        }
     }
 }
