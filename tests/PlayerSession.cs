@@ -101,6 +101,8 @@ namespace Tests
             start.ArgumentList.Add("--data");
             start.ArgumentList.Add(Data);
             foreach (string option in Options) start.ArgumentList.Add(option);
+            lock (output) output.Clear();
+            lock (log) log.Clear();
             Process process = Process.Start(start);
             process.ErrorDataReceived += (s, e) => { lock (log) log.AppendLine(e.Data); };
             process.OutputDataReceived += (s, e) => { if (e.Data != null) lock (output) output.Append(e.Data).Append('\n'); };
