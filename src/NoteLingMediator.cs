@@ -127,9 +127,7 @@ public class NoteLingMediator : BaseMediator {
 						
 						//获得改装后的卡牌，并重新刷新
 						HeroConfig bag = UIDataManager.Instance.Bag.Find(a => a._id == view.setId);
-                        // The level is raised locally after the server reply rather than taken
-                        // from the response.
-                        bag.ZhuLingLevel++;
+                        // The reply's card (RewardCards, refreshed above) already carries the raised level.
                         view.buff.Go();
 						view.OnMainCardChange(bag);//表现升级效果传来							
 						

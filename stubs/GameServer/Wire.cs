@@ -52,6 +52,7 @@ namespace GameServer
         [ProtoMember(3)] public int Fatigue;
         [ProtoMember(4)] public int MaxFatigue;
         [ProtoMember(5)] public double Exp;
+        [ProtoMember(6)] public double LvExp;
         [ProtoMember(7)] public int Level;
         [ProtoMember(8)] public int MaxBag;
         [ProtoMember(9)] public int LastChapter;

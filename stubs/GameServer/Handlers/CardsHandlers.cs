@@ -191,7 +191,7 @@ namespace GameServer
             if (stone == null || stone.Count < need) throw new Refusal("灵石不足，无法注灵");
             stone.Count -= need;
             card.ZhuLingLevel++;
-            return new RewardData { ZhuLingStoneListAfter = role.ZhuLingStone };
+            return new RewardData { ZhuLingStoneListAfter = role.ZhuLingStone, RewardCards = new List<HeroCard> { card } };
         }
 
         private static object GetCardCollection(Call call)

@@ -322,7 +322,7 @@ namespace GameServer
 
         private static bool SignedToday(RoleData role)
         {
-            long last = role.RoleInfo.LastSiginTimeSpam;
+            long last = State(role).SignTicks;
             return last != 0 && new DateTime(last, DateTimeKind.Utc).ToLocalTime().Date == DateTime.Now.Date;
         }
 
@@ -350,7 +350,7 @@ namespace GameServer
             // A day marked with a VIP level gives double to a role of that VIP level or above.
             Grant(role, row.RewardSt, row.VipLevel > 0 && role.RoleInfo.VIP >= row.VipLevel ? 2 : 1);
             state.SignDays++;
-            role.RoleInfo.LastSiginTimeSpam = DateTime.UtcNow.Ticks;
+            state.SignTicks = DateTime.UtcNow.Ticks;
             // Signing in gives the VIP experience of the role's VIP level, which may raise the level.
             RoleInfoData info = role.RoleInfo;
             List<VipRowData> vips = Table<List<VipRowData>>(call, "VIP.json", true);
@@ -515,9 +515,9 @@ namespace GameServer
             NoticeData mail = role.Notices.OfType<NoticeData>().FirstOrDefault(n => n._id == id);
             if (mail == null) throw new Refusal("邮件不存在");
             if (mail.IsRead) throw new Refusal("附件已领取");
-            Grant(role, mail.GitSt);
+            RewardData reward = ShopHandlers.Grant(call, role, mail.GitSt, Reward(role));
             mail.IsRead = true;
-            return Reward(role);
+            return reward;
         }
 
         // ---- leaderboards ----
@@ -564,6 +564,8 @@ namespace GameServer
         public List<string> GiftCodes = new List<string>();
         public int SignMonth;
         public int SignDays;
+        // the time of the last daily sign-in (RoleInfo.LastSiginTimeSpam is the day the game last fetched the role)
+        public long SignTicks;
         public List<string> SevenRewarded = new List<string>();
         public List<string> TasksRewarded = new List<string>();
         public Dictionary<string, long> DailyTasksRewarded = new Dictionary<string, long>();

@@ -67,7 +67,8 @@ namespace GameServer
         static object GetStageInfo(Call call)
         {
             Prepare(call);
-            return Stage(call, call.Arg<int>(0), call.Arg<int>(1));
+            // Any stage is looked up (an item's sources list stages not reached yet); only a fight needs it open.
+            return Stages(call).Find(z => z.Chapter == call.Arg<int>(0) && z.Stage == call.Arg<int>(1)) ?? throw new Refusal("关卡不存在");
         }
 
         static object GetStarPass(Call call)
@@ -105,6 +106,7 @@ namespace GameServer
             RoleInfoData after = JsonSerializer.Deserialize<RoleInfoData>(JsonSerializer.Serialize(role.RoleInfo, Json), Json);
             after.Exp += zhen.Exp;
             while (after.Level < MaxLevel(call) && after.Exp >= LevelExp(call, after.Level)) { after.Exp -= LevelExp(call, after.Level); after.Level++; }
+            after.LvExp = LevelExp(call, after.Level);
             return new FightReply { DropMessage = zhen.Drop == null ? null : zhen.Drop.DropStForShow, RoleInfo = after };
         }
 
@@ -125,7 +127,15 @@ namespace GameServer
             RewardData reward = new RewardData { roleInfo = role.RoleInfo };
             Grant(call, role, zhen.Drop == null ? null : zhen.Drop.DropStForShow, reward);
             reward.LimitDic = LevelUp(call, role, zhen.Exp);
+            HelperPoints(call, role, win.TeamerId);
             return reward;
+        }
+
+        // A win with a helper (WinInfo.TeamerId) earns friendship points as the game counts them
+        // (UiEmbattle.AidHero_Get): 10 for a friend's hero, 5 for another's.
+        internal static void HelperPoints(Call call, RoleData role, string teamerId)
+        {
+            if (!string.IsNullOrEmpty(teamerId)) role.RoleInfo.Point += SocialHandlers.Friends(call).Friends.Contains(teamerId) ? 10 : 5;
         }
 
         static object WinTenTime(Call call)
@@ -186,14 +196,15 @@ namespace GameServer
         static object GetHelperList(Call call)
         {
             RoleData me = call.Role;
+            List<string> friends = SocialHandlers.Friends(call).Friends;
             Dictionary<int, List<Helper>> helpers = new Dictionary<int, List<Helper>> { { 0, new List<Helper>() }, { 1, new List<Helper>() } };
             foreach (RoleData other in call.Store.Roles.Values)
             {
                 if (other == me || other.Nick == LoginHandlers.Unnamed) continue;
                 HeroCard head = other.Bag.Find(c => c._id == other.RoleInfo.HeadCardId) as HeroCard;
                 if (head == null) continue;
-                helpers[0].Add(new Helper { PlayID = other._id, Nick = other.Nick, Level = other.RoleInfo.Level, HeadHero = head });
-                if (helpers[0].Count >= 10) break;
+                helpers[friends.Contains(other._id) ? 1 : 0].Add(new Helper { PlayID = other._id, Nick = other.Nick, Level = other.RoleInfo.Level, HeadHero = head });
+                if (helpers[0].Count + helpers[1].Count >= 10) break;
             }
             return helpers;
         }
@@ -249,7 +260,7 @@ namespace GameServer
             info.Exp += exp;
             while (info.Level < MaxLevel(call) && info.Exp >= LevelExp(call, info.Level)) { info.Exp -= LevelExp(call, info.Level); info.Level++; }
             JsonElement level = Rows(call, "RoleLevel.json").FirstOrDefault(r => r.GetProperty("Level").GetInt32() == info.Level);
-            if (level.ValueKind != JsonValueKind.Undefined) info.MaxPosition = level.GetProperty("InPosition").GetInt32();
+            if (level.ValueKind != JsonValueKind.Undefined) { info.MaxPosition = level.GetProperty("InPosition").GetInt32(); info.LvExp = level.GetProperty("Exp").GetInt32(); }
             if (role.LimitDic == null) role.LimitDic = new Dictionary<int, int>();
             bool added = false;
             foreach (JsonElement limit in Rows(call, "Limit.json"))

@@ -106,6 +106,8 @@ namespace GameServer
                 call.Store.Roles[user._id] = role;
             }
             ShopHandlers.Refresh(role);
+            // HeartChek refreshes the role (and drops the day's lists) while the day of this fetch lies before today.
+            role.RoleInfo.LastSiginTimeSpam = DateTime.UtcNow.Ticks;
             return role;
         }
 

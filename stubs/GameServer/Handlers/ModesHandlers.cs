@@ -34,6 +34,8 @@ namespace GameServer
             handlers["api/fight/GetEnemyList"] = call => LiveBosses(call).Select(b => b.Wire()).ToList();
             handlers["api/fight/GetStrongEnemy"] = call => FindBoss(call, call.Arg<string>(0)).Wire();
             handlers["api/fight/WinToEnemy"] = WinToEnemy;
+            // The debug panel's GM "boss": a strong enemy found as a win of the role's last stage would find it.
+            handlers["api/debug/DebugGetEnemy"] = call => { FindBossAfterWin(call, new WinRequest { Chapter = call.Role.RoleInfo.LastChapter, Stage = call.Role.RoleInfo.LastStage }); return true; };
 
             handlers["api/fight/GetAllLiLianList"] = call => LiLianWire(call);
             handlers["api/fight/GetLiLianCardsInfo"] = GetLiLianCardsInfo;
@@ -225,7 +227,7 @@ namespace GameServer
             {
                 Zhen z = Copy(floors[(i - 1) % floors.Count]);
                 z._id = "LiLian_" + i; z.Chapter = 0; z.Stage = i; z.Name = "历练第" + i + "关";
-                z.Lilian = 20 * i; z.Coin = 500 * i; z.Exp = 0; z.Fatigue = 0; z.Drop = new StageDrop { DropStForShow = "历练(" + z.Lilian + ");金币(" + z.Coin + ")" };
+                z.Lilian = 20 * i; z.Coin = 500 * i; z.Exp = 0; z.Fatigue = 0; z.Drop = new StageDrop { DropStForShow = "历练币(" + z.Lilian + ");金币(" + z.Coin + ")" };
                 foreach (Wave w in z.Waves ?? new List<Wave>()) foreach (Enemy e in w.Heros.Values) e.Level += 2 * (i - 1);
                 list.Add(z);
             }
@@ -477,8 +479,13 @@ namespace GameServer
             {
                 h = Loot(call, other);
                 me.RoleInfo.Coin += h.HarvestCoin; me.RoleInfo.Diamond += h.HarvestDiamond; me.RoleInfo.AnimalMaterial += h.HarvestAnimal;
-                // The robbed share is gone from the other's plots: their harvest clocks move on by a fifth.
-                foreach (Plot plot in State(other).Plots.Values) plot.HarvestTime += TimeSpan.FromTicks((DateTime.Now - plot.HarvestTime).Ticks / 5);
+                // The robbed share is gone from the other's plots: each harvest clock is set to what is left after the loot.
+                foreach (KeyValuePair<int, Plot> plot in State(other).Plots.Where(p => p.Value.Leve > 0))
+                {
+                    JsonElement row = PlotRow(call, plot.Key, plot.Value.Leve);
+                    int made = Produced(row, plot.Value.HarvestTime);
+                    plot.Value.HarvestTime = DateTime.Now.AddHours(-(made - made / 5) / (double)row.GetProperty("Production").GetInt32());
+                }
                 // A plundered player is protected for an hour from the raid (LastPlunder, shown as the time since it).
                 State(other).LastPlunder = DateTime.Now;
                 if (info.Revenge > 0) s.FiefLog.RemoveAll(l => l.FromPlayerId == other._id);
@@ -597,7 +604,10 @@ namespace GameServer
             RoleInfoData info = role.RoleInfo;
             if (info.Fatigue < zhen.Fatigue) throw new Refusal("体力不足");
             info.Fatigue -= zhen.Fatigue;
-            State(role).DungeonPending = zhen.Chapter * 100 + zhen.Stage;
+            ModesState s = State(role);
+            // A tower fight right after the win of the floor below goes on with that run; any other starts a run.
+            if (zhen.Chapter == TowerChapter) { if (s.TowerNext != zhen.Stage) s.TowerStart = zhen.Stage; s.TowerNext = 0; }
+            s.DungeonPending = zhen.Chapter * 100 + zhen.Stage;
             return new FightReply { DropMessage = zhen.Drop == null ? null : zhen.Drop.DropStForShow, RoleInfo = info };
         }
 
@@ -608,10 +618,15 @@ namespace GameServer
             if (s.DungeonPending != win.Chapter * 100 + win.Stage) throw new Refusal("没有进行中的战斗");
             Zhen zhen = Dungeon(call, win.Chapter, win.Stage);
             s.DungeonPending = 0;
-            // A time-limited stage's win uses a try of every stage of its type (ZhenType), as the game counts it.
-            foreach (Zhen z in Dungeons(call).Where(z => z.Chapter == zhen.Chapter && z.Stage == zhen.Stage || zhen.ZhenType != 0 && z.ZhenType == zhen.ZhenType))
-                s.DungeonUsed[z.Chapter * 100 + z.Stage] = z.AllNum - DungeonLeft(s, z) + 1;
-            if (win.Chapter == TowerChapter) role.RoleInfo.MaxFloorNum = Math.Max(role.RoleInfo.MaxFloorNum, win.Stage);
+            // A time-limited stage's win uses a try of every stage of its type (ZhenType), as the game counts it;
+            // a tower run uses one try, of the floor it started from, when that floor is won (GameManager.SetInfo).
+            if (win.Chapter != TowerChapter || win.Stage == s.TowerStart)
+            {
+                foreach (Zhen z in Dungeons(call).Where(z => z.Chapter == zhen.Chapter && z.Stage == zhen.Stage || zhen.ZhenType != 0 && z.ZhenType == zhen.ZhenType))
+                    s.DungeonUsed[z.Chapter * 100 + z.Stage] = z.AllNum - DungeonLeft(s, z) + 1;
+                FightHandlers.HelperPoints(call, role, win.TeamerId);
+            }
+            if (win.Chapter == TowerChapter) { role.RoleInfo.MaxFloorNum = Math.Max(role.RoleInfo.MaxFloorNum, win.Stage); s.TowerNext = win.Stage + 1; }
             role.RoleInfo.Coin += zhen.Coin;
             role.RoleInfo.Diamond += zhen.Diamond;
             role.RoleInfo.Lilian += zhen.Lilian;
@@ -698,18 +713,7 @@ namespace GameServer
         // Experience and the levels it reaches (RoleLevel.json's Exp a level).
         static void AddExp(Call call, RoleData role, int exp)
         {
-            RoleInfoData info = role.RoleInfo;
-            info.Exp += exp;
-            JsonElement[] levels = JsonDocument.Parse(Text(call, "RoleLevel.json")).RootElement.EnumerateArray().ToArray();
-            while (true)
-            {
-                JsonElement row = levels.FirstOrDefault(r => r.GetProperty("Level").GetInt32() == info.Level);
-                if (row.ValueKind == JsonValueKind.Undefined || !levels.Any(r => r.GetProperty("Level").GetInt32() == info.Level + 1)) break;
-                int need = row.GetProperty("Exp").GetInt32();
-                if (info.Exp < need) break;
-                info.Exp -= need;
-                info.Level++;
-            }
+            FightHandlers.LevelUp(call, role, exp);
         }
     }
 
@@ -723,6 +727,8 @@ namespace GameServer
         public int LiLianPending;
         public Dictionary<int, int> DungeonUsed = new Dictionary<int, int>();
         public int DungeonPending;
+        // the floor the tower run in progress started from, and the floor a fight goes on to after a floor's win
+        public int TowerStart, TowerNext;
         public Dictionary<int, Plot> Plots = new Dictionary<int, Plot>();
         public Dictionary<int, string> FiefZhen = new Dictionary<int, string>();
         public Dictionary<int, DateTime> Mines = new Dictionary<int, DateTime>();

@@ -178,7 +178,7 @@ namespace GameServer
 
         // ---- friends ----
 
-        private static FriendState Friends(Call call, string roleId = null)
+        internal static FriendState Friends(Call call, string roleId = null)
         {
             roleId = roleId ?? call.Role._id;
             FriendState friends;
