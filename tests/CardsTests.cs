@@ -53,7 +53,7 @@ namespace Tests
             session.Play(With(HeadCardGuanYu, new[]
             {
                 "show PlayerInfo/Toggle/Detials/Item1",
-                "click PlayerInfo/Toggle", "click HeroMenu/Btn/Item3",
+                "click PlayerInfo/Toggle", "show HeroMenu/Label/Exp", "click HeroMenu/Btn/Item3",
                 "show Atlas/Bag/count",
                 "show Atlas/Bag/ClipView/Panel/ItemRoot",
                 "click Atlas/Btn_Close",
@@ -68,6 +68,8 @@ namespace Tests
                 "show MainUI/Data/Coin"
             }));
             Assert.Contains("Name [label: 关羽]", session.After("show PlayerInfo/Toggle"));
+            // The avatar menu's experience is out of the next level's (RoleLevel.json: level 20 takes 40000).
+            Assert.Contains("0/40000", session.After("show HeroMenu/Label/Exp"));
             // The atlas, 蜀: 关羽, 赵云 and 张飞 held of five.
             Assert.Contains("Label [label: 3/5]", session.After("show Atlas/Bag/count"));
             Assert.Contains("Name [label: 诸葛亮]", session.After("show Atlas/Bag/ClipView"));
@@ -200,8 +202,10 @@ namespace Tests
                 "click Forge/Btn_Close",
                 "click CardAttribute/Btn/Btn_Noteling",
                 "show NoteLing/Tab/Upgrade/Detail/ProgressBar",
+                "show NoteLing/Tab/Upgrade/Detail/Property/ATK",
                 "click NoteLing/Tab/Upgrade/Detail/Button_NoteLing",
                 "show NoteLing/Tab/Upgrade/Detail/ProgressBar",
+                "show NoteLing/Tab/Upgrade/Detail/Property/ATK",
                 "click NoteLing/Tab/Upgrade/Detail/Button_NoteLing",
                 "show TipsMsg"
             }));
@@ -212,6 +216,11 @@ namespace Tests
             // Spirit infusion level 1 takes 2 first-grade stones, level 2 takes 4.
             Assert.Contains("Label_page [label: 3/2]", session.After("show NoteLing/Tab/Upgrade/Detail/ProgressBar"));
             Assert.Contains("Label_page [label: 1/4]", session.After("show NoteLing/Tab/Upgrade/Detail/ProgressBar", 2));
+            // The infused card is refreshed from the reply: its attack now is what level 1 promised.
+            string before = session.After("show NoteLing/Tab/Upgrade/Detail/Property/ATK");
+            string promised = System.Text.RegularExpressions.Regex.Match(before, @"→(\d+)").Groups[1].Value;
+            Assert.DoesNotContain("[FF6347]" + promised + "[-]", before);
+            Assert.Contains("攻击：[FF6347]" + promised + "[-]", session.After("show NoteLing/Tab/Upgrade/Detail/Property/ATK", 2));
             Assert.Contains("灵石不足，无法注灵", session.After("show TipsMsg", 2));
             JsonElement role = Role(session);
             Assert.Equal(4, Card(role, "c1").GetProperty("Quality").GetInt32());
@@ -251,6 +260,7 @@ namespace Tests
                 "click Equipment/EquipBag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click Equipment/EquipBag/ClipView/Panel/Btn/Upgrade",
                 "show Equip/Compound/Materials",
+                "show Equip/Info/GainPath",
                 "click Equip/Compound/Btn_Compound",
                 "show TipsMsg",
                 "click Equip/Compound/Btn_Compound",
@@ -261,6 +271,8 @@ namespace Tests
             Assert.Contains("成功合成[4EFEB3]1[-]件[FF8000]皮甲[-]", session.After("show TipsMsg"));
             Assert.Contains("CurrUpgrade", session.After("show Equipment/EquipBag/ClipView/Panel/CurrTag"));
             Assert.Contains("Count [label: 1/1]", session.After("show Equip/Compound/Materials"));
+            // Its sources list stage 1-2, which the role hasn't reached yet.
+            Assert.Contains("Label_Name [label: 涿郡之战]", session.After("show Equip/Info/GainPath"));
             Assert.Contains("精钢剑", session.After("show TipsMsg", 2));
             Assert.Contains("缺少合成材料", session.After("show TipsMsg", 3));
             Assert.Contains("Label [label: 99800]", session.After("show MainUI/Data/Coin"));

@@ -45,7 +45,12 @@ namespace Tests
         [Fact]
         public void EnteringTheCityShowsTheNoticeMailAndTheAnnouncements_AttachmentsAreClaimedOnce()
         {
-            PlayerSession session = Session();
+            // The update mail, delivered before, also holds a card.
+            PlayerSession session = Session(state =>
+            {
+                state["Roles"]["u1"]["Events"] = new JsonObject { ["MailDelivered"] = new JsonArray("update") };
+                state["Roles"]["u1"]["Notices"] = JsonNode.Parse("[{\"$type\": \"notice\", \"_id\": \"m2\", \"Title\": \"更新补偿\", \"Name\": \"系统\", \"GitSt\": \"体力(20);卡牌(张飞,1,2)\", \"Type\": 1}]");
+            });
             session.Play(Then(Login,
                 "show MailDetail", "show NewNotice/Content", "show NewNotice/Btns/ItemsBtn",
                 "click MailDetail/Btns/GetReward", "show MainUI/Data",
@@ -75,6 +80,7 @@ namespace Tests
             JsonElement role = Role(session);
             Assert.All(role.GetProperty("Notices").EnumerateArray(), n => Assert.True(n.GetProperty("IsRead").GetBoolean()));
             Assert.Equal(80, role.GetProperty("RoleInfo").GetProperty("Fatigue").GetInt32());
+            Assert.Contains(role.GetProperty("Bag").EnumerateArray(), c => c.GetProperty("Name").GetString() == "张飞" && c.GetProperty("Quality").GetInt32() == 2);
 
             // The next start delivers nothing twice and pops up no claimed mail.
             session.Play(Then(Login, "show MailDetail", "show MainUI/Data"));
@@ -91,11 +97,9 @@ namespace Tests
             PlayerSession session = Session(state =>
             {
                 JsonNode role = state["Roles"]["u1"];
-                role["RoleInfo"]["LastSiginTimeSpam"] = DateTime.UtcNow.AddDays(-1).Ticks;
-                role["Events"] = new JsonObject { ["SignMonth"] = lastMonth.Year * 100 + lastMonth.Month, ["SignDays"] = 5 };
+                role["Events"] = new JsonObject { ["SignMonth"] = lastMonth.Year * 100 + lastMonth.Month, ["SignDays"] = 5, ["SignTicks"] = DateTime.UtcNow.AddDays(-1).Ticks };
             });
-            // A minute on, the day-change check (HeartChek) finds the last sign-in on an earlier day and fetches the role again.
-            session.Play(Then(Enter, "wait 61",
+            session.Play(Then(Enter,
                 "click SignIn", "click LoginAward/ClipView/Panel/ItemRoot/Item(Clone)", "show SignInTips",
                 "click Btn_SignIn", "show MainUI/Data", "show LoginAward/ClipView",
                 "click LoginAward/ClipView/Panel/ItemRoot/Item(Clone)", "show SignInTips"));
@@ -114,7 +118,7 @@ namespace Tests
             JsonElement events = role.GetProperty("Events");
             Assert.Equal(1, events.GetProperty("SignDays").GetInt32());
             Assert.Equal(now.Year * 100 + now.Month, events.GetProperty("SignMonth").GetInt32());
-            Assert.Equal(now.Date, new DateTime(role.GetProperty("RoleInfo").GetProperty("LastSiginTimeSpam").GetInt64(), DateTimeKind.Utc).ToLocalTime().Date);
+            Assert.Equal(now.Date, new DateTime(events.GetProperty("SignTicks").GetInt64(), DateTimeKind.Utc).ToLocalTime().Date);
             // The VIP0 sign-in experience (10) reaches VIP1.
             Assert.Equal(10, Info(session, "TotalVIPExp"));
             Assert.Equal(1, Info(session, "VIP"));
