@@ -128,6 +128,8 @@ namespace Tests
             Assert.Contains("NameLab [label: 黄巾兵]", session.After("show Experience/Detail/Info"));
             // The first stage is won: passed, its trial coins and coins paid, the team's state kept.
             Assert.Contains("WinGameObject", session.After("show NewBattleWin"));
+            // The win's reward names what the game's parser knows (历练币).
+            Assert.DoesNotContain("未处理类型", session.Log);
             // Back on the trial screen the won stage's chest opens and shows its prize.
             Assert.Contains("CoinLabel [label: 500]", session.After("show Experience/Reward"));
             JsonElement won = Info(session, "u1");
@@ -195,8 +197,12 @@ namespace Tests
             session.Play(As("rival",
                 "click Map/Fief",
                 "click Btn_Confirm",
+                "click " + My + "/Sections/item0",
+                "show TipsMsg",
                 "click " + My + "/Button_Revencge",
                 "show NationalWar/Revenge"));
+            // The loot was taken from her plot: it gives 1600 of its 2000 (and what the minutes since made).
+            Assert.Matches("收获了16[0-9][0-9]金币", session.After("show TipsMsg"));
             string revenge = session.After("show NationalWar/Revenge");
             Assert.Contains("Label_Name [label: 小明]", revenge);
             Assert.Contains("损失400金币", revenge);
@@ -284,6 +290,9 @@ namespace Tests
         {
             const string Timed = "Dup/Tab/TimeLimitDup";
             PlayerSession session = PlayerSession.From("modes-state.json");
+            // 小明 and 小红 are friends: her 吕布 helps his climb.
+            File.WriteAllText(Path.Combine(session.Data, "server", "social.json"),
+                "{\"Friends\": {\"r1\": {\"Friends\": [\"r2\"]}, \"r2\": {\"Friends\": [\"r1\"]}}}");
             session.Play(As("modes",
                 "click Map/Tower/Icon",
                 "click Btn_Confirm",
@@ -291,7 +300,9 @@ namespace Tests
                 "click Dup/Tab/PataDup/Btn_Challenge",
                 "show MapMessage/Title",
                 "click MapMessage/EnterBtn",
-                "click AidSelect/Btn_Cancel",
+                "show AidSelect/ClipView",
+                "click AidSelect/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click AidSelect/Btn_Confirm",
                 "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click Embattle/Trigger_Commit",
                 "wait 90",
@@ -309,6 +320,11 @@ namespace Tests
             Assert.Equal(60 - 6 * floors, info.GetProperty("Fatigue").GetInt32());
             Assert.Equal(50000 + Enumerable.Range(1, floors).Sum(f => 800 + 200 * f), info.GetProperty("Coin").GetInt32());
             Assert.Equal(0, Role(session, "u1").GetProperty("Modes").GetProperty("DungeonPending").GetInt32());
+            // The run used one try, of the floor it started from.
+            Assert.Equal("{\"10001\":1}", Role(session, "u1").GetProperty("Modes").GetProperty("DungeonUsed").GetRawText().Replace(" ", "").Replace("\n", "").Replace("\r", ""));
+            // The friend's helper is tagged 好友 and earns 10 friendship points.
+            Assert.Contains("Label_Guild [label: 好友]", session.After("show AidSelect/ClipView"));
+            Assert.Equal(10, info.GetProperty("Point").GetInt32());
             session.Play(As("modes",
                 "click Map/TimedStage",
                 "click Btn_Confirm",
@@ -335,6 +351,8 @@ namespace Tests
             Assert.Contains("WinGameObject", session.After("show NewBattleWin"));
             Assert.Contains("1次", session.After("show " + Timed + "/LimitDupLvChoice/LeftNum", 2));
             JsonElement after = Info(session, "u1");
+            // The role fetched at login carries today as the day it was fetched (HeartChek refreshes before it).
+            Assert.Equal(DateTime.Now.Date, new DateTime(after.GetProperty("LastSiginTimeSpam").GetInt64(), DateTimeKind.Utc).ToLocalTime().Date);
             Assert.Equal(info.GetProperty("Coin").GetInt32() + 5000, after.GetProperty("Coin").GetInt32());
             Assert.Equal(info.GetProperty("Fatigue").GetInt32() - 6, after.GetProperty("Fatigue").GetInt32());
             // The coin stages share the day's tries.
