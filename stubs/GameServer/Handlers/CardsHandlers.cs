@@ -203,6 +203,7 @@ namespace GameServer
             {
                 string name = card.GetProperty("BaseData").GetProperty("Name").GetString();
                 if (collection.Cards.Exists(c => c.Name == name)) continue;
+                if (card.GetProperty("LvData")[0].GetProperty("Leadership").GetInt32() == 997) continue; // the universal fragment's card (PartCardView), no hero
                 bool seen = role.Collected.Contains(name) || role.Bag.OfType<HeroCard>().Any(c => c.Name == name);
                 collection.Cards.Add(new CardItem
                 {

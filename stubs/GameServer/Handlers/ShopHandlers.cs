@@ -365,7 +365,7 @@ namespace GameServer
                         break;
                     case "灵石":
                         ZhuLingStoneData stone = role.ZhuLingStone.Find(z => z.Name == val[1]);
-                        if (stone == null) role.ZhuLingStone.Add(stone = new ZhuLingStoneData { _id = Guid.NewGuid().ToString("N"), Name = val[1] });
+                        if (stone == null) role.ZhuLingStone.Add(stone = new ZhuLingStoneData { _id = Read<List<ZhuLingStoneData>>(call, "ZhuLingStone.json").Find(z => z.Name == val[1])._id, Name = val[1] });
                         stone.Count += amount;
                         (reward.ZhuLingStoneList ?? (reward.ZhuLingStoneList = new List<ZhuLingStoneData>())).Add(new ZhuLingStoneData { _id = stone._id, Name = val[1], Count = amount });
                         break;
