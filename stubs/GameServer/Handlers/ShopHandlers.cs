@@ -16,7 +16,7 @@ namespace GameServer
         public const int DiamondFreeHours = 24, ProbDiamondFreeHours = 48, CoinFreeMinutes = 10, CoinFreeDaily = 5;
         public const int MaxVip = 12;
 
-        // Purchases whose effect is not in Shop.json's GitSt; other areas add theirs (e.g. arena tries).
+        // Purchases whose effect Shop.json's GitSt leaves out or only names (挑战次数); other areas add theirs (e.g. arena tries).
         public static readonly Dictionary<BuyShopItemType, Action<Call, RoleData>> Effects = new Dictionary<BuyShopItemType, Action<Call, RoleData>>();
 
         private static readonly Random random = new Random();
@@ -313,7 +313,7 @@ namespace GameServer
                     break;
                 case "体力": info.Fatigue += value; break;
                 case "背包": info.MaxBag += value; break;
-                case null: Effects[type](call, role); break;
+                case null: case "挑战次数": Effects[type](call, role); break;
                 default: throw new Refusal("没有这种购买");
             }
             return new RewardData { roleInfo = info };
