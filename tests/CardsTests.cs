@@ -6,8 +6,8 @@ namespace Tests
 {
     // The hero cards and their gear, played from a role past the tutorial (tests/Data/cards-state.json:
     // level 20, 100000 coins, 5 talent points; 关羽 c1 (level 10, 3 stars) and a copy c2, head card
-    // 赵云 c3, 黄巾兵 c4/c6, locked 张飞 c5, 黄巾弓手 c7; 12 赵云 and 4 黄忠 fragments; 3 first-grade
-    // spirit stones; 铁飞镖 e1, 青铜剑 e2 and 5 皮甲 fragments).
+    // 赵云 c3, 黄巾兵 c4/c6, locked 张飞 c5, 黄巾弓手 c7; 3 万能 (universal), 1 张角, 12 赵云 and 4 黄忠
+    // fragments; 3 first-grade (1级) and 7 second-grade spirit stones; 铁飞镖 e1, 青铜剑 e2 and 5 皮甲 fragments).
     public class CardsTests
     {
         static readonly string[] Login =
@@ -154,24 +154,32 @@ namespace Tests
             session.Play(With(new[]
             {
                 "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item5",
+                "show Compound/Tab/Card/ClipView/Panel/ItemRoot",
                 "click Compound/Tab/Card/ClipView/Panel/ItemRoot/Item(Clone)",
+                "show TipsMsg",
+                "click Compound/Tab/Card/ClipView/Panel/ItemRoot/Item(Clone)#2",
                 "show CardDetail/Tab/PartCard/ClipView/Panel/Hero/Debris",
                 "click CardDetail/Tab/PartCard/Compound",
                 "show TipsMsg",
                 "show CardDetail/Tab/PartCard/ClipView/Panel/Hero/Debris",
                 "click CardDetail/Btn/Btn_Close",
-                "click Compound/Tab/Card/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Compound/Tab/Card/ClipView/Panel/ItemRoot/Item(Clone)#2",
                 "show CardDetail/Card/Name",
                 "click CardDetail/Tab/PartCard/Compound",
                 "show TipsMsg"
             }));
+            // Every fragment held has its row: the universal one leads (no detail page), 张角's shows its count.
+            Assert.Contains("Name [label: 万能]", session.After("show Compound/Tab/Card"));
+            Assert.Contains("Count [label: 1/10]", session.After("show Compound/Tab/Card"));
+            Assert.Contains("万能碎片无法查看详情", session.After("show TipsMsg"));
             Assert.Contains("12/10", session.After("show CardDetail/Tab/PartCard/ClipView/Panel/Hero/Debris"));
-            Assert.Contains("合成成功", session.After("show TipsMsg"));
+            Assert.Contains("合成成功", session.After("show TipsMsg", 2));
 
             Assert.Contains("2/10", session.After("show CardDetail/Tab/PartCard/ClipView/Panel/Hero/Debris", 2));
             // 黄忠 now leads the fragments, with 4 of the 10 a card takes.
             Assert.Contains("黄忠", session.After("show CardDetail/Card/Name"));
-            Assert.Contains("碎片不足", session.After("show TipsMsg", 2));
+            // 4 own and 3 universal fragments are short of 10.
+            Assert.Contains("碎片不足", session.After("show TipsMsg", 3));
             JsonElement role = Role(session);
             Assert.Equal(2, role.GetProperty("Bag").EnumerateArray().Count(c => c.GetProperty("Name").GetString() == "赵云"));
             Assert.Equal(0, role.GetProperty("Bag").EnumerateArray().Count(c => c.GetProperty("Name").GetString() == "黄忠"));
@@ -199,6 +207,7 @@ namespace Tests
                 "show TipsMsg",
                 "click Forge/Btn_Close",
                 "click CardAttribute/Btn/Btn_Noteling",
+                "show NoteLing/Tab/Upgrade/Detail/Gold", "show NoteLing/Tab/Upgrade/Detail/Coin",
                 "show NoteLing/Tab/Upgrade/Detail/ProgressBar",
                 "click NoteLing/Tab/Upgrade/Detail/Button_NoteLing",
                 "show NoteLing/Tab/Upgrade/Detail/ProgressBar",
@@ -209,6 +218,9 @@ namespace Tests
             Assert.Contains("Label [label: 15000]", session.After("show Forge/Evolve/Detail1/Coin"));
             Assert.Contains("Label [label: 85000]", session.After("show MainUI/Data/Coin"));
             Assert.Contains("缺少进化的素材卡", session.After("show TipsMsg"));
+            // The screen shows the stones held (named 1级, 2级 as it looks them up).
+            Assert.Contains("Gold [label: 3]", session.After("show NoteLing/Tab/Upgrade/Detail/Gold"));
+            Assert.Contains("Coin [label: 7]", session.After("show NoteLing/Tab/Upgrade/Detail/Coin"));
             // Spirit infusion level 1 takes 2 first-grade stones, level 2 takes 4.
             Assert.Contains("Label_page [label: 3/2]", session.After("show NoteLing/Tab/Upgrade/Detail/ProgressBar"));
             Assert.Contains("Label_page [label: 1/4]", session.After("show NoteLing/Tab/Upgrade/Detail/ProgressBar", 2));
@@ -216,7 +228,7 @@ namespace Tests
             JsonElement role = Role(session);
             Assert.Equal(4, Card(role, "c1").GetProperty("Quality").GetInt32());
             Assert.Equal(1, Card(role, "c1").GetProperty("ZhuLingLevel").GetInt32());
-            Assert.Equal(1, role.GetProperty("ZhuLingStone").EnumerateArray().Single().GetProperty("Count").GetInt32());
+            Assert.Equal(1, role.GetProperty("ZhuLingStone").EnumerateArray().Single(z => z.GetProperty("_id").GetString() == "1").GetProperty("Count").GetInt32());
             Assert.False(Has(role, "c2"));
             Assert.Equal(85000, Coin(role));
         }

@@ -90,6 +90,8 @@ namespace Tests
             Assert.Contains("CoinNum [label: 500]", result);
             Assert.Contains("ExpNum [label: 30]", result);
             Assert.Contains("Sprite [sprite: C100011]", result);
+            // The leader's 全队攻击提高 is a skill SkillLeaderData runs, not its empty handler.
+            Assert.DoesNotContain("统帅空空空", session.Log);
 
             JsonElement role = Role(session);
             JsonElement info = role.GetProperty("RoleInfo");
@@ -119,7 +121,9 @@ namespace Tests
                 "click ModeBtn/Reword/RewardSprite",
                 "click PassReward/Rewards/Item0/GetBtn",
                 "show PassReward/Rewards/Item0",
-                "click PassReward/Rewards/Item0/GetBtn"));
+                "click PassReward/Rewards/Item0/GetBtn",
+                "show PassReward/Rewards/Item1",
+                "click PassReward/Rewards/Item1/GetBtn"));
 
             Assert.Contains("今日剩余副本次数:0", session.After("show MapMessage/Detial/SaoDang"));
             Assert.Contains("该副本挑战次数不足", session.After("show MsgBox"));
@@ -127,6 +131,8 @@ namespace Tests
             Assert.Contains("Name [label: 金币x5000]", chest);
             Assert.DoesNotContain("GetBtn", chest);
             Assert.Contains("no active object", session.After("click PassReward/Rewards/Item0/GetBtn", 2));
+            // Each slot is a reward of its own: the second pays the ingots.
+            Assert.Contains("Name [label: 元宝x20]", session.After("show PassReward/Rewards/Item1"));
 
             JsonElement role = Role(session);
             JsonElement info = role.GetProperty("RoleInfo");
@@ -136,7 +142,7 @@ namespace Tests
             Assert.Equal(2, info.GetProperty("Level").GetInt32());
             Assert.Equal(10, info.GetProperty("BuyTimesRecordsDic").GetProperty("ShaoDanNum").GetProperty("CurrentTime").GetInt32());
             Assert.Equal(10, role.GetProperty("Fight").GetProperty("Used").GetProperty("101").GetInt32());
-            Assert.Equal("[10]", role.GetProperty("Fight").GetProperty("StarRewards").GetRawText().Replace(" ", "").Replace("\n", ""));
+            Assert.Equal("[10,11]", role.GetProperty("Fight").GetProperty("StarRewards").GetRawText().Replace(" ", "").Replace("\n", ""));
             Assert.Contains(role.GetProperty("Fragments").EnumerateArray(),
                 f => f.GetProperty("Name").GetString() == "关羽碎片" && f.GetProperty("Count").GetInt32() == 10);
         }

@@ -61,6 +61,8 @@ namespace Tests
             Assert.Contains("\"" + named.GetProperty("_id").GetString() + "loacalSavaGuildAction\":", File.ReadAllText(Path.Combine(newbie.Data, "PlayerPrefs.json")));
             Assert.Equal("关张", named.GetProperty("Nick").GetString());
             Assert.Equal(3, named.GetProperty("RoleInfo").GetProperty("TutorialStep").GetInt32());
+            // Enough ingots for the guided recruiting draws (280 and 380) once their free turns are used.
+            Assert.Equal(660, named.GetProperty("RoleInfo").GetProperty("Diamond").GetInt32());
             Assert.Equal("关羽", named.GetProperty("Bag")[0].GetProperty("Name").GetString());
 
             // A second start with the same data folder offers the same account and logs it straight in.

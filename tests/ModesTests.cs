@@ -47,7 +47,7 @@ namespace Tests
                 "wait 3",
                 "click Map/Arena/Icon",
                 "show " + Mine + "/Ranking/Label_Ranking",
-                "click " + Mine + "/Btns/Button_buychance", "click MsgBox/Btn_Confirm",
+                "click " + Mine + "/Btns/Button_buychance", "show MsgBox/Text", "click MsgBox/Btn_Confirm",
                 "click " + Mine + "/Btns/Button_buychance", "click MsgBox/Btn_Confirm",
                 "show " + Mine + "/Chance",
                 "click " + Mine + "/Btns/Button_buychance", "click MsgBox/Btn_Confirm",
@@ -67,8 +67,9 @@ namespace Tests
             Assert.Contains("[label: 1]", session.After("show " + Mine + "/Ranking", 2));
             // Five tries a day, one fought, two bought.
             Assert.Contains("6[-] / 5", session.After("show " + Mine + "/Chance"));
+            Assert.Contains("元宝购买 [00ff00]1[-]个挑战次数？", session.After("show MsgBox/Text"));
             // Two tries a day can be bought at VIP 0; the third purchase is refused.
-            Assert.Contains("购买次数不足", session.After("show MsgBox/Text"));
+            Assert.Contains("购买次数不足", session.After("show MsgBox/Text", 2));
             // The record lists the fight in which 小红 beat 小明.
             string record = session.After("show Challenge/Center/Record");
             Assert.Contains("Label_Tip0 [label: 小红 在 ", record);

@@ -78,6 +78,7 @@ namespace Tests
             PlayerSession session = PlayerSession.From("shop-state.json");
             session.Play(With(
                 "click Map/Shop",
+                "show NewShop/Tab/GoldShop/ClipView/Panel/ItemRoot/Item(Clone)#4",
                 "click NewShop/Tab/GoldShop/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click NewShop/BuyBox/BuyBtn",
                 "show NewShop/Tab/GoldShop/Gold_icon",
@@ -92,6 +93,8 @@ namespace Tests
                 "click NewShop/Tab/LilianShop/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click NewShop/BuyBox/BuyBtn",
                 "show NewShop/Tab/LilianShop/Gold_icon"));
+            // Every good is a kind the slot can show: the fourth shows its own icon and name.
+            Assert.Contains("Icon [sprite: 银飞镖]", session.After("show NewShop/Tab/GoldShop/ClipView/Panel/ItemRoot/Item(Clone)#4"));
             Assert.Contains("Shengdian_lab [label: 950]", session.After("show NewShop/Tab/GoldShop/Gold_icon"));
             // Two free refreshes, then one for 20 ingots.
             Assert.Contains("免费刷新：  0", session.After("show NewShop/Tab/GoldShop/Refresh"));
