@@ -151,6 +151,14 @@ namespace Tests
             JsonElement bag = session.ServerState().GetProperty("Roles").GetProperty("u1").GetProperty("Bag");
             Assert.Equal(3, bag.GetArrayLength());
             Assert.Contains(bag.EnumerateArray(), card => card.GetProperty("Level").GetInt32() == 2);
+
+            // The equipment group, saved at its fight step (its last one the game places), stays ended
+            // at the next start: no hint on the hero button.
+            string state = Path.Combine(session.Data, "server", "state.json");
+            File.WriteAllText(state, File.ReadAllText(state).Replace("\"106\": \"10608\"", "\"106\": \"10608\", \"110\": \"11009\""));
+            session.Play(With("click NewNotice/Btns/Btn_Close", "show MainMenu"));
+            Assert.Equal("11009", Guide(session).GetProperty("110").GetString());
+            Assert.DoesNotContain("NewGuide(Clone)", session.After("show MainMenu"));
         }
 
         static string[] With(params string[] commands)
