@@ -383,7 +383,9 @@ namespace Tests
                 "click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Fight",
                 "show TipsMsg",
                 "click Boss/BossList/Panel/ItemRoot/Item(Clone)/Btns/Detail",
-                "show Boss/BossDetail/BossInfo/Label"));
+                "show Boss/BossDetail/BossInfo/Label",
+                "type gui boss",
+                "gui Send GM"));
             string list = session.After("show Boss/BossList");
             Assert.Contains("Boss [label: Lv.32吕布]", list);
             Assert.DoesNotContain("张角", list);
@@ -400,6 +402,8 @@ namespace Tests
             Assert.Equal(3, me.GetProperty("AttackNum").GetInt32());
             Assert.Equal(12000 + damage, me.GetProperty("AttackHp").GetInt32());
             Assert.Equal(50000 + damage / 10, Info(session, "u1").GetProperty("Coin").GetInt32());
+            // The debug panel's GM "boss" finds 小明 an enemy of his own, as a campaign win does.
+            Assert.Equal("r1", Role(session, "u1").GetProperty("Modes").GetProperty("Bosses")[0].GetProperty("FinderId").GetString());
 
             // 小红's campaign win finds an enemy, which the list shows; her strong team kills it, the
             // killing blow pays its own reward as its detail shows it, and it leaves the list.
