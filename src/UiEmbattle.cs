@@ -256,6 +256,7 @@ public class UiEmbattle : MonoBehaviour
         }
         DataSource.HasAidHero = false;
         DataSource.HasFriendHero = false;
+        DataSource.AidHeroRoleId = null;
         AidHeroHasLoad = false;
         // Reset the helper flags before correction so CheckResoure and Op_TeamNull decide on the
         // helper afresh.
