@@ -68,6 +68,7 @@ namespace Tests
         {
             using (Process process = running ?? Launch())
             {
+                running = null;
                 foreach (string command in commands) process.StandardInput.WriteLine(command);
                 process.StandardInput.WriteLine("quit");
                 process.StandardInput.Close();

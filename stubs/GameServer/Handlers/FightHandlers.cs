@@ -68,7 +68,7 @@ namespace GameServer
         {
             Prepare(call);
             // Any stage is looked up (an item's sources list stages not reached yet); only a fight needs it open.
-            return Stages(call).Find(z => z.Chapter == call.Arg<int>(0) && z.Stage == call.Arg<int>(1)) ?? throw new Refusal("关卡不存在");
+            return Existing(call, call.Arg<int>(0), call.Arg<int>(1));
         }
 
         static object GetStarPass(Call call)
@@ -213,8 +213,7 @@ namespace GameServer
         // way once the hard-stage unlock is reached.
         static Zhen Stage(Call call, int chapter, int stage)
         {
-            Zhen zhen = Stages(call).Find(z => z.Chapter == chapter && z.Stage == stage);
-            if (zhen == null) throw new Refusal("关卡不存在");
+            Zhen zhen = Existing(call, chapter, stage);
             RoleData role = call.Role;
             if (chapter > 50 && (role.LimitDic == null || !role.LimitDic.ContainsKey(HardStageLimit))) throw new Refusal("精英关卡未开启");
             RoleInfoData info = role.RoleInfo;
@@ -224,6 +223,11 @@ namespace GameServer
             int next = lastChapter < first ? Key(first, 1) : lastStage >= SectionMax ? Key(lastChapter + 1, 1) : Key(lastChapter, lastStage + 1);
             if (Key(chapter, stage) > next) throw new Refusal("关卡未开启");
             return zhen;
+        }
+
+        static Zhen Existing(Call call, int chapter, int stage)
+        {
+            return Stages(call).Find(z => z.Chapter == chapter && z.Stage == stage) ?? throw new Refusal("关卡不存在");
         }
 
         static void Advance(RoleInfoData info, int chapter, int stage)

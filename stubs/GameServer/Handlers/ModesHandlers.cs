@@ -210,7 +210,7 @@ namespace GameServer
             int coin = damage / 10, exp = 0;
             if (boss.CurrHealth <= 0) { coin += boss.Coin; exp = boss.Exp; }
             role.RoleInfo.Coin += coin;
-            AddExp(call, role, exp);
+            FightHandlers.LevelUp(call, role, exp);
             string message = "金币(" + coin + ")" + (exp > 0 ? ";经验(" + exp + ")" : "");
             return new RewardData { roleInfo = role.RoleInfo, Message = message };
         }
@@ -630,7 +630,7 @@ namespace GameServer
             role.RoleInfo.Coin += zhen.Coin;
             role.RoleInfo.Diamond += zhen.Diamond;
             role.RoleInfo.Lilian += zhen.Lilian;
-            AddExp(call, role, zhen.Exp);
+            FightHandlers.LevelUp(call, role, zhen.Exp);
             string prize = "金币(" + zhen.Coin + ");经验(" + zhen.Exp + ")";
             // Win5Str: the prize that the tower's prize view lists.
             return new DungeonReward { roleInfo = role.RoleInfo, Message = prize, Win5Str = prize };
@@ -708,12 +708,6 @@ namespace GameServer
                 }
             }
             throw new Refusal("今日次数已用完");
-        }
-
-        // Experience and the levels it reaches (RoleLevel.json's Exp a level).
-        static void AddExp(Call call, RoleData role, int exp)
-        {
-            FightHandlers.LevelUp(call, role, exp);
         }
     }
 
