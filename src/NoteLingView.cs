@@ -214,9 +214,8 @@ public class NoteLingView : BasePanel {
     }
 
     /// <summary>
-    /// Builds a preview copy one level up to compare against. Level is raised as well as
-    /// ZhuLingLevel, so the "next" stats include the level gain. ZhuLingLevel stops at 5, which is
-    /// how the max state is detected below.
+    /// Builds a preview copy one infusion level up to compare against. ZhuLingLevel stops at 5,
+    /// which is how the max state is detected below.
     /// </summary>
     public void OnMainCardChange(HeroConfig source)
     {       
@@ -224,7 +223,6 @@ public class NoteLingView : BasePanel {
         if (source != null)
         {
             var hs = source.HeroToSimlep();
-            hs.Level++;
             // At level 5 the preview keeps level 5, so hc.ZhuLingLevel equals source's and every
             // later "source < hc" check falls into the max branch.
             if (hs.ZhuLingLevel != 5)

@@ -194,6 +194,9 @@ namespace Tests
         public void EvolveAndSpiritInfusion()
         {
             PlayerSession session = PlayerSession.From("cards-state.json");
+            // At level 14 the next card level has other stats, which the infusion preview must not count.
+            string state = System.IO.Path.Combine(session.Data, "server", "state.json");
+            System.IO.File.WriteAllText(state, System.IO.File.ReadAllText(state).Replace("\"Level\": 10,", "\"Level\": 14,"));
             session.Play(With(HeadCardGuanYu, new[]
             {
                 "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0",
