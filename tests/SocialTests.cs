@@ -197,6 +197,9 @@ namespace Tests
             session.Play(As("bob",
                 "click Map/Guild",
                 "click TabBtns/TabBtn1",
+                "click TabBtns/GuildActivity",
+                "show TipsMsg",
+                "show Tab/Myguild",
                 "click TabBtns/GuildMeber",
                 "click Member/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click Btns/Tick",
@@ -207,6 +210,10 @@ namespace Tests
                 "click MyGuild/Btns/Leave",
                 "click MsgBox/Btn_Confirm",
                 "show Tab/GuildList"));
+            // The activity tab is not open yet: no activity panel shows.
+            Assert.Contains("该系统暂未开放", session.After("show TipsMsg"));
+            Assert.DoesNotContain("ActivityContent", session.After("show Tab/Myguild"));
+            Assert.DoesNotContain("\n  GuildActivity", session.After("show Tab/Myguild"));
             Assert.Contains("没有权限", session.After("show MsgBox"));
             Assert.Contains("Btn_Create", session.After("show Tab/GuildList"));
             Assert.Equal(new[] { "r3", "r1" }, Guild(session, "魏武").GetProperty("Members").EnumerateArray().Select(m => m.GetProperty("RoleId").GetString()).ToArray());

@@ -50,8 +50,11 @@ namespace Player
             trial.SetActive(false);
             // popups that a screen opens from its own buttons (or a chest's animation) and closes with
             // its own close button or mask, never hiding them on opening, start hidden as the prefabs
-            // have them (ChallengeView.ShowRecordGO returns while the record shows)
-            foreach (string popup in new[] { "Challenge/Center/Rule", "Challenge/Center/Record", "Experience/Rule", "Experience/Reward", "NationalWar/MyTerritory/Rule" })
+            // have them (ChallengeView.ShowRecordGO returns while the record shows), as do the guild tabs
+            // that GuildView.ShowTab keeps closed, the activity content opened only from them and the donation
+            // view that nothing opens (Tab.Contribution)
+            foreach (string popup in new[] { "Challenge/Center/Rule", "Challenge/Center/Record", "Experience/Rule", "Experience/Reward", "NationalWar/MyTerritory/Rule",
+                "Guild/Tab/Myguild/GuildStore", "Guild/Tab/Myguild/GuildSkill", "Guild/Tab/Myguild/GuildActivity", "Guild/Tab/Myguild/ActivityContent", "Guild/Tab/Myguild/GuildContribution" })
                 uiRoot.transform.Find("Camera/CenterAnchor/" + popup).gameObject.SetActive(false);
             // the guild inputs whose label the views take for empty while it shows the prefab's hint
             // (CreatGuildView, SearchGuildView, GuildDesSettingView) start showing it

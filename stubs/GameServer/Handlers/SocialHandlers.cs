@@ -4,7 +4,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Text.RegularExpressions;
 using ProtoBuf;
 
 namespace GameServer
@@ -46,10 +45,8 @@ namespace GameServer
             handlers["api/sociaty/SociatyDonation"] = SociatyDonation;
             handlers["api/sociaty/SociatyUpdateScience"] = SociatyUpdateScience;
             handlers["api/sociaty/GetSociatyShowList"] = call => new ShowListWire { ShowStr = MyGuildOrRefuse(call).News };
-            handlers["api/sociaty/GetSociatySociatyDraw"] = GetSociatySociatyDraw;
             // The guild screen marks its unlock as seen; the rule is the same for every unlock.
             if (!handlers.ContainsKey("api/role/SetLimitOpen")) handlers["api/role/SetLimitOpen"] = SetLimitOpen;
-            handlers["api/sociaty/GetSociatyDrawList"] = call => new DrawShowWire { DrawShowStr = MyGuildOrRefuse(call).Draws };
         }
 
         // ---- saved state ----
@@ -97,7 +94,6 @@ namespace GameServer
             public List<Member> Members = new List<Member>();
             public List<Apply> Applies = new List<Apply>();
             public List<string> News = new List<string>();
-            public List<string> Draws = new List<string>();
         }
 
         public class SocialState
@@ -155,15 +151,6 @@ namespace GameServer
             Daily daily;
             if (!State(call).Days.TryGetValue(role._id, out daily) || daily.Day != today) State(call).Days[role._id] = daily = new Daily { Day = today };
             return daily;
-        }
-
-        private static List<int[]> DrawPrices(Call call)
-        {
-            ShopRow shop = Table<ShopRow>(call, "Shop.json").Find(r => r._id == "SociatyDraw");
-            List<int[]> prices = new List<int[]>();
-            foreach (Match m in Regex.Matches(shop == null ? string.Empty : shop.priceSt, @"\((\d+),(\d+),(\d+)\)"))
-                prices.Add(new[] { int.Parse(m.Groups[1].Value), int.Parse(m.Groups[2].Value), int.Parse(m.Groups[3].Value) });
-            return prices;
         }
 
         // An unlock the role has (1: new) becomes seen (2).
@@ -290,8 +277,6 @@ namespace GameServer
         private class DonationRow { public string _id; public int Type; public int UseCount; public int GetContributionExp; public int GetSociatyExp; }
         private class ScienceRow { public string _id; public string Name; public List<ScienceLevel> ParameList; }
         private class ScienceLevel { public int Level; public double Per; public int NeedContribution; }
-        private class DrawRow { public string _id; public string Name; public string Reward; public int Chance; }
-        private class ShopRow { public string _id; public string priceSt; }
 
         private static List<T> Table<T>(Call call, string name)
         {
@@ -597,44 +582,6 @@ namespace GameServer
             return Saved(call, next.Level);
         }
 
-        // The guild wheel: costs contribution by the day's count (the role's SociatyDraw record, priced
-        // by Shop.json's SociatyDraw priceSt "[(from,to,price)]") and pays one SociatyDraw row picked by its Chance.
-        private static object GetSociatySociatyDraw(Call call)
-        {
-            RoleData role = call.Role;
-            Guild guild = MyGuildOrRefuse(call);
-            Member me = Me(call, guild);
-            ShopHandlers.Refresh(role);
-            BuyTimesData record = role.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.SociatyDraw];
-            int price = -1;
-            foreach (int[] p in DrawPrices(call))
-                if (record.CurrentTime + 1 >= p[0] && record.CurrentTime + 1 <= p[1]) price = p[2];
-            if (record.CurrentTime >= record.MaxTime) price = -1;
-            if (price < 0) throw new Refusal("今天的抽奖次数已用完");
-            if (me.Contribution < price) throw new Refusal("贡献值不足");
-            List<DrawRow> rows = Table<DrawRow>(call, "SociatyDraw.json");
-            int total = 0;
-            rows.ForEach(r => total += r.Chance);
-            int roll = random.Next(total);
-            DrawRow won = rows.Find(r => (roll -= r.Chance) < 0);
-            me.Contribution -= price;
-            record.CurrentTime++;
-            RewardWire reward = new RewardWire { roleInfo = role.RoleInfo, Win5Str = won.Name };
-            Match money = Regex.Match(won.Reward, @"^(金币|元宝)\((\d+)\)$");
-            Match card = Regex.Match(won.Reward, @"^卡牌\(([^,]+),(\d+),(\d+)\)$");
-            if (money.Success && money.Groups[1].Value == "金币") role.RoleInfo.Coin += int.Parse(money.Groups[2].Value);
-            else if (money.Success) role.RoleInfo.Diamond += int.Parse(money.Groups[2].Value);
-            else if (card.Success)
-            {
-                HeroCard hero = new HeroCard { _id = Guid.NewGuid().ToString("N"), Name = card.Groups[1].Value, Level = int.Parse(card.Groups[2].Value), Quality = int.Parse(card.Groups[3].Value) };
-                role.Bag.Add(hero);
-                reward.RewardCards = new List<HeroCard> { hero };
-            }
-            else throw new Refusal("奖励暂不支持: " + won.Reward);
-            guild.Draws.Add(role.Nick + "抽中了" + won.Name);
-            return Saved(call, reward);
-        }
-
         // ---- the game's wire classes, same member numbers ----
 
         /// <summary>ConfigBaseItem: _id, then SociatyConfig (117) or SociatyMemberConfig (118).</summary>
@@ -716,26 +663,17 @@ namespace GameServer
             [ProtoMember(2)] public List<FriendInfoWire> Invites = new List<FriendInfoWire>();
         }
 
-        /// <summary>RewardConfig: roleInfo, RewardCards, Win5Str.</summary>
+        /// <summary>RewardConfig: roleInfo.</summary>
         [ProtoContract]
         public class RewardWire
         {
             [ProtoMember(2)] public RoleInfoData roleInfo;
-            [ProtoMember(3)] public List<HeroCard> RewardCards;
-            [ProtoMember(12)] public string Win5Str;
         }
 
         [ProtoContract]
         public class ShowListWire
         {
             [ProtoMember(1)] public List<string> ShowStr;
-        }
-
-        [ProtoContract]
-        public class DrawShowWire
-        {
-            [ProtoMember(1)] public string MaxItemRole;
-            [ProtoMember(2)] public List<string> DrawShowStr;
         }
     }
 }
