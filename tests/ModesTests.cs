@@ -158,7 +158,7 @@ namespace Tests
         [Fact]
         public void TerritoryHarvestUpgradePlunderMinesAndRevenge()
         {
-            const string My = "NationalWar/MyTerritory";
+            const string My = "NationalWar/MyTerritory", Pick = "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)";
             PlayerSession session = PlayerSession.From("modes-state.json");
             session.Play(As("modes",
                 "click Map/Fief",
@@ -170,8 +170,13 @@ namespace Tests
                 "show " + My + "/Sections/item3",
                 "click " + My + "/Button_Plunder",
                 "show NationalWar/Plunder/Label_Name",
-                "click NationalWar/Plunder/Button_Revenge",
-                "show TipsMsg",
+                "show NationalWar/Plunder/Defend",
+                "click NationalWar/Plunder/Button_Revenge", Pick, "click Embattle/Trigger_Commit",
+                "wait 90",
+                "show NewBattleWin/CoinNum",
+                "click NewBattleWin/ExitBotton",
+                "wait 3",
+                "click Map/Fief",
                 "click " + My + "/Sections/itemMy",
                 "click NationalWar/NeutralTerritory/Sections/item0",
                 "click NationalWar/NeutralMine/Button_Begin",
@@ -183,30 +188,39 @@ namespace Tests
             Assert.Contains("收获了2000金币", session.After("show TipsMsg"));
             Assert.Contains("Lv.1金矿", session.After("show " + My + "/Sections/item3"));
             Assert.Contains("小红的封地", session.After("show NationalWar/Plunder/Label_Name"));
-            // A raid takes a fifth of the other's unharvested 2000.
-            Assert.Contains("掠夺成功，获得400金币", session.After("show TipsMsg", 2));
+            // She set no defence, so her head card defends; a raid takes a fifth of her unharvested 2000.
+            Assert.Contains("Name [label: 吕布]", session.After("show NationalWar/Plunder/Defend"));
+            Assert.Contains("CoinNum [label: 400]", session.After("show NewBattleWin/CoinNum"));
             Assert.Contains("Lv.30 小明", session.After("show NationalWar/NeutralTerritory/Sections/item0"));
-            Assert.Contains("只能占领一个中立封地", session.After("show TipsMsg", 3));
+            Assert.Contains("只能占领一个中立封地", session.After("show TipsMsg", 2));
             JsonElement info = Info(session, "u1");
             // 50000 + 2000 harvested - 1000 for the search + 400 plundered; the upgrade was paid in ingots.
             Assert.Equal(51400, info.GetProperty("Coin").GetInt32());
             Assert.Equal(990, info.GetProperty("Diamond").GetInt32());
             Assert.True(Role(session, "u1").GetProperty("Modes").GetProperty("Mines").TryGetProperty("1", out _));
+            // The plundered player is protected for an hour.
+            Assert.True(DateTime.Parse(Role(session, "u2").GetProperty("Modes").GetProperty("LastPlunder").GetString()) > DateTime.Now.AddMinutes(-5));
 
-            // The plundered player sees the raid in the revenge list and is protected for an hour.
+            // She sees the raid in the revenge list.
             session.Play(As("rival",
                 "click Map/Fief",
                 "click Btn_Confirm",
                 "click " + My + "/Sections/item0",
                 "show TipsMsg",
                 "click " + My + "/Button_Revencge",
-                "show NationalWar/Revenge"));
+                "show NationalWar/Revenge",
+                "click NationalWar/Revenge/ClipView/Panel/ItemRoot/Item(Clone)/ChangelBtn", Pick, "click Embattle/Trigger_Commit",
+                "wait 90",
+                "show NewBattleWin"));
             // The loot was taken from her plot: it gives 1600 of its 2000 (and what the minutes since made).
             Assert.Matches("收获了16[0-9][0-9]金币", session.After("show TipsMsg"));
             string revenge = session.After("show NationalWar/Revenge");
             Assert.Contains("Label_Name [label: 小明]", revenge);
             Assert.Contains("损失400金币", revenge);
-            Assert.True(DateTime.Parse(Role(session, "u2").GetProperty("Modes").GetProperty("LastPlunder").GetString()) > DateTime.Now.AddMinutes(-5));
+            Assert.Contains("Name [label: 关羽]", revenge);
+            // Her revenge on 小明, who set no defence either, is fought against his head card and spends her entry.
+            Assert.Contains("CoinNum", session.After("show NewBattleWin"));
+            Assert.Empty(Role(session, "u2").GetProperty("Modes").GetProperty("FiefLog").EnumerateArray());
         }
 
         [Fact]

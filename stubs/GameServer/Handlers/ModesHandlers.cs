@@ -161,6 +161,16 @@ namespace GameServer
             return zhen;
         }
 
+        // The territory defence by the same rule: the line-up set there (HandleSetFiefZhen), else the head card alone.
+        static FiefWave FiefDefence(RoleData r)
+        {
+            FiefWave wave = new FiefWave();
+            foreach (KeyValuePair<int, string> seat in State(r).FiefZhen)
+                if (Card(r, seat.Value) != null) wave.Heros[seat.Key] = seat.Value;
+            if (wave.Heros.Count == 0 && Head(r) != null) wave.Heros[2] = Head(r)._id;
+            return wave;
+        }
+
         // ---- strong enemies ----
 
         static IEnumerable<Boss> LiveBosses(Call call)
@@ -329,7 +339,7 @@ namespace GameServer
         static FiefWire FiefWire(Call call, RoleData role)
         {
             ModesState s = Today(role);
-            FiefWire wire = new FiefWire { DefaultZhen = new FiefWave { Heros = new Dictionary<int, string>(s.FiefZhen) }, Num = s.Searches, LastPlunder = s.LastPlunder };
+            FiefWire wire = new FiefWire { DefaultZhen = FiefDefence(role), Num = s.Searches, LastPlunder = s.LastPlunder };
             foreach (int num in Table(call).GetProperty("PrivateFiefList").EnumerateArray().Select(r => r.GetProperty("Num").GetInt32()).Distinct())
             {
                 if (!s.Plots.ContainsKey(num)) s.Plots[num] = new Plot { Leve = 0, HarvestTime = DateTime.Now };
@@ -492,8 +502,7 @@ namespace GameServer
                 State(other).FiefLog.Insert(0, new FiefLog
                 {
                     FromPlayerId = me._id, Name = me.Nick, TalentLevel = me.RoleInfo.TalentLevel, RobbedCoin = h.HarvestCoin, RobbedDiamond = h.HarvestDiamond,
-                    RobbedAnimal = h.HarvestAnimal, DefaultZhen = new FiefWave { Heros = new Dictionary<int, string>(s.FiefZhen) },
-                    Bag = s.FiefZhen.Values.Select(id => Card(me, id)).Where(c => c != null).ToList()
+                    RobbedAnimal = h.HarvestAnimal, DefaultZhen = FiefDefence(me), Bag = FiefDefence(me).Heros.Values.Select(id => Card(me, id)).ToList()
                 });
             }
             return h;
@@ -510,7 +519,7 @@ namespace GameServer
                 // A held mine shows its holder (NeutralMineView: "占领者:" + Name).
                 c.Name = owner.Nick; c.Level = owner.RoleInfo.Level;
                 c.PlayerId = owner._id; c.role = owner; c.HarvestTime = owner.Modes.Mines[num];
-                c.DefaultZhen = new FiefWave { Heros = new Dictionary<int, string>(owner.Modes.FiefZhen) };
+                c.DefaultZhen = FiefDefence(owner);
             }
             return c;
         }
