@@ -150,6 +150,50 @@ namespace Tests
                 f => f.GetProperty("Name").GetString() == "关羽碎片" && f.GetProperty("Count").GetInt32() == 10);
         }
 
+        // A hard stage with no tries left today is bought back (50 ingots for 3 tries) and entered again; the day's one
+        // buy is then spent, so another hard stage's buy is refused.
+        [Fact]
+        public void HardStageTriesAreBoughtOncePerDay()
+        {
+            PlayerSession session = PlayerSession.From("fight-cleared.json");
+            string state = System.IO.Path.Combine(session.Data, "server", "state.json");
+            System.Text.Json.Nodes.JsonNode saved = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(state));
+            System.Text.Json.Nodes.JsonNode role = saved["Roles"]["u1"];
+            role["RoleInfo"]["Level"] = 8; role["RoleInfo"]["Diamond"] = 190; role["RoleInfo"]["HardLastChapter"] = 51; role["RoleInfo"]["HardLastStage"] = 2;
+            role["Fight"]["Used"] = new System.Text.Json.Nodes.JsonObject { ["5101"] = 3, ["5102"] = 3 };
+            role["Fight"]["Day"] = System.DateTime.Now.ToString("yyyy-MM-dd");
+            System.IO.File.WriteAllText(state, saved.ToJsonString());
+            session.Play(Then(
+                "click Battle/Level/ModeBtn/HardBtn",
+                "click Chapter0/Sections/item0",
+                "click MapMessage/EnterBtn",
+                "show MsgBox/Text",
+                "click MsgBox/Btn_Confirm",
+                "show TipsMsg",
+                "click MapMessage/Btn_Close",
+                "click Chapter0/Sections/item1",
+                "click MapMessage/EnterBtn",
+                "click MsgBox/Btn_Confirm",
+                "show MsgBox/Text",
+                "click MsgBox/Btn_Confirm",
+                "click MapMessage/Btn_Close",
+                "click Chapter0/Sections/item0",
+                "click MapMessage/EnterBtn",
+                "click AidSelect/Btn_Cancel",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
+                "click Embattle/Trigger_Commit"));
+
+            Assert.Contains("50 [-]元宝购买 [00ff00]3[-] 挑战次数", session.After("show MsgBox/Text"));
+            Assert.Contains("购买成功", session.After("show TipsMsg"));
+            Assert.Contains("今日购买次数已用完", session.After("show MsgBox/Text", 2));
+            JsonElement after = Role(session);
+            Assert.Equal(140, after.GetProperty("RoleInfo").GetProperty("Diamond").GetInt32());
+            // The server took the new fight of 51-1 with its tries restored.
+            Assert.Equal(5101, after.GetProperty("Fight").GetProperty("Pending").GetInt32());
+            Assert.Equal(0, after.GetProperty("Fight").GetProperty("Used").GetProperty("5101").GetInt32());
+            Assert.Equal(3, after.GetProperty("Fight").GetProperty("Used").GetProperty("5102").GetInt32());
+        }
+
         // Job 5's result on the server, through the game's own debug tool (each stage fought and
         // reported won with three stars, in order): stages open one after another, each win pays
         // the stage's coins, experience and drops (1-2's card) and moves the progress, stamina is

@@ -32,6 +32,13 @@ namespace GameServer
             handlers["api/fight/SetDefaultZhen"] = SetDefaultZhen;
             handlers["api/fight/GetNpcDialogList"] = call => new Dictionary<string, ConfigItem>();
             handlers["api/friend/GetHelperList"] = GetHelperList;
+            // Bought hard-stage tries: more attempts today at the stage the purchase names (BuyData's chapter and stage).
+            ShopHandlers.Effects[BuyShopItemType.BuyHardStageNum] = (call, role, count) =>
+            {
+                BuyData buy = call.Arg<BuyData>(0);
+                FightState state = Prepare(call);
+                state.Used[Key(buy.chapter, buy.stage)] = Used(state, buy.chapter, buy.stage) - count;
+            };
             // The role sent at login carries the values its level gives (seats, unlocks, day counters).
             Handler login;
             if (handlers.TryGetValue("api/role/GetRoleInfo", out login))

@@ -28,8 +28,8 @@ namespace GameServer
             handlers["api/pvp/GetPvPRivalList"] = GetPvPRivalList;
             handlers["api/pvp/PvPFinish"] = PvPFinish;
             handlers["api/pvp/Revenge"] = call => State(call.Role).ArenaLog;
-            // A bought arena try: one more attempt today.
-            ShopHandlers.Effects[BuyShopItemType.BuyJJCNum] = (call, role) => role.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.JJCNum].CurrentTime--;
+            // Bought arena tries: more attempts today.
+            ShopHandlers.Effects[BuyShopItemType.BuyJJCNum] = (call, role, count) => role.RoleInfo.BuyTimesRecordsDic[BuyShopItemType.JJCNum].CurrentTime -= count;
 
             handlers["api/fight/GetEnemyList"] = call => LiveBosses(call).Select(b => b.Wire()).ToList();
             handlers["api/fight/GetStrongEnemy"] = call => FindBoss(call, call.Arg<string>(0)).Wire();

@@ -16,8 +16,9 @@ namespace GameServer
         public const int DiamondFreeHours = 24, ProbDiamondFreeHours = 48, CoinFreeMinutes = 10, CoinFreeDaily = 5;
         public const int MaxVip = 12;
 
-        // Purchases whose effect Shop.json's GitSt leaves out or only names (挑战次数); other areas add theirs (e.g. arena tries).
-        public static readonly Dictionary<BuyShopItemType, Action<Call, RoleData>> Effects = new Dictionary<BuyShopItemType, Action<Call, RoleData>>();
+        // Purchases whose effect Shop.json's GitSt leaves out or only names (挑战次数), given the number bought; other areas
+        // add theirs (e.g. arena tries).
+        public static readonly Dictionary<BuyShopItemType, Action<Call, RoleData, int>> Effects = new Dictionary<BuyShopItemType, Action<Call, RoleData, int>>();
 
         private static readonly Random random = new Random();
         private static readonly JsonSerializerOptions Options = new JsonSerializerOptions { IncludeFields = true };
@@ -313,7 +314,7 @@ namespace GameServer
                     break;
                 case "体力": info.Fatigue += value; break;
                 case "背包": info.MaxBag += value; break;
-                case null: case "挑战次数": Effects[type](call, role); break;
+                case null: case "挑战次数": Effects[type](call, role, value); break;
                 default: throw new Refusal("没有这种购买");
             }
             return new RewardData { roleInfo = info };
