@@ -139,7 +139,7 @@ namespace GameServer
 
         static JjcRoleWire Rival(RoleData r)
         {
-            Dictionary<int, HeroCard> zhen = Defence(r);
+            Dictionary<int, HeroCard> zhen = Defence(r, r.Fight == null ? null : r.Fight.DefaultZhen);
             return new JjcRoleWire
             {
                 _id = r._id, Nick = r.Nick, Level = r.RoleInfo.Level, jjcRank = r.jjcRank, TalentLevel = r.RoleInfo.TalentLevel,
@@ -147,12 +147,12 @@ namespace GameServer
             };
         }
 
-        // The defence line-up set in the arena (SetDefaultZhen), else the head card alone.
-        static Dictionary<int, HeroCard> Defence(RoleData r)
+        // A defence: the line-up set (the arena's SetDefaultZhen, the territory's HandleSetFiefZhen), else the head card alone.
+        static Dictionary<int, HeroCard> Defence(RoleData r, Dictionary<int, string> seats)
         {
             Dictionary<int, HeroCard> zhen = new Dictionary<int, HeroCard>();
-            if (r.Fight != null)
-                foreach (KeyValuePair<int, string> seat in r.Fight.DefaultZhen)
+            if (seats != null)
+                foreach (KeyValuePair<int, string> seat in seats)
                 {
                     HeroCard card = Card(r, seat.Value);
                     if (card != null) zhen[seat.Key] = card;
@@ -161,14 +161,10 @@ namespace GameServer
             return zhen;
         }
 
-        // The territory defence by the same rule: the line-up set there (HandleSetFiefZhen), else the head card alone.
-        static FiefWave FiefDefence(RoleData r)
+        // A territory defence as the game reads it: seat to card id.
+        static FiefWave Wave(Dictionary<int, HeroCard> zhen)
         {
-            FiefWave wave = new FiefWave();
-            foreach (KeyValuePair<int, string> seat in State(r).FiefZhen)
-                if (Card(r, seat.Value) != null) wave.Heros[seat.Key] = seat.Value;
-            if (wave.Heros.Count == 0 && Head(r) != null) wave.Heros[2] = Head(r)._id;
-            return wave;
+            return new FiefWave { Heros = zhen.ToDictionary(seat => seat.Key, seat => seat.Value._id) };
         }
 
         // ---- strong enemies ----
@@ -339,7 +335,7 @@ namespace GameServer
         static FiefWire FiefWire(Call call, RoleData role)
         {
             ModesState s = Today(role);
-            FiefWire wire = new FiefWire { DefaultZhen = FiefDefence(role), Num = s.Searches, LastPlunder = s.LastPlunder };
+            FiefWire wire = new FiefWire { DefaultZhen = Wave(Defence(role, s.FiefZhen)), Num = s.Searches, LastPlunder = s.LastPlunder };
             foreach (int num in Table(call).GetProperty("PrivateFiefList").EnumerateArray().Select(r => r.GetProperty("Num").GetInt32()).Distinct())
             {
                 if (!s.Plots.ContainsKey(num)) s.Plots[num] = new Plot { Leve = 0, HarvestTime = DateTime.Now };
@@ -499,10 +495,11 @@ namespace GameServer
                 // A plundered player is protected for an hour from the raid (LastPlunder, shown as the time since it).
                 State(other).LastPlunder = DateTime.Now;
                 if (info.Revenge > 0) s.FiefLog.RemoveAll(l => l.FromPlayerId == other._id);
+                Dictionary<int, HeroCard> defence = Defence(me, s.FiefZhen);
                 State(other).FiefLog.Insert(0, new FiefLog
                 {
                     FromPlayerId = me._id, Name = me.Nick, TalentLevel = me.RoleInfo.TalentLevel, RobbedCoin = h.HarvestCoin, RobbedDiamond = h.HarvestDiamond,
-                    RobbedAnimal = h.HarvestAnimal, DefaultZhen = FiefDefence(me), Bag = FiefDefence(me).Heros.Values.Select(id => Card(me, id)).ToList()
+                    RobbedAnimal = h.HarvestAnimal, DefaultZhen = Wave(defence), Bag = defence.Values.ToList()
                 });
             }
             return h;
@@ -519,7 +516,7 @@ namespace GameServer
                 // A held mine shows its holder (NeutralMineView: "占领者:" + Name).
                 c.Name = owner.Nick; c.Level = owner.RoleInfo.Level;
                 c.PlayerId = owner._id; c.role = owner; c.HarvestTime = owner.Modes.Mines[num];
-                c.DefaultZhen = FiefDefence(owner);
+                c.DefaultZhen = Wave(Defence(owner, owner.Modes.FiefZhen));
             }
             return c;
         }
