@@ -125,7 +125,6 @@ namespace Tests
                 "click GuildIconSetting/Btn_Confirm",
                 "click GuildIconSetting/Btn_Confirm",
                 "click GuildIconSetting/Btn_Confirm",
-                "click TabBtns/TabBtn1",
                 "show MyGuild/GuildInfo",
                 "show MyInfo/Job",
                 "show Data/Gold"));

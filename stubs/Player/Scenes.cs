@@ -62,6 +62,8 @@ namespace Player
             foreach (string guild in new[] { "Guild/Tab/GuildList/", "GuildDetail/Tab/" })
                 for (int i = 0; i < hints.Length; i += 2) uiRoot.transform.Find("Camera/CenterAnchor/" + guild + hints[i] + "/Label").GetComponent<UILabel>().text = hints[i + 1];
             uiRoot.transform.Find("Camera/CenterAnchor/Guild/Tab/Myguild/GuildDesSetting/Input_Description/Label").GetComponent<UILabel>().text = hints[3];
+            // My Guild's tab toggle starts on, as the prefab has it: the first Show reopens the sub-view whose toggle is on
+            uiRoot.transform.Find("Camera/CenterAnchor/Guild/Tab/Myguild/TabBtns/MyGuild").GetComponent<UIToggle>().value = true;
             // like the trial screen, the screens shaped here are hidden until their mediator opens them
             foreach (string screen in new[] { "Challenge", "NationalWar", "Guild", "GuildDetail" })
                 uiRoot.transform.Find("Camera/CenterAnchor/" + screen).gameObject.SetActive(false);
