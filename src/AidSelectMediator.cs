@@ -153,9 +153,11 @@ public class AidSelectMediator : BaseMediator
 					key = "1";
 					break;
 				}
-				// aidSelectHero is null when no hero is focused, which throws here before the
-				// notification is sent.
-				PlayerPrefs.SetString( "TeamLeader" + key, aidSelectHero.CardId );
+				// aidSelectHero is null when no hero is focused; the saved leader is then kept.
+				if ( aidSelectHero != null )
+				{
+					PlayerPrefs.SetString( "TeamLeader" + key, aidSelectHero.CardId );
+				}
 			}
 			Facade.Instance.SendNotification( "OPEN_EMBATTLE" );
 			NewGuildManager.Instance.removeGuild(view.cachedGO, true);
