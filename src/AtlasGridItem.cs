@@ -133,8 +133,9 @@ public class AtlasGridItem : BaseItem
 			if (quality == null)
 			{
 				Log.Cly(heroConfig.Name + " 的配置出错,找不到品质:" + vo.Quality);
+				return;
 			}
-			// When quality is missing this is logged above, but quality.Quality still throws.
+			// When quality is missing this is logged above and the update stops there.
 			UITool.SetCardIcon(iconSprite, iconBg, heroConfig.Name, quality.Quality);
 			if (iconSprite != null)
 			{
