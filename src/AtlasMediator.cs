@@ -74,8 +74,14 @@ public class AtlasMediator : BaseMediator
 	{
 		if ( UIDataManager.Instance.cardCollectConfig.Count == 0 )
 		{
+			if ( isLoading )
+			{
+				return;
+			}
+			isLoading = true;
 			Cmds1.GetCardCollection( ( CardCollectionConfig data ) =>
 			{
+				isLoading = false;
                 UnityEngine.Debug.Log("返回图鉴列表.........................." + data.Cards.Count);
 			    foreach ( CardItemConfig card in data.Cards )
                 {
@@ -84,7 +90,7 @@ public class AtlasMediator : BaseMediator
                     UIDataManager.Instance.cardCollectConfig.Add(card.Name, card);
                 }
                 CheckDataInBag( false );
-            } );
+            }, ( string error ) => isLoading = false );
         }
         else{
             CheckDataInBag( false );
