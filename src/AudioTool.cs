@@ -12,10 +12,10 @@ public class AudioTool
 		{
 			musicSource.mute = value;
 			soundSource.mute = value;
-			// Setting mute to either value zeroes and saves both volumes, so turning mute off does
-			// not bring back the previous levels.
-			_soundVolume = _musicVolume = 0;
-			SaveVolumeSetting();
+			// Mute only toggles the sources; the saved volumes are kept, so turning mute off brings
+			// back the previous levels.
+			musicVolume = _musicVolume;
+			soundVolume = _soundVolume;
 		}
 	}
 	
@@ -41,8 +41,8 @@ public class AudioTool
 	}
 	
 	private static bool _isMainScene = false;
-	private static float _musicDel = 0;
-	private static float _soundDel = 0;
+	private static float _musicDel = 0.5f;
+	private static float _soundDel = 0.7f;
 	
 	public static bool MainScene
 	{
@@ -56,8 +56,8 @@ public class AudioTool
 			{
 				_isMainScene = value;
 				// Scene factors: main scene plays music at 0.7 and sounds at 0.5 of the saved
-				// volume, elsewhere 0.5 and 0.7. Both start at 0, so volumes scale to silence
-				// until MainScene first changes.
+				// volume, elsewhere 0.5 and 0.7. Both start at the values used outside the main
+				// scene.
 				_musicDel = _isMainScene?0.7f : 0.5f;
 				_soundDel = _isMainScene?0.5f : 0.7f;
 				
