@@ -296,7 +296,7 @@ public class BattleLevelView : BaseView {
         }
         HardBtn.SetActive(UIDataManager.Instance.role.LimitDic.ContainsKey(LimitIdEum.HardStage) ? true : false);
         //----恩解决：添加条件： 判断上一章是否打完
-        int realmax = (lastChapter < chapterMax && lastStage != sectionMax) ? lastChapter - 1 : lastChapter;
+        int realmax = (lastChapter <= chapterMax && lastStage != sectionMax) ? lastChapter - 1 : lastChapter;
 
         int realStage = this.lastStage;
 
