@@ -91,6 +91,7 @@ public class BossDetailView : BaseView
 		GameManager.GAMEMODE = GameManager.GameMODE.BOSS;
 		SceneControl.Instance.battleType = SceneControl.BattleType.Boss;
 
+		attackNum = 0;
 		if (vo.Teamer != null) 
 		{
 			// The current player's entry in the attacker list holds how many of the 3 allowed
@@ -120,6 +121,7 @@ public class BossDetailView : BaseView
 
 		if (vo == null)
 			return;
+		attackNum = 0;
 		if (vo.Teamer != null) 
 		{
 		     var tmp =	vo.Teamer.Find (a => a.RoleId == UIDataManager.Instance.role._id);
@@ -151,7 +153,7 @@ public class BossDetailView : BaseView
 			}
 			else
 			{
-				LeanTween.color(fightBtn,Color.gray,1f);
+				LeanTween.color(fightBtn,Color.white,1f);
 			}
 		}
 	}
