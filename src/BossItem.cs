@@ -137,7 +137,7 @@ public class BossItem :BaseItem
 				// and skips the attack count.
 				if (tmp == null) 
 				{
-					LeanTween.color(fightBtn,Color.gray,1f);
+					LeanTween.color(fightBtn,Color.white,1f);
 					return;
 				}
 				attackNum = tmp.AttackNum;
@@ -151,7 +151,7 @@ public class BossItem :BaseItem
 				}
 				else
 				{
-					LeanTween.color(fightBtn,Color.gray,1f);
+					LeanTween.color(fightBtn,Color.white,1f);
 				}
 				
 			}
