@@ -197,7 +197,8 @@ public class CardAttributelView : BasePanel
         // texture is missing or different.
         if (iconTexHD2.mainTexture == null || iconTexHD2.name != "IconHD_" + texRes)
         {
-            TextureManager.Instance.cardHD.SetTexture(texRes, GetHDTexture);
+            string res = texRes;
+            TextureManager.Instance.cardHD.SetTexture(texRes, (Texture t) => { if (res == texRes) GetHDTexture(t); });
         }
         cardEquipemtView.model.SetActive(false);
     }
