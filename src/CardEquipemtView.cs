@@ -232,7 +232,14 @@ public class CardEquipemtView : BaseView
         if (model.name != "Hero_" + vo.CardId)
         {
             model.SetActive(false);
-            ResManager.Instance.getHeorRes(vo.CardId, HeroResLoaded);
+            string loadCardId = vo.CardId;
+            ResManager.Instance.getHeorRes(vo.CardId, (res) =>
+            {
+                if (cardVO != null && cardVO.CardId == loadCardId)
+                {
+                    HeroResLoaded(res);
+                }
+            });
         } else
         {
             model.SetActive(true);
