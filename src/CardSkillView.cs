@@ -72,9 +72,8 @@ using UnityEngine;
 
             // SkillKillLevel is zero-based, so 0 shows as 1, over the hero level as the cap.
             this.skillLevelLabel.text = (vo.SkillKillLevel + 1) + "/" + vo.Level;
-            // SkillKill is dereferenced here before the null check below, so a null SkillKill
-            // throws here.
-            this.skillCdlabel.text = vo.LvData.SkillKill.SkillCD + "s";
+            // A null SkillKill leaves the CD label empty.
+            this.skillCdlabel.text = (vo.LvData.SkillKill != null) ? vo.LvData.SkillKill.SkillCD + "s" : String.Empty;
 
             if (vo.LvData.SkillKill != null)
             {
