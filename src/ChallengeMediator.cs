@@ -1039,9 +1039,10 @@ public class RecorItemView : BaseItem
 	private void SetRecordInfo(string roleName, string dateTime, bool state)
 	{
 		string stack;
-		// The win sprite is shown only when the log marks a win and this player was the
-		// challenger. Every other case uses the smaller lose sprite.
-		if (state && vo.FromPlayerId == UIDataManager.Instance.role._id)
+		// The win sprite is shown when this player was the challenger and the log marks a win,
+		// or when this player defended and the log marks a loss. Every other case uses the
+		// smaller lose sprite.
+		if (state == (vo.FromPlayerId == UIDataManager.Instance.role._id))
 		{
 			WinIcon.spriteName = "win";
 			// The win icon is drawn at 149 square and the lose icon at 108 square.
