@@ -62,9 +62,8 @@ public class ChatRenderItem : BaseView
         if (message.type == TorredexMessageType.Text)
         {
             string text = message.text ?? string.Empty;
-            // Text messages carry 'roleId&content'. Only the part after the first '&', up to any
-            // second '&', is shown.
-            string[] contents = text.Split('&');
+            // Text messages carry 'roleId&content'. Everything after the first '&' is shown.
+            string[] contents = text.Split(new char[] { '&' }, 2);
             if (contents.Length > 1)
             {
                 RoleId = contents[0];
