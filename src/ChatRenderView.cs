@@ -86,7 +86,7 @@ public class ChatRenderView : BaseView
         Sort();
         // Auto-scroll only when the user isn't dragging and there are more than six rows, matching
         // the six-row offset in ScrollToBottom.
-        if (!srollView.isDragging && scLIst.Count > 6)
+        if (recTab == curtab && !srollView.isDragging && scLIst.Count > 6)
         {
             ScrollToBottom();
         }
