@@ -70,7 +70,7 @@ public class ChatServer : TorredexMonoBehaviour
     public override void onEnterRoom(TorredexStatusCode code, TorredexRoom room)
     {
         Log.Cly("onEnterRoom:" + room.ID);
-        getHistoryMessage();
+        api.GetLocalMessages(room, true);
     }
     void getHistoryMessage()
     {
@@ -147,6 +147,10 @@ public class ChatServer : TorredexMonoBehaviour
 
     void MessageHanlder(TorredexMessage message, TorredexStatusCode code = TorredexStatusCode.CodeOK)
     {
+        if (code != TorredexStatusCode.CodeOK)
+        {
+            return;
+        }
         // Audio messages are downloaded before rendering so their voice data can be played from
         // the item.
         if (message.type == TorredexMessageType.Audio)
