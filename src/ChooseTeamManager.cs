@@ -94,8 +94,9 @@ public class ChooseTeamManager : MonoBehaviour
 
     void OnDisable()
     {
-        // Cancels tweens on this object only; the tip's tween is on Tip.
+        // Cancels tweens on this object and the tip's tween on Tip.
         LeanTween.cancel(gameObject);
+        LeanTween.cancel(Tip);
     }
 
 }
