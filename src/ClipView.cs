@@ -61,6 +61,8 @@ public class ClipView : BaseView {
 		// The wrap component shares these exact list instances, so they must never be replaced
 		// with new lists, only mutated.
 		wrapCom.Init(itemList,itemVOList);
+		wrapCom.maxPerLine = maxPerLine;
+		UpdateItemMax();
 
 		itemPosDic = new Dictionary<int, Vector3>();
 		itemPosIndexDic = new Dictionary<int, Vector2>();
@@ -70,6 +72,8 @@ public class ClipView : BaseView {
 		set {
 			ceilSize = itemSize + value;
 			wrapCom.ceilSize = ceilSize;
+			itemPosDic.Clear();
+			itemPosIndexDic.Clear();
 			UpdateItemMax();
 		}
 	}
@@ -78,6 +82,8 @@ public class ClipView : BaseView {
 		set {
 			maxPerLine = value;
 			wrapCom.maxPerLine = value;
+			itemPosDic.Clear();
+			itemPosIndexDic.Clear();
 			UpdateItemMax();
 		}
 	}
@@ -181,7 +187,7 @@ public class ClipView : BaseView {
 		}else if(L1 > L2) {
 			// With a fixed CountMax the list keeps that many slots: extra entries are cut off at
 			// CountMax and slots past the new data are set to null.
-			if(countMax==0){
+			if(countMax<=L2){
 				RemoveRange(L2,offsetL);
 			}else if(countMax > L2){
 				RemoveRange(countMax,L1-countMax);
