@@ -87,7 +87,16 @@ public class CmdTestFight
         {
             if (callback != null && callback.Count > 0)
             {
-                Cmds1.WinToEnemy(callback[0]._id, (int)callback[0].CurrHealth, 0, WinCallback, ErrorCallback);
+                Cmds1.WinToEnemy(callback[0]._id, (int)callback[0].CurrHealth, 0, (RewardConfig reward) =>
+                {
+                    UIDataManager.Instance.AddRewardData(reward, false, false);
+                    Cmds1.GetNewRoleInfo((RoleInfo roleinfo) =>
+                    {
+                        UIDataManager.Instance.role.RoleInfo = roleinfo;
+                        Facade.Instance.SendNotification("UPDATE_ROLE_INFO");
+                        UITool.ShowLoading(false, false, string.Empty);
+                    }, null);
+                }, ErrorCallback);
             }
             else
             {
