@@ -91,7 +91,7 @@ public class ActivityConfig : ConfigBaseItem
             }
             //今天已经领取过
             bool _has = false;
-            string _now = new DateTime(ServerTime).ToLocalTime().ToString("H:mm");
+            string _now = new DateTime(ServerTime).ToLocalTime().ToString("HH:mm");
             var lastTime = new DateTime(LastGainRewardTime).ToLocalTime();
             var nowTime = new DateTime(ServerTime).ToLocalTime();
             // GetTime holds "start-end" windows separated by ASCII or full-width semicolons. Each
