@@ -148,34 +148,40 @@ public class DataManager : MonoBehaviour
              {
                  return;
              }
+             // The main target is skipped here, because FighterHit deals its damage through
+             // PassDamage afterwards. Its damage and flags are kept as FighterHit rolled them.
+             HeroManager mainTarget = RoleData.Target;
+             bool mainCritical = RoleData.IsCritical;
+             bool mainProOver = RoleData.IsProfessOver;
              for (int i = allTargets.Count - 1; i >= 0; i--)
              {
-                 // Every target, including the main one, gets its own dodge and critical roll and
-                 // its own IsCritical flag. The flags left over from the last target checked are
-                 // the ones FighterHit then sees.
-                 RoleData.PassDamage = CriticalCheck(allTargets[i], HeroManager);
-                 if (RoleData.PassDamage < 1)
+                 if (allTargets[i] == mainTarget)
                  {
-                     RoleData.PassDamage = 1;
+                     continue;
                  }
-                 if (CheckProFessOver())
+                 // Every splash target gets its own dodge, critical and class advantage roll.
+                 double splashDamage = CriticalCheck(allTargets[i], HeroManager);
+                 if (splashDamage < 1)
                  {
-                     RoleData.PassDamage = ProfessionOver(RoleData.PassDamage);
+                     splashDamage = 1;
+                 }
+                 RoleData.Target = allTargets[i];
+                 bool splashProOver = CheckProFessOver();
+                 RoleData.Target = mainTarget;
+                 if (splashProOver)
+                 {
+                     splashDamage = ProfessionOver(splashDamage);
                  }
                  if (RoleData.IsCritical && CheckCritical != null)
                  {
                      CheckCritical(HeroManager, this, RoleData, HeroManager.SkillTargets);
                  }
-                 // The main target is rolled for but skipped here, because FighterHit deals its
-                 // damage through PassDamage afterwards.
-                 if (allTargets[i] == RoleData.Target)
-                 {
-                     continue;
-                 }
-                 SkillTool.DamageHp(allTargets[i], RoleData.PassDamage, HeroManager);
+                 SkillTool.DamageHp(allTargets[i], splashDamage, HeroManager);
 
                  RoleData.Targets.Add(allTargets[i]);
              }
+             RoleData.IsCritical = mainCritical;
+             RoleData.IsProfessOver = mainProOver;
          };
     }
 
@@ -489,8 +495,7 @@ public class DataManager : MonoBehaviour
         RoleData.HurtDamage = loss;
         RoleData.HurtDamageAll +=  loss;
 
-        // The shield is reduced by the full hit, so it can go negative after a big hit. The check
-        // below then treats any value of zero or less as no shield.
+        // The shield is reduced by the full hit; the Shield setter stores a negative result as 0.
         RoleData.Shield = RoleData.Shield - (int)val;
 
         // The loss is truncated to an int before it is taken from HP, so fractional damage never
