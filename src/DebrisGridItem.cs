@@ -122,7 +122,7 @@ public class DebrisGridItem : BaseItem
     void ChekHander(GameObject source)
     {
         // The catch-all fragment has no sources to list, so its button does nothing.
-        if (vo.Name != "万能碎片")
+        if (vo != null && vo.Name != "万能碎片")
         {
             PartCardView.partGetFrom.ShowGet(vo);
         }
