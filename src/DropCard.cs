@@ -10,6 +10,12 @@ public class DropCard : MonoBehaviour
 	public AnimationCurve AnimationCurve;
 	public AnimationCurve AnimationCurveX;
 	GameObject _target;
+	Vector3 _cardStart;
+
+	void Awake()
+	{
+		_cardStart = Card.transform.localPosition;
+	}
 
 
 	public void Setup(  GameObject target  )
@@ -41,6 +47,7 @@ public class DropCard : MonoBehaviour
 
 		// The rise target is 1.6 above the current height; Disappear climbs a further 2 from
 		// there.
+		Card.transform.localPosition = _cardStart;
 		_y = Card.transform.localPosition.y+1.6f;
 		LeanTween.scale(Card,new Vector3(0.007f,0.007f,1),1).setEase(LeanTweenType.punch);
 		LeanTween.moveLocalX(Card, 6,0.7f).setEase(AnimationCurveX);
