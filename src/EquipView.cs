@@ -121,19 +121,20 @@ public class EquipView : BasePanel
 		}
 		if( compoundVO.IsFragment == IsFragment.Yes )
 		{
-			Cmds1.HandleEquipmentFragmentSynthesis(compoundVO.Name,
+			EquipmentConfig tVO = compoundVO;
+			Cmds1.HandleEquipmentFragmentSynthesis(tVO.Name,
 			(List<EquipmentBag> data) =>
 			{
-				UITool.ShowFloatMsg(string.Format("成功合成[4EFEB3]{0}[-]件[FF8000]{1}[-]", partMaterial.targetCount, compoundVO.Name), 2);
+				UITool.ShowFloatMsg(string.Format("成功合成[4EFEB3]{0}[-]件[FF8000]{1}[-]", partMaterial.targetCount, tVO.Name), 2);
 				UIDataManager.Instance.role.AllEquipment.AddRange(data);
 				Facade.Instance.SendNotification(MsgConst.UPDATE_EquipBag);
 				// Fragment stock goes down by crafted count times fragments per item; 2 crafts at
 				// 10 each remove 20. An entry that reaches zero is taken out of the role's
 				// fragment list.
-				compoundVO.fragment.Count -= partMaterial.targetCount * compoundVO.CombineCount;
-				if( compoundVO.fragment.Count == 0 )
+				tVO.fragment.Count -= partMaterial.targetCount * tVO.CombineCount;
+				if( tVO.fragment.Count == 0 )
 				{
-					UIDataManager.Instance.role.AllEquipmentFragment.Remove(compoundVO.fragment);
+					UIDataManager.Instance.role.AllEquipmentFragment.Remove(tVO.fragment);
 				}
 				Facade.Instance.SendNotification(MsgConst.UPDATE_PartEquip_BAG);
 				SetCompoundInfo(compoundVO);
