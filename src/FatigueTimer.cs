@@ -24,11 +24,11 @@ public class FatigueTimer : MonoBehaviour
             return lastFatigue;
         }
 
-        // Elapsed local time is added to both the server time and the record time, so their
-        // difference is server time minus record time.
+        // Elapsed local time is added to the server time, so the difference is current server
+        // time minus record time.
         long currTicks = System.DateTime.UtcNow.Ticks - UIDataManager.Instance.localTicks;
         System.DateTime currTime = new System.DateTime(currTicks + UIDataManager.Instance.serverTicks);
-        System.DateTime recordTime = new System.DateTime(currTicks + UIDataManager.Instance.role.RoleInfo.RecordFatigueTime);
+        System.DateTime recordTime = new System.DateTime(UIDataManager.Instance.role.RoleInfo.RecordFatigueTime);
 
         // Example: 37 minutes elapsed / 4 = 9 points.
         int totalMinutes = (int)(currTime - recordTime).TotalMinutes / 4;
