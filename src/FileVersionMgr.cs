@@ -104,9 +104,8 @@ public class FileVersionMgr : MonoBehaviour
 		if (File.Exists (path))
 		{
 			reader.ReFileAnsyle (path);
-			// Waits at most one frame; the read is assumed to finish by then before Result is
-			// used.
-			if (!reader.IsDone)
+			// Waits until the read is done before Result is used.
+			while (!reader.IsDone)
 			{
 				yield return null;
 			}
