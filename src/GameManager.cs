@@ -1126,6 +1126,9 @@ public class GameManager : MonoBehaviour
                     break;
                 case GameInfiniti.CheckRecover:
                     break;
+                case GameInfiniti.PlayerTeamRecover:
+                    StartReviveFight();
+                    break;
                 case GameInfiniti.ReStart:
                     ReStart();
                     break;
@@ -2741,6 +2744,10 @@ public class GameManager : MonoBehaviour
             case GameMODE.BOSS:
                 break;
             case GameMODE.SHOWGAME:
+                break;
+            case GameMODE.FIELD:
+                GameOver = true;
+                GameFieldStates = GameFieldState.GameOver;
                 break;
             default:
                 throw new ArgumentOutOfRangeException();
