@@ -331,8 +331,8 @@ public class GameSetup : MonoBehaviour
             foreach (var w in DataSource.CurrentEnemyZhen.Waves)
             {
                 // Adds onto the value already in ResCountEnemys instead of assigning it. The total
-                // covers every wave, including null entries; those are counted but never loaded.
-                ResCountEnemys = ResCountEnemys + w.Heros.Count;
+                // covers every wave and skips null entries, which are never loaded.
+                ResCountEnemys = ResCountEnemys + w.Heros.Where(p => p.Value != null).ToList().Count;
             }
             if (GameManager.GAMEMODE == GameManager.GameMODE.EXPERIENCE)
             {
@@ -380,13 +380,13 @@ public class GameSetup : MonoBehaviour
         }
     }
     /// <summary>
-    /// The expected count includes every BattleConfig, even entries whose hero is null. Compare
-    /// InfiLoadResPlays, which counts only non-null heroes.
+    /// The expected count includes only BattleConfig entries with a hero, as InfiLoadResPlays
+    /// does.
     /// </summary>
     public void NormalResStartLoadPlayers()
     {
         AllPlayerHeros.Clear();
-        ResCountPlayers = DataSource.CurrentPlyaerTeam.Count;
+        ResCountPlayers = DataSource.CurrentPlyaerTeam.Where(p => p.hero != null).ToList().Count;
         foreach (BattleConfig b in DataSource.CurrentPlyaerTeam)
         {
             SetPlayer player = new SetPlayer();
@@ -818,7 +818,7 @@ public class GameSetup : MonoBehaviour
             Dictionary<string, EnemyConfig> heros = wave.Heros;
             foreach (var heros1 in heros)
             {
-                if (cardInfoDictionary.ContainsKey(heros1.Value.EnemyToHero().CardId) && cardInfoDictionary[heros1.Value.EnemyToHero().CardId].HP<=0)
+                if (heros1.Value != null && cardInfoDictionary.ContainsKey(heros1.Value.EnemyToHero().CardId) && cardInfoDictionary[heros1.Value.EnemyToHero().CardId].HP<=0)
                 {
 
                     storeRemoveHero.Add(heros1.Value.EnemyToHero().CardId);
@@ -1081,18 +1081,6 @@ public class GameSetup : MonoBehaviour
 	{
 		ShowResStartLoadPlayers();
 		ShowResStartLoadEnemys();
-	    // The scale comes from the inspector per seat, defaulting to Vector3.one. The lowering by
-	    // 2.5 and the push of 1 on z apply to whatever enemies are in AllEnemyHeros at this
-	    // moment.
-	    if (SetShowGame.BBoss)
-	    {
-	        foreach (var enemys in AllEnemyHeros)
-	        {
-	            enemys.transform.localScale = _myEnemyScale.ContainsKey(enemys.RoleData.Seat) ? _myEnemyScale[enemys.RoleData.Seat] : Vector3.one;
-	            enemys.transform.localPosition = new Vector3(enemys.transform.localPosition.x, enemys.transform.localPosition.y - 2.5f,
-	                enemys.transform.localPosition.z - 1);
-	        }
-	    }
 	}
 
     public void ShowResStartLoadEnemys()
@@ -1164,6 +1152,17 @@ public class GameSetup : MonoBehaviour
     private void ShowFinishAllRes()
     {
         SetupHeros();
+	    // The scale comes from the inspector per seat, defaulting to Vector3.one. The lowering by
+	    // 2.5 and the push of 1 on z apply to every loaded enemy after it is placed on its seat.
+	    if (SetShowGame.BBoss)
+	    {
+	        foreach (var enemys in AllEnemyHeros)
+	        {
+	            enemys.transform.localScale = _myEnemyScale.ContainsKey(enemys.RoleData.Seat) ? _myEnemyScale[enemys.RoleData.Seat] : Vector3.one;
+	            enemys.transform.localPosition = new Vector3(enemys.transform.localPosition.x, enemys.transform.localPosition.y - 2.5f,
+	                enemys.transform.localPosition.z - 1);
+	        }
+	    }
         GameManager.StartGame();
     }
 
@@ -1635,6 +1634,10 @@ public class GameSetup : MonoBehaviour
         {
             _gameSetup = gameSetup;
             _battleConfig = config;
+            if (_battleConfig.hero == null)
+            {
+                return;
+            }
             ResManager.Instance.getHeorRes(_battleConfig.hero.CardId, FinishLoadPlay);
         }
         public void CreatGoById(string heroid, GameSetup gameSetup)
