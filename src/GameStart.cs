@@ -145,15 +145,16 @@ public class GameStart : MonoBehaviour {
     }
 
     private void Update() {
-        try {
-            for (int i = 0; i < updateList.Count; ++i) {
+        for (int i = 0; i < updateList.Count; ++i) {
+            try {
                 DelegateUpdate update = updateList[i];
                 update(Time.time, Time.deltaTime);
             }
-            curTime = Time.time;
+            catch (Exception e) {
+                Debug.LogException(e);
+            }
         }
-        catch (Exception) {
-        }
+        curTime = Time.time;
 
         if (Input.GetKeyDown(KeyCode.Escape)) {
             if (MsgBox.Instance.show) {
