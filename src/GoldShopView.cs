@@ -121,6 +121,8 @@ public class GoldShopView : BaseView {
       UITool.ShowLoading(false);
       GoodShow();
     }, (error) => {
+      UITool.ShowLoading(false);
+      Init = false;
     });
   }
 
