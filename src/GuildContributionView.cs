@@ -105,8 +105,8 @@ public class GuildContributionView : BaseView
                 UIDataManager.Instance.sociatyConfig = data.Key;
                 UIDataManager.Instance.AddRewardData(data.Value,false, true);
                 Facade.Instance.SendNotification("UPDATA_GUILD_INFO");
-                // Redraws from curSociatyConfig, which is not updated here, so it still holds the
-                // config from before the donation.
+                // Redraws from curSociatyConfig, which now holds the config after the donation.
+                curSociatyConfig = data.Key;
                 initView();
                 StatisticsManager.Instance.LogUserCoin();
                 StatisticsManager.Instance.LogUserGold();
