@@ -236,6 +236,9 @@ public class GuildIconSettingView : BasePanel
 		Icon.spriteName = "gonghui_icon" + iconStr [0];
 		Shade.spriteName = "gonghui_icontext" + iconStr [1];
 		mColor.color = Config.GetColor (int.Parse (iconStr [2]));
+		ioncId [0] = int.Parse (iconStr [0]);
+		ioncId [1] = int.Parse (iconStr [1]);
+		ioncId [2] = int.Parse (iconStr [2]);
 	}
 
 
