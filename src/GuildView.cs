@@ -297,6 +297,12 @@ public class GuildView : BasePanel
             return;
         }
 
+        // Without a guild the MyGuild tab cannot open, so the guild list is shown in its place.
+        if (tab == Tab.MyGuild && UIDataManager.Instance.sociatyConfig == null)
+        {
+            tab = Tab.GuildList;
+        }
+
         // Set before MainToggleTab runs, so the toggle events it raises see the same tab and do
         // nothing.
         currTab = tab;
