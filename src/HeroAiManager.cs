@@ -221,6 +221,7 @@ public class HeroAiManager : MonoBehaviour
             {
                 if (DataSource.Boss == null)
                 {
+                    StartCoroutine("SkillCount");
                     return;
                 }
                 if (DataSource.Boss.RoleData.HeroId == HeroManager.RoleData.HeroId)
