@@ -316,7 +316,7 @@ public class HeroCardDetailView : BaseView
                 this.model.layer = LayerMask.NameToLayer("3D UI");
             }
 
-            if (DataReader.skillLevelConfigList == null && this.vo != null)
+            if (DataReader.skillLevelConfigList != null && this.vo != null)
             {
                 this.skillCoinLabel.text = DataReader.GetSkillLevelUpCoin(this.vo.SkillKillLevel + 2).ToString();
             }
