@@ -104,9 +104,8 @@ public class HeroConfig
     }
 
     /// <summary>
-    /// Order matters here: the level lookups below use this object's current Level and
-    /// SkillKillLevel before they are overwritten from item, so a refresh whose item carries new
-    /// levels still reads the old standard rows.
+    /// The level lookups below use item's Level and SkillKillLevel, so a refresh whose item
+    /// carries new levels reads the matching standard rows.
     /// </summary>
     public void ReFreshHeroConfig(HeroSimpleConfig item, bool isMine, int TatentsLevel = 0)
     {
@@ -119,10 +118,10 @@ public class HeroConfig
             Debug.LogError(Name + string.Empty + item.Quality);
         }
 
-        // Throws KeyNotFoundException if there is no standard row for the current Level; the
+        // Throws KeyNotFoundException if there is no standard row for the item's Level; the
         // skill-kill row is looked up at SkillKillLevel + 1.
-        CardsAbuteValueConfig standard = DataReader.CardsAbuteValueConfigDic[Level.ToString()];
-        CardsAbuteValueConfig standardSkillKill = DataReader.CardsAbuteValueConfigDic[(SkillKillLevel + 1).ToString()];
+        CardsAbuteValueConfig standard = DataReader.CardsAbuteValueConfigDic[item.Level.ToString()];
+        CardsAbuteValueConfig standardSkillKill = DataReader.CardsAbuteValueConfigDic[(item.SkillKillLevel + 1).ToString()];
 
         LvData = cardsQualityLvConfig;
         BaseData = cardsConfig.BaseData;
