@@ -53,17 +53,16 @@ public class LabelManager : MonoBehaviour
     {
         Vector3 pos = target.Transform.position;
 
-        // Widths of exactly 58, or from 70 to 75, match no branch, so the label keeps its spawn
-        // position of zero.
+        // Every width matches one branch, so the label is always placed above the target.
         if (label.MyLabel.width < 58)
         {
             label.transform.position = pos + new Vector3(-3, 7.5f, 0);
         }
-        if (label.MyLabel.width > 58 && label.MyLabel.width < 70)
+        if (label.MyLabel.width >= 58 && label.MyLabel.width < 70)
         {
             label.transform.position = pos + new Vector3(-5.2f, 7.5f, 0);
         }
-        if (label.MyLabel.width > 75)
+        if (label.MyLabel.width >= 70)
         {
             label.transform.position = pos + new Vector3(-6, 7.5f, 0);
         }
@@ -179,13 +178,12 @@ public class LabelManager : MonoBehaviour
     {
         Vector3 pos = target.transform.position;
 
-        // A stat text width from 70 to 75 matches neither branch and leaves the sign at its spawn
-        // position.
+        // Every stat text width matches one branch, so the sign is always placed beside the text.
         if (ob.MyLabel.width < 70)
         {
             label.transform.position = pos + new Vector3(+3.6f, 7.7f, 0);
         }
-        if (ob.MyLabel.width > 75)
+        if (ob.MyLabel.width >= 70)
         {
             label.transform.position = pos + new Vector3(+4.5f, 7.7f, 0);
         }
