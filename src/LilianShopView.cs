@@ -102,12 +102,12 @@ public class LilianShopView : BaseView {
     // Goods load only the first time the tab is shown; later updates come through the mediator's
     // UPDATE_NEWSHOP_LiLian.
     if (isShow && !Init) {
+      Init = true;
       if (UIDataManager.Instance.LilianShopItemConfigDictionary != null) {
         GoodShow();
       } else if (UIDataManager.Instance.LilianShopItemConfigDictionary == null) {
         GetLilianShopDic();
       }
-      Init = true;
     }
   }
 
@@ -119,6 +119,8 @@ public class LilianShopView : BaseView {
       UITool.ShowLoading(false);
       GoodShow();
     }, (error) => {
+      UITool.ShowLoading(false);
+      Init = false;
     });
   }
 }
