@@ -118,8 +118,7 @@ public class MailDetailView : BaseView
             getRewardBtnLabel.text = "关闭";
             if (string.IsNullOrEmpty(vo.GitSt))
             {
-                // goRewards is not changed in the unread branch, so it keeps whatever state it had
-                // from the previous mail.
+                // rewardView.SetVO above has shown the reward row; with no attachment it is hidden.
                 goRewards.SetActive(false);
             }
             else
