@@ -206,8 +206,11 @@ public class MailMediator : BaseMediator
 
 
                         //领取后删除
-                        UIDataManager.Instance.MailList.Remove(currNotice);
-                        view.clipView.ResetAllItem(UIDataManager.Instance.MailList);
+                        if (UIDataManager.Instance.MailList != null)
+                        {
+                            UIDataManager.Instance.MailList.Remove(currNotice);
+                            view.clipView.ResetAllItem(UIDataManager.Instance.MailList);
+                        }
 
                         // Notices are shown one after another; on the mail tab this only closes
                         // the detail.
