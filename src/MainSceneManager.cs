@@ -46,7 +46,7 @@ public class MainSceneManager : MonoBehaviour {
             }
             // Index 3 also drives the record tip on the challenge view, but only while that view
             // is open.
-            if (index == 3 && MainUIMediator.Instance != null && ChallengeMediator.Instance.view != null) {
+            if (index == 3 && ChallengeMediator.Instance != null && ChallengeMediator.Instance.view != null) {
                 ChallengeMediator.Instance.view.setRecordTips = isHas ? 1 : 0;
             }
         } else if (index >= 11 && index <= 15) {
