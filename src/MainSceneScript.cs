@@ -224,5 +224,9 @@ public class MainSceneScript : MonoBehaviour
             targetRotation = UnityEngine.Quaternion.AngleAxis(aimAngle, UnityEngine.Vector3.forward);
             startMove = true;
         }
+        else if (dragType == MOVETYPE.FASTDRAG)
+        {
+            moveIndex = dirction == MOVEDIRCTION.RIGHT ? moveIndex - 1 : moveIndex + 1;
+        }
     }
 }
