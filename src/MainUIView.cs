@@ -178,21 +178,22 @@ public class MainUIView : BasePanel
 
                 String[] tempStartDateList = tempConfigStartDate.Split('/');
                 String[] tempEndDateList = tempConfigEndDate.Split('/');
-                // Dates are "year/month/day" strings compared field by field; a year before the
-                // end year shows the wheel and returns, so later months and days are not checked.
-                if (int.Parse(tempStartDateList[0]) <= now.Year && now.Year <= int.Parse(tempEndDateList[0]))
+                // Dates are "year/month/day" strings; the whole start and end dates bound the window,
+                // so a year before the end year shows the wheel and returns.
+                if (new DateTime(int.Parse(tempStartDateList[0]), int.Parse(tempStartDateList[1]), int.Parse(tempStartDateList[2])) <= now.Date
+                    && now.Date <= new DateTime(int.Parse(tempEndDateList[0]), int.Parse(tempEndDateList[1]), int.Parse(tempEndDateList[2])))
                 {
                     NGUITools.SetActive(bigWheel, true);
                     if (now.Year < int.Parse(tempEndDateList[0]))
                         return;
-                    if (int.Parse(tempStartDateList[1]) <= now.Month && now.Month <= int.Parse(tempEndDateList[1]))
+                    if ((now.Year > int.Parse(tempStartDateList[0]) || int.Parse(tempStartDateList[1]) <= now.Month) && now.Month <= int.Parse(tempEndDateList[1]))
                     {
                         NGUITools.SetActive(bigWheel, true);
                         // Same early return for months before the end month; only in the end month
                         // and year does the day range decide.
                         if (now.Month < int.Parse(tempEndDateList[1]))
                             return;
-                        if (int.Parse(tempStartDateList[2]) <= now.Day && now.Day <= int.Parse(tempEndDateList[2]))
+                        if ((now.Year > int.Parse(tempStartDateList[0]) || now.Month > int.Parse(tempStartDateList[1]) || int.Parse(tempStartDateList[2]) <= now.Day) && now.Day <= int.Parse(tempEndDateList[2]))
                         {
                             NGUITools.SetActive(bigWheel, true);
                         }
