@@ -122,8 +122,13 @@ public class MyTerritoryView : BaseView
         TerritoryItem item = items[index];
         int num = index + 1;
         // Reads roleFiefconfig, so setMyInformation must run before any slot can be clicked.
-        RoleFiefInfo roleFief = roleFiefconfig.RoleFiefInfoDic[num];
-        if (item.CanGet)
+        // A plot missing from the dictionary opens its detail as level 0.
+        RoleFiefInfo roleFief = null;
+        if (roleFiefconfig.RoleFiefInfoDic != null)
+        {
+            roleFiefconfig.RoleFiefInfoDic.TryGetValue(num, out roleFief);
+        }
+        if (item.CanGet && roleFief != null)
         {
             UITool.ShowLoading(true, true, string.Empty);
             Cmds1.HandleRoleFiefHarvest(num, data =>
