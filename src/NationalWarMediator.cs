@@ -176,9 +176,9 @@ public class FengFieldData
         if (UIDataManager.Instance.sociatyConfig != null && UIDataManager.Instance.sociatyConfig.SociatyScience != null)
         {
             SociatyScienceConfig config = DataReader.SociatyScienceConfigs.Find(a => a.Name == "精耕细作");
-            if (config != null)
+            if (config != null && UIDataManager.Instance.sociatyConfig.SociatyScience.ContainsKey(config._id))
             {
-                // Throws if the guild has no level entry for this science.
+                // Skipped if the guild has no level entry for this science.
                 int _lvKey = UIDataManager.Instance.sociatyConfig.SociatyScience[config._id];
                 per = config.SociatyParame[_lvKey].Per;
             }
