@@ -112,6 +112,7 @@ public class NeutralMineView : BaseView
                                 FengFieldData.Instance.type = 1;
                                 FengFieldData.Instance.FieldNum = Index;
                                 FengFieldData.Instance.enemycountyFiefInfo = data;
+                                SetDefendCards(data);
                                 // Defenders go to the lineup screen first; with none, the fight
                                 // result is sent directly as a win.
                                 if(defendView.currDefendNum > 0)
