@@ -147,8 +147,8 @@ public class NeutralMineView : BaseView
     }
 
     /// <summary>
-    /// Opens the popup for neutral plot value (keys start at 1); the plot must exist in both the
-    /// static table and countyFiefConfig.
+    /// Opens the popup for neutral plot value (keys start at 1); the plot must exist in the static
+    /// table, and one missing from countyFiefConfig shows as unheld.
     /// </summary>
     public void Show(int value)
     {
@@ -170,8 +170,8 @@ public class NeutralMineView : BaseView
                 moneySprite2.spriteName = "gold";
                 break;
         }
-        countyFiefInfo = FengFieldData.Instance.countyFiefConfig.CountyFiefInfoDic[value];
-        if (string.IsNullOrEmpty(countyFiefInfo.PlayerId))
+        FengFieldData.Instance.countyFiefConfig.CountyFiefInfoDic.TryGetValue(value, out countyFiefInfo);
+        if (countyFiefInfo == null || string.IsNullOrEmpty(countyFiefInfo.PlayerId))
         {
             isMine = false;
             buttonLab.spriteName = "开始掠夺";

@@ -54,7 +54,7 @@ public class NeutralTerritoryView : BaseView
         int index = int.Parse(souce.name.Substring(4));
         int num = index + 1;
         TerritoryItem item = items[index];
-        CountyFiefInfo countyFiefInfo = countyFiefConfig.CountyFiefInfoDic[num];
+        CountyFiefInfo countyFiefInfo = countyFiefConfig.CountyFiefInfoDic.ContainsKey(num) ? countyFiefConfig.CountyFiefInfoDic[num] : null;
         // Only the player's own plot can ever be ready; clicking any other plot opens its detail
         // popup instead.
         if (item.CanGet)
