@@ -122,7 +122,7 @@ public class NewActivityMediator : BaseMediator
         if (sevenActivityList == null)
         {
             // The seven-day list loads in the background; if the tab is opened before it arrives,
-            // creatSeven gets null and the tab is not filled again.
+            // the tab is filled on a later open once the list is there.
             Cmds1.GetSevenActiveList(lists =>
             {
                 sevenActivityList = lists;
@@ -155,7 +155,7 @@ public class NewActivityMediator : BaseMediator
                 break;
             case "Btn_tili":
                
-                    if (!renderTili)
+                    if (!renderTili && activtyList != null)
                     {
                         renderTili = true;
                         view.InitTiliView();
@@ -164,7 +164,7 @@ public class NewActivityMediator : BaseMediator
                 break;
             case "Btn_level":
                  
-                    if (!renderLeveliList)
+                    if (!renderLeveliList && activtyList != null)
                     {
                         renderLeveliList = true;
                         // Type 2 are the level rewards and type 8 below are the cumulative
@@ -176,7 +176,7 @@ public class NewActivityMediator : BaseMediator
                 break;
             case "Btn_leiji":
                     
-                    if (!renderLeiJiList)
+                    if (!renderLeiJiList && activtyList != null)
                     {
                         renderLeiJiList = true;
                         view.newLeiJi.SetVOList(activtyList.FindAll(a => a.Type == 8));
@@ -187,7 +187,7 @@ public class NewActivityMediator : BaseMediator
                 break;
             case "Btn_qiri":
                
-                    if (!renderQiriList)
+                    if (!renderQiriList && sevenActivityList != null)
                     {
                         renderQiriList = true;
                         view.creatSeven(sevenActivityList);
