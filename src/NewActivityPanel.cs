@@ -179,8 +179,7 @@ public class NewActivityPanel : BasePanel
     /// <param name="value"></param>
     public void creatActivity(List<ActivityConfig> value = null)
     {
-        // Stored even when null, and the stamina tab then fails, because it reads data without a
-        // null check.
+        // Stored even when null, and the stamina tab then shows an empty list.
         data = value;
         if (value==null)
         {
@@ -197,8 +196,8 @@ public class NewActivityPanel : BasePanel
     public void InitTiliView()
     {
         // Type 3 are the stamina sales.
-        newTili.SetVO(data.FindAll(a => a.Type == 3));
-        List<ActivityConfig> listTemp = data.FindAll(a => a.Type == 3);
+        newTili.SetVO(data == null ? new List<ActivityConfig>() : data.FindAll(a => a.Type == 3));
+        List<ActivityConfig> listTemp = data == null ? new List<ActivityConfig>() : data.FindAll(a => a.Type == 3);
         for (int i = 0; i < listTemp.Count; i++)
         {
             ActivityConfig temp = listTemp[i];
