@@ -160,6 +160,11 @@ public class NewCardUpgradeView : BaseView
     //选择素材
     private void autuoSelectMatria()
     {
+        if (mainVO == null)
+        {
+            UITool.ShowFloatMsg(string.Format("请选择{0}的主卡", "强化"), 2f);
+            return;
+        }
         // Auto-pick needs room to grow: the main card must be below the player level, not equal to
         // it.
         if (UIDataManager.Instance.role.RoleInfo.Level <= mainVO.Level)
