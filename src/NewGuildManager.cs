@@ -95,6 +95,7 @@ public class NewGuildManager : Mediator {
 		{
 			UnityEngine.Object.Destroy (curGuildGameobjct);
 		}
+		TimerMgr.Instance.RemoveCallBack (autoSaveToseverAndPass, TimerMgr.RepeatType.OneSecond);
 		fixids=new string[0] {};
 		curCofig = null;
 		daojiNum = 0;
@@ -104,6 +105,7 @@ public class NewGuildManager : Mediator {
 		isGuilding = false;
 		setMask (false);
 		gameStart = true;
+		CanGuild = true;
 		newGuildDic.Clear ();
 		guildConfigAndObjDic.Clear ();
 		hasInit=false;
