@@ -104,8 +104,9 @@ public class NewSevenItem : BaseItem
             UITool.ShowLoading(false, true);
             UIDataManager.Instance.AddRewardData(list, false);
             UITool.ShowFloatMsg("奖励领取成功", 2f);
-            // The button is hidden and the claimed sprite shown directly, with no Update call and
-            // no local status change.
+            // The button is hidden and the claimed sprite shown directly, with no Update call; the
+            // local task status is marked as rewarded.
+            configTask.IsFinish = TaskTypeEnuem.Rewarded;
             NGUITools.SetActive(getBtn, false);
             yiSprite.alpha = 1f;
             StatisticsManager.Instance.LogUserGold();
