@@ -14,6 +14,7 @@ public class PlotManagerNormal : MonoBehaviour
 	public void Go_ShowBossTip() {
 		AudioController.Play("boss", AudioTool.soundVolume);
 		BossTip.gameObject.SetActive(true);
+		BossTip.GetComponent<TweenAlpha>().value = 1;
 		Invoke("Disappear", DisTime);
 	}
 
