@@ -234,7 +234,24 @@ public class SDKControl : MonoBehaviour
             yield return false;
         }
 
-        JsonData json = JsonMapper.ToObject(getData.text);
+        JsonData json = null;
+        try
+        {
+            if (getData.error == null)
+            {
+                json = JsonMapper.ToObject(getData.text);
+            }
+        }
+        catch (Exception)
+        {
+            json = null;
+        }
+        if (json == null)
+        {
+            UCGameSdk.login(false, string.Empty);
+            Log.Print("获取Id失败:" + getData.error);
+            yield break;
+        }
         int code = (int)json["state"]["code"];
         if (code == 1)
         {
