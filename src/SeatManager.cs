@@ -91,6 +91,17 @@ public class SeatManager : MonoBehaviour
 				OpBackHasOne(); //后方位置不存在人
 			}
 
+			else if (BackSeat.MyHero != null && MiddleSeat.MyHero == null)
+			{
+				HeroManager des = MyHero;
+				MyHero = BackSeat.MyHero;
+				des.Transform.parent = null;
+				MyHero.Transform.parent = transform;
+				MyHero.RoleData.Seat = SeatNum;
+				MyHero.RoleData.SeatManager = this;
+				BackSeat.MyHero = null;
+			}
+
 			else if (BackSeat.MyHero != null && MiddleSeat.MyHero != null)
 			{
 				// The middle hero has to move forward before the back hero is moved into the
@@ -108,19 +119,17 @@ public class SeatManager : MonoBehaviour
 		{
 			// Middle and Back are tested as flags here, not as seat references. A non-fight seat
 			// that has neither flag set keeps its hero.
-			if (MiddleSeat)
+			if (Middle)
 			{
 				if (BackSeat.MyHero != null)
 				{
 					HeroManager des = MyHero;
 					MyHero = BackSeat.MyHero;
 					des.Transform.parent = null;
-					// The replacement is parented to the MiddleSeat reference and stamped with
-					// that seat's number, not this seat's. What this does depends on how that
-					// field is wired on a middle seat.
-					MyHero.Transform.parent = MiddleSeat.transform;
-					MyHero.RoleData.Seat = MiddleSeat.SeatNum;
-					MyHero.RoleData.SeatManager = MiddleSeat;
+					// The replacement is parented to this seat and stamped with this seat's number.
+					MyHero.Transform.parent = transform;
+					MyHero.RoleData.Seat = SeatNum;
+					MyHero.RoleData.SeatManager = this;
 					BackSeat.MyHero = null;
 				}
 				else //中间场无人，后场无人
@@ -129,7 +138,7 @@ public class SeatManager : MonoBehaviour
 					MyHero = null;
 				}
 			}
-			else if (BackSeat)
+			else if (Back)
 			{
 				MyHero.Transform.parent = null;
 				MyHero = null;
