@@ -400,7 +400,7 @@ public class SetConfigManager : MonoBehaviour
 	{
 		if (config.subHero != null && !string.IsNullOrEmpty(config.subHero.CardId))
 		{
-			UITool.SetCardIcon(FuJiangIcon, null, config.hero.Name, config.subHero.LvData.Quality);
+			UITool.SetCardIcon(FuJiangIcon, null, config.subHero.Name, config.subHero.LvData.Quality);
 		}
 		else
 		{
