@@ -47,12 +47,12 @@ public class Shopmanager : MonoBehaviour {
 		if(UIDataManager.Instance.ShopItemListConfig!=null)
 		{
 			DateTime NextTime = new DateTime(UIDataManager.Instance.ShopItemListConfig.LastGetNewItemTime[ShopItemType.DiamondNum]);
-			// An hour that is missing from flashtimes gives IndexOf -1, so next is 0 and the
-			// target becomes 7:00.
-			int next=flashtimes.IndexOf(NextTime.Hour)+1==flashtimes.Count?0:flashtimes.IndexOf(NextTime.Hour)+1;
+			// next is the first restock hour later than the last restock's hour; from 18:00 on
+			// it wraps to 7:00 of the next day.
+			int next=Math.Max(flashtimes.FindIndex(h=>h>NextTime.Hour),0);
 			// For example, a last restock at 12:xx moves to index 2 and adds 6 hours, giving
 			// 18:xx.
-			NextTime =NextTime.AddHours(Mathf.Abs(flashtimes[next]-NextTime.Hour));
+			NextTime =NextTime.AddHours((flashtimes[next]-NextTime.Hour+24)%24);
 			TimeSpan span=NextTime-now;
 			// Only the Hours component is shown, so any whole days in the span do not appear.
 			Gold_ReflashLabel.text = string.Format("{0:00}:{1:00}:{2:00}",span.Hours,span.Minutes,span.Seconds);
@@ -74,8 +74,8 @@ public class Shopmanager : MonoBehaviour {
 		if(UIDataManager.Instance.WinShopItemListConfig!=null)
 		{
 			DateTime WinTime = new DateTime(UIDataManager.Instance.WinShopItemListConfig.LastGetNewItemTime[ShopItemType.WinNum]);
-			int next=flashtimes.IndexOf(WinTime.Hour)+1==flashtimes.Count?0:flashtimes.IndexOf(WinTime.Hour)+1;
-			WinTime=WinTime.AddHours(Mathf.Abs(flashtimes[next]-WinTime.Hour));
+			int next=Math.Max(flashtimes.FindIndex(h=>h>WinTime.Hour),0);
+			WinTime=WinTime.AddHours((flashtimes[next]-WinTime.Hour+24)%24);
 			TimeSpan span=WinTime-now;
 			Win_ReflashLabel.text = string.Format("{0:00}:{1:00}:{2:00}",span.Hours,span.Minutes,span.Seconds);
 			if(span.Ticks<0)
@@ -96,8 +96,8 @@ public class Shopmanager : MonoBehaviour {
          if(UIDataManager.Instance.LilianShopItemListConfig!=null)
 		{
 			DateTime LilianTime =new DateTime(UIDataManager.Instance.LilianShopItemListConfig.LastGetNewItemTime[ShopItemType.LilianNum]);
-			int next=flashtimes.IndexOf(LilianTime.Hour)+1==flashtimes.Count?0:flashtimes.IndexOf(LilianTime.Hour)+1;
-			LilianTime =LilianTime.AddHours(Mathf.Abs(flashtimes[next]-LilianTime.Hour));
+			int next=Math.Max(flashtimes.FindIndex(h=>h>LilianTime.Hour),0);
+			LilianTime =LilianTime.AddHours((flashtimes[next]-LilianTime.Hour+24)%24);
 			TimeSpan span=LilianTime-now;
 			Lilian_ReflashLabel.text = string.Format("{0:00}:{1:00}:{2:00}",span.Hours,span.Minutes,span.Seconds);
 			if(span.Ticks<0)
@@ -118,8 +118,8 @@ public class Shopmanager : MonoBehaviour {
 		    if(UIDataManager.Instance.FriendShopItemListConfig!=null)
 		{
 			DateTime FriendTime = new DateTime(UIDataManager.Instance.FriendShopItemListConfig.LastGetNewItemTime[ShopItemType.PointNum]);
-			int next=flashtimes.IndexOf(FriendTime.Hour)+1==flashtimes.Count?0:flashtimes.IndexOf(FriendTime.Hour)+1;
-			FriendTime=FriendTime.AddHours(Mathf.Abs(flashtimes[next]-FriendTime.Hour));
+			int next=Math.Max(flashtimes.FindIndex(h=>h>FriendTime.Hour),0);
+			FriendTime=FriendTime.AddHours((flashtimes[next]-FriendTime.Hour+24)%24);
 			TimeSpan span=FriendTime-now;
 			Friend_Label.text = string.Format("{0:00}:{1:00}:{2:00}",span.Hours,span.Minutes,span.Seconds);
 			if(span.Ticks<0)
