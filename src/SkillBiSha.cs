@@ -426,6 +426,10 @@ public class SkillBiSha : MonoBehaviour
         List<HeroManager> targetList)
     {
         HeroManager atkTarget = owner.RoleData.DamageSource;
+        if (atkTarget == null)
+        {
+            return;
+        }
         // The reflected amount is SkillDataSpecial[0] percent of the damage the attacker dealt.
         // For example, 30 and 400 damage give 120.
         double dmg = (roleData).SkillDataSpecial[0] * 0.01f * roleData.DamageSource.RoleData.MakeDamage;
@@ -1385,7 +1389,7 @@ public class SkillBiSha : MonoBehaviour
         {
             // Shield is assigned, not added, so it replaces any existing shield on each target.
             targetList[i].RoleData.Shield = roleData.SkillDataBiSha[2];
-            owner.RoleData.CreateShield(owner, 5);
+            targetList[i].RoleData.CreateShield(targetList[i], 5);
         }
         var enenyList = owner.RoleData.Team.CurentEnemyHeros;
         for (int i = enenyList.Count - 1; i >= 0; i--)
@@ -1657,9 +1661,9 @@ public class SkillBiSha : MonoBehaviour
     /// </summary>
     private void SunCe(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
     {
-        // Self-cost is SkillDataBiSha[1] percent of max HP, and the sign is flipped before it goes
-        // to the damage call. For example, 5000 max HP at 10 gives −500.
-        var num = (int)(roleData.HpMax * -owner.RoleData.SkillDataBiSha[1] * 0.01f);
+        // Self-cost is SkillDataBiSha[1] percent of max HP, passed to the damage call as a
+        // positive amount. For example, 5000 max HP at 10 gives 500.
+        var num = (int)(roleData.HpMax * owner.RoleData.SkillDataBiSha[1] * 0.01f);
         // CanDie is cleared around the self-damage so the hero cannot die from its own cost. It
         // must be restored right after.
         roleData.CanDie = false;
