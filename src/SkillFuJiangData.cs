@@ -26,8 +26,9 @@ public class SkillFuJiangData : MonoBehaviour
 	private void FuJiangAllInOne(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> target)
 	{
 		var log = owner.RoleData.SkillFuJiang;
-		// The bonus is stored in a field, not a local. An id with no matching case leaves whatever
-		// delegate an earlier call chose.
+		// The bonus is stored in a field, not a local. It is cleared first, so an id with no
+		// matching case leaves it null.
+		MyFuJiangSkill = null;
 		GetMyFuJiangSkill(log.SkillViceId);
 		var SkillTarget =GetMyTargets(owner,log.SkillTargetType);
 		// The two configured values reach every bonus as value1 and value2: SkillDataSpecial[0]
@@ -564,6 +565,7 @@ public class SkillFuJiangData : MonoBehaviour
 	public void SGiveBackAtk(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
 	{
 		var hero = owner.RoleData.DamageSource;
+		if (hero == null) return;
 		// The reflected amount is [0]% of the attacker's MakeDamage, taken from the hit hero's
 		// configuration. For example, 20 against 500 gives 100, truncated to int.
 		double damage = roleData.SkillDataSpecial [0] * 0.01f * roleData.DamageSource.RoleData.MakeDamage;
@@ -667,10 +669,9 @@ public class SkillFuJiangData : MonoBehaviour
 		{
 			target_.DataManager.CheckDF += (myowner, y, z, u) => {
 				var temp = UnityEngine.Random.Range (0, 101);
-					// The debuff goes to the deputy owner's DamageSource, not to the attacker of
-					// the hero being hit.
-					if (temp < value1 && owner.RoleData.DamageSource!=null) {
-						BuffSystem.AddBuff_Poinson (owner.RoleData.DamageSource, DataSource.PosionDuration);
+					// The debuff goes to the attacker of the hero being hit.
+					if (temp < value1 && myowner.RoleData.DamageSource!=null) {
+						BuffSystem.AddBuff_Poinson (myowner.RoleData.DamageSource, DataSource.PosionDuration);
 					}
 
 			};
@@ -684,8 +685,8 @@ public class SkillFuJiangData : MonoBehaviour
 		{
 			target_.DataManager.CheckDF += (myowner, y, z, u) => {
 				var temp = UnityEngine.Random.Range (0, 101);
-					if (temp < value1 && owner.RoleData.DamageSource!=null) {
-						BuffSystem.AddBuff_Ice (owner.RoleData.DamageSource, DataSource.IceDuration);
+					if (temp < value1 && myowner.RoleData.DamageSource!=null) {
+						BuffSystem.AddBuff_Ice (myowner.RoleData.DamageSource, DataSource.IceDuration);
 					}
 			};
 		}
@@ -800,9 +801,9 @@ public class SkillFuJiangData : MonoBehaviour
 		{
 			target_.DataManager.CheckDF += (myowner, y, z, u) => {
 				var temp = UnityEngine.Random.Range (0, 101);
-					if (temp < value1 && owner.RoleData.DamageSource!=null) {
+					if (temp < value1 && myowner.RoleData.DamageSource!=null) {
 						// Thunder uses the poison duration.
-						BuffSystem.AddBuff_Thunder (owner.RoleData.DamageSource, DataSource.PosionDuration);
+						BuffSystem.AddBuff_Thunder (myowner.RoleData.DamageSource, DataSource.PosionDuration);
 					}
 			};
 		}
