@@ -135,10 +135,10 @@ public class SkillLeaderData : MonoBehaviour
     {
         List<HeroManager> myHeros = owner.RoleData.Team.MyHeros;
         // Keeps only entries whose index is at most TargetNum, stopping at the first index past
-        // it, then the owner's seat and the seat three higher. With Seat 1, seats 1 and 4 are
+        // it, then the owner's seat and the seats three higher and lower. With Seat 1, seats 1 and 4 are
         // kept. The query is lazy, so TargetNum and seats are read when the caller enumerates, not
         // here.
-        var enumerable = myHeros.TakeWhile((hero, index) => index <= owner.RoleData.TargetNum).Where(x => x.RoleData.Seat == (owner.RoleData.Seat + 3) || x.RoleData.Seat == owner.RoleData.Seat);
+        var enumerable = myHeros.TakeWhile((hero, index) => index <= owner.RoleData.TargetNum).Where(x => x.RoleData.Seat == (owner.RoleData.Seat + 3) || x.RoleData.Seat == (owner.RoleData.Seat - 3) || x.RoleData.Seat == owner.RoleData.Seat);
 
         return enumerable;
     }
@@ -351,6 +351,10 @@ public class SkillLeaderData : MonoBehaviour
     public  void SGiveBackAtk(HeroManager owner, DataManager dataManager, RoleData roleData, List<HeroManager> targetList)
     {
         HeroManager target = owner.RoleData.DamageSource;
+        if (target == null)
+        {
+            return;
+        }
         // Reflection uses the defender's own SkillDataSpecial[0] as a percent of the attacker's
         // MakeDamage: 30 with MakeDamage 200 gives 60. The fractional part is dropped by the int
         // cast.
@@ -588,10 +592,16 @@ public class SkillLeaderData : MonoBehaviour
     {
         foreach (HeroManager h in target)
         {
-            // Every critical adds value1 to OddsThunder, another thunder handler and value2 more
-            // critical chance; nothing removes them, so these grow with each critical.
+            bool applied = false;
+            // The first critical adds value1 to OddsThunder, the thunder handler and value2 more
+            // critical chance; later criticals add nothing more.
             h.DataManager.CheckCritical += (me, y, z, u) =>
             {
+                if (applied)
+                {
+                    return;
+                }
+                applied = true;
                 
                 me.RoleData.OddsThunder = me.RoleData.OddsThunder + value1;
                 me.DataManager.CheckAfterHitEnemy += SkillItem.AddAttackBuffThunder;
