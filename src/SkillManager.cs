@@ -266,6 +266,7 @@ public class SkillManager : MonoBehaviour
                 Transformation();
                 break;
             case MySkillType.WeaponReplace:
+                WeaponReplace();
                 break;
             case MySkillType.PassiveSkill:
                 MySkillHit();
@@ -291,6 +292,10 @@ public class SkillManager : MonoBehaviour
             var targets = HeroManager.TargetSelect.GetBiShaSkillTargets(info[0], info[1]);
             foreach (var target in targets)
             {
+                if (target == null)
+                {
+                    continue;
+                }
                 // Moved 1 toward the camera on z so the effect draws in front of the target.
                 var position = target.transform.position + new Vector3(0, 0, -1);
                 var skillEffect = Breed.Instance().Get(_poolName).Spawn(position, Quaternion.Euler(Vector3.zero),
@@ -307,6 +312,12 @@ public class SkillManager : MonoBehaviour
 
     private IEnumerator ScreenEffect()
     {
+        if (PreEffect == null)
+        {
+            yield return new WaitForSeconds(MySkillDelayTime);
+            MySkillHit();
+            yield break;
+        }
         var position = _MiddlePoint.position + new Vector3(0, -0.5f, 0);
         var skillEffect = Breed.Instance().Get(_poolName).Spawn(position, Quaternion.Euler(Vector3.zero), null, false);
         skillEffect.GetComponent<EffectItem>().EffectGo(HeroManager, false, null);
@@ -489,8 +500,8 @@ public class SkillManager : MonoBehaviour
             print("换武器的技能没有数据");
             return;
         }
-        HeroManager.MyModel.GetComponent<SkeletonAnimation>().skeleton.SetAttachment(WeapSlotName, WeapNewName);
-        // Resets the slots to the setup pose after the attachment is set.
+        // Resets the slots to the setup pose before the attachment is set.
         HeroManager.MyModel.GetComponent<SkeletonAnimation>().skeleton.SetSlotsToSetupPose();
+        HeroManager.MyModel.GetComponent<SkeletonAnimation>().skeleton.SetAttachment(WeapSlotName, WeapNewName);
     }
 }
