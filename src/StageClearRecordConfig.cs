@@ -134,7 +134,7 @@ public class StageClearRecordConfig:ConfigBaseItem
         int Stars = 0;
         foreach (var each in items)
         {
-            Stars += each % 100;
+            Stars += Records[each];
         }
         return Stars;
     }
