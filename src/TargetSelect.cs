@@ -211,10 +211,10 @@ public class TargetSelect : MonoBehaviour
                 break;
         }
         int ListCount = list.Count;
-        // With fewer than three heroes this uses RandomNum, which reads the team set by
-        // EnemyOrPlayer, not targetType.
+        // With fewer than three heroes this returns a copy of every hero in the team chosen by
+        // targetType.
         if(ListCount< 3)
-            return RandomNum(2);
+            return new List<HeroManager>(list);
         if(ListCount==3)
         {
             // Returns the team list itself rather than a copy, so a caller that edits the result
@@ -591,8 +591,8 @@ public class TargetSelect : MonoBehaviour
         }
         for (int i = list.Count - 1; i >= 0; i--)
         {
-            // Compares current Hp, not HpMax, so it picks the same hero as HpHightOne.
-            int hp = list[i].RoleData.Hp;
+            // Compares HpMax, the full-health value.
+            int hp = list[i].RoleData.HpMax;
             if (hp >= currentHp)
             {
                 currentHp = hp;
