@@ -88,7 +88,7 @@ public class TaskItem : BaseItem
                 int start = vo.Premisest.IndexOf('（');
                 if (start == -1)
                     start = vo.Premisest.IndexOf('(');
-                string[] levelinfo = vo.Premisest.Substring(start + 1).Split(',');
+                string[] levelinfo = vo.Premisest.Substring(start + 1).Split(new char[] { ',', '）', ')' });
                 int chapterId = int.Parse(levelinfo[0]);
                 int levelId = int.Parse(levelinfo[1]);
                 UITool.ToLevelMap(chapterId, levelId, true);
