@@ -68,9 +68,13 @@ public class TipsManger
         {
             tipsPool.Remove(go);
         }
-        if (go.GetComponent<MouseDownEvent>() == null)
+        tipsPositionPool.Remove(go);
+        // The handlers are cleared rather than the listener destroyed: Destroy waits for the frame's
+        // end, so a RegisterTips right after would hook the doomed listener.
+        MouseDownEvent downEvent = go.GetComponent<MouseDownEvent>();
+        if (downEvent != null)
         {
-            UnityEngine.Object.Destroy(go.GetComponent<MouseDownEvent>());
+            downEvent.onDown = downEvent.onUP = null;
         }
     }
 
@@ -81,8 +85,6 @@ public class TipsManger
 
     private void OnDownClick(GameObject source)
     {
-        // Throws if a handler is still attached after the object's data has been removed by
-        // RemoveTips.
         object vo = tipsPool[source];
         // Objects with no stored position show the tip at the origin.
         Vector3 postion = new Vector3(0, 0, 0);
