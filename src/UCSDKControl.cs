@@ -79,6 +79,13 @@ public class UCSDKControl : BaseSDK
             yield return false;
         }
 
+        if (!string.IsNullOrEmpty(getData.error))
+        {
+            UCGameSdk.login(false, "");
+            Log.Print("获取Id失败:" + getData.error);
+            yield break;
+        }
+
         JsonData json = JsonMapper.ToObject(getData.text);
         int code = (int)json["state"]["code"];
         if (code == 1)
