@@ -288,6 +288,8 @@ public class UIDataManager
 
 		battleDic = null;
 
+		arenaBattleConfig = null;
+
 		_stageClearRecord = null;
 
 		MailList = null;
@@ -297,6 +299,8 @@ public class UIDataManager
 		roleChargeRecordConfig = null;
 
 		mSociatyConfig = null;
+
+		mSociatyMemberConfig = null;
 
 		bossList = null;
 
@@ -742,18 +746,15 @@ public class UIDataManager
 	private List<System.Action<int>> levelStarCallback = new List<System.Action<int>>();
 
 	/// <summary>
-	/// Callbacks are queued and all answered with this call's section value, then the queue is
-	/// emptied.
+	/// Callbacks are queued and each is answered with its own call's section value, then removed
+	/// from the queue.
 	/// </summary>
 	public void GetLevelStar(int chapter, int section, System.Action<int> callback)
 	{
 		levelStarCallback.Add(callback);
 		GetChapterStar(chapter, delegate(List<int> list) {
-			for (int index = 0, count = levelStarCallback.Count; index < count; index++)
-			{
-				levelStarCallback[index].Invoke(list[Mathf.Clamp(section - 1 ,0 , list.Count - 1)]);
-			}
-			levelStarCallback.Clear();
+			levelStarCallback.Remove(callback);
+			callback.Invoke(list[Mathf.Clamp(section - 1 ,0 , list.Count - 1)]);
 		});
 	}
 
@@ -1119,8 +1120,8 @@ public class UIDataManager
 				}
 				result.RewardType = RewardType.ZhuLingStone;
 				break;
-			// Only the part whose name matches the first card in the role bag is parsed. The
-			// parsed result is not merged into this result.
+			// Only the part whose name matches the first card in the role bag is parsed. Its
+			// entries are added to this result.
 			case "初始卡牌":
 				string default_card = role.Bag[0].Name;
 				string[] valc = val[1].Split('|');
@@ -1129,7 +1130,8 @@ public class UIDataManager
 					var remote = charvalp.Split(':');
 					if (remote[0] == default_card)
 					{
-						GetRewardFromString(remote[1]);
+						rewardSts = rewardSts.Concat(remote[1].Split(new string[] { ";", "；" }, System.StringSplitOptions.RemoveEmptyEntries)).ToArray();
+						count = rewardSts.Length;
 					}
 				}
 				break;
@@ -1354,10 +1356,12 @@ public class UIDataManager
 				if (bat.hero != null)
 				{
 					bat.hero.OnZhen = roomId;
+					teamCardList.Add(bat.hero);
 				}
 				if (bat.subHero != null)
 				{
 					bat.subHero.OnZhen = roomId;
+					teamCardList.Add(bat.subHero);
 				}
 				bat.heroID = bat.hero != null ? bat.hero._id : string.Empty;
 				bat.subHeroID = bat.subHero != null ? bat.subHero._id : string.Empty;
