@@ -139,6 +139,13 @@ namespace VersionControl
             }
             else if (dirPath == netDataPath)
             {
+                if (!string.IsNullOrEmpty(wwwObj.error))
+                {
+                    print("Load Web Version Error:" + wwwObj.error);
+                    wwwObj.Dispose();
+                    UpdateFinish(false);
+                    return;
+                }
                 webVersion = XmlUtil.Instance.AnalysisXmlString<FileMD5>(wwwObj.text, "object", "relativePath", AnalysisXmlNode);
                 print("Local Version:" + (localVersion != null ? localVersion[versionXML].MD5str : string.Empty));
                 print("Web Version:" + (webVersion != null ? webVersion[versionXML].MD5str : string.Empty));
@@ -237,7 +244,7 @@ namespace VersionControl
                         {
                             if (updateType == UpdateType.OnlyByNeed)
                             {
-                                RealLoad(loadObj);
+                                loadObj.StartLoad();
                                 continue;
                             }
                             updateList.Enqueue(loadObj);
@@ -380,6 +387,7 @@ namespace VersionControl
         private void CreateUpdateList()
         {
             updateList.Clear();
+            updateDic.Clear();
             FileMD5[] allFiles;
             FileMD5 file;
             if (localVersion == null)
