@@ -90,6 +90,7 @@ public class VipRechargeView : BaseView
         }
         else
         {
+            hargeRecordConfig = null;
             sendCharge();
         }
 
