@@ -155,6 +155,6 @@ public class WinShopView : BaseView
             UITool.ShowLoading(false, true);
             GoodShow(true);
         },
-            (error) => { });
+            (error) => { UITool.ShowLoading(false, true); Init = false; });
     }
 }
