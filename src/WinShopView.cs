@@ -96,15 +96,15 @@ public class WinShopView : BaseView {
 
   public override void Show(bool isShow) {
     base.Show(isShow);
-    // Init is set on the first Show even while a fetch is pending, so a failed fetch is not
-    // retried by showing the tab again.
+    // Init is set on the first Show even while a fetch is pending; a failed fetch clears it so
+    // showing the tab again retries.
     if (isShow && !Init) {
+      Init = true;
       if (UIDataManager.Instance.WinShopItemConfigDictionary != null) {
         GoodShow();
       } else if (UIDataManager.Instance.WinShopItemConfigDictionary == null) {
         GetWinShopDic();
       }
-      Init = true;
     }
   }
 
@@ -117,7 +117,9 @@ public class WinShopView : BaseView {
       GoodShow();
     }, (error) => {
       // This is the only tab that hides itself when the list fetch fails; the loading indicator is
-      // still left on.
+      // hidden too.
+      UITool.ShowLoading(false);
+      Init = false;
       Show(false);
     });
   }
