@@ -23,9 +23,8 @@ public class ZhuLingBuff : MonoBehaviour
 	{
 		gameObject.SetActive(true);
 		Particle=particleSystem;
-		// LeanTween.reset cancels every running tween in the scene, not only the tweens on this
-		// object.
-		LeanTween.reset();
+		// LeanTween.cancel stops only the tweens running on this object.
+		LeanTween.cancel(gameObject);
 		Particle.Stop();
 		Particle.Clear();
 		gameObject.transform.localPosition = StartPos;
