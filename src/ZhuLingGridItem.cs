@@ -58,7 +58,10 @@ public class ZhuLingGridItem : BaseItem
                 name.text = vo.Name;
             }
             // A count of 0 or less shows no number.
-            count.text = vo.Count > 0 ? vo.Count.ToString() : string.Empty;
+            if (count != null)
+            {
+                count.text = vo.Count > 0 ? vo.Count.ToString() : string.Empty;
+            }
         }
         else
         {
