@@ -126,6 +126,11 @@ public class ZhuoDongSDKControl : BaseSDK
         }
         
         Debug.Log("getData.text:" + getData.text);
+        if (!string.IsNullOrEmpty(getData.error))
+        {
+            Debug.Log("登陆验证失败:" + getData.error);
+            yield break;
+        }
 
         JsonData json = JsonMapper.ToObject(getData.text);
         int code = (int) json["state"]["code"];
