@@ -48,9 +48,9 @@ public class Test : MonoBehaviour
 	}
 	void SetFiles()
 	{
-		// Every directory is tried against every id. CopyJpg copies only when the path matches one
+		// Every card file is tried against every id. CopyJpg copies only when the path matches one
 		// of the five expected names exactly.
-		string[] fileNames = Directory.GetDirectories(@"C:\Users\TelriRex\Desktop\Heros\");
+		string[] fileNames = Directory.GetFiles(@"G:\Baobao\Assets\_Resource\OtherResource\Card\");
 		foreach (var s in fileNames)
 		{
 			foreach (var item in _fileList)
