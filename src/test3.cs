@@ -27,6 +27,11 @@ public class test3 : MonoBehaviour {
         EasyTouch.On_SwipeEnd += OnSwipeEnd;
     }
 
+    void OnDisable()
+    {
+        EasyTouch.On_SwipeEnd -= OnSwipeEnd;
+    }
+
     /// <summary>
     /// A right swipe turns by -90 degrees and a left swipe by +90; swipes during a turn are ignored
     /// through _bMove.
@@ -52,14 +57,14 @@ public class test3 : MonoBehaviour {
 
             _bMove = true;
         // One-second turn on Y; _bMove clears only in the completion callback.
-        LeanTween.rotateY(gameObject, (int)_endPos - 90, 1.0f).setOnComplete(x => { _endPos = transform.rotation.y + 90; _bMove = false; });   
+        LeanTween.rotateY(gameObject, (int)_endPos - 90, 1.0f).setOnComplete(x => { _endPos -= 90; _bMove = false; });   
 
     }
 
     void Go2()
     {    
             _bMove = true;
-        LeanTween.rotateY(gameObject, (int)_endPos + 90, 1.0f).setOnComplete(x => { _endPos = transform.rotation.y - 90; _bMove = false; });      
+        LeanTween.rotateY(gameObject, (int)_endPos + 90, 1.0f).setOnComplete(x => { _endPos += 90; _bMove = false; });      
     }
 
     void SelectAllToCamera()
