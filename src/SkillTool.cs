@@ -75,6 +75,7 @@ public static class SkillTool
     //反射伤害
     public static void ReflactionHp(HeroManager target, int val, HeroManager sourceObj)
     {
+        if (target == null) return;
         target.DataManager.ReflactionHurt(val, sourceObj);
     }
 
