@@ -129,7 +129,8 @@ public class CardDetailView : BasePanel
         //查询卡牌高清图资源是否存在
         if (iconTexHD2.mainTexture == null || iconTexHD2.name != "IconHD_" + texRes)
         {
-            TextureManager.Instance.cardHD.SetTexture(texRes, GetHDTexture);
+            string res = texRes;
+            TextureManager.Instance.cardHD.SetTexture(texRes, (Texture t) => { if (res == texRes) GetHDTexture(t); });
         }
 	}
     void GetHDTexture(Texture tex)
