@@ -138,6 +138,11 @@ public class VIVOSDKControl : BaseSDK
             yield return false;
         }
         Log.Cly("getData.text:"+getData.text, "");
+        if (!string.IsNullOrEmpty(getData.error))
+        {
+            Debug.Log("获取Id失败:" + getData.error);
+            yield break;
+        }
 
         JsonData json = JsonMapper.ToObject(getData.text);
         if (!getData.text.Contains("stat"))
