@@ -3298,7 +3298,7 @@ public class GameManager : MonoBehaviour
     {
         var cardInfos = new List<LiLianCardInfoConfig>();
 
-        foreach (var kv in DataSource.CurrentEnemyZhen.Waves[0].Heros)
+        foreach (var kv in DataSource.CurrentEnemyZhen.Waves[0].Heros.Where(p => p.Value != null))
         {
             var zhenHeroId = kv.Value.EnemyToHero().CardId;
             var hero = GameSetup.AllEnemyHeros.FirstOrDefault(p => p.RoleData.HeroId == zhenHeroId);
