@@ -124,12 +124,12 @@ public class FriendShopView : BaseView {
     // Goods load only on the first Show; after that the tab relies on UPDATE_NEWSHOP_Friend or a
     // refresh to reload.
     if (isShow && !Init) {
+      Init = true;
       if (UIDataManager.Instance.FriendnShopItemConfigDictionary != null) {
         GoodShow(true);
       } else {
         GetFriendShopDic();
       }
-      Init = true;
     }
   }
 
@@ -141,6 +141,7 @@ public class FriendShopView : BaseView {
       UITool.ShowLoading(false);
       GoodShow(true);
     }, (error) => {
+      Init = false;
     });
   }
 
