@@ -411,7 +411,14 @@ public class HeroCardDetailView : BaseView
         {
             //将当前模型设置为隐藏，等资源加载完成之后再显示
             model.SetActive(false);
-            ResManager.Instance.getHeorRes(vo.CardId, HeroResLoaded);
+            string loadCardId = vo.CardId;
+            ResManager.Instance.getHeorRes(vo.CardId, (res) =>
+            {
+                if (this.vo != null && this.vo.CardId == loadCardId)
+                {
+                    HeroResLoaded(res);
+                }
+            });
         }
         else
         {
@@ -473,7 +480,7 @@ public class HeroCardDetailView : BaseView
         }
 
         this.skillLevelLabel.text = (vo.SkillKillLevel + 1) + "/" + vo.Level;
-        this.skillCdlabel.text = vo.LvData.SkillKill.SkillCD + "s";
+        this.skillCdlabel.text = (vo.LvData.SkillKill != null) ? vo.LvData.SkillKill.SkillCD + "s" : string.Empty;
         if (DataReader.skillLevelConfigList != null)
         {
             this.skillCoinLabel.text = DataReader.GetSkillLevelUpCoin(vo.SkillKillLevel + 2).ToString();
