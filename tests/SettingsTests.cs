@@ -31,6 +31,12 @@ namespace Tests
             session.Play("show Login(Clone)/Tab");
             Assert.True(File.Exists(Path.Combine(local, "Data", "Stage.json")));
             Assert.Equal(written, File.GetLastWriteTimeUtc(cards));
+
+            // A start whose resource host cannot be reached still shows the login screen and keeps the local files.
+            session.Options = new[] { "--res-server", "http://127.0.0.1:1/ResControl/" };
+            session.Play("show Login(Clone)/Tab");
+            Assert.Contains("GameEnter", session.After("show Login(Clone)/Tab"));
+            Assert.Equal(written, File.GetLastWriteTimeUtc(cards));
         }
 
         [Fact]
