@@ -191,8 +191,22 @@ namespace Tests
         public void GuildLeadersAndLeaving()
         {
             PlayerSession session = From("social-guild.json");
-            // 魏武: carol chairman, bob vice-chairman, alice member. bob may not put out the
-            // chairman; he leaves. carol may not leave a guild with members; she dissolves it.
+            // 魏武 (emblem 1,2,3): carol chairman, bob vice-chairman, alice member. carol changes only the
+            // emblem's icon. bob may not put out the chairman; he leaves. carol may not leave a guild with
+            // members; she dissolves it.
+            session.Play(As("carol",
+                "click Map/Guild",
+                "click TabBtns/TabBtn1",
+                "click MyGuild/GuildInfo/Icon",
+                "click IconStyle/Btn/Btn5",
+                "click GuildIconSetting/Btn_Confirm",
+                "click GuildIconSetting/Btn_Confirm",
+                "click GuildIconSetting/Btn_Confirm",
+                "show MyGuild/GuildInfo/Icon"));
+            Assert.Equal("5,2,3", Guild(session, "魏武").GetProperty("Icon").GetString());
+            Assert.Contains("gonghui_icon5", session.After("show MyGuild/GuildInfo/Icon"));
+            Assert.Contains("gonghui_icontext2", session.After("show MyGuild/GuildInfo/Icon"));
+
             session.Play(As("bob",
                 "click Map/Guild",
                 "click TabBtns/TabBtn1",
@@ -241,7 +255,7 @@ namespace Tests
             session.Play(As("alice",
                 "click Button_Show",
                 "show chat/Sprite_Bg",
-                "type Sprite_Bg/Input 你好GM",
+                "type Sprite_Bg/Input 你好GM&再见&明天",
                 "click Sprite_Bg/Send",
                 "click TabBtns/Guild",
                 "type Sprite_Bg/Input 魏武集合",
@@ -253,7 +267,7 @@ namespace Tests
             string guild = session.After("show ShowPanel"), world = session.After("show ShowPanel", 2);
             Assert.Contains("关羽迷:魏武集合", guild);
             Assert.DoesNotContain("你好", guild);
-            Assert.Contains("关羽迷:你好**", world);
+            Assert.Contains("关羽迷:你好**&再见&明天", world);
             Assert.DoesNotContain("魏武集合", world);
         }
 
