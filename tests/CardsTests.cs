@@ -131,16 +131,22 @@ namespace Tests
         {
             PlayerSession session = PlayerSession.From("cards-state.json");
             string state = System.IO.Path.Combine(session.Data, "server", "state.json");
-            System.IO.File.WriteAllText(state, System.IO.File.ReadAllText(state).Replace("\"Coin\": 100000", "\"Coin\": 200"));
+            System.IO.File.WriteAllText(state, System.IO.File.ReadAllText(state).Replace("\"Coin\": 100000", "\"Coin\": 200").Replace("\"MaxBag\": 50", "\"MaxBag\": 3"));
             session.Play(With(HeadCardGuanYu, new[]
             {
                 "click MainMenu/X_panel/MoveRoot/DiZuo/Menu/Item0",
+                "click Charactar/Bag/Btn_Sell",
+                "show Charactar/Bag/ClipView/Panel/ItemRoot",
+                "click Charactar/Bag/SellDetails/Btn_Cancel",
                 "click Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click CardAttribute/Btn/TabBtn_Upgrade",
                 "click CardUpgrade/Btn/Btn_Choice",
                 "click CardUpgrade/Btn/Btn_Confirm",
                 "show MsgBox/Text"
             }));
+            // The bag holds 7 cards of 3 places: the sale list shows all 5 that can be sold, each once.
+            Assert.Equal(new[] { "关羽", "赵云", "黄巾兵", "黄巾兵", "黄巾弓手" },
+                System.Text.RegularExpressions.Regex.Matches(session.After("show Charactar/Bag/ClipView"), @"Name \[label: (.+?)\]").Select(m => m.Groups[1].Value));
             // The two materials cost 240 coins; the server refuses and keeps them.
             Assert.Contains("金币不足", session.After("show MsgBox/Text"));
             JsonElement role = Role(session);

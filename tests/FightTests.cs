@@ -160,10 +160,12 @@ namespace Tests
             System.Text.Json.Nodes.JsonNode saved = System.Text.Json.Nodes.JsonNode.Parse(System.IO.File.ReadAllText(state));
             System.Text.Json.Nodes.JsonNode role = saved["Roles"]["u1"];
             role["RoleInfo"]["Level"] = 8; role["RoleInfo"]["Diamond"] = 190; role["RoleInfo"]["HardLastChapter"] = 51; role["RoleInfo"]["HardLastStage"] = 2;
+            role["RoleInfo"]["LastChapter"] = 12; role["RoleInfo"]["LastStage"] = 3;
             role["Fight"]["Used"] = new System.Text.Json.Nodes.JsonObject { ["5101"] = 3, ["5102"] = 3 };
             role["Fight"]["Day"] = System.DateTime.Now.ToString("yyyy-MM-dd");
             System.IO.File.WriteAllText(state, saved.ToJsonString());
             session.Play(Then(
+                "click Chapter11/Sections/item5",
                 "click Battle/Level/ModeBtn/HardBtn",
                 "click Chapter0/Sections/item0",
                 "click MapMessage/EnterBtn",
@@ -183,6 +185,8 @@ namespace Tests
                 "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click Embattle/Trigger_Commit"));
 
+            // In the last chapter, not yet cleared, the stages past the player's progress stay shut.
+            Assert.Contains("its collider is off", session.After("click Chapter11/Sections/item5"));
             Assert.Contains("50 [-]元宝购买 [00ff00]3[-] 挑战次数", session.After("show MsgBox/Text"));
             Assert.Contains("购买成功", session.After("show TipsMsg"));
             Assert.Contains("今日购买次数已用完", session.After("show MsgBox/Text", 2));
