@@ -84,6 +84,21 @@ namespace Tests
             JsonElement log = Role(session, "u2").GetProperty("Modes").GetProperty("ArenaLog")[0];
             Assert.Equal("r1", log.GetProperty("FromPlayerId").GetString());
             Assert.Equal(1, log.GetProperty("winNum").GetInt32());
+
+            // 小红 challenges him back with her weak card and loses; his record shows that fight as his win.
+            session.Play(As("rival",
+                "click Map/Arena/Icon",
+                "click Challenge/Center/MainView/Challenge/Role/Button_Challenge",
+                "click Embattle/Bag/ClipView/Panel/ItemRoot/Item(Clone)#2",
+                "click Embattle/Trigger_Commit",
+                "wait 90",
+                "click NewBattleWin/ExitButton4"));
+            session.Play(As("modes",
+                "click Map/Arena/Icon",
+                "click " + Mine + "/Btns/Button_Record",
+                "wait 1",
+                "show Challenge/Center/Record"));
+            Assert.Matches(@"Label_Tip0 \[label: 小红 在 [^\]]*挑战你, 你胜利了\]\s+WinIcon \[sprite: win\]", session.After("show Challenge/Center/Record"));
         }
 
         [Fact]
@@ -462,6 +477,30 @@ namespace Tests
             JsonElement info = Info(session, "u2");
             Assert.Equal(1000 + 500 + 3200 + 16000, info.GetProperty("Coin").GetInt32());
             Assert.Equal(30 + 640, info.GetProperty("Exp").GetInt32());
+        }
+
+        [Fact]
+        public void BossDetailShowsEachEnemysOwnTries()
+        {
+            PlayerSession session = PlayerSession.From("modes-state.json");
+            string state = Path.Combine(session.Data, "server", "state.json");
+            // Both found enemies appeared just now; 小明 has used his three tries on the first, none on the second.
+            File.WriteAllText(state, File.ReadAllText(state).Replace("\"BirthTime\": 0", "\"BirthTime\": " + DateTime.UtcNow.Ticks)
+                .Replace("\"BirthTime\": 1", "\"BirthTime\": " + DateTime.UtcNow.Ticks).Replace("\"AttackNum\": 2", "\"AttackNum\": 3"));
+            session.Play(As("modes",
+                "click MainUI/Btns_Right/Boss",
+                "click Boss/BossList/Panel/ItemRoot/Item(Clone)#1/Btns/Detail",
+                "show Boss/BossDetail/BossInfo/Label_Physical",
+                "click Boss/Btn_Close",
+                "click Boss/BossList/Panel/ItemRoot/Item(Clone)#2/Btns/Detail",
+                "show Boss/BossDetail/BossInfo/Label_Physical",
+                "click Boss/BossDetail/BossInfo/Btn_Fight",
+                "show Embattle/Trigger_Commit"));
+            Assert.Contains("可攻击的次数:0/3", session.After("show Boss/BossDetail/BossInfo/Label_Physical"));
+            // The second enemy's detail counts its own tries, and its fight opens the line-up.
+            Assert.Contains("可攻击的次数:3/3", session.After("show Boss/BossDetail/BossInfo/Label_Physical", 2));
+            Assert.DoesNotContain("一个强敌最大只能攻击3次", session.Output);
+            Assert.Contains("\nTrigger_Commit", session.After("show Embattle/Trigger_Commit"));
         }
     }
 }
