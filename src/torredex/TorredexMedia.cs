@@ -1,7 +1,7 @@
 using UnityEngine;
 
 using torredex;
-using tordato;
+using LitJson;
 
 namespace torredex
 {

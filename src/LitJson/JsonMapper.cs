@@ -2,7 +2,7 @@ using System;
 using System.Reflection;
 using LitJson;
 
-namespace tordato {
+namespace LitJson {
 	enum Condition : int
 	{
 		InArray = 0,
