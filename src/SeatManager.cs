@@ -88,18 +88,12 @@ public class SeatManager : MonoBehaviour
 
 			else if (MiddleSeat.MyHero != null && BackSeat.MyHero == null)
 			{
-				OpBackHasOne(); //后方位置不存在人
+				OpBackHasOne(MiddleSeat); //后方位置不存在人
 			}
 
 			else if (BackSeat.MyHero != null && MiddleSeat.MyHero == null)
 			{
-				HeroManager des = MyHero;
-				MyHero = BackSeat.MyHero;
-				des.Transform.parent = null;
-				MyHero.Transform.parent = transform;
-				MyHero.RoleData.Seat = SeatNum;
-				MyHero.RoleData.SeatManager = this;
-				BackSeat.MyHero = null;
+				OpBackHasOne(BackSeat);
 			}
 
 			else if (BackSeat.MyHero != null && MiddleSeat.MyHero != null)
@@ -107,7 +101,7 @@ public class SeatManager : MonoBehaviour
 				// The middle hero has to move forward before the back hero is moved into the
 				// middle seat. Doing it the other way round would overwrite MiddleSeat.MyHero
 				// before it is read.
-				OpBackHasOne();
+				OpBackHasOne(MiddleSeat);
 				MiddleSeat.MyHero = BackSeat.MyHero;
 				MiddleSeat.MyHero.Transform.parent = MiddleSeat.transform;
 				MiddleSeat.MyHero.RoleData.Seat = MiddleSeat.SeatNum;
@@ -123,14 +117,7 @@ public class SeatManager : MonoBehaviour
 			{
 				if (BackSeat.MyHero != null)
 				{
-					HeroManager des = MyHero;
-					MyHero = BackSeat.MyHero;
-					des.Transform.parent = null;
-					// The replacement is parented to this seat and stamped with this seat's number.
-					MyHero.Transform.parent = transform;
-					MyHero.RoleData.Seat = SeatNum;
-					MyHero.RoleData.SeatManager = this;
-					BackSeat.MyHero = null;
+					OpBackHasOne(BackSeat);
 				}
 				else //中间场无人，后场无人
 				{
@@ -174,17 +161,17 @@ public class SeatManager : MonoBehaviour
 		}
 	}
 
-	void OpBackHasOne()
+	void OpBackHasOne(SeatManager from)
 	{
-		// Precondition: both MyHero and MiddleSeat.MyHero are non-null. The old hero is detached
-		// before the middle hero is parented to this seat.
+		// Precondition: both MyHero and from.MyHero are non-null. The old hero is detached
+		// before the hero behind is parented to this seat and stamped with its number.
 		HeroManager des = MyHero;
-		MyHero = MiddleSeat.MyHero;
+		MyHero = from.MyHero;
 		des.Transform.parent = null;
 		MyHero.Transform.parent = transform;
 		MyHero.RoleData.Seat = SeatNum;
 		MyHero.RoleData.SeatManager = this;
-		MiddleSeat.MyHero = null;
+		from.MyHero = null;
 	}
 
 	bool TryChangeTarget()
