@@ -1428,7 +1428,7 @@ public class UiEmbattle : MonoBehaviour
         // With Row1 filled and Row2 holding 0, the new hero goes to Row2; otherwise
         // the row with fewer cards is chosen, Row1 winning only while it has at most as many as
         // Row2. Example: Row1 = 2 and Row2 = 1 gives Row2, since 2 >= 1 + 1.
-        if (Row1.List.Count != 0 && Row2.List.Count != 1 && Row2.List.Count != 2 && Row2.List.Count < 3)
+        if (Row1.List.Count != 0 && Row2.List.Count == 0)
         {
             CurrentRow = Row2;
         }
