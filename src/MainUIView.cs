@@ -178,34 +178,11 @@ public class MainUIView : BasePanel
 
                 String[] tempStartDateList = tempConfigStartDate.Split('/');
                 String[] tempEndDateList = tempConfigEndDate.Split('/');
-                // Dates are "year/month/day" strings; the whole start and end dates bound the window,
-                // so a year before the end year shows the wheel and returns.
+                // Dates are "year/month/day" strings; the whole start and end dates bound the window.
                 if (new DateTime(int.Parse(tempStartDateList[0]), int.Parse(tempStartDateList[1]), int.Parse(tempStartDateList[2])) <= now.Date
                     && now.Date <= new DateTime(int.Parse(tempEndDateList[0]), int.Parse(tempEndDateList[1]), int.Parse(tempEndDateList[2])))
                 {
                     NGUITools.SetActive(bigWheel, true);
-                    if (now.Year < int.Parse(tempEndDateList[0]))
-                        return;
-                    if ((now.Year > int.Parse(tempStartDateList[0]) || int.Parse(tempStartDateList[1]) <= now.Month) && now.Month <= int.Parse(tempEndDateList[1]))
-                    {
-                        NGUITools.SetActive(bigWheel, true);
-                        // Same early return for months before the end month; only in the end month
-                        // and year does the day range decide.
-                        if (now.Month < int.Parse(tempEndDateList[1]))
-                            return;
-                        if ((now.Year > int.Parse(tempStartDateList[0]) || now.Month > int.Parse(tempStartDateList[1]) || int.Parse(tempStartDateList[2]) <= now.Day) && now.Day <= int.Parse(tempEndDateList[2]))
-                        {
-                            NGUITools.SetActive(bigWheel, true);
-                        }
-                        else
-                        {
-                            NGUITools.SetActive(bigWheel, false);
-                        }
-                    }
-                    else
-                    {
-                        NGUITools.SetActive(bigWheel, false);
-                    }
                 }
                 else
                 {
