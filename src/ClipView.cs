@@ -185,11 +185,12 @@ public class ClipView : BaseView {
 		if(L1 < L2){
 			AddItem<T>(voList.GetRange(minL,offsetL));
 		}else if(L1 > L2) {
-			// With a fixed CountMax the list keeps that many slots: extra entries are cut off at
-			// CountMax and slots past the new data are set to null.
+			// New data shorter than a fixed CountMax keeps that many slots: extra entries are cut
+			// off at CountMax and slots past the new data are set to null. Otherwise the list is
+			// cut to the new data.
 			if(countMax<=L2){
 				RemoveRange(L2,offsetL);
-			}else if(countMax > L2){
+			}else{
 				RemoveRange(countMax,L1-countMax);
 				for (int i = L2; i < countMax; ++i) {
 					ResetItemAt(null,i);
