@@ -245,8 +245,8 @@ public class CardEvolveView : BaseView
 
         nextHp.text = "生命：" + (nextMainVO.CardsBattle.Life + mainVO.Level * dataNextCurrQuality.LifeInit);
         nextATK.text = "攻击：" + (nextMainVO.CardsBattle.Attack + mainVO.Level * dataNextCurrQuality.AttackInit);
-        nextSkill.text = "特性技： Lv." + (mainVO.LvData.SkillVice != null ? mainVO.LvData.SkillVice.Quality.ToString() : string.Empty);
-        nextSkill2.text = "统帅技： Lv." + (mainVO.LvData.SkillCaptain != null ? mainVO.LvData.SkillCaptain.Level.ToString() : string.Empty);
+        nextSkill.text = "特性技： Lv." + (dataNextCurrQuality.SkillVice != null ? dataNextCurrQuality.SkillVice.Quality.ToString() : string.Empty);
+        nextSkill2.text = "统帅技： Lv." + (dataNextCurrQuality.SkillCaptain != null ? dataNextCurrQuality.SkillCaptain.Level.ToString() : string.Empty);
 
         //显示主卡属性
         #region

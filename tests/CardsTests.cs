@@ -209,6 +209,7 @@ namespace Tests
                 "click Charactar/Bag/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click CardAttribute/Btn/Btn_Evole",
                 "show Forge/Evolve/Detail1/Coin",
+                "show Forge/Evolve/Detail/NextLevel/Skill",
                 "click Forge/Evolve/Btn_Confirm",
                 "show Forge/Evolve/Card/Effect/Star",
                 "show MainUI/Data/Coin",
@@ -229,6 +230,8 @@ namespace Tests
             }));
             // Three stars evolve at the third EvolveCardCost row.
             Assert.Contains("Label [label: 15000]", session.After("show Forge/Evolve/Detail1/Coin"));
+            // The next quality's own skill level: 关羽's trait skill is Lv.4 at four stars.
+            Assert.Contains("特性技： Lv.4", session.After("show Forge/Evolve/Detail/NextLevel/Skill"));
             Assert.Contains("Label [label: 85000]", session.After("show MainUI/Data/Coin"));
             Assert.Contains("缺少进化的素材卡", session.After("show TipsMsg"));
             // The screen shows the stones held (named 1级, 2级 as it looks them up).
