@@ -629,10 +629,6 @@ public class StoreGetCardView : BaseView
                     return;
                 }
 
-                // The daily free count is raised before the request is sent and before the bag
-                // check, so it goes up even if the draw stops there or the request fails.
-                UIDataManager.Instance.roleGetCardRecordConfig.CurFreeDailyCoinCount += 1;
-
                 break;
         }
         // One free slot is needed for a single draw; the ten-draw path below asks for 10.
@@ -661,6 +657,7 @@ public class StoreGetCardView : BaseView
                         break;
                     case GetNewCardType.Coin:
                         UIDataManager.Instance.roleGetCardRecordConfig.LastGetCoinCardTick = currenttime;
+                        UIDataManager.Instance.roleGetCardRecordConfig.CurFreeDailyCoinCount += 1;
                         break;
                 }
             }

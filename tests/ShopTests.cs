@@ -34,6 +34,11 @@ namespace Tests
         public void DrawCards()
         {
             PlayerSession session = PlayerSession.From("shop-state.json");
+            // Two free coin draws a day: a paid draw must not use up the second.
+            string state = Path.Combine(session.Data, "server", "state.json");
+            JsonNode root = JsonNode.Parse(File.ReadAllText(state));
+            root["Roles"]["u1"]["Shop"] = JsonNode.Parse("{\"Draws\": {\"MaxFreeDailyCoinCount\": 2}}");
+            File.WriteAllText(state, root.ToJsonString());
             session.Play(With(
                 "click Map/Store/Icon",
                 "click Store/Tab/GetCard/Tab1/Button",
@@ -42,6 +47,7 @@ namespace Tests
                 "show Store/Tab/GetCard/CoinTimeLabel",
                 "show ChouZhuangBei",
                 "click Mask/CardBuy/Tab1/Button",
+                "show Store/Tab/GetCard/CoinTimeLabel",
                 "click Store/Tab/GetCard/Tab3/Button",
                 "click Mask/CardBuy/Tab1/Button",
                 "show Store/Tab/GetCard/FamousTimeLabel",
@@ -54,6 +60,7 @@ namespace Tests
             // The first coin draw is free and starts its cool-down; the second is paid. The first
             // famous draw is free too and starts its 48 hours.
             Assert.Contains("后免费", session.After("show Store/Tab/GetCard/CoinTimeLabel"));
+            Assert.Contains("后免费", session.After("show Store/Tab/GetCard/CoinTimeLabel", 2));
             // The result screen shows the drawn card and its buttons.
             string result = session.After("show ChouZhuangBei");
             Assert.Matches(@"Parent\s+ItemObj\s+UiSprite \[sprite: C\d+\]\s+UiLabel \[label: [^\]]+\]", result);
