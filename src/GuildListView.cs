@@ -198,8 +198,8 @@ public class GuildListView : BaseView
                     UIDataManager.Instance.ApplySociatyList = data;
                     Debug.Log("申请加入公会返回");
                     UITool.ShowFloatMsg("请求已发送", 2);
-                    // Rebuilding from _data redraws the rows against the new apply list.
-                    clipView.ResetAllItem(_data);
+                    // Refreshing redraws the shown rows against the new apply list.
+                    clipView.Refresh();
                 }
                 , null);
             }
@@ -209,7 +209,7 @@ public class GuildListView : BaseView
                 {
                     Debug.Log("取消申请加入公会返回");
                     UIDataManager.Instance.ApplySociatyList = data;
-                    clipView.ResetAllItem(_data);
+                    clipView.Refresh();
                     // After a cancel the guild can be applied to again, so the button goes back to
                     // Join.
                     curTab = Tab.Join;
@@ -299,7 +299,7 @@ public class GuildListView : BaseView
             if (UIDataManager.Instance.sociatyConfig != null)
             {
                 if (a._id == UIDataManager.Instance.sociatyConfig._id)
-                    return -1;
+                    return b._id == a._id ? 0 : -1;
                 else if (b._id == UIDataManager.Instance.sociatyConfig._id)
                     return 1;
             }

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Linq;
 using System.Text.Json;
+using System.Text.Json.Nodes;
 using Xunit;
 
 namespace Tests
@@ -138,7 +139,12 @@ namespace Tests
             Assert.Equal(50, Diamond(session, "u3").GetInt32());
             Assert.Equal("3,0,0", Guild(session, "蜀汉").GetProperty("Icon").GetString());
 
-            // bob finds it by search, applies, takes it back and applies again.
+            // carol's 魏武 (level 2) is listed too. bob finds 蜀汉 by search, applies, takes it back and
+            // applies again; the search result stays the list shown.
+            string social = Path.Combine(session.Data, "server", "social.json");
+            JsonNode guilds = JsonNode.Parse(File.ReadAllText(social));
+            guilds["Guilds"].AsArray().Add(JsonNode.Parse("{\"Id\": \"g9\", \"Name\": \"魏武\", \"Desc\": \"\", \"Icon\": \"1,2,3\", \"CreaterId\": \"r3\", \"Level\": 2, \"Science\": {}, \"Members\": [{\"RoleId\": \"r3\", \"Job\": 4}], \"Applies\": [], \"News\": []}"));
+            File.WriteAllText(social, guilds.ToJsonString());
             session.Play(As("bob",
                 "click Map/Guild",
                 "click GuildList/Btn_Search",
@@ -152,6 +158,7 @@ namespace Tests
                 "click GuildList/Btn_Join",
                 "click MsgBox/Btn_Confirm",
                 "show Item(Clone)/inviteLabel",
+                "show GuildList/ClipView",
                 "click GuildList/ClipView/Panel/ItemRoot/Item(Clone)",
                 "click GuildList/Btn_Join",
                 "show Item(Clone)/inviteLabel",
@@ -160,6 +167,7 @@ namespace Tests
                 "click MsgBox/Btn_Confirm"));
             Assert.Contains("没有搜索到相关公会", session.After("show TipsMsg"));
             Assert.Contains("(已申请)", session.After("show Item(Clone)/inviteLabel"));
+            Assert.DoesNotContain("魏武", session.After("show GuildList/ClipView"));
             Assert.DoesNotContain("(已申请)", session.After("show Item(Clone)/inviteLabel", 2));
             Assert.Single(Guild(session, "蜀汉").GetProperty("Applies").EnumerateArray());
 
@@ -184,7 +192,7 @@ namespace Tests
             Assert.Contains("2 /20", session.After("show MyGuild/GuildInfo/Count"));
             Assert.Contains("确定要解散公会？", session.After("show MsgBox"));
             Assert.Contains("Btn_Create", session.After("show Tab/GuildList"));
-            Assert.Empty(Social(session).GetProperty("Guilds").EnumerateArray());
+            Assert.Equal(new[] { "魏武" }, Social(session).GetProperty("Guilds").EnumerateArray().Select(g => g.GetProperty("Name").GetString()).ToArray());
         }
 
         [Fact]
