@@ -71,14 +71,14 @@ public class SkillItem : MonoBehaviour {
         }
         else
         {
+            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
+            {
+                odds = odds / 4;
+            }
             // Enemies that cannot be frozen or are already frozen are filtered out before rolling,
             // so a frozen enemy never has its ice time restarted here.
             foreach (var li in roleData.Targets.Where(x => x.RoleData.CanFrozen && !x.RoleData.HasDebuffIce))
             {
-                if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-                {
-                    odds = odds / 4;
-                }
                 if (UnityEngine.Random.Range(0, 100) < odds)
                 {
                    BuffSystem.AddBuff_Ice(li, SkillTool.GetIceTime(owner));
@@ -109,12 +109,12 @@ public class SkillItem : MonoBehaviour {
         }
         else
         {
+            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
+            {
+                odds = odds / 4;
+            }
             foreach (var li in roleData.Targets.Where(x => x.RoleData.CanFired && !x.RoleData.HasDebuffFire))
             {
-                if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-                {
-                    odds = odds / 4;
-                }
                 if (UnityEngine.Random.Range(0, 100) < odds)
                 {
                    BuffSystem.AddBuff_Fire(li, SkillTool.GetFireTime(owner));
@@ -145,12 +145,12 @@ public class SkillItem : MonoBehaviour {
         }
         else
         {
+            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
+            {
+                odds = odds / 4;
+            }
             foreach (var li in roleData.Targets.Where(x => x.RoleData.CanThundered && !x.RoleData.HasDebuffThnder))
             {
-                if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-                {
-                    odds = odds / 4;
-                }
                 if (UnityEngine.Random.Range(0, 100) < odds)
                 {
                    BuffSystem.AddBuff_Thunder(li, SkillTool.GetThunderTime(owner));
@@ -181,13 +181,12 @@ public class SkillItem : MonoBehaviour {
         }
         else
         {
+            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
+            {
+                odds = odds / 4;
+            }
             foreach (var li in roleData.Targets.Where(x => x.RoleData.CanPoisoned && !x.RoleData.HasDebuffPoinson))
             {
-                if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-                {
-                    odds = odds / 4;
-                }
-
                 if (UnityEngine.Random.Range(0, 100) < odds)
                 {
                    BuffSystem.AddBuff_Poinson(li, SkillTool.GetPoisonTime(owner));
