@@ -383,9 +383,9 @@ public class DataManager : MonoBehaviour
                 tNextHeros.AddRange(tTeamNext.TakeWhile((t, i) => i <= RoleData.TargetNum));
                 return tNextHeros;
             case HitType.Conlumn:
-                // A column is the target's seat plus the seat three after it, so this needs
-                // RoleData.Target to be non-null.
-                tNextHeros.AddRange(tTeamNext.TakeWhile((t, i) => i <= RoleData.TargetNum).Where(t => t.RoleData.Seat == RoleData.Target.RoleData.Seat + 3 || t.RoleData.Seat == RoleData.Target.RoleData.Seat));
+                // A column is the target's seat plus the seats three before and after it, so this
+                // needs RoleData.Target to be non-null.
+                tNextHeros.AddRange(tTeamNext.TakeWhile((t, i) => i <= RoleData.TargetNum).Where(t => t.RoleData.Seat == RoleData.Target.RoleData.Seat + 3 || t.RoleData.Seat == RoleData.Target.RoleData.Seat - 3 || t.RoleData.Seat == RoleData.Target.RoleData.Seat));
                 return tNextHeros;
             case HitType.Row:
                 // The row is matched against this attacker's own Row, not against the target's
@@ -839,8 +839,7 @@ public class DataManager : MonoBehaviour
 
         RoleData.DamageSource = sourceObj;
         // For a skill, a critical adds CriticalAdd directly to the multiplier rather than as a
-        // percentage. The multiplier only takes effect when class advantage applies; without it,
-        // GetDamage passes through unscaled.
+        // percentage. Class advantage then adds its percentage on top.
         double a = sourceObj.RoleData._aSkillDamageValue; //技能造成的伤害倍率。
         IsBeSkillCritical = CheckSkillCritical(sourceObj);
         if (IsBeSkillCritical)
@@ -849,15 +848,17 @@ public class DataManager : MonoBehaviour
             b = Math.Max(0, b);
             a = a + b;
         }
+        double damage = GetDamage * a;
         if (CheckProFessOver())
         {
             // Example: 100 damage with a multiplier of 1.5 and 30% advantage gives round(150 ×
             // 1.3) = 195.
-            GetDamage = Mathf.RoundToInt((float)(ProfessionOver(GetDamage * a)));
-            if (GetDamage <= 0)
-            {
-                GetDamage = 1;
-            }
+            damage = ProfessionOver(damage);
+        }
+        GetDamage = Mathf.RoundToInt((float)damage);
+        if (GetDamage <= 0)
+        {
+            GetDamage = 1;
         }
         RoleData.HurtSkillDamage = GetDamage;
 

@@ -210,9 +210,9 @@ public class SkillFuJiangData : MonoBehaviour
 	private IEnumerable<HeroManager> GetColumnHeros(HeroManager owner)
 	{
 		var allHeros = owner.RoleData.Team.MyHeros;
-		// A column is the owner's seat and the seat three places after it, for example seats 2 and
-		// 5.
-		var colum = allHeros.TakeWhile((hero, index) => index <= owner.RoleData.TargetNum).Where(x => x.RoleData.Seat == (owner.RoleData.Seat+3) || x.RoleData.Seat == owner.RoleData.Seat);
+		// A column is the owner's seat and the seats three places before and after it, for example
+		// seats 2 and 5.
+		var colum = allHeros.TakeWhile((hero, index) => index <= owner.RoleData.TargetNum).Where(x => x.RoleData.Seat == (owner.RoleData.Seat+3) || x.RoleData.Seat == (owner.RoleData.Seat-3) || x.RoleData.Seat == owner.RoleData.Seat);
 		return colum;
 	}
 	//我方第几行
@@ -246,7 +246,7 @@ public class SkillFuJiangData : MonoBehaviour
 	private IEnumerable<HeroManager> GetTargetColumn(HeroManager owner)
 	{
 		var allHeros = owner.RoleData.Team.CurentEnemyTeam.MyHeros;
-		var targetColumn = allHeros.TakeWhile((t, index) => index <= owner.RoleData.TargetNum).Where(x => x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat + 3 || x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat);
+		var targetColumn = allHeros.TakeWhile((t, index) => index <= owner.RoleData.TargetNum).Where(x => x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat + 3 || x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat - 3 || x.RoleData.Seat == owner.RoleData.Target.RoleData.Seat);
 		return targetColumn;
 	}
 
