@@ -209,9 +209,9 @@ public class RoleInfo
     public int Fatigue { get; set; }
 
     //增加了VIP提升体力的策划案                   20140919
+    [ProtoMember(4)]
     private int _MaxFatigue;
 
-    [ProtoMember(4)]
     public int MaxFatigue
     {
         get
@@ -285,8 +285,8 @@ public class RoleInfo
     [ProtoMember(13)]
     public int TutorialStep { get; set; }
 
-    private int _Leadership;
     [ProtoMember(14)]
+    private int _Leadership;
     public int Leadership
     {
         get
@@ -343,8 +343,8 @@ public class RoleInfo
     /// <summary>
     /// 最大好友数
     /// </summary>
-    private int _MaxFriend;
     [ProtoMember(21)]
+    private int _MaxFriend;
     public int MaxFriend
     {
         get
