@@ -158,11 +158,11 @@ public class GuildActivityViewContent : BaseView
                     // its own badge, and 3 to 6 are item sprites with the badge hidden.
                     case 0:
                         biaoZhis[i].alpha = 0;
-                        HeroConfig heroBaseCfg = UIDataManager.Instance.GetHeroBaseConfigByName(cfg.Name).CardsToSimple().GetHeroConfigFromSimple(true);
+                        CardsConfig cardsCfg = UIDataManager.Instance.GetHeroBaseConfigByName(cfg.Name);
+                        HeroConfig heroBaseCfg = cardsCfg == null ? null : cardsCfg.CardsToSimple().GetHeroConfigFromSimple(true);
                         if (heroBaseCfg == null)
                         {
-                            // Only type 0 guards against a missing hero. Its slot keeps its old
-                            // icon.
+                            // A missing hero keeps its slot's old icon.
                             break;
                         }
                         UITool.SetCardIcon(prize, null, heroBaseCfg.Name, heroBaseCfg.LvData.Quality);
@@ -170,7 +170,12 @@ public class GuildActivityViewContent : BaseView
                     case 1:
                         biaoZhis[i].alpha = 1;
                         biaoZhis[i].spriteName = "C401444";
-                        heroBaseCfg = UIDataManager.Instance.GetHeroBaseConfigByName(cfg.Name).CardsToSimple().GetHeroConfigFromSimple(true);
+                        cardsCfg = UIDataManager.Instance.GetHeroBaseConfigByName(cfg.Name);
+                        heroBaseCfg = cardsCfg == null ? null : cardsCfg.CardsToSimple().GetHeroConfigFromSimple(true);
+                        if (heroBaseCfg == null)
+                        {
+                            break;
+                        }
                         UITool.SetCardIcon(prize, null, heroBaseCfg.Name, heroBaseCfg.LvData.Quality);
                         break;
                     case 2:
@@ -226,10 +231,9 @@ public class GuildActivityViewContent : BaseView
         if (aimAngle < 180)
         {
             isEndMove = true;
-            // The leftover is subtracted, not added. For 810 degrees the four steps reach 720,
-            // which becomes 0 after the 360 wrap, and the leftover 90 is then subtracted, so the
-            // pointer ends at -90.
-            curAngel -= aimAngle;
+            // The leftover is added last. For 810 degrees the four steps reach 720, which becomes
+            // 0 after the 360 wrap, and the leftover 90 then ends the pointer at 90, slot 3.
+            curAngel += aimAngle;
         }
         else
         {
