@@ -109,7 +109,7 @@ public class KaiYouSDKControl : BaseSDK
         timestamp = (string)json["timestamp"];
         sign = (string)json["sign"];
 
-        string Ip = "http://ws.example:10001";
+        string Ip = "https://ws.example:10001";
         string url  = string.Format("{0}/api/sdk/HandleKaiyouCheckLoginSession?uid={1}&timestamp={2}&sign={3}", Ip,  uid, timestamp, sign);
         StartCoroutine(Test(url));
     }
