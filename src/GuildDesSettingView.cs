@@ -50,8 +50,8 @@ public class GuildDesSettingView : BaseView
                 }
                 UITool.ShowLoading(true, true);
                 // The empty name is sent along with the current icon, so only the description
-                // changes. The loading overlay stays up if the request fails, because only the
-                // success callback hides it.
+                // changes. A failed request hides the loading overlay through ExchangeBase's
+                // errorCallBack.
                 Cmds1.ModifySociatyInfo(string.Empty, inputeLbel.text, UIDataManager.Instance.sociatyConfig.IcoInfo, (data) =>
                     {
                         UIDataManager.Instance.sociatyConfig = data;
