@@ -51,16 +51,16 @@ public class SkillItem : MonoBehaviour {
         if (!target.CanFrozen || target.HasDebuffIce) return;
 
         int odds = owner.RoleData.OddsIce;
+        if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
+        {
+            // For this attacker kind the chance drops to a quarter with integer division, e.g.
+            // 30 becomes 7 and anything under 4 becomes 0.
+            odds = odds / 4;
+        }
         // An empty Targets list means a single-target hit, so only the main target is rolled;
         // otherwise each listed enemy gets its own roll.
         if (roleData.Targets.Count == 0)
         {
-            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-            {
-                // For this attacker kind the chance drops to a quarter with integer division, e.g.
-                // 30 becomes 7 and anything under 4 becomes 0.
-                odds = odds / 4;
-            }
             // Range(0, 100) with ints returns 0 to 99, so odds is a percent: 40 gives a 40%
             // chance, 0 never freezes and 100 or more always does.
             int rate = UnityEngine.Random.Range(0, 100);
@@ -71,10 +71,6 @@ public class SkillItem : MonoBehaviour {
         }
         else
         {
-            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-            {
-                odds = odds / 4;
-            }
             // Enemies that cannot be frozen or are already frozen are filtered out before rolling,
             // so a frozen enemy never has its ice time restarted here.
             foreach (var li in roleData.Targets.Where(x => x.RoleData.CanFrozen && !x.RoleData.HasDebuffIce))
@@ -96,12 +92,12 @@ public class SkillItem : MonoBehaviour {
         if (!target.CanFired || target.HasDebuffFire) return;
 
         int odds = owner.RoleData.OddsFire;
+        if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
+        {
+            odds = odds / 4;
+        }
         if (roleData.Targets.Count == 0)
         {
-            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-            {
-                odds = odds / 4;
-            }
             if (UnityEngine.Random.Range(0, 100) < odds)
             {
                 BuffSystem.AddBuff_Fire(owner.RoleData.Target, SkillTool.GetFireTime(owner));
@@ -109,10 +105,6 @@ public class SkillItem : MonoBehaviour {
         }
         else
         {
-            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-            {
-                odds = odds / 4;
-            }
             foreach (var li in roleData.Targets.Where(x => x.RoleData.CanFired && !x.RoleData.HasDebuffFire))
             {
                 if (UnityEngine.Random.Range(0, 100) < odds)
@@ -131,13 +123,13 @@ public class SkillItem : MonoBehaviour {
         if (!target.CanThundered || target.HasDebuffThnder) return;
 
         int odds = owner.RoleData.OddsThunder;
+        if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
+        {
+            odds = odds / 4;
+        }
         if (roleData.Targets.Count == 0)
         {
             
-            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-            {
-                odds = odds / 4;
-            }
             if (UnityEngine.Random.Range(0, 100) < odds)
             {
                 BuffSystem.AddBuff_Thunder(owner.RoleData.Target, SkillTool.GetThunderTime(owner));
@@ -145,10 +137,6 @@ public class SkillItem : MonoBehaviour {
         }
         else
         {
-            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-            {
-                odds = odds / 4;
-            }
             foreach (var li in roleData.Targets.Where(x => x.RoleData.CanThundered && !x.RoleData.HasDebuffThnder))
             {
                 if (UnityEngine.Random.Range(0, 100) < odds)
@@ -167,12 +155,12 @@ public class SkillItem : MonoBehaviour {
         if (!target.CanPoisoned || target.HasDebuffPoinson) return;
 
         int odds = owner.RoleData.OddsPoison;
+        if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
+        {
+            odds = odds / 4;
+        }
         if (roleData.Targets.Count == 0)
         {
-            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-            {
-                odds = odds / 4;
-            }
             if (UnityEngine.Random.Range(0, 100) < odds)
             {
                 BuffSystem.AddBuff_Poinson(owner.RoleData.Target, SkillTool.GetPoisonTime(owner));
@@ -181,10 +169,6 @@ public class SkillItem : MonoBehaviour {
         }
         else
         {
-            if (owner.RoleData.Character == 2 && owner.RoleData.Mode == 1)
-            {
-                odds = odds / 4;
-            }
             foreach (var li in roleData.Targets.Where(x => x.RoleData.CanPoisoned && !x.RoleData.HasDebuffPoinson))
             {
                 if (UnityEngine.Random.Range(0, 100) < odds)
