@@ -101,6 +101,19 @@ public class ZhuoDongSDKControl : BaseSDK
         }
     }
 
+    // LoginMediator calls this once the role is loaded, so the SDK is told the role's own name.
+    public override void QUASALIASendMsg(string severName, string roleId, string nike, int level, string severid)
+    {
+        using (AndroidJavaClass cls = new AndroidJavaClass(PackageForAndroid + ".GameSdk"))
+        {
+            JsonData data = new JsonData();
+            data["roleName"] = UIDataManager.Instance.role.Nick;
+            data["ServceName"] = LoginMediator.Instance.currServer.name;
+            data["ServceID"] = LoginMediator.Instance.currServer.id;
+            cls.CallStatic("OnRoleLoaded", data.ToJson());
+        }
+    }
+
     public override void LoginCallBack(string data)
     {
         logincallbackData = data;
@@ -144,15 +157,6 @@ public class ZhuoDongSDKControl : BaseSDK
             if (DataSource.hasSelectServer)
             {
                 LoginMediator.Instance.UserLogin(accountId,StatisticsManager.Instance.Plat_Id);
-            }
-
-            using (AndroidJavaClass cls = new AndroidJavaClass(PackageForAndroid + ".GameSdk"))
-            {
-                JsonData data = new JsonData();
-                data["roleName"] = UIDataManager.Instance.role.Nick;
-                data["ServceName"] = LoginMediator.Instance.currServer.name;
-                data["ServceID"] = LoginMediator.Instance.currServer.id;
-                cls.CallStatic("OnRoleLoaded", data.ToJson());
             }
 
         }
