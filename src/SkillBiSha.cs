@@ -1871,7 +1871,8 @@ public class SkillBiSha : MonoBehaviour
 
     private void SZhangZhao(HeroManager owner, SkillBiSha.ProType proType, int val)
     {
-        owner.RoleData.Hp = 10;
+        // The caster pays for the heal: it is left with at most 10 HP, never raised to it.
+        owner.RoleData.Hp = Mathf.Min(owner.RoleData.Hp, 10);
     }
 
     /// <summary>
