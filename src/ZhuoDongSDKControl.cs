@@ -101,15 +101,15 @@ public class ZhuoDongSDKControl : BaseSDK
         }
     }
 
-    // LoginMediator calls this once the role is loaded, so the SDK is told the role's own name.
+    // LoginMediator calls this once the role is loaded, with the loaded role's name and its server.
     public override void QUASALIASendMsg(string severName, string roleId, string nike, int level, string severid)
     {
         using (AndroidJavaClass cls = new AndroidJavaClass(PackageForAndroid + ".GameSdk"))
         {
             JsonData data = new JsonData();
-            data["roleName"] = UIDataManager.Instance.role.Nick;
-            data["ServceName"] = LoginMediator.Instance.currServer.name;
-            data["ServceID"] = LoginMediator.Instance.currServer.id;
+            data["roleName"] = nike;
+            data["ServceName"] = severName;
+            data["ServceID"] = severid;
             cls.CallStatic("OnRoleLoaded", data.ToJson());
         }
     }
